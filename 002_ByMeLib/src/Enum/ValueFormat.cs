@@ -1,0 +1,15 @@
+using System;
+
+namespace ByMeLib.Enum
+{
+	/// <summary>
+	/// Default is last, so the zero value of this enum is HMin.
+	/// </summary>
+	public enum ValueFormat
+	{
+		HMin,
+		HMinStr,
+		HH_MM_SS,
+        Default
+	}
+}

@@ -1,0 +1,10 @@
+namespace ByMeLib.Interfaces
+{
+    /// <summary>
+    /// Only Subscribe exists, with no matching unsubscribe member.
+    /// </summary>
+    public interface IPushNotification
+    {
+        void Subscribe();
+    }
+}

@@ -1,0 +1,13 @@
+namespace Comm.Connectivity
+{
+    /// <summary>
+    /// Numeric values may be stored or compared, so existing numbers must not change.
+    /// </summary>
+    public enum ByMeConnectionType
+    {
+        None = 0,
+        LAN = 1,
+        Wifi = 2,
+        Mobile = 3
+    }
+}

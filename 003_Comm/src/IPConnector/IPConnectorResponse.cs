@@ -1,0 +1,22 @@
+namespace Comm.IPConnector {
+    /// <summary>
+    /// Base of all responses; Error 0 means success, any other value is a failure.
+    /// </summary>
+    public class IPConnectorResponse {
+        public string Type { get; set; }
+        public string Function { get; set; }
+        public string Source { get; set; }
+        public string Target { get; set; }
+        public string Msgid { get; set; }
+        public string Token { get; set; }
+        public int Error { get; set; }
+        public bool IsError () {
+            return Error != 0;
+        }
+        public IPConnectorResponse () {
+            // Every response starts with Type "response"; subclasses set Function.
+            Type = ("response");
+        }
+
+    }
+}

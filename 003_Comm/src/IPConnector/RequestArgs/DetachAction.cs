@@ -1,0 +1,11 @@
+namespace Comm.IPConnector.RequestArgs
+{
+    /// <summary>
+    /// Selects how a client detaches from the gateway.
+    /// </summary>
+    public enum DetachAction
+    {
+        Logout,
+        Remove
+    }
+}

@@ -1,0 +1,10 @@
+using Comm.IPConnector.Response;
+
+namespace Comm.IPConnector.ResponseResult {
+    /// <summary>
+    /// Communication settings returned for the session.
+    /// </summary>
+    public class SessionResult : Result {
+        public CommunicationServerArgs Communication { get; set; }
+    }
+}

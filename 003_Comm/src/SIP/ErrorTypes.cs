@@ -1,0 +1,10 @@
+namespace Comm.SIP
+{
+    public enum ErrorTypes
+    {
+        /// <summary>
+        /// Raised through IDratazaListener.OnError when a core iteration fails.
+        /// </summary>
+        CoreIterateFailed
+    }
+}

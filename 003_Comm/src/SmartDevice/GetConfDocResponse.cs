@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace Comm.SmartDevice
+{
+    public class GetConfDocResponse : Response
+    {
+        [JsonProperty("confdoc")]
+        public ConfDocResponse ConfDoc { get; set; }
+    }
+}

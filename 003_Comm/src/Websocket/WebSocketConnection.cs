@@ -1,0 +1,336 @@
+using System;
+using System.Linq;
+using System.Net.Security;
+using System.Reactive.Linq;
+using System.Security.Cryptography.X509Certificates;
+using Comm.Backend;
+using Comm.Common;
+using Comm.Log;
+using WebSocketSharp;
+using Xamarin.Forms;
+
+namespace Comm.Websocket
+{
+    /// <summary>
+    /// Websocket connection
+    /// </summary>
+    public sealed class WebSocketConnection : IDisposable
+    {
+        #region Data Members
+        private WebSocket WsConnection { get; set; }
+
+        private readonly object _closingWsLock = new object();
+        #endregion
+        #region The event
+        /// <summary>
+        /// Event. The occurrence of which is notified by direct function call.
+        /// </summary>
+        public event EventHandler<EventArgs> IncomingMessage;
+        public event EventHandler<EventArgs> ConnectionDestroyed;
+        public event EventHandler<EventArgs> ConnectionEstablished;
+        public event EventHandler<EventArgs> ConnectionError;
+        #endregion
+
+        #region Constructor & destructor
+        #region Properties
+        private bool IsVolatile { get; }
+        public Comm.Model.Gateway.GatewayTypes GatewayType { get; set; }
+        public string Duid { get; set; }
+        public bool IsOpen => WsConnection?.IsAlive == true;
+        public bool IsCloudConnection => WsConnection?.Url?.ToString().Contains(Endpoint.Server) == true;
+        
+        #endregion
+        public WebSocketConnection(string url, bool isVolatile, string model, string duid, bool autoConnect = true)
+        {
+            IsVolatile = isVolatile;
+            GatewayType = Comm.Model.Gateway.ParseGatewayType(model);
+            Duid = duid;
+            WsConnection = new WebSocket(url, new[] { "ipconnector-protocol" })
+            {
+                Log =
+                {
+                    Output = LogOutput,
+                    Level = LogLevel.Debug
+                }
+            };
+
+            WsConnection.SslConfiguration.ClientCertificates = new X509Certificate2Collection(Utils.CaCertificate);
+            WsConnection.SslConfiguration.EnabledSslProtocols = System.Security.Authentication.SslProtocols.Tls12;
+            WsConnection.SslConfiguration.ServerCertificateValidationCallback = (_, __, chain, ___) =>
+            {
+                if (url.Contains(Endpoint.Server) && ___ == SslPolicyErrors.None)
+                    // Validation without deep check: Server virtuale funziona correttamente.
+                    return true;
+
+                // Validation with deep check.
+                return chain.ChainElements.Cast<X509ChainElement>()
+                    .Any(x => x.Certificate.Issuer == Utils.CaCertificate.Issuer && x.Certificate.Subject == Utils.CaCertificate.Subject);
+            };
+
+            WsConnection.OnOpen += Connection_OnOpened;
+            WsConnection.OnError += Connection_OnError;
+
+            if (autoConnect) Open();
+        }
+
+        private void LogOutput(LogData logData, string logPath)
+        {
+            string msg = logData?.Message ?? "";
+            if (msg.Contains("The socket has been shut down")) return;
+            if (logData?.Level == LogLevel.Error || logData?.Level == LogLevel.Fatal)
+                LogBroker.Instance.TraceError(msg);
+            else if (logData?.Level == LogLevel.Warn)
+                LogBroker.Instance.TraceWarning(msg);
+            else
+                LogBroker.Instance.TraceDebug(msg);
+        }
+
+        #endregion
+        #region Public Methods
+        public void Open()
+        {
+            LogBroker.Instance.TraceDebug($@"OPENING websocket. Url: {GetMinimalUrl()}, " +
+                                          $"Model: {GatewayType}");
+
+            // Connection start: the result is managed by event handler (Connection_OnOpened, Connection_OnClosed).
+            WsConnection?.ConnectAsync();
+
+            Action pingAction = () =>
+            {
+
+                if (WsConnection != null)
+                {
+                    LogBroker.Instance.TraceDebug($"Check if websocket is alive for {GatewayType} : {Duid}", logMqtt: false);
+                    try
+                    {
+                        if (!WsConnection.IsAlive)
+                        {
+                            LogBroker.Instance.TraceDebug($"Websocket is not alive for {GatewayType} : {Duid}");
+                            Release(false);
+                        }
+                        else
+                        {
+                            LogBroker.Instance.TraceDebug($"Websocket is alive for {GatewayType} : {Duid}", logMqtt: false);
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        LogBroker.Instance.TraceDebug($"Websocket ping exception for {GatewayType} : {Duid}", logMqtt: false);
+                        Utils.TraceException(e);
+                    }
+                }
+                else
+                {
+                    _isAliveTimerDisposable?.Dispose();
+                }
+            };
+
+            var test = Observable.Interval(TimeSpan.FromSeconds(10));
+            _isAliveTimerDisposable = test.Subscribe(_ => { pingAction(); });
+        }
+
+        private IDisposable _isAliveTimerDisposable;
+
+        public bool Send(string message, bool logOnMqtt = true)
+        {
+            if (IsOpen)
+            {
+                if (!string.IsNullOrEmpty(message))
+                {
+                    LogBroker.Instance.TraceDebug($@"SENDING MESSAGE on websocket. Url: {GetMinimalUrl()}: " +
+                                                  $@"{Newtonsoft.Json.Linq.JToken.Parse(message).ToString(Newtonsoft.Json.Formatting.Indented)}", logOnMqtt);
+
+                    try
+                    {
+                        WsConnection?.SendAsync(message, b => { LogBroker.Instance.TraceDebug($"SEND Completed = {b}", logOnMqtt); });
+                        return true;
+                    }
+                    catch (Exception e)
+                    {
+                        Utils.TraceException(e);
+                    }
+                }
+            }
+
+            LogBroker.Instance.TraceDebug($@"Websocket is not open. NOT SENDING MESSAGE: Url: {GetMinimalUrl()}: " +
+                                          $@"{(string.IsNullOrEmpty(message) ? message : Newtonsoft.Json.Linq.JToken.Parse(message).ToString(Newtonsoft.Json.Formatting.Indented))}", logOnMqtt);
+            return false;
+        }
+
+        public void Release(bool isOpenChecking = true)
+        {
+            _isAliveTimerDisposable?.Dispose();
+
+            if (WsConnection == null)
+            {
+                ConnectionDestroyed?.Invoke(this, EventArgs.Empty);
+
+                LogBroker.Instance.TraceDebug($"NULL Websocket for {GatewayType}");
+
+                return;
+            }
+
+            if (isOpenChecking && IsOpen)
+            {
+                LogBroker.Instance.TraceDebug($@"RELEASING WebSocket. Url: {GetMinimalUrl()}, " +
+                                              $"IsVolatile: {IsVolatile}, " +
+                                              $"Model: {GatewayType}.");
+
+                // Connection close: the result is managed by event handler (Connection_OnClosed).
+                WsConnection?.CloseAsync(CloseStatusCode.Normal); // Sets a normal close reason.
+            }
+            else
+            {
+                LogBroker.Instance.TraceDebug($"Force Websocket closing for {GatewayType}");
+
+                ForceCloseConnection(true);
+            }
+        }
+        #endregion
+        #region Private Methods
+        private void ForceCloseConnection(bool invokeCloseExternally)
+        {
+            lock (_closingWsLock)
+            {
+                if (WsConnection != null)
+                {
+                    WsConnection.OnOpen -= Connection_OnOpened;
+                    WsConnection.OnError -= Connection_OnError;
+                    WsConnection.OnMessage -= Connection_OnMessage;
+                    WsConnection.OnClose -= Connection_OnClosed;
+
+                    WsConnection = null;
+
+                    if (invokeCloseExternally)
+                    {
+                        LogBroker.Instance.TraceDebug($"Invoke Connection Detroyed {GatewayType}");
+                        ConnectionDestroyed?.Invoke(this, EventArgs.Empty);
+                    }
+                }
+                else
+                {
+                    LogBroker.Instance.TraceDebug($"NULL Connection for {GatewayType}");
+                }
+            }
+        }
+
+        private void Connection_OnOpened(object sender, EventArgs e)
+        {
+            if (WsConnection == null)
+                return;
+
+            LogBroker.Instance.TraceDebug($@"OPENED WebSocket. Url: {GetMinimalUrl()}, " +
+                                          $"IsVolatile {IsVolatile}, " +
+                                          $"Model: {GatewayType}");
+
+            // Set an event dispatcher to receive any message.
+            WsConnection.OnMessage += Connection_OnMessage;
+
+            // Set an event dispatcher to receive any notification of error.
+            // E.g: IP address is changed - Phisical disconnect - Server turned off;
+            WsConnection.OnClose += Connection_OnClosed;
+
+            ConnectionEstablished?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void Connection_OnError(object sender, ErrorEventArgs e)
+        {
+            _isAliveTimerDisposable?.Dispose();
+
+            if (IsOpen)
+            {
+                LogBroker.Instance.TraceError($@"WebSocket Connection error: {e.Message}. Connection is open, " +
+                                              $@"IsVolatile {IsVolatile}, " +
+                                              $"Model: {GatewayType}");
+
+                WsConnection?.CloseAsync(CloseStatusCode.Abnormal, "Closed for error " + e.Message);
+                ConnectionError?.Invoke(this, EventArgs.Empty);
+            }
+            else
+            {
+                LogBroker.Instance.TraceError($@"WebSocket Connection error: {e.Message}. Connection is NOT open," +
+                                              $@"IsVolatile {IsVolatile}, " +
+                                              $"Model: {GatewayType}");
+
+                ForceCloseConnection(true);
+            }
+        }
+
+        private void Connection_OnClosed(object sender, CloseEventArgs e)
+        {
+            _isAliveTimerDisposable?.Dispose();
+
+            LogBroker.Instance.TraceDebug($@"CLOSED Connection for {GatewayType}. " +
+                                          @"ReasonCode: " + (e != null ? ((CloseStatusCode) e.Code).ToString() : "Undefined") + @", " +
+                                          @"Reason: " + (e != null ? e.Reason : "Undefined") + @", " +
+                                          @"Was cleanly closed: " + (e != null ? e.WasClean.ToString() : "Undefined"));
+
+            ForceCloseConnection(true);
+        }
+
+        private void Connection_OnMessage(object sender, MessageEventArgs e)
+        {
+            //Forward the incoming Ws event.
+            IncomingMessage?.Invoke(this, new WssIncomingMessageEventArgs(e.Data));
+        }
+        #endregion
+        public void UnsubscribeAllEvents()
+        {
+            _isAliveTimerDisposable?.Dispose();
+
+            var invocationList = IncomingMessage?.GetInvocationList();
+            if (invocationList != null)
+            {
+                foreach (var i in invocationList)
+                {
+                    IncomingMessage -= i as EventHandler<EventArgs>;
+                }
+            }
+
+            invocationList = ConnectionDestroyed?.GetInvocationList();
+            if (invocationList != null)
+            {
+                foreach (var i in invocationList)
+                {
+                    ConnectionDestroyed -= i as EventHandler<EventArgs>;
+                }
+            }
+
+            invocationList = ConnectionEstablished?.GetInvocationList();
+            if (invocationList != null)
+            {
+                foreach (var i in invocationList)
+                {
+                    ConnectionEstablished -= i as EventHandler<EventArgs>;
+                }
+            }
+
+            invocationList = ConnectionError?.GetInvocationList();
+            if (invocationList != null)
+            {
+                foreach (var i in invocationList)
+                {
+                    ConnectionError -= i as EventHandler<EventArgs>;
+                }
+            }
+        }
+
+        private string GetMinimalUrl()
+        {
+            string url = WsConnection?.Url?.ToString();
+            if (Device.RuntimePlatform == Device.Android) return url;
+            if (url?.Contains("access_token=") == true)
+            {
+                return url.Substring(0, url.IndexOf("access_token=", StringComparison.Ordinal));
+            }
+
+            return url;
+        }
+
+        public void Dispose()
+        {
+            _isAliveTimerDisposable?.Dispose();
+            ForceCloseConnection(false);
+        }
+    }
+}

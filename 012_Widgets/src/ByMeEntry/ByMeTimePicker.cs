@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+
+namespace Widgets.ByMeEntry
+{
+    /// <summary>
+    /// Adds nothing to TimePicker; gives the time input its own type.
+    /// </summary>
+    public class ByMeTimePicker : TimePicker
+    {
+        public ByMeTimePicker()
+        {
+        }
+
+    }
+}

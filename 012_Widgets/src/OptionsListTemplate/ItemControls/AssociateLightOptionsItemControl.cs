@@ -1,0 +1,98 @@
+using ByMeLib.Constants;
+using ByMeLib.Resx;
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Widgets.CustomListView;
+
+namespace Widgets.OptionsListTemplate.ItemControls
+{
+    /// <summary>
+    /// Menu entry pairing an AssociateLightOptionsItem with a caller-supplied display name. Unlike
+    /// the enum-based controls, it has no list builder.
+    /// </summary>
+    public class AssociateLightOptionsItemControl : IItemControl, INotifyPropertyChanged
+    {
+        #region Attributes
+
+        private AssociateLightOptionsItem _type;
+        private string _name;
+        private bool _isClicked;
+        private int _textSize;
+
+        #endregion Attributes
+
+        #region Properties
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public AssociateLightOptionsItem Type
+        {
+            get { return _type; }
+            // Every setter in this class raises PropertyChanged on each assignment, even when the
+            // value is unchanged.
+            set
+            {
+                _type = value;
+                OnPropertyChanged("Type");
+            }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set
+            {
+                _name = value;
+                OnPropertyChanged("Name");
+            }
+        }
+
+        public bool IsClicked
+        {
+            get { return _isClicked; }
+            set
+            {
+                _isClicked = value;
+                OnPropertyChanged("IsClicked");
+            }
+        }
+
+        public int TextSize
+        {
+            get { return _textSize; }
+            set
+            {
+                _textSize = value;
+                OnPropertyChanged("TextSize");
+            }
+        }
+
+        /// <summary>
+        /// Unlike the other properties, this one raises no PropertyChanged, so bound views won't
+        /// see later changes.
+        /// </summary>
+        public bool AlreadyChecked { get; set; }
+
+        #endregion Properties
+
+        #region Constructor
+
+        public AssociateLightOptionsItemControl(AssociateLightOptionsItem type, string name)
+        {
+            Type = type;
+            Name = name;
+        }
+
+        #endregion Constructor
+
+        #region Methods
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        #endregion Methods
+    }
+}

@@ -1,0 +1,8 @@
+namespace Widgets.OptionsListTemplate.ItemControls
+{
+    public enum ModifyAppOptionsItems
+    {
+        MODIFY_NAME,
+        MODIFY_AMBIENT
+    }
+}

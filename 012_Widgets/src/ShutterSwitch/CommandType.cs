@@ -1,0 +1,9 @@
+namespace Widgets.ShutterSwitch
+{
+    public enum CommandType
+    {
+        Up,
+        Down,
+        Stop
+    }
+}

@@ -1,0 +1,10 @@
+namespace Widgets.ViewModels
+{
+    public enum EnergyCategory
+    {
+        Electricity,
+        Water,
+        Gas,
+        Thermostat
+    }
+}
