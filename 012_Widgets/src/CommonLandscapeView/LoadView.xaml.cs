@@ -1,4 +1,3 @@
-using ByMeLib.Component.Control;
 using ByMeLib.Helper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

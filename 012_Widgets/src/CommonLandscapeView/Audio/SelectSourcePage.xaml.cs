@@ -15,7 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Widgets.CommonLandscapeView.Audio {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[XamlFilePath("CommonLandscapeView/Audio/SelectSourcePage.xaml")]
 	public partial class SelectSourcePage : ByMeContentPage {
 		private readonly SystemFunctionData _audioZoneData;
 		private readonly Realms.Realm _realm;
