@@ -1,0 +1,104 @@
+// Stands in for Realm's RealmObjectBase/RealmObject: the base of every stored class.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Realms.Exceptions;
+
+namespace Realms
+{
+    /// <summary>
+    /// A stored object. Classes with plain properties keep their values themselves; woven classes
+    /// (WovenProperty) keep them, once managed, in a row shared by every instance of the same
+    /// stored object, through GetValue and SetValue.
+    /// </summary>
+    public abstract class RealmObjectBase : INotifyPropertyChanged
+    {
+        internal Row _row;
+
+        public bool IsManaged => _row != null;
+
+        public bool IsValid => _row == null || _row.Valid;
+
+        public Realm Realm { get; internal set; }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            OnPropertyChanged(propertyName);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected virtual void OnPropertyChanged(string propertyName) { }
+
+        protected object GetValue(string propertyName)
+        {
+            var row = LiveRow();
+            lock (row)
+            {
+                if (row.Values.TryGetValue(propertyName, out var value))
+                    return value;
+            }
+            var type = GetType().GetProperty(propertyName)?.PropertyType;
+            return type != null && type.IsValueType ? Activator.CreateInstance(type) : null;
+        }
+
+        protected void SetValue(string propertyName, object value)
+        {
+            var row = LiveRow();
+            object old;
+            lock (row)
+            {
+                row.Values.TryGetValue(propertyName, out old);
+                row.Values[propertyName] = value;
+            }
+            row.Store.Journal(() => { lock (row) row.Values[propertyName] = old; });
+            RaisePropertyChanged(propertyName);
+        }
+
+        protected void SetValueUnique(string propertyName, object value)
+        {
+            var row = LiveRow();
+            lock (row)
+            {
+                if (row.Values.TryGetValue(propertyName, out var current) && current != null && !Equals(current, value))
+                    throw new RealmException($"Once set, the primary key {propertyName} cannot be changed.");
+            }
+            SetValue(propertyName, value);
+        }
+
+        protected IList<T> GetListValue<T>(string propertyName)
+        {
+            var row = LiveRow();
+            lock (row)
+            {
+                if (!row.Values.TryGetValue(propertyName, out var list) || list == null)
+                    row.Values[propertyName] = list = new List<T>();
+                return (IList<T>)list;
+            }
+        }
+
+        private Row LiveRow()
+        {
+            if (_row == null)
+                throw new InvalidOperationException("Stored values can only be read from a managed object.");
+            if (!_row.Valid)
+                throw new RealmInvalidObjectException("This object has been removed from the realm.");
+            return _row;
+        }
+    }
+
+    public abstract class RealmObject : RealmObjectBase
+    {
+    }
+
+    /// <summary>The stored state of one object: its validity and, for woven classes, its values.</summary>
+    internal sealed class Row
+    {
+        public Row(Store store) { Store = store; }
+        public readonly Store Store;
+        public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+        public bool Valid = true;
+    }
+}
