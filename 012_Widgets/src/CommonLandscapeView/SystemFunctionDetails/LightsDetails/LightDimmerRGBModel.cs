@@ -73,7 +73,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
         /// Recomputes every size from the current width and height. The base call runs first, so
         /// any values assigned below are written after it.
         /// </summary>
-        public override void SetSize(double width, double height)
+        public new void SetSize(double width, double height)
         {
             base.SetSize(width, height);
             switch (Constants.UIMeasure.DeviceType)

@@ -88,7 +88,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.OutputControlDetails
         /// anything a branch skips keeps the base result. Values are truncated to whole units; for
         /// example a height of 800 gives SliderHeight 449 on the smartphone-prop-to-block group.
         /// </summary>
-        public override void SetSize(double width, double height)
+        public new void SetSize(double width, double height)
         {
             base.SetSize(width, height);
 

@@ -15,6 +15,7 @@ using Color = Xamarin.Forms.Color;
 
 namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.MultipleActionDetail
 {
+    using View = Xamarin.Forms.View;
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MultipleActionDetail : ByMeAbsoluteLayout
     {
