@@ -9,7 +9,7 @@ using Widgets.BottomNavigation;
 using ByMeLib.Helper;
 using Comm.IPConnector.ResponseResult;
 using ByMeLib.DataModel;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Comm.Log;

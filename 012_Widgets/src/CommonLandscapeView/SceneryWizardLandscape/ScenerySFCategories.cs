@@ -2,7 +2,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
 {
     using Comm.Log;
     using ByMeLib;
-    using ByMeLib.Constants;
+    using static ByMeLib.Constants;
     using ByMeLib.DataModel;
     using ByMeLib.Database;
     using ByMeLib.ExtensionsAndUtils;

@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Swordfish.NET.Collections;
 using Widgets.CommonLandscapeView.Chat;
 using Widgets.Constants;

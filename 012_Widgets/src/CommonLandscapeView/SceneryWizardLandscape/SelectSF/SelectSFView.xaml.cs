@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using ByMeLib;
 using ByMeLib.Configuration;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;

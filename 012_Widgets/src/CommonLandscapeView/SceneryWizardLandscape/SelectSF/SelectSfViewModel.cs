@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 using Widgets.IconWidget.ViewModels;
 using Widgets.ViewModels;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Xamarin.Forms;
 
 namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.SelectSF

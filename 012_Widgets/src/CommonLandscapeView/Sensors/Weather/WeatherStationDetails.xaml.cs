@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using Widgets.CustomButton;

@@ -4,7 +4,7 @@ using Widgets.CustomButton;
 using Widgets.TopBar;
 using Xamarin.Forms;
 using Widgets.Status;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Resx;
 
 namespace Widgets.CommonLandscapeView.Sensors.Weather

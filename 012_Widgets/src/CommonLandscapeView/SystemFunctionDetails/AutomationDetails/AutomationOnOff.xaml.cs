@@ -4,7 +4,7 @@ using System.Windows.Input;
 using ByMeLib;
 using ByMeLib.Communication;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Configuration.Model;
 using ByMeLib.DataModel;
 using ByMeLib.Database;

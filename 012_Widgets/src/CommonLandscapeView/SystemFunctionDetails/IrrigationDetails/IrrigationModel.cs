@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Connections;
 using ByMeLib.Database;
 using ByMeLib.DataModel;

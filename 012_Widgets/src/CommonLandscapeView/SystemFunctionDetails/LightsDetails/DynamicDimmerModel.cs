@@ -1,5 +1,5 @@
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Widgets.ViewModels;
 
 namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails

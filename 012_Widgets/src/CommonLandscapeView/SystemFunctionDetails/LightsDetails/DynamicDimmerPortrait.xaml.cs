@@ -1,5 +1,5 @@
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Connections;
 using ByMeLib.Database.QueryModel;
 using ByMeLib.Resx;

@@ -9,7 +9,7 @@ using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.Connections;
 using ByMeLib.Resx;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using Widgets.ColorSliderPicker;
 using Widgets.SimpleSlider;

@@ -11,7 +11,7 @@ using ByMeLib.Resx;
 using LogBroker = Comm.Log.LogBroker;
 using System.Text.RegularExpressions;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Connections;
 using Widgets.ColorSliderPicker;
 using Widgets.SimpleSlider;

@@ -14,7 +14,7 @@ using Widgets.IconWidget.ViewModels;
 using System.Reactive.Disposables;
 using Xamarin.Essentials;
 using HarfBuzzSharp;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using FFImageLoading.Forms;
 using System.Windows.Input;
 using Realms;

@@ -1,5 +1,5 @@
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using SkiaSharp;
 using Widgets.Pages;
 using Widgets.ViewModels;

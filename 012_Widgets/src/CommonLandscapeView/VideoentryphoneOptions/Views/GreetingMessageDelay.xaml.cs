@@ -11,7 +11,7 @@ using ByMeLib.Database;
 using Realms;
 using ByMeLib.DataModel;
 using Xamarin.Forms.Xaml;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Connections;
 using ByMeLib.Resx;
 using ByMeLib.Helper;

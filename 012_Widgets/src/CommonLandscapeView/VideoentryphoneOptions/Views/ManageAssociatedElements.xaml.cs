@@ -5,7 +5,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Windows.Input;
-    using ByMeLib.Constants;
+    using static ByMeLib.Constants;
     using ByMeLib.Database;
     using ByMeLib.DataModel;
     using ByMeLib.Enumerator;

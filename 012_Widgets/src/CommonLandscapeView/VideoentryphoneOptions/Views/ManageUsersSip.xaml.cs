@@ -21,7 +21,7 @@ using static Comm.Log.LogBroker;
 using static ByMeLib.Resx.AppResources;
 using System.Threading.Tasks;
 using ByMeLib.Database;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Comm.SIP.Utils;
 using static Comm.Common.Utils;
 using Realms;

@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using Comm.Log;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Realms;
 
 namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza.AstroTimer

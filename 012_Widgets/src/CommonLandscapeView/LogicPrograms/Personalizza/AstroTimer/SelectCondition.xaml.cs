@@ -10,7 +10,7 @@ using Comm.Common;
 using Widgets.BaseUtils.iOSNotch;
 using ByMeLib.DataModel;
 using Widgets.ViewModels;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Widgets.CommonLandscapeView.Dynamic;
 using ByMeLib.Settings;
 using Widgets.CommonLandscapeView.LogicPrograms.Settings;

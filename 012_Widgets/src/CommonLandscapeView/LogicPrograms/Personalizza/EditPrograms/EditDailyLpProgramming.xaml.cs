@@ -7,7 +7,7 @@ using ByMeLib;
 using Widgets.CustomButton;
 using Widgets.PopUps;
 using Widgets.SimpleSlider;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;

@@ -8,7 +8,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using SkiaSharp.Views.Forms;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Comm.IPConnector.RequestArgs;
 using Comm.Log;
 using Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.ViewModel;

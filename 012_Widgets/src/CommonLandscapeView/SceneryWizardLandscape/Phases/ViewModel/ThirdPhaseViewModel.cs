@@ -1,5 +1,5 @@
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 
 namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.ViewModel
 {

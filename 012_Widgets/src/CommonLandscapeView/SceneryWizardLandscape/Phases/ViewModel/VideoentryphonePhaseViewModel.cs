@@ -1,4 +1,4 @@
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using System.Collections.ObjectModel;
 using Widgets.CustomListView;
 

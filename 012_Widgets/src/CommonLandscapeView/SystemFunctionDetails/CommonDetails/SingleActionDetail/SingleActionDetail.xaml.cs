@@ -2,7 +2,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.Single
 {
     using System;
     using ByMeLib;
-    using ByMeLib.Constants;
+    using static ByMeLib.Constants;
     using ByMeLib.Helper;
     using Widgets.BlurView;
     using Widgets.CustomButton;

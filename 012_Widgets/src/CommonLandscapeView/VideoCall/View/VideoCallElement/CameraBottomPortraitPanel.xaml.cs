@@ -4,7 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Widgets.IconWidget;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using System.Windows.Input;
 using Widgets.IconWidget.ViewModels;
 using ByMeLib.Resx;

@@ -8,7 +8,7 @@ using ByMeLib.AllarmeAntifurtoAndValvole;
 using ByMeLib.Communication;
 using ByMeLib.Communication.TypeBody;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Widgets.DragAndDropElements;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using System.Linq;
 using System.Text.RegularExpressions;
 using ByMeLib.DataModel;
