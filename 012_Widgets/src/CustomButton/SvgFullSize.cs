@@ -1,8 +1,6 @@
-using ByMeLib.CommonDatas;
 
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
-using Widgets.Resource;
 
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.TizenSpecific;

@@ -2,11 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 
-using ByMeLib.CommonDatas;
 
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
-using Widgets.Resource;
 
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.TizenSpecific;
