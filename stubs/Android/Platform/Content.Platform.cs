@@ -1,0 +1,176 @@
+// Stand-in for the Android host (Mono.Android): package manager, assets, resources and the Android
+// resource ids the project calls. The package is the app itself; assets are files under the
+// host's assets folder (ANDROID_ASSETS, else <data>/assets).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Android.Content;
+
+namespace Android.Content.PM
+{
+    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1 }
+
+    public partial class PackageInfo : Java.Lang.Object
+    {
+        public string PackageName { get; set; }
+        public string VersionName { get; set; }
+        public int VersionCode { get; set; }
+    }
+
+    public partial class ApplicationInfo : Java.Lang.Object
+    {
+        public int LabelRes { get; set; }
+        public Java.Lang.ICharSequence NonLocalizedLabel { get; set; }
+        public string LoadLabel(PackageManager pm) => NonLocalizedLabel?.ToString();
+    }
+
+    /// <summary>Knows one installed package, the app's own (com.melveto.view, version from ANDROID_VERSION_NAME/CODE).</summary>
+    public partial class PackageManager : Java.Lang.Object
+    {
+        internal static readonly PackageManager Instance = new PackageManager();
+        private const string OwnPackage = "com.melveto.view";
+
+        internal ApplicationInfo AppInfo { get; } = new ApplicationInfo { NonLocalizedLabel = new Java.Lang.String("MobileByMe") };
+
+        public PackageInfo GetPackageInfo(string packageName, int flags)
+        {
+            if (packageName != OwnPackage) throw new NameNotFoundException(packageName);
+            return new PackageInfo
+            {
+                PackageName = packageName,
+                VersionName = System.Environment.GetEnvironmentVariable("ANDROID_VERSION_NAME") ?? "1.0",
+                VersionCode = int.TryParse(System.Environment.GetEnvironmentVariable("ANDROID_VERSION_CODE"), out var code) ? code : 1,
+            };
+        }
+
+        /// <summary>Only the app's own package can be launched here.</summary>
+        public Intent GetLaunchIntentForPackage(string packageName)
+        {
+            if (packageName != OwnPackage || Android.App.Activity.MainLauncherType == null) return null;
+            return new Intent(Android.App.Application.Context, Android.App.Activity.MainLauncherType).AddCategory(Intent.CategoryLauncher);
+        }
+
+        public partial class NameNotFoundException : Android.Util.AndroidException
+        {
+            public NameNotFoundException(string name) : base(name) { }
+        }
+    }
+}
+
+namespace Android.App
+{
+    public partial class Activity
+    {
+        /// <summary>The activity the host starts the app with; the host sets it.</summary>
+        public static Type MainLauncherType { get; set; }
+    }
+}
+
+namespace Android.Content.Res
+{
+    public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
+
+    public partial class Configuration : Java.Lang.Object
+    {
+        public Orientation Orientation
+        {
+            get { var s = Android.Views.Display.Screen; return s.Width >= s.Height ? Orientation.Landscape : Orientation.Portrait; }
+        }
+    }
+
+    public partial class Resources : Java.Lang.Object
+    {
+        internal static readonly Resources Instance = new Resources();
+        private static readonly Dictionary<int, object> Values = new Dictionary<int, object>();
+        private static readonly Dictionary<string, int> Identifiers = new Dictionary<string, int>
+        {
+            ["android:dimen/navigation_bar_height"] = 0x01050001,
+            ["android:dimen/navigation_bar_height_landscape"] = 0x01050002,
+            ["android:dimen/navigation_bar_width"] = 0x01050003,
+        };
+
+        public Configuration Configuration { get; } = new Configuration();
+
+        public Android.Util.DisplayMetrics DisplayMetrics
+        {
+            get { var m = new Android.Util.DisplayMetrics(); new Android.Views.Display().GetMetrics(m); return m; }
+        }
+
+        /// <summary>Values an app's generated resources put in (bools, strings) by id.</summary>
+        public static void Define(int id, object value) { lock (Values) Values[id] = value; }
+
+        public int GetIdentifier(string name, string defType, string defPackage)
+            => Identifiers.TryGetValue($"{defPackage}:{defType}/{name}", out var id) ? id : 0;
+
+        public int GetDimensionPixelSize(int id)
+        {
+            if (id <= 0) throw new NotFoundException(id);
+            var s = Android.Views.Display.Screen;
+            return Android.Views.Display.NavigationBarHeight(s.Dpi);
+        }
+
+        public bool GetBoolean(int id) { lock (Values) return Values.TryGetValue(id, out var v) ? (bool)v : throw new NotFoundException(id); }
+        public string GetString(int id) { lock (Values) return Values.TryGetValue(id, out var v) ? (string)v : throw new NotFoundException(id); }
+
+        public partial class NotFoundException : Android.Util.AndroidException
+        {
+            public NotFoundException(int id) : base($"Resource ID #0x{id:x}") { }
+        }
+    }
+
+    public partial class TypedArray : Java.Lang.Object
+    {
+        internal TypedArray(Android.Util.IAttributeSet set, int[] attrs) { }
+        public int GetInt(int index, int defValue) => defValue;
+        public void Recycle() { }
+    }
+
+    public partial class AssetFileDescriptor : Java.Lang.Object
+    {
+        internal AssetFileDescriptor(string path) { FileDescriptor = new Java.IO.FileDescriptor(path); Length = new FileInfo(path).Length; }
+        public Java.IO.FileDescriptor FileDescriptor { get; }
+        public long StartOffset => 0;
+        public long Length { get; }
+        public void Close() { }
+    }
+
+    public partial class AssetManager : Java.Lang.Object
+    {
+        internal static readonly AssetManager Instance = new AssetManager();
+
+        public static string Root
+            => System.Environment.GetEnvironmentVariable("ANDROID_ASSETS") ?? Path.Combine(HostPaths.Root, "assets");
+
+        private static string Find(string fileName)
+        {
+            var path = Path.Combine(Root, fileName);
+            if (!File.Exists(path)) throw new Java.IO.FileNotFoundException(fileName);
+            return path;
+        }
+
+        public Stream Open(string fileName) => File.OpenRead(Find(fileName));
+        public AssetFileDescriptor OpenFd(string fileName) => new AssetFileDescriptor(Find(fileName));
+    }
+}
+
+namespace Android
+{
+    /// <summary>The framework's own resource ids the project names.</summary>
+    public static partial class Resource
+    {
+        public static partial class Color { public const int Transparent = 0x0106000d; }
+        public static partial class Attribute { public const int TextViewStyle = 0x01010084; public const int MaxLines = 0x01010153; }
+        public static partial class Id { public const int Content = 0x01020002; }
+    }
+}
+
+namespace Android.Runtime
+{
+    public static partial class Extensions
+    {
+        /// <summary>No Java VM: a peer already of the asked type is returned as it is.</summary>
+        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
+            => instance as TResult ?? (instance == null ? null : throw new InvalidCastException($"{instance.GetType()} is not {typeof(TResult)}"));
+    }
+}
