@@ -9,25 +9,9 @@ using System.Text.RegularExpressions;
 
 namespace Java.Lang
 {
-    public partial class Throwable : System.Exception, Android.Runtime.IJavaObject
-    {
-        public Throwable() { }
-        public Throwable(string message) : base(message) { }
-        public IntPtr Handle => IntPtr.Zero;
-        public void Dispose() { }
-    }
-
-    public partial class Exception : Throwable
-    {
-        public Exception() { }
-        public Exception(string message) : base(message) { }
-    }
-
     public partial class RuntimeException : Exception { public RuntimeException(string message) : base(message) { } }
     public partial class IllegalStateException : RuntimeException { public IllegalStateException(string message) : base(message) { } }
     public partial class SecurityException : RuntimeException { public SecurityException(string message) : base(message) { } }
-
-    public partial class Class : Object { }
 
     public partial interface ICharSequence : Android.Runtime.IJavaObject
     {
