@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Syncfusion.SfListView.XForms;
 using Widgets.Common;
 using Widgets.CustomButton;
 using Widgets.Widgets;
