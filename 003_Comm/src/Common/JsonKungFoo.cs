@@ -140,10 +140,9 @@ namespace Comm.Common
             return JsonConvert.DeserializeObject<T>(json, JsonSettings);
         }
 
-        public static string SerializeRequest<T>(IPConnectorRequest request)
+        public static string SerializeRequest<T>(T request)
             where T : IPConnectorRequest
         {
-            // If request is not a T, the cast gives null and the output is the JSON text null.
             return JsonConvert.SerializeObject(request as T, Formatting.None, JsonSettings);
         }
 
@@ -164,7 +163,7 @@ namespace Comm.Common
             return JsonConvert.DeserializeObject<T>(json, JsonSettings);
         }
 
-        public static string SerializeResponse<T>(IPConnectorResponse response)
+        public static string SerializeResponse<T>(T response)
             where T : IPConnectorResponse
         {
             return JsonConvert.SerializeObject(response as T, Formatting.None, JsonSettings);

@@ -1,11 +1,8 @@
 using Comm.Common;
-using Comm.Common.Model;
-using Comm.IPConnector.Model;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using WebSocketSharp;
-using Comm.Abstraction;
 
 namespace Comm.IPConnector
 {

@@ -1,5 +1,3 @@
-using Comm.Utilities;
-
 namespace Comm.SIP
 {
     /// <summary>
