@@ -1,4 +1,5 @@
 using System;
+using Java.Interop;
 
 using Android.Runtime;
 

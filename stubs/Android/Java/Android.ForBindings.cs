@@ -1,0 +1,28 @@
+// Stand-in for the Android host (Mono.Android): the Android types the Java bindings (005, 006, 009)
+// name, declared partial here with only what the bindings need; their owners' folders hold the rest.
+// No Java VM runs here.
+using System;
+using Android.Runtime;
+
+namespace Android.Content {
+    public abstract partial class Context : Java.Lang.Object { }
+
+    public partial class Intent : Java.Lang.Object { }
+
+    public abstract partial class BroadcastReceiver : Java.Lang.Object {
+        public BroadcastReceiver () { }
+        protected BroadcastReceiver (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+        public abstract void OnReceive (Context context, Intent intent);
+    }
+}
+
+namespace Android.Net {
+    [Register ("android/net/Network", DoNotGenerateAcw = true)]
+    public partial class Network : Java.Lang.Object { }
+
+    [Register ("android/net/NetworkInfo", DoNotGenerateAcw = true)]
+    public partial class NetworkInfo : Java.Lang.Object { }
+
+    [Register ("android/net/ConnectivityManager", DoNotGenerateAcw = true)]
+    public partial class ConnectivityManager : Java.Lang.Object { }
+}
