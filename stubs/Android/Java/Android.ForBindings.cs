@@ -12,7 +12,6 @@ namespace Android.Content {
     public abstract partial class BroadcastReceiver : Java.Lang.Object {
         public BroadcastReceiver () { }
         protected BroadcastReceiver (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-        public abstract void OnReceive (Context context, Intent intent);
     }
 }
 
