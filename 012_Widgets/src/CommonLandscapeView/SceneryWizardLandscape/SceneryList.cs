@@ -292,7 +292,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
                                 case RowButton.SecondRightButton:
                                     var listOfSelectedDevice = scenery.Sflist.ToList();
                                     var addedForHome = Queries.GetFavouritesFor(realm, null)
-                                        .FirstOrDefault(f => f.UniqueId == scenery.Idsf.ToString() && f.ItemsCategoryInt == (int)ItemsCategory.SCENARIO) != null;
+                                        .FirstOrDefault(f => f.UniqueId == scenery.Idsf.ToString() && f.ItemsCategoryInt == (int)ItemsCategory.Scenario) != null;
                                     var physicActivators = Queries.GetSceneActivators(realm).ToList();
                                     var saiActivators = Queries.GetSaiSceneActivators(realm).ToList();
                                     var logicProgramActivators = Queries.GetLogicProgramsForSceneries(realm).ToList();
@@ -574,7 +574,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
             // A null response also counts as a failure here, but no error code is logged for it.
             if (res?.Error == 0)
             {
-                DataManager.DeleteFavourite(null, _sceneryToDelete.ToString(), ItemsCategory.SCENARIO);
+                DataManager.DeleteFavourite(null, _sceneryToDelete.ToString(), ItemsCategory.Scenario);
                 DeleteResult(scenery.TryGetLocalizedName(), true);
             }
             else

@@ -23,12 +23,12 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
         /// <value>The scenery categories allowed.</value>
         public static List<ItemsCategory> SceneryCategoriesAllowed { get; } = new List<ItemsCategory>
         {
-            ItemsCategory.Lights,
-            ItemsCategory.Shutters,
-            ItemsCategory.Climas,
-            ItemsCategory.Automations,
-            ItemsCategory.Audio,
-            ItemsCategory.Accesses,
+            ItemsCategory.AggregatoreLuci,
+            ItemsCategory.AggregatoreTapparelle,
+            ItemsCategory.AggregatoreClima,
+            ItemsCategory.AggregatorActuatorsVarious,
+            ItemsCategory.AggregatoriMultimedia,
+            ItemsCategory.AggregatoriAccess,
         };
 
         /// <summary>
@@ -38,22 +38,22 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
         private static Dictionary<ItemsCategory, (Func<Realm, IQueryable<SystemFunctionData>>, Expression<Func<SystemFunctionData, bool>>)> SceneryCategoriesData { get; } =
             new Dictionary<ItemsCategory, (Func<Realm, IQueryable<SystemFunctionData>>, Expression<Func<SystemFunctionData, bool>>)>
             {
-                { ItemsCategory.Lights, (r => r.GetLights(), null) },
-                { ItemsCategory.Shutters, (r => r.GetShutters(), null) },
-                { ItemsCategory.Climas, (r => r.GetClimas(), sf => sf.Sstype == "SS_Clima_Control" || sf.Sstype == "SS_Clima_Zone") },
+                { ItemsCategory.AggregatoreLuci, (r => r.GetLights(), null) },
+                { ItemsCategory.AggregatoreTapparelle, (r => r.GetShutters(), null) },
+                { ItemsCategory.AggregatoreClima, (r => r.GetClimas(), sf => sf.Sstype == "SS_Clima_Control" || sf.Sstype == "SS_Clima_Zone") },
                 {
                     // Automations keep everything except the weekly, periodic and astronomic
                     // timers and the technical alarm; a new automation subtype is included unless
                     // it is added here.
-                    ItemsCategory.Automations,
+                    ItemsCategory.AggregatorActuatorsVarious,
                     (r => r.GetAutomations(),
                     sf => sf.Sstype != "SS_Automation_TimerWeekly" &&
                           sf.Sstype != "SS_Automation_TimerPeriodic" &&
                           sf.Sstype != "SS_Automation_TimerAstronomic" &&
                           sf.Sstype != "SS_Automation_TechnicalAlarm")
                 },
-                { ItemsCategory.Audio, (r => r.GetAudio(), sf => sf.Sstype == "SS_Audio_Zone") },
-                { ItemsCategory.Accesses, (r => r.GetAccesses(), sf => sf.Sstype == "SS_Access_Gate" || sf.Sstype == "SS_Access_DoorWindow") },
+                { ItemsCategory.AggregatoriMultimedia, (r => r.GetAudio(), sf => sf.Sstype == "SS_Audio_Zone") },
+                { ItemsCategory.AggregatoriAccess, (r => r.GetAccesses(), sf => sf.Sstype == "SS_Access_Gate" || sf.Sstype == "SS_Access_DoorWindow") },
             };
 
         /// <summary>

@@ -126,12 +126,12 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
                 return;
             var groups = new (ItemsCategory, ObservableCollection<SystemFunctionDataViewModel>)[]
             {
-                (ItemsCategory.Lights, _model.SelectedLights),
-                (ItemsCategory.Shutters, _model.SelectedShutters),
-                (ItemsCategory.Climate, _model.SelectedClima),
-                (ItemsCategory.Actuators, _model.SelectedAttuatori),
-                (ItemsCategory.Multimedia, _model.SelectedMultimedia),
-                (ItemsCategory.Access, _model.SelectedAccess),
+                (ItemsCategory.AggregatoreLuci, _model.SelectedLights),
+                (ItemsCategory.AggregatoreTapparelle, _model.SelectedShutters),
+                (ItemsCategory.AggregatoreClima, _model.SelectedClima),
+                (ItemsCategory.AggregatorActuatorsVarious, _model.SelectedAttuatori),
+                (ItemsCategory.AggregatoriMultimedia, _model.SelectedMultimedia),
+                (ItemsCategory.AggregatoriAccess, _model.SelectedAccess),
             };
             foreach (var (category, selection) in groups)
             {

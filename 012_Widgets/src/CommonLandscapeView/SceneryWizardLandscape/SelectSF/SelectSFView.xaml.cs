@@ -219,14 +219,14 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.SelectSF
                 {
                     Suggestion1.FontSize = UIMeasure.MediumFontSize_Default;
 
-                    if (UIMeasure.DeviceType == DeviceType.Tablet_Landscape_S)
+                    if (UIMeasure.DeviceType == DeviceType.tablet4_3)
                     {
                         Container.Padding = new Thickness(0, 36, 0, 0);
                     }
                 }
                 else
                 {
-                    if (UIMeasure.DeviceType == DeviceType.Phone_Portrait)
+                    if (UIMeasure.DeviceType == DeviceType.mobile)
                     {
                         IconWidgetsGrid.PageIndicatorHeight = 0.1 * Height;
                         // This uses the top bar height as measured at the first allocation.
@@ -264,7 +264,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.SelectSF
 
         private void CheckFooterElementsSize()
         {
-            if (UIMeasure.DeviceType == DeviceType.Phone_Portrait)
+            if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 // Star widths 0/5/5/0 collapse the outer columns and split the footer evenly
                 // between columns 1 and 2.
@@ -275,7 +275,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.SelectSF
                 Suggestion1.Margin = new Thickness(5, 0, 0, 0);
                 SvgButtonQuestion.Margin = new Thickness(10, 0, 0, 0);
             }
-            else if (UIMeasure.DeviceType == DeviceType.Tablet_Landscape_S || UIMeasure.DeviceType == DeviceType.Tablet_Landscape_L)
+            else if (UIMeasure.DeviceType == DeviceType.tablet4_3 || UIMeasure.DeviceType == DeviceType.tablet16_9)
             {
                 slTellMeWhatToDo.HorizontalOptions = LayoutOptions.Start;
                 // The tablet star weights 0.08 + 0.32 + 0.43 + 0.17 add up to 1.

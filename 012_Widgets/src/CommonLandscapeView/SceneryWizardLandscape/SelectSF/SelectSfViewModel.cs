@@ -73,7 +73,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.SelectSF
             base.SetSize(width, height);
             // Side and bottom margins are 5% of the height, for example 30 for a height of 600.
             double thickness = 0.05 * height;
-            if (UIMeasure.DeviceType != DeviceType.SmartPhone)
+            if (UIMeasure.DeviceType != DeviceType.mobile)
             {
                 ContainerElementListMargin = new GridLength(7, GridUnitType.Star);
                 ContainerElementListContent = new GridLength(100, GridUnitType.Star);
@@ -85,14 +85,14 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.SelectSF
 
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.SmartPhone:
+                case DeviceType.mobile:
                     Margin = new Thickness(thickness, additionalThickness * 17, thickness, thickness);
                     break;
-                case DeviceType.Tablet10:
-                case DeviceType.Tablet12:
+                case DeviceType.tablet4_3:
+                case DeviceType.tablet16_9:
                     Margin = new Thickness(thickness, additionalThickness * 17, thickness, thickness);
                     break;
-                case DeviceType.Teriii:
+                case DeviceType.mts4:
                     Margin = new Thickness(thickness);
                     break;
                 // Other device types use 6.7% of the view height as the top margin, about 40 for a

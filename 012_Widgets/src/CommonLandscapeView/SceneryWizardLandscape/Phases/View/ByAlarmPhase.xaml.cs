@@ -64,7 +64,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
 
         private void InitViewModel()
         {
-            if (UIMeasure.DeviceType == DeviceType.GenericIos)
+            if (UIMeasure.DeviceType == DeviceType.mts4)
             {
                 _viewModel.TitleSize = (int)LargeFontSize_Default;
             }
@@ -393,7 +393,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                 _viewModel.SetSize(width, height);
                 switch (UIMeasure.DeviceType)
                 {
-                    case DeviceType.GenericIos:
+                    case DeviceType.mts4:
                         var margin = width * 0.15;
                         EventsListResult.Margin = new Thickness(margin, 0, margin, 0);
                         AreasListResult.Margin = new Thickness(margin, 0, margin, 0);
@@ -403,7 +403,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                         AreasListResult.WidthMaxCell = width - width * 0.166 * 2;
                         break;
 
-                    case DeviceType.Tablet10:
+                    case DeviceType.mobile:
                         // The stack fills the whole layout here, replacing the idiom bounds set in
                         // XAML.
                         AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1f, 1f));
@@ -430,8 +430,8 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
 
                         break;
 
-                    case DeviceType.Mobile:
-                    case DeviceType.Tablet7:
+                    case DeviceType.mts7:
+                    case DeviceType.mts10:
                         AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1f, 1f));
                         MtsTitleLabel.FontSize = 28;
                         MtsTitleLabel.Margin = new Thickness(HorizontalMarginGrid, 30, HorizontalMarginGrid, 0);

@@ -98,7 +98,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
 
             _viewModel.SuggestionText = _useAlternativeSuggestion ? Colors.HtmlWhiteFont(AppResources.FifthPhaseSceneryString1) + Colors.HtmlYellowFont(AppResources.FifthPhaseSceneryString2) + Colors.HtmlWhiteFont(AppResources.FifthPhaseSceneryString3) + Colors.HtmlBlueFont(AppResources.FifthPhaseSceneryString4) + Colors.HtmlWhiteFont(AppResources.FifthPhaseSceneryString5) : Colors.HtmlWhiteFont(AppResources.FifthPhaseBaseSceneryTitle_1) + Colors.HtmlBlueFont(AppResources.FifthPhaseBaseSceneryTitle_2) + Colors.HtmlWhiteFont(AppResources.FifthPhaseBaseSceneryTitle_3);
 
-            if (UIMeasure.DeviceType == DeviceType.Phone)
+            if (UIMeasure.DeviceType == DeviceType.mts4)
             {
                 _viewModel.TitleSize = (int)UIMeasure.LargeFontSize_Default;
             }
@@ -206,7 +206,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
 
                 switch (UIMeasure.DeviceType)
                 {
-                    case DeviceType.Phone:
+                    case DeviceType.mts4:
 
                         // Phone: the list margin is 15% of the width on each side, while the cell
                         // cap leaves 16.6% per side. For example, a width of 400 gives margins of
@@ -216,7 +216,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                         ListResult.Margin = new Thickness(marginDouble, 0, marginDouble, 0);
                         ListResult.WidthMaxCell = width - (width * 0.166 * 2);
                         break;
-                    case DeviceType.Tablet:
+                    case DeviceType.mobile:
                         AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1, 1));
                         MtsTitleLabel.Margin = new Thickness(UIMeasure.HorizontalMarginGrid, _viewModel.Margin.Top * 0.96, UIMeasure.HorizontalMarginGrid, 0);
                         Suggestion1.Margin = new Thickness(UIMeasure.HorizontalMarginGrid, _viewModel.Margin.Top * 0.68, UIMeasure.HorizontalMarginGrid, 0);
@@ -229,8 +229,8 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                         ListResult.ListRowHeight = 59;
                         ListResult.FullDimension = false;
                         break;
-                    case DeviceType.TabletHorizMini:
-                    case DeviceType.TabletHorizFull:
+                    case DeviceType.mts7:
+                    case DeviceType.mts10:
                         AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1, 1));
                         MtsTitleLabel.FontSize = 28;
                         MtsTitleLabel.Margin = new Thickness(UIMeasure.HorizontalMarginGrid, 30, UIMeasure.HorizontalMarginGrid, 0);

@@ -70,8 +70,8 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
             _maxColumn = 3;
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.PhoneLandscape:
-                case DeviceType.TabletLandscape:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     _lightAggregator.PaddingMultiplier = 0.001;
                     _shutterAggregator.PaddingMultiplier = 0.001;
                     _climaAggregator.PaddingMultiplier = 0.001;
@@ -92,9 +92,9 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                         _maxColumn++;
                     }
                     break;
-                case DeviceType.PhonePortrait:
-                case DeviceType.TabletPortrait:
-                case DeviceType.DesktopLandscape:
+                case DeviceType.mobile:
+                case DeviceType.tablet4_3:
+                case DeviceType.tablet16_9:
                     // Portrait and desktop-landscape screens get two extra star columns (5 in
                     // total).
                     for (int i = 0; i < 2; i++)
@@ -103,7 +103,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                         _maxColumn++;
                     }
                     break;
-                case DeviceType.DesktopPortrait:
+                case DeviceType.mts4:
                     // Desktop portrait keeps the three XAML columns and uses two fixed-height
                     // rows, each one dynamic cell high. CreateAggregators wraps to the second row
                     // after the third group.
@@ -137,7 +137,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                 // adjacent columns with no gaps.
                 if (aggregator.ItemsCount == 0)
                     continue;
-                if (UIMeasure.DeviceType == DeviceType.DesktopPortrait)
+                if (UIMeasure.DeviceType == DeviceType.mts4)
                 {
                     // Desktop portrait example with _maxColumn 3: the fourth valid group arrives
                     // with index 3, so posRow becomes 3 / 3 = 1 and index restarts at 0.
@@ -186,7 +186,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
         {
             switch (aggr.Category)
             {
-                case ItemsCategory.Lights:
+                case ItemsCategory.AggregatoreLuci:
                     Model.Lights = new AggregatorViewModel(aggr, isTransparent: true)
                     {
                         State = IconWidgetState.NotActive,
@@ -203,7 +203,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                     // still uses the cell that was computed for this group.
                     MainThread.BeginInvokeOnMainThread(() => { Container.Children.Add(_lightAggregator, index, posRow); });
                     break;
-                case ItemsCategory.Shutters:
+                case ItemsCategory.AggregatoreTapparelle:
                     Model.Shutters = new AggregatorViewModel(aggr, isTransparent: true)
                     {
                         State = IconWidgetState.NotActive,
@@ -218,7 +218,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                     SetState(Model.Shutters, ParentModel.SelectedShutters);
                     MainThread.BeginInvokeOnMainThread(() => { Container.Children.Add(_shutterAggregator, index, posRow); });
                     break;
-                case ItemsCategory.Climate:
+                case ItemsCategory.AggregatoreClima:
                     Model.Clima = new AggregatorViewModel(aggr, isTransparent: true)
                     {
                         State = IconWidgetState.NotActive,
@@ -233,7 +233,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                     SetState(Model.Clima, ParentModel.SelectedClima);
                     MainThread.BeginInvokeOnMainThread(() => { Container.Children.Add(_climaAggregator, index, posRow); });
                     break;
-                case ItemsCategory.Actuators:
+                case ItemsCategory.AggregatorActuatorsVarious:
                     Model.Attuatori = new AggregatorViewModel(aggr, isTransparent: true)
                     {
                         State = IconWidgetState.NotActive,
@@ -248,7 +248,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                     SetState(Model.Attuatori, ParentModel.SelectedAttuatori);
                     MainThread.BeginInvokeOnMainThread(() => { Container.Children.Add(_attuatoriAggregator, index, posRow); });
                     break;
-                case ItemsCategory.Multimedia:
+                case ItemsCategory.AggregatoriMultimedia:
                     Model.Multimedia = new AggregatorViewModel(aggr, isTransparent: true)
                     {
                         State = IconWidgetState.NotActive,
@@ -263,7 +263,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                     SetState(Model.Multimedia, ParentModel.SelectedMultimedia);
                     MainThread.BeginInvokeOnMainThread(() => { Container.Children.Add(_multimediaAggregator, index, posRow); });
                     break;
-                case ItemsCategory.Access:
+                case ItemsCategory.AggregatoriAccess:
                     Model.Access = new AggregatorViewModel(aggr, isTransparent: true)
                     {
                         State = IconWidgetState.NotActive,
@@ -313,34 +313,34 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                     // Items carry their own category, which is not the group's category. Several
                     // item categories can map to one group; actuators with power consumption join
                     // the actuators group, and staircase items join access.
-                    case ItemsCategory.LightsAggregatorsCategory:
+                    case ItemsCategory.Luci:
                         sf = ParentModel.SelectedLights;
                         model = Model.Lights;
                         viewCustom = _lightAggregator;
                         break;
-                    case ItemsCategory.ShuttersAggregatorsCategory:
+                    case ItemsCategory.Tapparelle:
                         sf = ParentModel.SelectedShutters;
                         model = Model.Shutters;
                         viewCustom = _shutterAggregator;
                         break;
-                    case ItemsCategory.ClimateAggregatorCategory:
+                    case ItemsCategory.ClimaControl:
                         sf = ParentModel.SelectedClima;
                         model = Model.Clima;
                         viewCustom = _climaAggregator;
                         break;
-                    case ItemsCategory.ActuatorsAggregatorsCategory:
-                    case ItemsCategory.ActuatorWithPowerConsumptionAggregatorsCategory:
+                    case ItemsCategory.Automation:
+                    case ItemsCategory.ActuatorsVG2F:
                         sf = ParentModel.SelectedAttuatori;
                         model = Model.Attuatori;
                         viewCustom = _attuatoriAggregator;
                         break;
-                    case ItemsCategory.MultimediaAggregatorsCategory:
+                    case ItemsCategory.Multimedia:
                         sf = ParentModel.SelectedMultimedia;
                         model = Model.Multimedia;
                         viewCustom = _multimediaAggregator;
                         break;
-                    case ItemsCategory.AccessAggregatorsSFCategory:
-                    case ItemsCategory.StairCaseAggregatorsSFCategory:
+                    case ItemsCategory.AccessDoor:
+                    case ItemsCategory.AccessGate:
                         sf = ParentModel.SelectedAccess;
                         model = Model.Access;
                         viewCustom = _accessAggregator;
@@ -395,7 +395,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                     Model.SetSize(width, height);
                     switch (UIMeasure.DeviceType)
                     {
-                        case DeviceType.PhonePortrait:
+                        case DeviceType.mobile:
                             AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1, 1));
                             MtsTitleLabel.Margin = new Thickness(UIMeasure.HorizontalMarginGrid, Model.Margin.Top * 0.96, UIMeasure.HorizontalMarginGrid, 0);
                             SuggestionLabel.Margin = new Thickness(UIMeasure.HorizontalMarginGrid, Model.Margin.Top * 0.68, UIMeasure.HorizontalMarginGrid, 0);
@@ -408,8 +408,8 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                             Container.Margin = containerMargin;
                             break;
 
-                        case DeviceType.PhoneLandscape:
-                        case DeviceType.TabletLandscape:
+                        case DeviceType.mts7:
+                        case DeviceType.mts10:
                             AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1.0, 1.0));
                             MtsTitleLabel.FontSize = 25;
                             MtsTitleLabel.Margin = new Thickness(UIMeasure.HorizontalMarginGrid, 32, UIMeasure.HorizontalMarginGrid, 0);

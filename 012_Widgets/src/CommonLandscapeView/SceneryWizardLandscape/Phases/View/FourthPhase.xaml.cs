@@ -91,7 +91,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                 _pageTap.Tapped += PageTap_Tapped;
                 MainLayout.GestureRecognizers.Add(_pageTap);
             }
-            if (UIMeasure.DeviceType == DeviceType.Mts)
+            if (UIMeasure.DeviceType == DeviceType.mts4)
             {
                 _viewModel.TitleSize = (int)UIMeasure.LargeFontSize_Default;
                 Grid.Padding = 0;
@@ -220,7 +220,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                 DropZone.FontSize = _viewModel.TitleSize;
                 SetTitle();
                 SetText();
-                if (UIMeasure.DeviceType == DeviceType.Phone)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1, 1));
                     MtsTitleLabel.Margin = new Thickness(UIMeasure.HorizontalMarginGrid, _viewModel.Margin.Top * 0.96, UIMeasure.HorizontalMarginGrid, 0);
@@ -231,7 +231,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                     AbsoluteLayout.SetLayoutBounds(DropZone, new Rectangle(0.5, -0.16, 1, 0.135));
                     AbsoluteLayout.SetLayoutFlags(DropZone, AbsoluteLayoutFlags.All);
                 }
-                else if (UIMeasure.DeviceType == DeviceType.Tablet || UIMeasure.DeviceType == DeviceType.Web)
+                else if (UIMeasure.DeviceType == DeviceType.mts7 || UIMeasure.DeviceType == DeviceType.mts10)
                 {
                     AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1, 1));
                     MtsTitleLabel.FontSize = 28;

@@ -58,7 +58,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
             BindingContext = _viewModel;
 
             // Exact MST match only; MST_L and MST_P keep the view model's default title size.
-            if(Constants.UIMeasure.DeviceType == DeviceType.MST)
+            if(Constants.UIMeasure.DeviceType == DeviceType.mts4)
             {
                 _viewModel.TitleSize = (int)Constants.UIMeasure.LargeFontSize_Default;
             }
@@ -135,14 +135,14 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                 _viewModel.TitleText = Constants.Colors.HtmlYellowFont("3") + Constants.Colors.HtmlWhiteFont(_viewModel?.LocalizedStrings["ThirdPhaseScenery_1"]) + Constants.Colors.HtmlWhiteFont(_numberOfPages.ToString()) + Constants.Colors.HtmlWhiteFont(_viewModel?.LocalizedStrings["ThirdPhaseScenery_2"]);
                 _entry.Margin = new Thickness(0, _viewModel.TopMargin, 0, 0);
 
-                if (Constants.UIMeasure.DeviceType == DeviceType.TABLET)
+                if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     // On these devices the container fills the whole layout instead of the
                     // idiom-based bounds from the XAML.
                     AbsoluteLayout.SetLayoutBounds(StackContainer,new Rectangle(0.5, 0.5, 1, 1));
                     MtsTitleLabel.Margin = new Thickness(0, _viewModel.Margin.Top * 0.96, 0, 0);
                 }
-                else if(Constants.UIMeasure.DeviceType == DeviceType.MST_L || Constants.UIMeasure.DeviceType == DeviceType.MST_P)
+                else if(Constants.UIMeasure.DeviceType == DeviceType.mts7 || Constants.UIMeasure.DeviceType == DeviceType.mts10)
                 {
                     AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1, 1));
                     MtsTitleLabel.FontSize = 28;

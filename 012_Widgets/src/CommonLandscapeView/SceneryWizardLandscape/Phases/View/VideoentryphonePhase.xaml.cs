@@ -56,7 +56,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
 
         private void InitViewModel()
         {
-            if (Constants.UIMeasure.DeviceType == DeviceType.Phone)
+            if (Constants.UIMeasure.DeviceType == DeviceType.mts4)
             {
                 _phaseViewModel.TitleSize = (int)Constants.UIMeasure.LargeFontSize_Default;
             }
@@ -231,7 +231,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                 double relativeWidthCarousel;
                 switch (Constants.UIMeasure.DeviceType)
                 {
-                    case DeviceType.Tablet:
+                    case DeviceType.mobile:
                         AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1, 1));
                         MtsTitleLabel.Margin = new Thickness(Constants.UIMeasure.HorizontalMarginGrid,
                             _phaseViewModel.Margin.Top * 0.96,
@@ -251,14 +251,14 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                         ListResult.ListRowHeight = 59;
                         ListResult.FullDimension = false;
                         break;
-                    case DeviceType.Watch:
-                    case DeviceType.Virtual:
+                    case DeviceType.mts7:
+                    case DeviceType.mts10:
                         AbsoluteLayout.SetLayoutBounds(StackContainer, new Rectangle(0.5, 0.5, 1, 1));
                         MtsTitleLabel.FontSize = 28;
                         MtsTitleLabel.Margin = new Thickness(Constants.UIMeasure.HorizontalMarginGrid, 30, Constants.UIMeasure.HorizontalMarginGrid, 0);
                         ListResult.FullDimension = true;
                         break;
-                    case DeviceType.Phone:
+                    case DeviceType.mts4:
                         relativeWidthCarousel = width * 0.15;
                         ListResult.Margin = new Thickness(relativeWidthCarousel, 0, relativeWidthCarousel, 0);
                         // Cell width leaves 16.6% of the width on each side, slightly more than
@@ -271,8 +271,8 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
                         }
 
                         break;
-                    case DeviceType.AndroidTablet:
-                    case DeviceType.IosTablet:
+                    case DeviceType.tablet4_3:
+                    case DeviceType.tablet16_9:
                         Suggestion1Ios.Margin = new Thickness(Constants.UIMeasure.HorizontalMarginGrid, 
                            _phaseViewModel.Margin.Top, 
                             Constants.UIMeasure.HorizontalMarginGrid, 0);

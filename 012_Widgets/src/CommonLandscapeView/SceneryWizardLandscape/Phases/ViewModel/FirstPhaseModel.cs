@@ -91,7 +91,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.ViewModel
             base.SetSize(width, height);
             // The cast truncates: a width of 1000 gives 200, or 500 on Teriii, and a width of 1001
             // still gives 200.
-            MarginAggregators = UIMeasure.DeviceType != DeviceType.Teriii
+            MarginAggregators = UIMeasure.DeviceType != DeviceType.mts4
                 ? (int) (0.2 * width)
                 : (int) (0.5 * width);
 
@@ -100,12 +100,12 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.ViewModel
 
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.Teriii:
+                case DeviceType.mts4:
                     Margin = new Thickness(thickness);
                     break;
-                case DeviceType.SmartPhone:
-                case DeviceType.Tablet10:
-                case DeviceType.Tablet12:
+                case DeviceType.mobile:
+                case DeviceType.tablet4_3:
+                case DeviceType.tablet16_9:
                     // The top margin follows the device height rather than the view: 0.002084 × 17
                     // of it, about 68 for a device height of 1920.
                     var additionalThickness = UIMeasure.DeviceHeight * 0.002084;

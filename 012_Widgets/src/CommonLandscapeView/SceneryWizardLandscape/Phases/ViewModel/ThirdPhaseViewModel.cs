@@ -57,7 +57,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.ViewModel
             EntryHeight = (0.07) * height;
             // Tablets get no top margin. Other devices get 15% of the height, so a height of 800
             // gives 120.
-            TopMargin = (UIMeasure.DeviceType == DeviceType.Tablet ? 0 : 0.15) * height;
+            TopMargin = (UIMeasure.DeviceType == DeviceType.mobile ? 0 : 0.15) * height;
         }
     }
 }
