@@ -19,6 +19,7 @@ using ByMeLib.DataModel;
 using Comm.Model;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Database;
+using DeviceType = ByMeLib.DeviceType;
 
 namespace Drataza.Android
 {

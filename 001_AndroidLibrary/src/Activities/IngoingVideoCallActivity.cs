@@ -39,6 +39,7 @@ using AndroidX.Core.Text;
 using AndroidX.GridLayout.Widget;
 using Color = Android.Graphics.Color;
 using GridLayout = AndroidX.GridLayout.Widget.GridLayout;
+using ImageButton = Android.Widget.ImageButton;
 using Space = Android.Widget.Space;
 using View = Android.Views.View;
 using Realms;

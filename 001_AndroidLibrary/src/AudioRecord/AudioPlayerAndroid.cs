@@ -18,6 +18,7 @@ using Widgets;
 using Widgets.CommonLandscapeView.VideoentryphoneOptions.Utils;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.AudioRecord.AudioPlayerAndroid))]
 namespace AndroidLibrary.AudioRecord
 {
     /// <summary>

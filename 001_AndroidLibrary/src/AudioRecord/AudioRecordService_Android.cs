@@ -12,6 +12,7 @@ using Object = Java.Lang.Object;
 using Path = System.IO.Path;
 using Thread = Java.Lang.Thread;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.AudioRecord.AudioRecordService_Android))]
 namespace AndroidLibrary.AudioRecord
 {
     public class AudioRecordService_Android : IPlatformAudioRecordService

@@ -23,6 +23,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Platform.Android;
 using Object = Java.Lang.Object;
+using Entry = Xamarin.Forms.Entry;
+using VisualElement = Xamarin.Forms.VisualElement;
 
 namespace AndroidLibrary.CustomRenderer
 {

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.DependencyServices.CustomListDependencyService))]
 namespace AndroidLibrary.DependencyServices
 {
     using Android.App;

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.DependencyServices.DratazaViewCreator))]
 namespace AndroidLibrary.DependencyServices
 {
     using Android.Content;

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.DependencyServices.LoadStreamFromLocalFile))]
 namespace AndroidLibrary.DependencyServices
 {
     using ByMeLib.Interfaces;

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.DependencyServices.RuntimeDependencyService))]
 namespace AndroidLibrary.DependencyServices
 {
     using Android.Runtime;

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.DependencyServices.SettingsDependencyService))]
 namespace AndroidLibrary.DependencyServices
 {
     using Android.Provider;

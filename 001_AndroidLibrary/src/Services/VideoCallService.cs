@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using Android.App;
-using Android.App.Job;
+using Activity = Android.App.Activity;
 using Android.Content;
 using Android.OS;
 using AndroidLibrary.Activities;

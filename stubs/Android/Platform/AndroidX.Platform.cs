@@ -169,5 +169,8 @@ namespace Xamarin.Essentials
         private static Activity _currentActivity;
         public static Activity CurrentActivity { get => _currentActivity; set => _currentActivity = value; }
         public static Context AppContext => Android.App.Application.Context;
+
+        public static void Init(Activity activity, Android.OS.Bundle bundle) => CurrentActivity = activity;
+        public static void Init(Android.App.Application application) { }
     }
 }

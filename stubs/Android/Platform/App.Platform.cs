@@ -66,6 +66,12 @@ namespace Android.App
             return view as T;
         }
 
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
+        protected virtual void OnResume() { }
+        protected virtual void OnPause() { }
+        protected virtual void OnStop() { }
+        protected virtual void OnDestroy() { }
         protected virtual void OnNewIntent(Intent intent) { }
     }
 
@@ -221,5 +227,20 @@ namespace Android.App
             var due = TimeSpan.FromMilliseconds(Math.Max(0, triggerAtMillis - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()));
             System.Threading.Tasks.Task.Delay(due).ContinueWith(_ => operation?.Send());
         }
+    }
+}
+
+namespace Android.App
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed partial class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public string Theme { get; set; }
+        public string TaskAffinity { get; set; }
+        public bool ExcludeFromRecents { get; set; }
+        public bool NoHistory { get; set; }
+        public Android.Content.PM.LaunchMode LaunchMode { get; set; }
+        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
     }
 }

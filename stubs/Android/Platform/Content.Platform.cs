@@ -82,7 +82,7 @@ namespace Android.Content.Res
     public partial class Resources : Java.Lang.Object
     {
         internal static readonly Resources Instance = new Resources();
-        private static readonly Dictionary<int, object> Values = new Dictionary<int, object>();
+        private static readonly Dictionary<int, List<(int MinWidthDp, object Value)>> Values = new Dictionary<int, List<(int, object)>>();
         private static readonly Dictionary<string, int> Identifiers = new Dictionary<string, int>
         {
             ["android:dimen/navigation_bar_height"] = 0x01050001,
@@ -97,8 +97,33 @@ namespace Android.Content.Res
             get { var m = new Android.Util.DisplayMetrics(); new Android.Views.Display().GetMetrics(m); return m; }
         }
 
-        /// <summary>Values an app's generated resources put in (bools, strings) by id.</summary>
-        public static void Define(int id, object value) { lock (Values) Values[id] = value; }
+        /// <summary>
+        /// Values an app's resources put in (bools, strings) by id; one given for a smallest width
+        /// (values-swNNNdp) wins on screens at least that wide.
+        /// </summary>
+        public static void Define(int id, object value, int smallestWidthDp = 0)
+        {
+            lock (Values)
+            {
+                if (!Values.TryGetValue(id, out var list)) Values[id] = list = new List<(int, object)>();
+                list.RemoveAll(v => v.MinWidthDp == smallestWidthDp);
+                list.Add((smallestWidthDp, value));
+            }
+        }
+
+        private static object Lookup(int id)
+        {
+            var s = Android.Views.Display.Screen;
+            var smallest = System.Math.Min(s.Width, s.Height) * 160 / s.Dpi;
+            lock (Values)
+            {
+                if (!Values.TryGetValue(id, out var list)) throw new NotFoundException(id);
+                var best = list.FindAll(v => v.MinWidthDp <= smallest);
+                if (best.Count == 0) throw new NotFoundException(id);
+                best.Sort((a, b) => b.MinWidthDp.CompareTo(a.MinWidthDp));
+                return best[0].Value;
+            }
+        }
 
         public int GetIdentifier(string name, string defType, string defPackage)
             => Identifiers.TryGetValue($"{defPackage}:{defType}/{name}", out var id) ? id : 0;
@@ -110,8 +135,8 @@ namespace Android.Content.Res
             return Android.Views.Display.NavigationBarHeight(s.Dpi);
         }
 
-        public bool GetBoolean(int id) { lock (Values) return Values.TryGetValue(id, out var v) ? (bool)v : throw new NotFoundException(id); }
-        public string GetString(int id) { lock (Values) return Values.TryGetValue(id, out var v) ? (string)v : throw new NotFoundException(id); }
+        public bool GetBoolean(int id) => (bool)Lookup(id);
+        public string GetString(int id) => (string)Lookup(id);
 
         public partial class NotFoundException : Android.Util.AndroidException
         {

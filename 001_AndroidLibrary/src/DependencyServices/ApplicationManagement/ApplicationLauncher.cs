@@ -7,7 +7,6 @@ using Android.Content.PM;
 using Android.OS;
 using AndroidLibrary.DependencyServices.ApplicationManagement;
 using ByMeLib;
-using ByMeLib.DataModel.NtpServer;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Interfaces;
 using Comm.Common;
@@ -22,6 +21,7 @@ using Runtime = Java.Lang.Runtime;
 using BufferedReader = Java.IO.BufferedReader;
 using RequestNtpIpAddress = ByMeLib.DataModel.NtpServer.NtpServerSetResponse;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.DependencyServices.ApplicationManagement.ApplicationLauncher))]
 namespace AndroidLibrary.DependencyServices.ApplicationManagement
 {
     /// <summary>
@@ -496,12 +496,12 @@ namespace AndroidLibrary.DependencyServices.ApplicationManagement
 
                 if (Android.Provider.Settings.Global.GetString(contentResolver, "ntp_server") != ipAddress)
                 {
-                    setIpRes = RequestNtpIpAddress.NotSaved;
+                    setIpRes = RequestNtpIpAddress.Fail;
                 }
             }
             else
             {
-                setIpRes = RequestNtpIpAddress.TheSameOldAddress;
+                setIpRes = RequestNtpIpAddress.AlreadySet;
             }
 
             //Restart auto time

@@ -32,6 +32,7 @@ using Exception = System.Exception;
 using Application = Android.App.Application;
 using System.Threading.Tasks;
 
+[assembly: Xamarin.Forms.Dependency(typeof(MobileByMe.Droid.DeviceInfo))]
 namespace MobileByMe.Droid
 {
     /// <summary>

@@ -32,7 +32,7 @@ namespace MobileByMe.Droid
             if (callState == PhoneCallState.IncomingCallStrated || callState == PhoneCallState.OutgoingCallStarted)
             {
                 DratazaEngine.Instance.TerminateAllCalls();
-                Comm.Log.LogBroker.Instance.TraceDebug("PHONECALL: terminate all calls");
+                global::Comm.Log.LogBroker.Instance.TraceDebug("PHONECALL: terminate all calls");
             }
         }
 

@@ -22,7 +22,7 @@ namespace MobileByMe.Droid
                 _mainActivity.OnBackPressed();
             } else
             {
-                Comm.Log.LogBroker.Instance.TraceWarning("MainActivity is NULL");
+                global::Comm.Log.LogBroker.Instance.TraceWarning("MainActivity is NULL");
             }
         }
 
@@ -37,7 +37,7 @@ namespace MobileByMe.Droid
 
         public void ForceMainActivityToFront()
         {
-            var intent = new Intent(Android.App.Application.Context, typeof(MainActivity));
+            var intent = new Intent(global::Android.App.Application.Context, typeof(MainActivity));
             // ReorderToFront moves an existing MainActivity to the top of the task instead of
             // creating a second one.
             intent.SetFlags(ActivityFlags.ReorderToFront);

@@ -1,6 +1,7 @@
 using ByMeLib.Interfaces;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(MobileByMe.Droid.DependencyServices.PhoneCallDependencyService))]
 namespace MobileByMe.Droid.DependencyServices
 {
     public class PhoneCallDependencyService : IPhoneCallManager
@@ -9,13 +10,13 @@ namespace MobileByMe.Droid.DependencyServices
         {
             // Only Offhook counts as in a call; a ringing phone returns false, as does a missing
             // telephony service.
-            var phoneManager = Android.App.Application.Context.GetSystemService(Android.Content.Context.TelephonyService) as Android.Telephony.TelephonyManager;
+            var phoneManager = global::Android.App.Application.Context.GetSystemService(global::Android.Content.Context.TelephonyService) as global::Android.Telephony.TelephonyManager;
             if (phoneManager == null)
             {
                 return false;
             }
 
-            return phoneManager.CallState == Android.Telephony.CallState.Offhook;
+            return phoneManager.CallState == global::Android.Telephony.CallState.Offhook;
         }
     }
 }

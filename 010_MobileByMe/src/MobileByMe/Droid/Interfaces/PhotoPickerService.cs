@@ -25,6 +25,7 @@ using Widgets.Common;
 using Path = System.IO.Path;
 using ExifInterface = AndroidX.ExifInterface.Media.ExifInterface;
 
+[assembly: Xamarin.Forms.Dependency(typeof(MobileByMe.Droid.Interfaces.PhotoPickerService))]
 namespace MobileByMe.Droid.Interfaces
 {
     public class PhotoPickerService : IPhotoPickerService

@@ -13,7 +13,7 @@ namespace MobileByMe.Droid.PushNotification
         public override void OnTokenRefresh()
         {
             string refreshedToken = FirebaseInstanceId.Instance.Token;
-            Android.Util.Log.Debug(Tag, $"Refreshed token: {refreshedToken}");
+            global::Android.Util.Log.Debug(Tag, $"Refreshed token: {refreshedToken}");
         }
     }
 }

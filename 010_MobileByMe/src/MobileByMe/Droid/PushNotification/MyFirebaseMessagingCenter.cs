@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+[assembly: Xamarin.Forms.Dependency(typeof(MobileByMe.Droid.PushNotification.PushNotification))]
 namespace MobileByMe.Droid.PushNotification
 {
     #region firebase_configuration
@@ -175,7 +176,7 @@ namespace MobileByMe.Droid.PushNotification
 					currLanguage = Languages.DefaultCulture;
 				}
 
-                Android.Util.Log.Debug(Tag, "Language " + currLanguage.TwoLetterISOLanguageName + " set");
+                global::Android.Util.Log.Debug(Tag, "Language " + currLanguage.TwoLetterISOLanguageName + " set");
 				deviceInfo.SetLanguage(currLanguage);
 			}
 		}

@@ -1,0 +1,59 @@
+using System;
+using AndroidLibrary.AudioRecord;
+using ByMeLib;
+using ByMeLib.Database;
+using ByMeLib.ExtensionsAndUtils;
+using ByMeLib.Interfaces;
+using Comm.Log;
+
+namespace AndroidLibrary
+{
+    /// <summary>
+    /// Rings for an incoming intercom call with the ringtone the user chose for the caller's kind
+    /// (plate, switchboard, intercom, outdoor), until TryStop or the setting's timeout.
+    /// </summary>
+    public class RingtonePlayer : IRingtonePlayer
+    {
+        private static readonly Lazy<RingtonePlayer> LazyInstance = new Lazy<RingtonePlayer>(() => new RingtonePlayer());
+        public static RingtonePlayer Instance => LazyInstance.Value;
+
+        private readonly AudioPlayerAndroid _player = new AudioPlayerAndroid();
+
+        public bool IsRinging { get; private set; }
+
+        /// <summary>
+        /// A caller with no ringtone setting does not ring. ignoreTimeout rings until TryStop.
+        /// </summary>
+        public void TryRing(string sipId = "", bool ignoreTimeout = false, bool isPushNotification = false)
+        {
+            var realm = ByMeRealmProvider.GetRealm();
+            try
+            {
+                var settings = SipUtils.GetRingtoneBySipId(realm, sipId);
+                if (settings == null || string.IsNullOrEmpty(settings.CallRingtonesPath))
+                {
+                    LogBroker.Instance.TraceDebug($"RINGTONE: no ringtone for {sipId}");
+                    return;
+                }
+
+                LogBroker.Instance.TraceDebug($"RINGTONE: ring {settings.CallRingtonesPath} for {sipId}, push = {isPushNotification}");
+                _player.PlayRingtones(settings.CallRingtonesPath, ignoreTimeout ? 0 : settings.TimeoutSec, true);
+                IsRinging = true;
+            }
+            catch (Exception ex)
+            {
+                ex.TraceException(true);
+            }
+            finally
+            {
+                realm.TryDispose();
+            }
+        }
+
+        public void TryStop()
+        {
+            _player.StopRingtones();
+            IsRinging = false;
+        }
+    }
+}
