@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using ByMeLib.Database;
+using ByMeLib.DataModel;
+using ByMeLib.ExtensionsAndUtils;
+using Widgets.IconWidget.ViewModels;
+using Widgets.ViewModels;
+
+namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
+{
+    /// <summary>
+    /// The rooms a Hue lighting application can be placed in (the root, id 0, is not one), and the
+    /// room chosen.
+    /// </summary>
+    public class PlacePhilipsHueViewModel : BaseViewModel
+    {
+        private string _titleText;
+        private List<AmbientViewModel> _ambients;
+        private List<IconWidgetViewModel> _noSfIconList;
+
+        public PlacePhilipsHueViewModel()
+        {
+            var realm = ByMeRealmProvider.GetRealm();
+            // The view models are built while the realm is open.
+            Ambients = Queries.GetAmbients(realm)
+                .ToList()
+                .Where(a => a.IdAmbient > 0)
+                .Select(a => new AmbientViewModel(a, false))
+                .ToList();
+            realm.TryDispose();
+        }
+
+        public string TitleText
+        {
+            get => _titleText;
+            set => SetProperty(ref _titleText, value);
+        }
+
+        public List<AmbientViewModel> Ambients
+        {
+            get => _ambients;
+            set => SetProperty(ref _ambients, value);
+        }
+
+        public List<IconWidgetViewModel> NoSFIconList
+        {
+            get => _noSfIconList;
+            set => SetProperty(ref _noSfIconList, value);
+        }
+
+        public AmbientDataModel SelectedAmbient { get; set; }
+    }
+}
