@@ -4,9 +4,7 @@ using Android.Bluetooth.LE;
 using System;
 using Java.Lang;
 using Com.Melsarel.Provisioning;
-using Android.Net.Wifi;
 using Android.Media;
-using Android.Nfc.Tech;
 using Com.Melsarel.Provisioning.Listeners;
 
 using System;

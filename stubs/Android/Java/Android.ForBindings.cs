@@ -25,3 +25,33 @@ namespace Android.Net {
     [Register ("android/net/ConnectivityManager", DoNotGenerateAcw = true)]
     public partial class ConnectivityManager : Java.Lang.Object { }
 }
+
+namespace Android.Bluetooth {
+    [Register ("android/bluetooth/BluetoothDevice", DoNotGenerateAcw = true)]
+    public sealed partial class BluetoothDevice : Java.Lang.Object { }
+}
+
+namespace Android.Bluetooth.LE {
+    [Register ("android/bluetooth/le/ScanResult", DoNotGenerateAcw = true)]
+    public sealed partial class ScanResult : Java.Lang.Object { }
+}
+
+namespace Android.Views {
+    public partial class View : Java.Lang.Object {
+        protected View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+    }
+
+    public partial class ViewGroup : View {
+        protected ViewGroup (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+    }
+}
+
+namespace Android.Widget {
+    public partial class ImageView : Android.Views.View {
+        protected ImageView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+    }
+
+    public partial class ImageButton : ImageView {
+        protected ImageButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+    }
+}
