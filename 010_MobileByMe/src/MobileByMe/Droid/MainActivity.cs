@@ -1,0 +1,46 @@
+using System.IO;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Widgets;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace MobileByMe.Droid
+{
+    [Activity(Label = "MobileByMe", MainLauncher = true)]
+    public class MainActivity : FormsAppCompatActivity
+    {
+        /// <summary>
+        /// Request code with which PhotoPickerService opens the gallery picker.
+        /// </summary>
+        public const int PickImageId = 1000;
+
+        public static MainActivity Instance { get; private set; }
+
+        public TaskCompletionSource<Stream> PickImageTaskCompletionSource { get; set; }
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            Instance = this;
+            Forms.Init(this, savedInstanceState);
+            LoadApplication(new App());
+        }
+
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent intent)
+        {
+            base.OnActivityResult(requestCode, resultCode, intent);
+
+            if (requestCode == PickImageId)
+            {
+                if (resultCode == Result.Ok && intent != null)
+                    PickImageTaskCompletionSource.SetResult(ContentResolver.OpenInputStream(intent.Data));
+                else
+                    PickImageTaskCompletionSource.SetResult(null);
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for the Android host (Mono.Android): Android.App Application and Activity with the
+// lifecycle the host (stubs/AndroidHost) drives, and the manifest attributes it reads.
+using System;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+
+namespace Android.App {
+    [AttributeUsage (AttributeTargets.Class)]
+    public sealed partial class ApplicationAttribute : Attribute {
+        public string Label { get; set; }
+    }
+
+    [AttributeUsage (AttributeTargets.Class)]
+    public sealed partial class ActivityAttribute : Attribute {
+        public string Label { get; set; }
+        public bool MainLauncher { get; set; }
+    }
+
+    public enum Result { Canceled = 0, FirstUser = 1, Ok = -1 }
+
+    public partial class Application : ContextWrapper {
+        public Application () { }
+        public Application (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+        // The application context: the Application object the host created.
+        public static Context Context { get; internal set; }
+        public virtual void OnCreate () { }
+    }
+
+    public partial class Activity : ContextWrapper {
+        public Activity () { }
+        public Activity (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+        public Intent Intent { get; set; }
+        public bool IsFinishing { get; private set; }
+        protected virtual void OnCreate (Bundle savedInstanceState) { }
+        protected virtual void OnStart () { }
+        protected virtual void OnResume () { }
+        protected virtual void OnPause () { }
+        protected virtual void OnStop () { }
+        protected virtual void OnDestroy () { }
+        protected virtual void OnActivityResult (int requestCode, Result resultCode, Intent data) { }
+
+        // No other activity is installed on this host: a started activity gives back Canceled, as
+        // Android does when nothing handles the intent the user was offered.
+        public virtual void StartActivityForResult (Intent intent, int requestCode)
+        {
+            Looper.MainLooper.Post (() => OnActivityResult (requestCode, Result.Canceled, null), 0);
+        }
+
+        public virtual void OnBackPressed () { Finish (); }
+
+        // This host runs one activity: when it finishes, the main looper ends and the host with it.
+        public virtual void Finish ()
+        {
+            IsFinishing = true;
+            Looper.MainLooper?.Quit ();
+        }
+    }
+}

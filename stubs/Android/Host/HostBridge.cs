@@ -1,0 +1,17 @@
+// Stand-in for the Android host: the calls by which Android's side (stubs/AndroidHost, the console
+// program that plays Android) attaches contexts and drives an activity's lifecycle.
+using System.Runtime.CompilerServices;
+using Android.OS;
+
+[assembly: InternalsVisibleTo ("AndroidHost")]
+
+namespace Android.App {
+    public partial class Activity {
+        internal void PerformCreate (Bundle savedInstanceState) => OnCreate (savedInstanceState);
+        internal void PerformStart () => OnStart ();
+        internal void PerformResume () => OnResume ();
+        internal void PerformPause () => OnPause ();
+        internal void PerformStop () => OnStop ();
+        internal void PerformDestroy () => OnDestroy ();
+    }
+}
