@@ -40,7 +40,7 @@ namespace AndroidHost {
 
         public void Stop () => Looper.MainLooper.Quit ();
 
-        public void StopAfter (TimeSpan time) => new Handler (Looper.MainLooper).PostDelayed (Stop, (long) time.TotalMilliseconds);
+        public void StopAfter (TimeSpan time) => Looper.MainLooper.Post (Stop, (long) time.TotalMilliseconds);
 
         public int Wait ()
         {
@@ -76,6 +76,7 @@ namespace AndroidHost {
             app.OnCreate ();
 
             var activityType = types.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
+            Activity.MainLauncherType = activityType;
             activity = (Activity) Activator.CreateInstance (activityType);
             activity.Attach (app);
             activity.PerformCreate (null);

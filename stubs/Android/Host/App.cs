@@ -22,16 +22,12 @@ namespace Android.App {
     public partial class Application : ContextWrapper {
         public Application () { }
         public Application (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-        // The application context: the Application object the host created.
-        public static Context Context { get; internal set; }
         public virtual void OnCreate () { }
     }
 
     public partial class Activity : ContextWrapper {
         public Activity () { }
         public Activity (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-        public Intent Intent { get; set; }
-        public bool IsFinishing { get; private set; }
         protected virtual void OnCreate (Bundle savedInstanceState) { }
         protected virtual void OnStart () { }
         protected virtual void OnResume () { }
@@ -45,15 +41,6 @@ namespace Android.App {
         public virtual void StartActivityForResult (Intent intent, int requestCode)
         {
             Looper.MainLooper.Post (() => OnActivityResult (requestCode, Result.Canceled, null), 0);
-        }
-
-        public virtual void OnBackPressed () { Finish (); }
-
-        // This host runs one activity: when it finishes, the main looper ends and the host with it.
-        public virtual void Finish ()
-        {
-            IsFinishing = true;
-            Looper.MainLooper?.Quit ();
         }
     }
 }

@@ -52,11 +52,6 @@ namespace Xamarin.Forms {
         }
     }
 
-    [AttributeUsage (AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed partial class ExportRendererAttribute : HandlerAttribute {
-        public ExportRendererAttribute (Type handler, Type target) : base (handler, target) { }
-    }
-
     sealed class AndroidDeviceInfo : DeviceInfo {
         // A landscape tablet screen, 1920x1200 pixels at density 1.5.
         internal static readonly Size Screen = new Size (1280, 800);

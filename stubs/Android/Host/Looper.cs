@@ -8,12 +8,11 @@ using System.Threading;
 namespace Android.OS {
     public sealed partial class Looper : Java.Lang.Object {
         [ThreadStatic] static Looper current;
-        readonly Thread thread = Thread.CurrentThread;
+        Thread thread;
         readonly SortedDictionary<(long due, long seq), Action> queue = new SortedDictionary<(long, long), Action> ();
         long seq;
         bool quit;
 
-        public static Looper MainLooper { get; private set; }
         public static Looper MyLooper () => current;
         public bool IsCurrentThread => Thread.CurrentThread == thread;
 
@@ -21,13 +20,13 @@ namespace Android.OS {
         {
             if (current != null)
                 throw new InvalidOperationException ("Only one Looper may be created per thread");
-            current = new Looper ();
+            current = new Looper { thread = Thread.CurrentThread };
         }
 
         public static void PrepareMainLooper ()
         {
-            Prepare ();
-            MainLooper = current;
+            current = MainLooper;
+            MainLooper.thread = Thread.CurrentThread;
         }
 
         // Runs the messages of this thread's looper, each when it is due, until Quit.
@@ -41,7 +40,7 @@ namespace Android.OS {
                     while (true) {
                         if (me.quit)
                             return;
-                        var now = Environment.TickCount64;
+                        var now = System.Environment.TickCount64;
                         long wait = Timeout.Infinite;
                         if (me.queue.Count > 0) {
                             using var e = me.queue.GetEnumerator ();
@@ -71,7 +70,7 @@ namespace Android.OS {
         internal void Post (Action action, long delayMillis)
         {
             lock (queue) {
-                queue.Add ((Environment.TickCount64 + Math.Max (0, delayMillis), seq++), action);
+                queue.Add ((System.Environment.TickCount64 + Math.Max (0, delayMillis), seq++), action);
                 Monitor.PulseAll (queue);
             }
         }
