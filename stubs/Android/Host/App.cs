@@ -11,9 +11,7 @@ namespace Android.App {
         public string Label { get; set; }
     }
 
-    [AttributeUsage (AttributeTargets.Class)]
     public sealed partial class ActivityAttribute : Attribute {
-        public string Label { get; set; }
         public bool MainLauncher { get; set; }
     }
 
@@ -28,12 +26,6 @@ namespace Android.App {
     public partial class Activity : ContextWrapper {
         public Activity () { }
         public Activity (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-        protected virtual void OnCreate (Bundle savedInstanceState) { }
-        protected virtual void OnStart () { }
-        protected virtual void OnResume () { }
-        protected virtual void OnPause () { }
-        protected virtual void OnStop () { }
-        protected virtual void OnDestroy () { }
         protected virtual void OnActivityResult (int requestCode, Result resultCode, Intent data) { }
 
         // No other activity is installed on this host: a started activity gives back Canceled, as
