@@ -2,7 +2,7 @@ using System;
 using Widgets.SimpleSlider;
 using Xamarin.Forms;
 
-namespace Widgets.View.CircularSlider
+namespace Widgets.CircularSlider
 {
     /// <summary>
     /// Pan gestures move the knob along a circle whose radius is half of HeightBoundle.
