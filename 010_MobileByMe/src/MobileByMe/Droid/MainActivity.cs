@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using MobileByMe.Interfaces;
 using Widgets;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -26,8 +27,10 @@ namespace MobileByMe.Droid
             base.OnCreate(savedInstanceState);
 
             Instance = this;
+            Xamarin.Essentials.Platform.Init(this, savedInstanceState);
             Forms.Init(this, savedInstanceState);
             LoadApplication(new App());
+            DependencyService.Get<IPlatformsHelper>().SetMainActivity(this);
         }
 
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent intent)
