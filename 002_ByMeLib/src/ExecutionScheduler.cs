@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Comm.Contract;
 using Swordfish.NET.Collections;
 using System;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;

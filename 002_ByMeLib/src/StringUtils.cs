@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Resx;
-using ByMeLib.Exceptions;
 
 namespace ByMeLib
 {

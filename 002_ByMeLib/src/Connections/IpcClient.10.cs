@@ -1,7 +1,7 @@
 using ByMeLib.ExtensionsAndUtils;
 using Comm.IPConnector;
 using Comm.IPConnector.Response;
-using Comm.Model.Gateway;
+using static Comm.Model.Gateway;
 using System;
 using System.Reactive.Linq;
 using System.Threading.Tasks;

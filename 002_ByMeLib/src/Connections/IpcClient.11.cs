@@ -7,7 +7,7 @@ using Comm.IPConnector;
 using ByMeLib.DataModel;
 using Comm.IPConnector.Response;
 using Comm.IPConnector.RequestArgs;
-using Comm.Model.Gateway;
+using static Comm.Model.Gateway;
 
 namespace ByMeLib.Connections
 {

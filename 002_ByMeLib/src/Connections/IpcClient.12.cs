@@ -5,18 +5,12 @@ using System.IO;
 using System.Net.WebSockets;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using ByMeLib.Connections.Utils;
 using ByMeLib.DataModel;
-using ByMeLib.Utils;
-using Comm.CloudConnection;
 using Comm.IPConnector;
-using Comm.IPConnector.Event;
-using Comm.IPConnector.Event.Discovery;
 using Comm.IPConnector.RequestArgs;
 using Comm.IPConnector.Response;
-using Comm.Model.Gateway;
+using static Comm.Model.Gateway;
 using Comm.Websocket;
-using IPConnector.Utils;
 using Newtonsoft.Json;
 
 namespace ByMeLib.Connections

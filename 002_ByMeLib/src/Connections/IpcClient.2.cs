@@ -16,11 +16,8 @@ namespace ByMeLib.Connections
     using Comm.IPConnector.Request;
     using Comm.IPConnector.RequestArgs;
     using Comm.IPConnector.ResponseResult;
-    using Comm.IPConnector.SystemFunction;
 
     using ByMeLib.DataModel;
-    using ByMeLib.DataModel.DataOrigin;
-    using ByMeLib.Models.Params;
     using Comm.Log;
     using Xamarin.Essentials;
 

@@ -16,7 +16,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;

@@ -1,11 +1,11 @@
 using Comm;
-using Comm.Common.GwxBroker;
+using static Comm.Common.GwxBroker;
 using Comm.IPConnector;
 using Comm.IPConnector.Request;
 using Comm.IPConnector.RequestArgs;
 using Comm.IPConnector.Response;
 using Comm.Log;
-using Comm.Model.Gateway;
+using static Comm.Model.Gateway;
 using Swordfish.NET.Collections;
 using System;
 using System.Collections.Generic;

@@ -17,7 +17,6 @@ using Comm.Log;
 using Comm.Common;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
-using ByMeLib.Parsers;
 using ByMeLib.ExtensionsAndUtils;
 using MethodBoundaryAspect;
 using Realms;
@@ -28,12 +27,9 @@ using Swordfish.NET.Collections;
 #if !__UNIFIED__
 
 #if WINDOWS_APP || WINDOWS_PHONE_APP  || WINDOWS_PHONE || WINDOWS_PHONE_81 || WINDOWS_PHONE_APP81 || WINDOWS_UAP
-using Windows.Networking.Connectivity;
 #elif __iOS__
-using Foundation;
 #elif __ANDROID__
 #elif __MAC__
-using Foundation;
 #endif
 #endif
 

@@ -11,14 +11,12 @@ using Xamarin.Essentials;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
-using ByMeLib.Geolocation;
-using ByMeLib.UserManager;
 using Comm.Backend;
 using Comm.Connectivity;
 using Comm.IPConnector;
 using Comm.IPConnector.Response;
 using Comm.Log;
-using Comm.Model.Gateway;
+using static Comm.Model.Gateway;
 using Comm.Websocket;
 
 namespace ByMeLib.Connections

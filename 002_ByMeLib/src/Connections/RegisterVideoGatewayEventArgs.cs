@@ -1,5 +1,5 @@
 using System;
-using Comm.Model.Gateway;
+using static Comm.Model.Gateway;
 
 namespace ByMeLib.Connections
 {

@@ -1,4 +1,4 @@
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Comm.Common;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
@@ -11,7 +11,6 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using ByMeLib.UserManager;
 using Xamarin.Forms;
 
 namespace ByMeLib.Connections

@@ -1,5 +1,4 @@
 using System;
-using ByMeLib.Communication;
 using Realms;
 
 namespace ByMeLib.DataModel

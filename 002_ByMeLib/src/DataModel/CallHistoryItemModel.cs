@@ -1,4 +1,3 @@
-using mitabex.Swordfish.Model;
 using Realms;
 
 namespace ByMeLib.DataModel

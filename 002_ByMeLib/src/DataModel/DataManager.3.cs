@@ -15,7 +15,7 @@ using Comm.IPConnector.RequestArgs;
 using Newtonsoft.Json;
 using Comm.IPConnector;
 using Comm.Model;
-using Constants = ByMeLib.Common.Constants;
+using Constants = ByMeLib.Constants;
 
 
 namespace ByMeLib.DataModel

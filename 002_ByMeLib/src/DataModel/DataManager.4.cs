@@ -16,23 +16,12 @@ using Comm.Log;
 using Comm.Model;
 using ByMeLib.Database;
 using ByMeLib.Models;
-using ByMeLib.Models.Hue;
 using ByMeLib.Models.PhilipsHue;
 using ByMeLib.ExtensionsAndUtils;
-using ByMeLib.VisiteLib.Extensions;
-using ByMeLib.VisiteLib.Manager;
-using ByMeLib.VisiteLib.Model;
-using ByMeLib.VisiteLib.Services;
-using Interop.Database;
-using static ByMeLib.ExtensionsAndUtils.ExtensionMethodsCheckType;
-using static ByMeLib.ExtensionsAndUtils.ItemsImageManager;
 using static ByMeLib.Constants;
-using static ByMeLib.Constants.CameraManVsm;
-using static Comm.Constants.AppInfo;
 using static ByMeLib.Database.ByMeRealmProvider;
 using Comm.Common;
 using Xamarin.Essentials;
-using ByMeLib.Database.ByMe;
 
 namespace ByMeLib.DataModel
 {

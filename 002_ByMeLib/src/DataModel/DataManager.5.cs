@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Realms;
-using Realms.Logging;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using ByMeLib.Database;
@@ -10,15 +9,9 @@ using ByMeLib.DataModel;
 using ByMeLib.Models;
 using Comm.Log;
 using Comm.Model;
-using Comm.Management;
-using ByMeLib.Management;
-using ByMeLib.ViewModels;
-using ByMeLib.NWM.NetworkManagement;
 
 using ByMeLib.Interfaces;
 using Comm.Common;
-using Comm.Model.DemoModel;
-using Comm.Model.GatewaysModel;
 using ByMeLib.ExtensionsAndUtils;
 
 namespace ByMeLib.DataModel

@@ -1,10 +1,8 @@
-using ByMeLib.ByMeSupport;
 using ByMeLib.Connections;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Interfaces;
 using ByMeLib.Models;
-using ByMeLib.Models.ByMe;
 using ByMeLib.Services;
 using Comm.Common;
 using Comm.Log;
@@ -16,11 +14,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using static Comm.Constants.Common;
 using static ByMeLib.Constants;
 using static ByMeLib.Database.Queries;
 using static ByMeLib.ExtensionsAndUtils.ObjectExtensions;
-using static ByMeLib.Resources.TranslateExtension;
 
 namespace ByMeLib.DataModel
 {

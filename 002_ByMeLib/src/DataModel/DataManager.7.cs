@@ -1,29 +1,18 @@
 using Comm;
 using Comm.Common;
-using Comm.Common.Logging;
-using Comm.Common.Messages;
 using Comm.IPConnector;
 using Comm.IPConnector.Response;
 using Comm.Interfaces;
-using Comm.Models;
-using Comm.Security;
 
 using Newtonsoft.Json;
 using Realms;
 using ByMeLib;
 using ByMeLib.Connections;
 using ByMeLib.DataModel;
-using ByMeLib.DataModel.ApplicationMemory;
 using ByMeLib.Database;
-using ByMeLib.ExceptionExtensions;
 using ByMeLib.ExtensionsAndUtils;
-using ByMeLib.Language;
 using ByMeLib.Models;
 using ByMeLib.Services;
-using ByMeLib.Services.Zeroconf;
-using ByMeLib.Services.Zeroconf.Enums;
-using ByMeLib.Services.Zeroconf.ImplementObserverSubject;
-using ByMeLib.Utils.MultithreadingProtection;
 
 using ExpressMapper;
 
@@ -34,7 +23,6 @@ using Nito.AsyncEx;
 using SkiaSharp;
 
 using Swordfish.NET.Collections;
-using Swordfish.NET.Collections.Auxiliary;
 
 using System;
 using System.Collections.Generic;
@@ -52,19 +40,12 @@ using System.Runtime.ExceptionServices;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Xamarin.Auth;
-using Swordfish.NET.Collections.Concurrent;
 using Constants = ByMeLib.Constants;
 using IpcClient = ByMeLib.Connections.IpcClient;
-using ByMeLib.Services.Firebase;
 using System.Drawing.Imaging;
-using ByMeLib.Services.Auth;
-using ByMeLib.APIs;
-using ByMeLib.APIs.Models.Enums;
 using System.Net.Http;
-using ByMeLib.Utils;
-using ByMeLib.Utils.InjectionExtensions;
-using EnergyData = ByMeLib.Database.EnergyData;
-using VGSipConfig = ByMeLib.Database.VGSipConfig;
+using EnergyData = ByMeLib.DataModel.EnergyData;
+using VGSipConfig = ByMeLib.DataModel.VGSipConfig;
 using Timer = System.Timers.Timer;
 
 namespace ByMeLib.DataModel

@@ -5,31 +5,14 @@ using System.Threading.Tasks;
 using Comm.IPConnector;
 using Comm.IPConnector.Response;
 using Comm.Log;
-using Comm.Model.Alarm;
-using Comm.Model.Antivandalism;
-using Comm.Model.Devices;
-using Comm.Model.GeolocalizationInfo;
-using Comm.Model.Gateway;
-using Comm.Model.Heating;
-using Comm.Model.Messages;
-using Comm.Model.Output;
-using Comm.Model.Reports;
-using Comm.Settings;
-using Comm.Settings.Environments;
-using Comm.SF;
-using Comm.UserData.Model;
+using static Comm.Model.Gateway;
 using ByMeLib.ApplicationManagement.Fdroid;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Models;
-using ByMeLib.Native_Services;
 using Newtonsoft.Json;
 using Realms;
-using VoiceCallScreen;
 using Xamarin.Essentials;
-using static ByMeLib.Enums;
-using AmbientDataModel = Comm.Model.Ambient.AmbientDataModel;
-using ByMeLib.ApplicationManagement.Voxcom.VoximDevices;
 
 namespace ByMeLib.DataModel
 {

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using ByMeLib.Resources;
 using Comm;
-using Comm.Enum;
 using Comm.Log;
-using Comm.Models;
-using Comm.Util;
 using Realms;
 using Xamarin.Forms;
 

@@ -4,7 +4,6 @@ using SkiaSharp.Views.Forms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xamarin.Forms.Internals;
 
 namespace ByMeLib.DataModel
 {

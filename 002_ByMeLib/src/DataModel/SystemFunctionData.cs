@@ -2,12 +2,10 @@ using Realms;
 using System;
 using System.Collections.Generic;
 using ExpressMapper.Extensions;
-using ByMeLib.DataModel.Interface;
 
 using Newtonsoft.Json.Linq;
 
 using System.Reactive;
-using ByMeLib.Native;
 using ExpressMapper;
 using ByMeLib.DataModel;
 using Xamarin.Forms;
@@ -84,7 +82,7 @@ namespace ByMeLib.DataModel
         [Ignored]
         public bool PopForwardLevel { get => false; set { } }
 
-        public Utility.Constants.ItemsCategory Category => Utility.Constants.ItemsCategory.Scenario;
+        public Constants.ItemsCategory Category => Constants.ItemsCategory.Scenario;
 
         IList<ActionCommand> ISystemFunction.Commands => this.Commands;
 

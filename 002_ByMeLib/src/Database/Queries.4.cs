@@ -4,10 +4,9 @@ using System.Linq.Expressions;
 using System.Linq;
 
 using Comm.Log;
-using Constants;
 using Realms;
 using Xamarin.Forms.Internals;
-using static Constants.ItemsCategory;
+using static ByMeLib.Constants;
 
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;

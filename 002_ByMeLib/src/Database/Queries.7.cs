@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Xamarin.Essentials;
-using ByMeLib.ByMe;
 using ByMeLib.DataModel;
 using ByMeLib.Models;
 using Newtonsoft.Json;
 using Realms;
-using Constants = ByMeLib.StaticClasses.Constants;
+using Constants = ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 
 namespace ByMeLib.Database

@@ -11,7 +11,6 @@ using Comm.Common;
 using Comm.Log;
 using Comm.Model;
 using Comm.SIP;
-using Comm.SIP.Voip;
 using Newtonsoft.Json;
 using Realms;
 using Xamarin.Essentials;

@@ -4,19 +4,13 @@ using Comm.Common;
 
 namespace ByMeLib.ExtensionsAndUtils
 {
-    using Comm.Database;
-    using Comm.Enums;
     using System.Reactive;
     using System.Reactive.Disposables;
     using System.Reactive.Linq;
     using System.Runtime.CompilerServices;
     using System.Threading.Tasks;
-    using DataModel;
-    using Database;
     using ExpressMapper;
 
-    using Models;
-    using Utils;
 
     using System.Collections.Immutable;
     using Comm.Log;

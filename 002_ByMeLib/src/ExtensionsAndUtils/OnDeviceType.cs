@@ -1,4 +1,3 @@
-using ByMeLib.Singleton;
 
 namespace ByMeLib.ExtensionsAndUtils
 {

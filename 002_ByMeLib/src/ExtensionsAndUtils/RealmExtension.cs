@@ -15,7 +15,6 @@ using ByMeLib.Models;
 namespace ByMeLib.ExtensionsAndUtils
 {
     using Xamarin.Essentials;
-    using Utils;
 
     public static class RealmExtension
     {

@@ -1,5 +1,5 @@
 using Comm.Log;
-using Comm.Model.Gateway;
+using static Comm.Model.Gateway;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
@@ -8,11 +8,10 @@ using Realms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Constants.NotificationLed;
+using static ByMeLib.Constants.NotificationLed;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using comm = Comm.Common.Utils;
-using Swordfish.NET.General;
 
 namespace ByMeLib.LedNotification
 {

@@ -1,5 +1,4 @@
 using ByMeLib.Database;
-using ByMeLib.Extensions;
 using ByMeLib.ExtensionsAndUtils;
 using Comm.Log;
 using Comm.Model;

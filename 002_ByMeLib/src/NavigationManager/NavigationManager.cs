@@ -12,7 +12,6 @@ using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.ExtensionsAndUtils.ByMeLib.ExtensionsAndUtils;
-using Swordfish.NET.General;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -1,4 +1,3 @@
-using F_Droid.Model;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

@@ -1,5 +1,4 @@
 using System;
-using F_Droid.Enums;
 
 namespace ByMeLib.ApplicationManagement.Fdroid
 {

@@ -1,4 +1,3 @@
-using ByMe.Interfaces;
 
 using Newtonsoft.Json;
 

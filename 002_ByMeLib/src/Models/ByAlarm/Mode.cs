@@ -1,4 +1,3 @@
-using ByMe.Enums;
 using Newtonsoft.Json;
 using System;
 

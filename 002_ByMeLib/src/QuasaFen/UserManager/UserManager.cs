@@ -1,4 +1,3 @@
-using QuasaFen.DataModel;
 
 namespace QuasaFen.UserManager
 {

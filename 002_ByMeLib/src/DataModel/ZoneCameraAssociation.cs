@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Realms;
+
+namespace ByMeLib.DataModel
+{
+    [Preserve(AllMembers = true)]
+    public class ZoneCameraAssociation : RealmObject
+    {
+    }
+}
