@@ -2756,6 +2756,30 @@ namespace ByMeLib
             TelemetriaTermostato,
             AccessRadarDetector
         }
+        /// <summary>
+        /// Groups of home items and command items: the number a HomeItem or CommandItemModel is
+        /// queried by.
+        /// </summary>
+        public enum Category
+        {
+            Main,
+            Menas,
+            Iothome,
+            Iotsettings,
+            Cmdzb,
+            Comu481,
+            Comuttcbtn,
+            Cmdoperatortvcc,
+            Cmdctr,
+            Cmdctrh,
+            Cmdinst,
+            Cmdist,
+            Cmdone,
+            Cmdtwo,
+            CmdlogInt,
+            CmdlogRef,
+        }
+
         public enum ItemsState
         {
             NotActive,

@@ -44,6 +44,8 @@ namespace Realms
             return type != null && type.IsValueType ? Activator.CreateInstance(type) : null;
         }
 
+        protected T GetValue<T>(string propertyName) => (T)GetValue(propertyName);
+
         protected void SetValue(string propertyName, object value)
         {
             var row = LiveRow();

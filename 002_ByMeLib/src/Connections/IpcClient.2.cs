@@ -16,6 +16,7 @@ namespace ByMeLib.Connections
     using Comm.IPConnector.Request;
     using Comm.IPConnector.RequestArgs;
     using Comm.IPConnector.ResponseResult;
+    using Element = Comm.IPConnector.Element;
 
     using ByMeLib.DataModel;
     using Comm.Log;

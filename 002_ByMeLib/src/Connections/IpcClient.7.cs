@@ -14,7 +14,6 @@ using Comm.IPConnector;
 using System.Collections.Immutable;
 using Realms;
 using System.Reactive.Linq;
-using static Comm.IPConnector.Utils.XmlUtils;
 
 namespace ByMeLib.Connections
 {

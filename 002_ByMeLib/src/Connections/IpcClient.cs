@@ -62,7 +62,7 @@ namespace ByMeLib.Connections
 
         public string Token { get; private set; }
 
-        public Websocket.WebSocketConnection Connection { get; private set; }
+        public WebSocketConnection Connection { get; private set; }
 
         public string Model { get; private set; }
 

@@ -3,8 +3,57 @@ using Realms;
 
 namespace ByMeLib.DataModel
 {
+    /// <summary>
+    /// An entry of the home screen: a menu (Gestisci, Esplora, Personalizza), the home itself or
+    /// an app shortcut. HomeCategory holds the item's category number; app shortcuts also carry
+    /// the app's package.
+    /// </summary>
     [Preserve(AllMembers = true)]
-    public class HomeItem : RealmObject
+    public class HomeItem : RealmObject, ISystemFunction
     {
+        [PrimaryKey]
+        public string Uid { get; set; }
+
+        public int HomeCategory { get; set; }
+
+        public string Title { get; set; }
+
+        public string PackageName { get; set; }
+
+        [Preserve]
+        public HomeItem() { }
+
+        public HomeItem(Constants.ItemsCategory category, string title = null, string packageName = null)
+        {
+            HomeCategory = (int)category;
+            Title = title;
+            PackageName = packageName;
+            Uid = packageName == null ? HomeCategory.ToString() : HomeCategory + "|" + packageName;
+        }
+
+        public HomeItem(HomeItem item)
+        {
+            Uid = item.Uid;
+            HomeCategory = item.HomeCategory;
+            Title = item.Title;
+            PackageName = item.PackageName;
+        }
+
+        [Ignored]
+        public bool PopForwardLevel => false;
+
+        public Constants.ItemsCategory Category => (Constants.ItemsCategory)HomeCategory;
+
+        public string Id => Uid;
+
+        public string GatewayUid => null;
+
+        public string SubCategory => null;
+
+        public IList<ActionCommand> Commands => new List<ActionCommand>();
+
+        public IList<StateSFData> States => new List<StateSFData>();
+
+        public int CompareTo(ISystemFunction other) => Uid == other.Uid ? 0 : -1;
     }
 }

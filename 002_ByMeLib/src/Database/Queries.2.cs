@@ -138,7 +138,7 @@ namespace ByMeLib.Database
             return r.All<RingtonesSettings>();
         }
         
-        public static IQueryable<ServerData> GetGateways(Realm r)
+        public static IQueryable<ServerData> GetGateways(this Realm r)
         {
             return r.All<ServerData>();
         }
@@ -161,7 +161,7 @@ namespace ByMeLib.Database
             return gateways;
         }
 
-        public static System.Collections.Generic.List<ServerData> GetByAlarmServerData(Realm realm)
+        public static System.Collections.Generic.List<ServerData> GetByAlarmServerData(this Realm realm)
         {
             var gateways = GetMainPlantGateways(realm);
             var byAlarms = new System.Collections.Generic.List<ServerData>();
@@ -283,7 +283,7 @@ namespace ByMeLib.Database
             return actuatorLights;
         }
 
-        public static IQueryable<SystemFunctionData> GetActuatorAccess(Realm r)
+        public static IQueryable<SystemFunctionData> GetActuatorAccess(this Realm r)
         {
             var actuatorAccess = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Actuator" && sf.Sstype == "SS_Actuator_Access_2F")
@@ -291,7 +291,7 @@ namespace ByMeLib.Database
             return actuatorAccess;
         }
 
-        public static IQueryable<SystemFunctionData> GetActuatorAccessSip(Realm r)
+        public static IQueryable<SystemFunctionData> GetActuatorAccessSip(this Realm r)
         {
             var actuatorAccess = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Actuator" && sf.Sstype == "SS_Actuator_Access_Sip")
@@ -307,7 +307,7 @@ namespace ByMeLib.Database
             return actuatorAccess;
         }
 
-        public static IQueryable<SystemFunctionData> GetKeyButtons(Realm r)
+        public static IQueryable<SystemFunctionData> GetKeyButtons(this Realm r)
         {
             var keyButton = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Key_Button");
@@ -332,7 +332,7 @@ namespace ByMeLib.Database
             return synoptics;
         }
 
-        public static IQueryable<RealmObject> GetEnergyKnxDevices(Realm r)
+        public static IQueryable<RealmObject> GetEnergyKnxDevices(this Realm r)
         {
             // Declared as RealmObject, so callers get base objects and need to cast to
             // SystemFunctionData to read function fields.
@@ -368,7 +368,7 @@ namespace ByMeLib.Database
             return sipConfig;
         }
 
-        public static IQueryable<SystemFunctionData> GetVariousActuators(Realm r)
+        public static IQueryable<SystemFunctionData> GetVariousActuators(this Realm r)
         {
             // && binds tighter than ||, so the SF_Automation condition applies only to the subtype
             // it is paired with; the two Actuator_Automation subtypes match on any function type.

@@ -95,7 +95,7 @@ namespace ByMeLib.Database
 			return GetAllSfData(r).FirstOrDefault(sf => sf.Sftype == "SF_DateTimeSetting" && sf.UuidGateway == gatewayUuid);
 		}
 
-		public static IQueryable<SystemFunctionData> GetSensors (Realm r)
+		public static IQueryable<SystemFunctionData> GetSensors (this Realm r)
         {
             return GetAllSfData (r).Where (sf => sf.Sftype == "SF_Sensor").OrderBy (sf => sf.IdAmbient).ThenBy (sf => sf.Idsf);
         }
@@ -156,7 +156,7 @@ namespace ByMeLib.Database
                                          ?.Value;
         }
 
-        public static IQueryable<ClimaOnOffModalityData> GetClimaOnOffModalityData (Realm r)
+        public static IQueryable<ClimaOnOffModalityData> GetClimaOnOffModalityData (this Realm r)
         {
             return r.All<ClimaOnOffModalityData> ();
         }
@@ -241,7 +241,7 @@ namespace ByMeLib.Database
             return r.All<CommandItemModel> ().Where (cmd => cmd.CommandCategory == int.MinValue);
         }
 
-        public static IQueryable<ZoneCameraAssociation> GetAllZoneCameraAssociation (Realm r)
+        public static IQueryable<ZoneCameraAssociation> GetAllZoneCameraAssociation (this Realm r)
         {
             // Filtered by the main plant uid read at query time, so associations of other plants
             // stay hidden.
@@ -259,13 +259,13 @@ namespace ByMeLib.Database
             return GetAllSfData (r).Where (s => s.Sstype == "SS_Energy_Load");
         }
 
-        public static IQueryable<SystemFunctionData> GetElectricitySystemFunctions (Realm r)
+        public static IQueryable<SystemFunctionData> GetElectricitySystemFunctions (this Realm r)
         {
             return GetAllSfData (r).Where (s => s.Sftype == "SF_Energy" && (s.Sstype == "SS_Energy_LoadControl1P" || s.Sstype == "SS_Energy_LoadControl3P" ||
                                                                                      s.Sstype == "SS_Energy_LoadControl1PProduction" || s.Sstype == "SS_Energy_LoadControl3PProduction")).OrderBy (s => s.Idsf);
         }
 
-        public static IQueryable<SystemFunctionData> GetTelemetryEnergyMeasureSystemFunctions(Realm r)
+        public static IQueryable<SystemFunctionData> GetTelemetryEnergyMeasureSystemFunctions(this Realm r)
         {
 			// The Sstype values come from the L1, L2, L3 and GL measure constants.
 			return GetAllSfData(r).Where(s => s.Sftype == "SF_TelemetryEnergy" && (s.Sstype == TelemetryConstants.EnergyRealization.Measure.L1 || s.Sstype == TelemetryConstants.EnergyRealization.Measure.L2 || s.Sstype == TelemetryConstants.EnergyRealization.Measure.L3 || s.Sstype == TelemetryConstants.EnergyRealization.Measure.GL)).OrderBy(s => s.Idsf);
@@ -277,7 +277,7 @@ namespace ByMeLib.Database
                                                                                      s.Sstype == "SS_Energy_LoadControl1PProduction" || s.Sstype == "SS_Energy_LoadControl3PProduction")).OrderBy (s => s.Idsf);
         }
 
-        public static IQueryable<SystemFunctionData> GetElectricityMeasureSystemFunctions (Realm r)
+        public static IQueryable<SystemFunctionData> GetElectricityMeasureSystemFunctions (this Realm r)
         {
             return GetAllSfData (r).Where (s => s.Sftype == "SF_Energy" &&
                                                 (s.Sstype == "SS_Energy_Measure1P" || s.Sstype == "SS_Energy_Measure3P")).OrderBy (s => s.Idsf);

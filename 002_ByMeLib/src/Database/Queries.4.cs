@@ -21,13 +21,13 @@ namespace ByMeLib.Database
 
         #region Queries for Telemetry, Energy, Automations, LogicPrograms
 
-		public static IQueryable<SystemFunctionData> GetTelemetryGasSystemFunctions(Realm r)
+		public static IQueryable<SystemFunctionData> GetTelemetryGasSystemFunctions(this Realm r)
 		{
 			return GetAllSfData(r)
 				.Where(s => s.Sftype == "SF_TelemetryGas")
 				.OrderBy(s => s.Idsf);
 		}
-		public static IQueryable<SystemFunctionData> GetTelemetryWaterSystemFunctions(Realm r)
+		public static IQueryable<SystemFunctionData> GetTelemetryWaterSystemFunctions(this Realm r)
 		{
 			return GetAllSfData(r)
 				.Where(s => s.Sftype == "SF_TelemetryWater")
@@ -42,7 +42,7 @@ namespace ByMeLib.Database
 		/// Ordering by IdAmbient first and then Idsf groups automations by room with a stable order
 		/// inside each room.
 		/// </summary>
-		public static IQueryable<SystemFunctionData> GetAutomations(Realm r)
+		public static IQueryable<SystemFunctionData> GetAutomations(this Realm r)
 		{
             return GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Automation")
@@ -77,7 +77,7 @@ namespace ByMeLib.Database
 				.OrderBy(sf => sf.IdAmbient)
 				.ThenBy(sf => sf.Idsf);
 		}
-		public static IQueryable<SystemFunctionData> GetMainLps(Realm r)
+		public static IQueryable<SystemFunctionData> GetMainLps(this Realm r)
 		{
 			// Irrigation main programs are excluded even though their subtype contains
 			// "MainProgram"; the same filter is used for AggregatoreProgrammiLogici.
@@ -127,7 +127,7 @@ namespace ByMeLib.Database
 		}
         #endregion
 
-       public static IQueryable<SystemFunctionData> GetAccesses(Realm r)
+       public static IQueryable<SystemFunctionData> GetAccesses(this Realm r)
 		{
 			return GetAllSfData(r)
 				.Where(sf => sf.Sftype.Equals("SF_Access"))
@@ -162,7 +162,7 @@ namespace ByMeLib.Database
 				.OrderBy(sf => sf.Idsf);
 		}
 
-		public static IQueryable<SystemFunctionData> GetSFbyTarget(Realm r, string target)
+		public static IQueryable<SystemFunctionData> GetSFbyTarget(this Realm r, string target)
 		{
 			return GetAllSfData(r)
 				.Where(sf => sf.UuidGateway == target)

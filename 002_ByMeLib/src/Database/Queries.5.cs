@@ -58,7 +58,7 @@ namespace ByMeLib.Database
       return commands?.Where(expressionCommands).OrderBy(c => c.OrderParameter);
     }
 
-    public static IQueryable<SceneryData> GetSceneries(Realm realm, bool orderByAscending = true)
+    public static IQueryable<SceneryData> GetSceneries(this Realm realm, bool orderByAscending = true)
     {
       // Scenes are ordered by Idsf in the direction requested. The default is ascending.
       return !orderByAscending ? GetAllSceneryData(realm).OrderByDescending(s => s.Idsf) : GetAllSceneryData(realm).OrderBy(s => s.Idsf);
@@ -79,7 +79,7 @@ namespace ByMeLib.Database
       return GetAllSceneActivatorData(r).Where(s => s.Sstype == "SS_SceneActivator_Activator").OrderBy(s => s.Idsf);
     }
 
-    public static IQueryable<SceneActivatorData> GetSceneActivatorByGateway(Realm r, string gatewayId)
+    public static IQueryable<SceneActivatorData> GetSceneActivatorByGateway(this Realm r, string gatewayId)
     {
       return GetAllSceneActivatorData(r).Where(s => s.UuidGateway == gatewayId);
     }
@@ -101,7 +101,7 @@ namespace ByMeLib.Database
       return r.All<GwxConnectionModel>();
     }
 
-    public static IQueryable<GwxConnectionModel> GetMainPlantGwxConnectionModels(Realm r)
+    public static IQueryable<GwxConnectionModel> GetMainPlantGwxConnectionModels(this Realm r)
     {
       // This is limited to connections belonging to the main plant.
       return GetGwxConnectionModels(r, DataManager.Instance.MainPlantUid);
@@ -112,13 +112,13 @@ namespace ByMeLib.Database
       return GetGwxConnectionModels(r).Where(gwx => gwx.PlantUid == plantUid);
     }
 
-    public static IQueryable<GwxConnectionModel> GetByAlarmGwxConnectionModels(Realm r)
+    public static IQueryable<GwxConnectionModel> GetByAlarmGwxConnectionModels(this Realm r)
     {
       // Only SELDATIX and SELDATIX2 models of the main plant count as alarm gateways.
       return GetMainPlantGwxConnectionModels(r).Where(g => g.Model == "SELDATIX" || g.Model == "SELDATIX2");
     }
 
-    public static IQueryable<DeviceInfoData> GetDeviceInfo(Realm r)
+    public static IQueryable<DeviceInfoData> GetDeviceInfo(this Realm r)
     {
       return r.All<DeviceInfoData>();
     }

@@ -82,7 +82,7 @@ namespace ByMeLib.Database
         /// Query SS sui sf SS_Audio_Zone 
         /// </summary>
         /// <param name="r">Istanza del database</param>
-        public static IQueryable<SystemFunctionData> GetAudioZones(Realm r) => GetAudio(r).Where(sf => sf.Sstype == "SS_Audio_Zone").OrderBy(sf => sf.Idsf);
+        public static IQueryable<SystemFunctionData> GetAudioZones(this Realm r) => GetAudio(r).Where(sf => sf.Sstype == "SS_Audio_Zone").OrderBy(sf => sf.Idsf);
 
         /// <summary>
         /// Query relizzazioni audio con matching per uid
@@ -151,7 +151,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r">Istanza del database</param>
         /// <param name="parent">parent</param>
-        public static IQueryable<FavouriteModel> GetFavouritesFor(Realm r, string parent) => GetAllFavouriteModel(r).Where(f => f.ParentUniqueId == parent && f.PlantUid == DataManager.Instance.MainPlantUid).OrderBy(x => x.OrderView);
+        public static IQueryable<FavouriteModel> GetFavouritesFor(this Realm r, string parent) => GetAllFavouriteModel(r).Where(f => f.ParentUniqueId == parent && f.PlantUid == DataManager.Instance.MainPlantUid).OrderBy(x => x.OrderView);
 
         /// <summary>
         /// Recupero i preferiti di tipo 'Piastra'
@@ -258,7 +258,7 @@ namespace ByMeLib.Database
         /// Query relativa per la lista degli irrigation (sf ss)
         /// </summary>
         /// <param name="r">Istanza del database</param>
-        public static IQueryable<SystemFunctionData> GetIrrigations(Realm r) => GetAllSfData(r).Where(sf => sf.Sftype == "SF_Irrigation");
+        public static IQueryable<SystemFunctionData> GetIrrigations(this Realm r) => GetAllSfData(r).Where(sf => sf.Sftype == "SF_Irrigation");
 
         /// <summary>
         /// Query per recuperare il singolo irrigation

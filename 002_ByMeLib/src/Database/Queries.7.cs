@@ -18,7 +18,7 @@ namespace ByMeLib.Database
         /// This is an exact Sftype match. The result is a deferred query that runs only when
         /// enumerated.
         /// </summary>
-        public static IQueryable<SystemFunctionData> GetTelemetryElectricityData(Realm realm) =>
+        public static IQueryable<SystemFunctionData> GetTelemetryElectricityData(this Realm realm) =>
             GetAllSfData(realm).Where(data => data.Sftype == "SF_TelemetryEnergy");
 
         public static IQueryable<SystemFunctionData> GetTelemetryWaterData(Realm realm) =>
@@ -307,7 +307,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static IQueryable<SystemFunctionData> GetAllSfData(Realm r) =>
+        public static IQueryable<SystemFunctionData> GetAllSfData(this Realm r) =>
             r.All<SystemFunctionData>();
 
         /// <summary>
@@ -339,7 +339,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static IQueryable<AggregatorModel> GetAllAggregatorModel(Realm r) =>
+        public static IQueryable<AggregatorModel> GetAllAggregatorModel(this Realm r) =>
             r.All<AggregatorModel>();
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static IQueryable<FavouriteModel> GetAllFavouriteModel(Realm r) =>
+        public static IQueryable<FavouriteModel> GetAllFavouriteModel(this Realm r) =>
             r.All<FavouriteModel>();
 
         /// <summary>
@@ -363,7 +363,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static IQueryable<SceneryData> GetAllSceneryData(Realm r) =>
+        public static IQueryable<SceneryData> GetAllSceneryData(this Realm r) =>
             r.All<SceneryData>();
 
         /// <summary>
@@ -371,7 +371,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static IQueryable<SceneActivatorData> GetAllSceneActivatorData(Realm r) =>
+        public static IQueryable<SceneActivatorData> GetAllSceneActivatorData(this Realm r) =>
             r.All<SceneActivatorData>();
 
         /// <summary>
@@ -387,7 +387,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static IQueryable<SequenceCameraModel> GetAllSequenceCameraModel(Realm r) =>
+        public static IQueryable<SequenceCameraModel> GetAllSequenceCameraModel(this Realm r) =>
             r.All<SequenceCameraModel>();
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public static IQueryable<HomeItem> GetAllHomeItem(Realm r) =>
+        public static IQueryable<HomeItem> GetAllHomeItem(this Realm r) =>
             r.All<HomeItem>();
 
         /// <summary>

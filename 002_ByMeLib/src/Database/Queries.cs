@@ -196,7 +196,7 @@ namespace ByMeLib.Database
 
         #region Videoentryphone
 
-        public static IQueryable<SfDataVideoEntryphone> GetAllVideoentryphone(Realm r)
+        public static IQueryable<SfDataVideoEntryphone> GetAllVideoentryphone(this Realm r)
         {
             return r.All<SfDataVideoEntryphone>();
         }
@@ -206,7 +206,7 @@ namespace ByMeLib.Database
             return GetAllVideoentryphone(r).Where(sf => sf.UuidGateway == target);
         }
 
-        public static IQueryable<SfDataVideoEntryphone> GetAllVideoentryphoneComms(Realm r)
+        public static IQueryable<SfDataVideoEntryphone> GetAllVideoentryphoneComms(this Realm r)
         {
             return GetAllVideoentryphone(r).Where(sf => sf.Sftype == "SF_Intercom" || sf.Sftype == "SF_MTS" || sf.Sftype == "SF_Mobile" || sf.Sftype == "SF_Plate" || sf.Sftype == "SF_Porter");
         }
@@ -219,7 +219,7 @@ namespace ByMeLib.Database
 
         #region C2CleFF
 
-        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphoneIntercoms(Realm r)
+        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphoneIntercoms(this Realm r)
         {
             // Sorted by room and then by id, so devices in the same room keep a stable order.
             return GetAllVideoentryphone(r).Where(sf => sf.Sftype == "SF_Intercom" || sf.Sftype == "SF_MTS").OrderBy(sf => sf.IdAmbient).ThenBy(sf => sf.Idsf);
@@ -246,17 +246,17 @@ namespace ByMeLib.Database
             return GetAllVideoentryphone(r).Where(sf => sf.Sftype == "SF_Tvcc" || sf.Sftype == "SF_Plate" || (sf.Sftype == "SF_Digital_Camera" && sf.PlantUid == DataModel.DataManager.Instance.MainPlantUid)).OrderBy(sf => sf.IdAmbient).ThenBy(sf => sf.Idsf);
         }
 
-        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphoneCamera(Realm r)
+        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphoneCamera(this Realm r)
         {
             return GetAllVideoentryphone(r).Where(sf => sf.Sftype == "SF_Tvcc").OrderBy(sf => sf.IdAmbient).ThenBy(sf => sf.Idsf);
         }
 
-        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphonePlates(Realm r)
+        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphonePlates(this Realm r)
         {
             return GetAllVideoentryphone(r).Where(sf => sf.Sftype == "SF_Plate").OrderBy(sf => sf.IdAmbient).ThenBy(sf => sf.Idsf);
         }
 
-        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphoneDigitalCamera(Realm r)
+        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphoneDigitalCamera(this Realm r)
         {
             // The main installation uid is read from DataManager.Instance each time the query
             // runs, so results follow whatever installation is current at enumeration time.
@@ -267,7 +267,7 @@ namespace ByMeLib.Database
 
         #region C2Cloud
 
-        public static IQueryable<SfDataVideoEntryphone> GetAllAnalogicVideoentryphoneByGateway(Realm r, string gateway)
+        public static IQueryable<SfDataVideoEntryphone> GetAllAnalogicVideoentryphoneByGateway(this Realm r, string gateway)
         {
             // Everything except digital cameras is treated as analogue here, intercoms and mobiles
             // included.

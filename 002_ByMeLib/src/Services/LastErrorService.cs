@@ -91,7 +91,7 @@ namespace ByMeLib.Services
             SetError(e.Duid, ByMeError.IpConnectorError, e.Error);
         }
 
-        private static void SetError(string duid, ByMeError error, ErrorCodes ipconnectorError = ErrorCodes.OK)
+        private static void SetError(string duid, ByMeError error, ErrorCodes ipconnectorError = ErrorCodes.NO_ERR)
         {
             if (duid == null) return;
 

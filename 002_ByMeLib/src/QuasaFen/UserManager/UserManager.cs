@@ -1,5 +1,6 @@
+using ByMeLib.DataModel;
 
-namespace QuasaFen.UserManager
+namespace ByMeLib.UserManager
 {
     public class UserManager
     {
