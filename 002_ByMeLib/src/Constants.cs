@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Comm;
 using Comm.Log;
-using static Comm.Model.Gateway;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.DataModel;
 using Xamarin.Essentials;
@@ -1021,7 +1020,7 @@ namespace ByMeLib
             {
                 try
                 {
-                    return Preferences.Get(DeviceNameKey, IPConnector.Info.DeviceName);
+                    return Preferences.Get(DeviceNameKey, Comm.IPConnector.Info.DeviceName);
                 }
                 catch (Exception ex)
                 {

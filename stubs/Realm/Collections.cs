@@ -71,11 +71,44 @@ namespace Realms
 
         public IQueryable<TElement> CreateQuery<TElement>(Expression expression) => CreateTyped<TElement>(expression);
 
-        private RealmResults<TElement> CreateTyped<TElement>(Expression expression) => new RealmResults<TElement>(Realm, _inner.CreateQuery<TElement>(expression));
+        private RealmResults<TElement> CreateTyped<TElement>(Expression expression) => new RealmResults<TElement>(Realm, _inner.CreateQuery<TElement>(ParameterRebinder.Rebind(expression)));
 
-        public object Execute(Expression expression) => _inner.Execute(expression);
+        public object Execute(Expression expression) => _inner.Execute(ParameterRebinder.Rebind(expression));
 
-        public TResult Execute<TResult>(Expression expression) => _inner.Execute<TResult>(expression);
+        public TResult Execute<TResult>(Expression expression) => _inner.Execute<TResult>(ParameterRebinder.Rebind(expression));
+    }
+
+    /// <summary>
+    /// Predicates joined from two lambdas can keep the second lambda's parameter in a body that
+    /// now belongs to the first. The database matched such a parameter to the lambda's own by its
+    /// type; this does the same, so the predicate can be compiled.
+    /// </summary>
+    internal sealed class ParameterRebinder : ExpressionVisitor
+    {
+        private readonly Stack<IReadOnlyCollection<ParameterExpression>> _scopes = new Stack<IReadOnlyCollection<ParameterExpression>>();
+
+        public static Expression Rebind(Expression expression) => new ParameterRebinder().Visit(expression);
+
+        protected override Expression VisitLambda<T>(Expression<T> node)
+        {
+            _scopes.Push(node.Parameters);
+            var body = Visit(node.Body);
+            _scopes.Pop();
+            return body == node.Body ? node : Expression.Lambda<T>(body, node.Name, node.TailCall, node.Parameters);
+        }
+
+        protected override Expression VisitParameter(ParameterExpression node)
+        {
+            if (_scopes.Any(scope => scope.Contains(node)))
+                return node;
+            foreach (var scope in _scopes)
+            {
+                var match = scope.FirstOrDefault(p => p.Type == node.Type);
+                if (match != null)
+                    return match;
+            }
+            return node;
+        }
     }
 
     /// <summary>A query over a realm; it is re-run on each read.</summary>

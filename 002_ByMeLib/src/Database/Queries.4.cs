@@ -7,6 +7,7 @@ using Comm.Log;
 using Realms;
 using Xamarin.Forms.Internals;
 using static ByMeLib.Constants;
+using static ByMeLib.Constants.ItemsCategory;
 
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;

@@ -4,6 +4,9 @@ using Comm.Common;
 
 namespace ByMeLib.ExtensionsAndUtils
 {
+    using DataModel;
+    using Database;
+    using Models;
     using System.Reactive;
     using System.Reactive.Disposables;
     using System.Reactive.Linq;

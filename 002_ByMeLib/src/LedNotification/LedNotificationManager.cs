@@ -1,5 +1,4 @@
 using Comm.Log;
-using static Comm.Model.Gateway;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
