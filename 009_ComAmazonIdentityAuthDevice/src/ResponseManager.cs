@@ -28,7 +28,7 @@ namespace Com.Amazon.Identity.Auth.Device
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected override Type ThresholdType => _members.ManagedPeerType;
 
-        public static ResponseManager Instance
+        public static unsafe ResponseManager Instance
         {
             [Register("getInstance", "()Lcom/amazon/identity/auth/device/ResponseManager;", "")]
             get

@@ -212,7 +212,7 @@ namespace Com.Amazon.Identity.Auth.Device.Authorization {
 	/// com/amazon/identity/auth/device/authorization/AuthorizationRequest
 	/// </java-name>
 	[global::Android.Runtime.Register ("com/amazon/identity/auth/device/authorization/AuthorizationRequest", DoNotGenerateAcw=true)]
-	public partial class AuthorizationRequest : global::Com.Amazon.Identity.Auth.Device.Authorization.AbstractRequest {
+	public partial class AuthorizationRequest : global::Com.Amazon.Identity.Auth.Device.AbstractRequest {
 		internal static new IntPtr class_ref {
 			get {
 				return _members.JniPeerType.PeerReference.Handle;

@@ -100,7 +100,7 @@ namespace Com.Amazon.Identity.Auth.Device.Datastore
             {
                 JniArgumentValue* __args = stackalloc JniArgumentValue[1];
                 // A null cause is passed to Java as a null reference.
-                __args[0] = new JniArgumentValue(t == null ? IntPtr.Zero : ((global::Java.Lang.Object)t).Handle);
+                __args[0] = new JniArgumentValue(t == null ? IntPtr.Zero : ((global::Java.Lang.Throwable)t).Handle);
                 var __id = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/Throwable;)V", ((object)this).GetType(), __args);
                 SetHandle(__id.Handle, JniHandleOwnership.TransferLocalRef);
                 _members.InstanceMethods.FinishCreateInstance("(Ljava/lang/Throwable;)V", this, __args);

@@ -55,3 +55,26 @@ namespace Android.Widget {
         protected ImageButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
     }
 }
+
+namespace Android.Util {
+    [Register ("android/util/Pair", DoNotGenerateAcw = true)]
+    public partial class Pair : Java.Lang.Object { }
+}
+
+namespace Android.Text.Format {
+    [Register ("android/text/format/Time", DoNotGenerateAcw = true)]
+    public partial class Time : Java.Lang.Object { }
+}
+
+namespace Android.Content {
+    [Register ("android/content/ContentValues", DoNotGenerateAcw = true)]
+    public sealed partial class ContentValues : Java.Lang.Object { }
+}
+
+namespace Android.App {
+    [Register ("android/app/Fragment", DoNotGenerateAcw = true)]
+    public partial class Fragment : Java.Lang.Object {
+        public Fragment () { }
+        protected Fragment (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+    }
+}

@@ -154,6 +154,24 @@ namespace Android.Runtime {
         public void Dispose () { }
     }
 
+    public partial class JavaArray<T> : List<T>, IJavaObject {
+        public IntPtr Handle { get; }
+        public JavaArray (IntPtr handle, JniHandleOwnership transfer) { Handle = handle; }
+        public static IList<T> FromJniHandle (IntPtr handle, JniHandleOwnership transfer) => handle == IntPtr.Zero ? null : new JavaArray<T> (handle, transfer);
+        public void Dispose () { }
+    }
+
+    public partial class JavaSet : Java.Lang.Object, ICollection {
+        readonly ArrayList items = new ArrayList ();
+        public JavaSet (IntPtr handle, JniHandleOwnership transfer) : base (handle, transfer) { }
+        public static ICollection FromJniHandle (IntPtr handle, JniHandleOwnership transfer) => handle == IntPtr.Zero ? null : new JavaSet (handle, transfer);
+        public int Count => items.Count;
+        public bool IsSynchronized => false;
+        public object SyncRoot => items;
+        public void CopyTo (Array array, int index) => items.CopyTo (array, index);
+        public IEnumerator GetEnumerator () => items.GetEnumerator ();
+    }
+
     public partial class JavaSet<T> : HashSet<T>, IJavaObject {
         public IntPtr Handle { get; }
         public JavaSet (IntPtr handle, JniHandleOwnership transfer) { Handle = handle; }

@@ -45,11 +45,33 @@ namespace Java.Interop {
 
     public static partial class JavaObjectExtensions {
         // Without a VM there is no Java-side cast: a peer that is already a TResult is returned as it is.
-        public static TResult JavaCast<TResult> (this IJavaObject instance) where TResult : class, IJavaObject
+        public static TResult JavaCast<TResult> (IJavaObject instance) where TResult : class, IJavaObject
         {
             if (instance == null || instance is TResult)
                 return (TResult) instance;
             return Java.Lang.Object.GetObject<TResult> (instance.Handle, JniHandleOwnership.DoNotTransfer);
+        }
+    }
+
+    // The runtime's table of Java type names to managed type names, filled by bindings' registrations.
+    public static partial class TypeManager {
+        static readonly System.Collections.Generic.List<(string [] Packages, Converter<string, Type> [] Lookups)> registered = new System.Collections.Generic.List<(string [], Converter<string, Type> [])> ();
+
+        public static void RegisterPackages (string [] packages, Converter<string, Type> [] lookups)
+        {
+            lock (registered)
+                registered.Add ((packages, lookups));
+        }
+
+        // Each mapping reads "java/Name:Managed.Name"; the managed name of the first match is returned.
+        public static string LookupTypeMapping (string [] mappings, string javaType)
+        {
+            foreach (var m in mappings) {
+                int colon = m.IndexOf (':');
+                if (colon > 0 && string.CompareOrdinal (m, 0, javaType, 0, colon) == 0 && javaType.Length == colon)
+                    return m.Substring (colon + 1);
+            }
+            return null;
         }
     }
 

@@ -19,6 +19,9 @@ namespace Java.Lang {
         protected virtual Type ThresholdType => GetType ();
         public void Dispose () { Dispose (true); GC.SuppressFinalize (this); }
         protected virtual void Dispose (bool disposing) { }
+        // java.lang.Object.equals without a VM: the default identity comparison.
+        public virtual bool Equals (Object obj) => ReferenceEquals (this, obj);
+        public static implicit operator Object (string value) => value == null ? null : new String (value);
 
         // A null reference has no peer; any other handle is wrapped by the type's (IntPtr, JniHandleOwnership) constructor.
         public static T GetObject<T> (IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
