@@ -190,7 +190,7 @@ namespace Widgets.CommonLandscapeView.Notifications
 
             switch (UIMeasure.DeviceType)
             {
-                case ByMeLib.DeviceType.Phone:
+                case ByMeLib.DeviceType.mobile:
                     titlePageY = UIMeasure.DeviceHeight * 0.05;
                     filterY = UIMeasure.DeviceHeight * 0.131;
                     filterHeight = UIMeasure.DeviceHeight * 0.094;
@@ -200,7 +200,7 @@ namespace Widgets.CommonLandscapeView.Notifications
                     _titleLabel.TextColor = Color.White;
                     _titleLabel.HorizontalOptions = LayoutOptions.CenterAndExpand;
                     break;
-                case ByMeLib.DeviceType.Tablet7:
+                case ByMeLib.DeviceType.mts4:
                     titlePageY = UIMeasure.DeviceHeight * 0.033344;
                     titlePageX = UIMeasure.DeviceWidth * 0.03;
                     filterY = UIMeasure.DeviceHeight * 0.12;
@@ -212,8 +212,8 @@ namespace Widgets.CommonLandscapeView.Notifications
                     _titleLabel.TextColor = Color.White;
                     _titleLabel.HorizontalOptions = LayoutOptions.Start;
                     break;
-                case ByMeLib.DeviceType.Tablet7_16_9:
-                case ByMeLib.DeviceType.Tablet10:
+                case ByMeLib.DeviceType.mts7:
+                case ByMeLib.DeviceType.mts10:
                     titlePageY = UIMeasure.DeviceHeight * 0.04;
                     titlePageX = UIMeasure.DeviceWidth * 0.06;
                     filterY = UIMeasure.DeviceHeight * 0.125;
@@ -223,7 +223,7 @@ namespace Widgets.CommonLandscapeView.Notifications
                     notificationListWidth = UIMeasure.DeviceWidth * 0.88;
                     notificationListHeight = UIMeasure.DeviceHeight * 0.59;
                     break;
-                case ByMeLib.DeviceType.Tablet10_16_9:
+                case ByMeLib.DeviceType.tablet16_9:
                     titlePageY = UIMeasure.DeviceHeight * 0.06;
                     titlePageX = UIMeasure.DeviceWidth * 0.06;
                     filterY = UIMeasure.DeviceHeight * 0.139;
@@ -233,7 +233,7 @@ namespace Widgets.CommonLandscapeView.Notifications
                     notificationListWidth = UIMeasure.DeviceWidth * 0.879;
                     notificationListHeight = UIMeasure.DeviceHeight - UIMeasure.FooterHeight - notificationListY;
                     break;
-                case ByMeLib.DeviceType.TabletIpad_9_7:
+                case ByMeLib.DeviceType.tablet4_3:
                     titlePageY = UIMeasure.DeviceHeight * 0.06;
                     titlePageX = UIMeasure.DeviceWidth * 0.055;
                     filterY = UIMeasure.DeviceHeight * 0.132;
@@ -245,7 +245,7 @@ namespace Widgets.CommonLandscapeView.Notifications
                     break;
             }
 
-            if (UIMeasure.DeviceType == ByMeLib.DeviceType.Phone)
+            if (UIMeasure.DeviceType == ByMeLib.DeviceType.mobile)
             {
                 AbsoluteLayout.SetLayoutBounds(_titleLabel, new Rectangle(titlePageX, titlePageY, UIMeasure.DeviceWidth, _titleLabel.Height));
                 AbsoluteLayout.SetLayoutFlags(_titleLabel, AbsoluteLayoutFlags.None);
@@ -296,7 +296,7 @@ namespace Widgets.CommonLandscapeView.Notifications
 
             // On phones a title wider than the screen is moved up and centered so it fits once it
             // has been measured.
-            if (_titleLabel.Width >= UIMeasure.DeviceWidth && UIMeasure.DeviceType == ByMeLib.DeviceType.Phone)
+            if (_titleLabel.Width >= UIMeasure.DeviceWidth && UIMeasure.DeviceType == ByMeLib.DeviceType.mobile)
             {
                 double titlePageY = UIMeasure.DeviceHeight * 0.025;
 

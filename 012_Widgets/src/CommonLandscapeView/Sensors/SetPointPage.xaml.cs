@@ -59,7 +59,7 @@ namespace Widgets.CommonLandscapeView.Sensors
             
             // Mobile narrows the side columns from 0.225 to 0.125 star, giving the picker 0.55 of
             // 0.8, about 69% of the width instead of 55%.
-            if (Constants.UIMeasure.DeviceType == DeviceType.Mobile)
+            if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
             {
                 gridContainer.ColumnDefinitions = new ColumnDefinitionCollection
                 {
@@ -101,7 +101,7 @@ namespace Widgets.CommonLandscapeView.Sensors
             ValueSelector.ArrowsFilled = false;
 
 
-            if (Constants.UIMeasure.DeviceType == DeviceType.FullTablet || Constants.UIMeasure.DeviceType == DeviceType.LargeTablet)
+            if (Constants.UIMeasure.DeviceType == DeviceType.tablet4_3 || Constants.UIMeasure.DeviceType == DeviceType.tablet16_9)
             {
                 ValueSelector.TimeFontSize = (Constants.UIMeasure.DeviceHeight * 0.15);                                                                  
             }

@@ -113,7 +113,7 @@ namespace Widgets.CommonLandscapeView.VideoCall
         public void SetSize(double width, double height)
         {
             base.SetSize(width, height);
-            TitleSize = ByMeLib.Constants.UIMeasure.DeviceType == DeviceType.Tablet ? (int)UIMeasure.BigFontSize_Default : (int)(0.04 * height);
+            TitleSize = ByMeLib.Constants.UIMeasure.DeviceType == DeviceType.tablet4_3 ? (int)UIMeasure.BigFontSize_Default : (int)(0.04 * height);
         }       
     }
 }

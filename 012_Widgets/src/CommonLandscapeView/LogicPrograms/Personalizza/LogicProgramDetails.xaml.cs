@@ -39,7 +39,7 @@ namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza
             InitializeComponent();
             InitViewModel();
 
-            if (Constants.UIMeasure.DeviceType == DeviceType.Phone)
+            if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
             {
                 _rows = 4;
                 _cols = 3;
@@ -178,7 +178,7 @@ namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza
         {
             _viewModel = new BaseViewModel
             {
-                TopBarVisibilityMask = Constants.UIMeasure.DeviceType != DeviceType.Phone ? "10000" : "10010",
+                TopBarVisibilityMask = Constants.UIMeasure.DeviceType != DeviceType.mobile ? "10000" : "10010",
                 LeftButtonTopBarTapped = new Command(async () =>
                 {
                     // Releases the tiles and the Realm before leaving, just as the close button
@@ -271,7 +271,7 @@ namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza
             {
                 _viewModel.SetSize(Width, Height);
 
-                if (UIMeasure.DeviceType == DeviceType.Phone)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     AbsoluteLayout.SetLayoutBounds(slContainer, new Rectangle(0, 0, 1, 1));
                     AbsoluteLayout.SetLayoutFlags(slContainer, AbsoluteLayoutFlags.All);

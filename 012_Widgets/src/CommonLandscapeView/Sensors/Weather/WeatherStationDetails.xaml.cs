@@ -50,7 +50,7 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
             ViewModel.TextLabelValueFontSize = SetTextNumberLabelFontSize();
             ViewModel.TextLabelFontSize = SetTextLabelFontSize();
             ViewModel.DayIcon = ByMeLib.Resx.Languages.CurrentLanguage.Name.Contains("it") ? "SS_energy_graf_giorno" : "SS_energy_graf_day";
-            ViewModel.TopBarVisibilityMask = UIMeasure.DeviceType != DeviceType.MTS4 ? "10000" : "10010";
+            ViewModel.TopBarVisibilityMask = UIMeasure.DeviceType != DeviceType.mobile ? "10000" : "10010";
             // Side margins are 4% of the device width and the bottom margin is 2.6% of the height.
             // For example, 800×480 gives 32 on each side and about 12.5 at the bottom.
             ViewModel.MarginGrid = new Thickness(UIMeasure.DeviceWidth * 0.04, 0, UIMeasure.DeviceWidth * 0.04, UIMeasure.DeviceHeight * 0.026);
@@ -129,12 +129,12 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
             // layout.
             if (ViewModel.LumValueLeftSide.Length > 5)
             {
-                Grid.SetColumnSpan(label, UIMeasure.DeviceType == DeviceType.MTS4 ? 5 : 3);
+                Grid.SetColumnSpan(label, UIMeasure.DeviceType == DeviceType.mobile ? 5 : 3);
                 label.HorizontalTextAlignment = TextAlignment.Start;
             }
             else
             {
-                Grid.SetColumnSpan(label, UIMeasure.DeviceType == DeviceType.MTS4 ? 3 : 2);
+                Grid.SetColumnSpan(label, UIMeasure.DeviceType == DeviceType.mobile ? 3 : 2);
                 label.HorizontalTextAlignment = TextAlignment.Center;
             }
         }
@@ -228,14 +228,14 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
         {
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.MTS4:
-                case DeviceType.MTS7:
-                case DeviceType.MTS10:
-                case DeviceType.Tablet43:
+                case DeviceType.mobile:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
+                case DeviceType.tablet4_3:
                     return UIMeasure.MicroFontSize_Default;
-                case DeviceType.Tablet169:
+                case DeviceType.tablet16_9:
                     return UIMeasure.SmallFontSize_Default;
-                case DeviceType.Mobile:
+                case DeviceType.mts4:
                     return UIMeasure.MediumFontSize_Default;
                 default:
                     return UIMeasure.MicroFontSize_Default;
@@ -246,14 +246,14 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
         {
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.MTS4:
+                case DeviceType.mobile:
                     return new Rectangle(0, 0, 1, 1);
-                case DeviceType.MTS7:
-                case DeviceType.Tablet169:
+                case DeviceType.mts7:
+                case DeviceType.tablet16_9:
                     return UIMeasure.Partial4;
-                case DeviceType.MTS10:
-                case DeviceType.Tablet43:
-                case DeviceType.Mobile:
+                case DeviceType.mts10:
+                case DeviceType.tablet4_3:
+                case DeviceType.mts4:
                     return UIMeasure.Partial5;
                 default:
                     return UIMeasure.Partial4;
@@ -265,12 +265,12 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
             // There is no MTS4 case here, so MTS4 falls to the default PartialLine4.
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.MTS7:
-                case DeviceType.Tablet169:
+                case DeviceType.mts7:
+                case DeviceType.tablet16_9:
                     return UIMeasure.PartialLine4;
-                case DeviceType.MTS10:
-                case DeviceType.Tablet43:
-                case DeviceType.Mobile:
+                case DeviceType.mts10:
+                case DeviceType.tablet4_3:
+                case DeviceType.mts4:
                     return UIMeasure.PartialLine5;
                 default:
                     return UIMeasure.PartialLine4;
@@ -281,14 +281,14 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
         {
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.MTS7:
+                case DeviceType.mts7:
                     return UIMeasure.MicroFontSize_Default;
-                case DeviceType.MTS4:
-                case DeviceType.MTS10:
-                case DeviceType.Tablet43:
-                case DeviceType.Tablet169:
+                case DeviceType.mobile:
+                case DeviceType.mts10:
+                case DeviceType.tablet4_3:
+                case DeviceType.tablet16_9:
                     return UIMeasure.SmallFontSize_Default;
-                case DeviceType.Mobile:
+                case DeviceType.mts4:
                     return UIMeasure.MediumFontSize_Default;
                 default:
                     return 21;
@@ -299,15 +299,15 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
         {
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.MTS4:
+                case DeviceType.mobile:
                     return UIMeasure.UltraFontSize_Default;
-                case DeviceType.MTS7:
-                case DeviceType.Tablet169:
+                case DeviceType.mts7:
+                case DeviceType.tablet16_9:
                     return UIMeasure.BigFontSize_Default;
-                case DeviceType.MTS10:
-                case DeviceType.Tablet43:
+                case DeviceType.mts10:
+                case DeviceType.tablet4_3:
                     return 32;
-                case DeviceType.Mobile:
+                case DeviceType.mts4:
                     return 40;
                 default:
                     return UIMeasure.BigFontSize_Default;

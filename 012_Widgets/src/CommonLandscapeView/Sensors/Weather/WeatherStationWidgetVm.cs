@@ -127,7 +127,7 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
                 command.Execute(null);
         });
 
-        public bool IsMTS4 => UIMeasure.DeviceType == DeviceType.IndoorMTS4;
+        public bool IsMTS4 => UIMeasure.DeviceType == DeviceType.mts4;
         public bool IsNotMobileAndNotMTS4 => !IsMTS4 && !IsMobile;
 
         public string DomoticGatewayId => ByMeLibUtils.GetP378AgDuid();

@@ -96,7 +96,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.Access
 
             // On phones the detail fills the whole page, replacing the bounds set in XAML; zero
             // sizes from early layout passes are skipped.
-            if (width > 0 && height > 0 && UIMeasure.DeviceType == ByMeLib.DeviceType.Phone)
+            if (width > 0 && height > 0 && UIMeasure.DeviceType == ByMeLib.DeviceType.mobile)
             {
                 AbsoluteLayout.SetLayoutBounds(detailWidget, new Rectangle(0, 0, 1, 1));
             }
@@ -158,7 +158,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.Access
         {
             var vm = new BaseViewModel
             {
-                TopBarVisibilityMask = UIMeasure.DeviceType != ByMeLib.DeviceType.Phone ? "10001" : "10011",
+                TopBarVisibilityMask = UIMeasure.DeviceType != ByMeLib.DeviceType.mobile ? "10001" : "10011",
                 TopBarSVGLeftImage = "SS_home_close",
                 LeftButtonTopBarTapped = _closeCommand,
                 TopBarSVGRightImage = "SS_home_confirm",

@@ -52,7 +52,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails
             _anomaliesSubscription = global::ByMeLib.Database.Queries.GetNotMainSaiPlant(_realm).SubscribeForNotifications(Callback);
             SetTitle();
 
-            if (UIMeasure.DeviceType == DeviceType.Mobile)
+            if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 // On mobile the page shows its own TopBar and replaces the mask that was set in
                 // InitializeVm.
@@ -71,7 +71,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails
         {
             detail.Title = AppResources.PlantAnomalies;
 
-            if (UIMeasure.DeviceType == DeviceType.Mobile)
+            if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 // On mobile the title is copied to TopBar as well, overriding its XAML binding.
                 TopBar.Title = detail.Title;
@@ -142,7 +142,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
             };
-            if ((UIMeasure.DeviceType == DeviceType.Mobile))
+            if ((UIMeasure.DeviceType == DeviceType.mobile))
             {
                 // On mobile the list is given the device width explicitly.
                 listView.WidthRequest = UIMeasure.DeviceWidth;

@@ -92,9 +92,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
 
             switch (Constants.UIMeasure.DeviceType)
             {
-                case DeviceType.TabletM:
-                case DeviceType.TabletL:
-                case DeviceType.TabletXl:
+                case DeviceType.mts4:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     Margin = (int)(width * 0.021);
                     MarginGridDetails = (int)(width * 0.03);
                     MarginRightGridDetails = (int)(width * 0.059);
@@ -108,7 +108,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
                     StrokeSize = 2;
                     break;
 
-                case DeviceType.TabletSm:
+                case DeviceType.tablet4_3:
                     MarginGridDetails = (int)(width * 0.086);
                     MarginRightGridDetails = (int)(width * 0.061);
                     ColorSliderPickerWidth = (int)(width * 0.053);
@@ -118,7 +118,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
                     StrokeSize = 5;
                     break;
 
-                case DeviceType.TabletSmL:
+                case DeviceType.tablet16_9:
                     MarginGridDetails = (int)(width * 0.074);
                     MarginRightGridDetails = (int)(width * 0.055);
                     ColorSliderPickerWidth = (int)(width * 0.0425);
@@ -128,7 +128,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
                     FooterHeight = (int)(height * 0.1);
                     break;
 
-                case DeviceType.Phone:
+                case DeviceType.mobile:
                     ColorSliderPickerWidth = (int)(width * 0.1);
                     ColorSliderPickerHeight = (int)(height * 0.4);
                     WidgetTextSize = (int)(height * 0.027);

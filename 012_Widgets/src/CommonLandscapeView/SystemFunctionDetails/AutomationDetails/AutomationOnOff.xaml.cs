@@ -122,7 +122,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
             // measured.
             if (width > 0 && height > 0)
             {
-                if (UIMeasure.DeviceType == DeviceType.Phone)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     //Se telefono applico layout su tutta la pagina
                     AbsoluteLayout.SetLayoutBounds(detailWidget, new Rectangle(0, 0, 1, 1)); //Intero overlay
@@ -186,7 +186,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
             //View model
             BaseViewModel viewModel = new BaseViewModel
             {
-                TopBarVisibilityMask = UIMeasure.DeviceType != DeviceType.Phone ? "10001" : "10011",
+                TopBarVisibilityMask = UIMeasure.DeviceType != DeviceType.mobile ? "10001" : "10011",
                 TopBarSVGLeftImage = "SS_home_close",
                 LeftButtonTopBarTapped = _closeCommand,
                 TopBarSVGRightImage = "SS_home_confirm",

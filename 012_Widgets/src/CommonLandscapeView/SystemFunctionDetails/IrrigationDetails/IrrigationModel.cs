@@ -136,9 +136,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
 
             switch (UIMeasure.DeviceType)
             {
-                case ByMeLib.DeviceType.X1:
-                case ByMeLib.DeviceType.X2:
-                case ByMeLib.DeviceType.X4:
+                case ByMeLib.DeviceType.mts4:
+                case ByMeLib.DeviceType.mts7:
+                case ByMeLib.DeviceType.mts10:
                     Margin = (int) (width * 0.021);
                     MarginGridDetails = (int) (width * 0.03);
                     MarginRightGridDetails = (int) (width * 0.059);
@@ -151,7 +151,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
                     FooterHeight = (int) (height * 0.1);
                     StrokeSize = 2;
                     break;
-                case ByMeLib.DeviceType.X6:
+                case ByMeLib.DeviceType.tablet4_3:
                     MarginGridDetails = (int) (width * 0.086);
                     MarginRightGridDetails = (int) (width * 0.061);
                     ColorSliderPickerWidth = (int) (width * 0.053);
@@ -160,7 +160,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
                     FooterHeight = (int) (height * 0.1);
                     StrokeSize = 5;
                     break;
-                case ByMeLib.DeviceType.X7:
+                case ByMeLib.DeviceType.tablet16_9:
                     MarginGridDetails = (int) (width * 0.074);
                     MarginRightGridDetails = (int) (width * 0.055);
                     ColorSliderPickerWidth = (int) (width * 0.0425);
@@ -169,7 +169,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
                     WidgetTextSize = (int) (height * 0.037);
                     FooterHeight = (int) (height * 0.1);
                     break;
-                case ByMeLib.DeviceType.Smartphone:
+                case ByMeLib.DeviceType.mobile:
                     ColorSliderPickerWidth = (int) (width * 0.1);
                     ColorSliderPickerHeight = (int) (height * 0.4);
                     WidgetTextSize = (int) (height * 0.027);

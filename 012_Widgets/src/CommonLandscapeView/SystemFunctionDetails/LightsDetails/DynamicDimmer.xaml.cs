@@ -123,7 +123,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
             // that depends on _isScenario. It is passed to TopBar as VisibilityMask.
             _model = new DynamicDimmerModel
             {
-                TopBarVisibilityMask = (UIMeasure.DeviceType != DeviceType.Tablet
+                TopBarVisibilityMask = (UIMeasure.DeviceType != DeviceType.mobile
                     ? "1000"
                     : "1001") + (_isScenario ? "1" : "0"),
                 TopBarSVGLeftImage = "SS_home_close",
@@ -288,7 +288,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
         {
             if (_isScenario || UIMeasure.DeviceType.IsMts())
             {
-                if (UIMeasure.DeviceType == DeviceType.Phone)
+                if (UIMeasure.DeviceType == DeviceType.tablet4_3)
                 {
                     TitlePage.Margin = new Thickness
                     {
@@ -297,7 +297,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     };
                 }
 
-                if (UIMeasure.DeviceType == DeviceType.Mts5)
+                if (UIMeasure.DeviceType == DeviceType.tablet16_9)
                 {
                     TitlePage.Margin = new Thickness
                     {

@@ -41,16 +41,16 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
             switch (UIMeasure.DeviceType)
             {
                 // Phone leaves MarginRightGridDetails at whatever value it already had.
-                case DeviceType.Phone:
+                case DeviceType.mobile:
                     MarginGridDetails = (int)(width * 0.04);
                     ColorSliderPickerHeight = (int)(height * 0.4);
                     ColorSliderPickerWidth = (int)(width * 0.1);
                     StrokeSize = 4;
                     WidgetTextSize = (int)UIMeasure.SmallFontSize_Default;
                     break;
-                case DeviceType.Tablet_7inc:
-                case DeviceType.Tablet_7_8inc:
-                case DeviceType.Tablet_8inc:
+                case DeviceType.mts4:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     MarginGridDetails = (int)(width * 0.03);
                     MarginRightGridDetails = (int)(width * 0.03);
                     ColorSliderPickerHeight = (int)(height * 0.65);
@@ -58,7 +58,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     StrokeSize = 2;
                     WidgetTextSize = (int)UIMeasure.SmallFontSize_Default;
                     break;
-                case DeviceType.Tablet_8_9inc:
+                case DeviceType.tablet4_3:
                     MarginGridDetails = (int)(width * 0.086);
                     MarginRightGridDetails = (int)(width * 0.061);
                     ColorSliderPickerWidth = (int)(width * 0.053);
@@ -66,7 +66,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     StrokeSize = 5;
                     WidgetTextSize = (int)UIMeasure.SmallFontSize_Default;
                     break;
-                case DeviceType.Tablet_10inc:
+                case DeviceType.tablet16_9:
                     MarginGridDetails = (int)(width * 0.074);
                     MarginRightGridDetails = (int)(width * 0.055);
                     ColorSliderPickerWidth = (int)(width * 0.0425);

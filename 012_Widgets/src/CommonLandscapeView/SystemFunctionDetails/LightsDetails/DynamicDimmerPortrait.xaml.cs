@@ -95,7 +95,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
 
         private void SetSizeItem()
         {
-            if (UIMeasure.DeviceType == DeviceType.Phone)
+            if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 AbsoluteLayout.SetLayoutBounds(PageDimension, new Rectangle(0, 0, 1, 1));
             }
@@ -138,7 +138,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
 
             _model = new DynamicDimmerModel
             {
-                TopBarVisibilityMask = (UIMeasure.DeviceType != DeviceType.Phone ? "1000" : "1001") + (_isScenario ? "1": "0"),
+                TopBarVisibilityMask = (UIMeasure.DeviceType != DeviceType.mobile ? "1000" : "1001") + (_isScenario ? "1": "0"),
                 TopBarSVGLeftImage = "SS_home_close",
                 TopBarSVGRightImage = "SS_home_confirm",
                 LeftButtonTopBarTapped = _closeCommand,

@@ -186,9 +186,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
 
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.EntryLevelPC:
-                case DeviceType.LandscapeLarge:
-                case DeviceType.Generic:
+                case DeviceType.mts4:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     {
                         Margin = (int)(width * 0.021);
                         MarginGridDetails = (int)(width * 0.03);
@@ -205,7 +205,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                         STrapStrokeColor = Color.White;
                         break;
                     }
-                case DeviceType.PortraitMedium:
+                case DeviceType.tablet4_3:
                     {
                         MarginGridDetails = (int)(width * 0.086);
                         MarginRightGridDetails = (int)(width * 0.061);
@@ -222,7 +222,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                         STrapStrokeColor = UIHelper.White60;
                         break;
                     }
-                case DeviceType.PortraitSmall:
+                case DeviceType.tablet16_9:
                     {
                         MarginGridDetails = (int)(width * 0.074);
                         MarginRightGridDetails = (int)(width * 0.055);
@@ -238,7 +238,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                         STrapStrokeColor = UIHelper.White60;
                         break;
                     }
-                case DeviceType.MobileWatch:
+                case DeviceType.mobile:
                     {
                         SliderStrokeColor = UIHelper.BorderGray;
                         STrapStrokeColor = UIHelper.White60;

@@ -80,7 +80,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
             {
                 // The PhoneSE case sets no right margin, unlike the tablet cases, so
                 // MarginRightGridDetails keeps its earlier value.
-                case DeviceType.PhoneSE:
+                case DeviceType.mobile:
                     MarginGridDetails = (int)(width * 0.04);
                     ColorSliderPickerHeight = (int)(height * 0.4);
                     ColorSliderPickerWidth = (int)(width * 0.1);
@@ -90,9 +90,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     STrapStrokeColor = UIHelper.White60;
                     break;
 
-                case DeviceType.Ipad:
-                case DeviceType.IpadPro_10Point5:
-                case DeviceType.IpadPro_11:
+                case DeviceType.mts4:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     MarginGridDetails = (int)(width * 0.03);
                     MarginRightGridDetails = (int)(width * 0.03);
                     // The int casts truncate toward zero. For example, with height 768 the picker
@@ -107,7 +107,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     STrapStrokeColor = Color.White;
                     break;
 
-                case DeviceType.IpadPro_12Point9:
+                case DeviceType.tablet4_3:
                     MarginGridDetails = (int)(width * 0.086);
                     MarginRightGridDetails = (int)(width * 0.061);
                     ColorSliderPickerWidth = (int)(width * 0.053);
@@ -118,7 +118,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     STrapStrokeColor = UIHelper.White60;
                     break;
 
-                case DeviceType.IpadPro_12Point9_3nd:
+                case DeviceType.tablet16_9:
                     MarginGridDetails = (int)(width * 0.074);
                     MarginRightGridDetails = (int)(width * 0.055);
                     ColorSliderPickerWidth = (int)(width * 0.0425);

@@ -123,9 +123,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
 
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.R1920by1080:
-                case DeviceType.R1280by720:
-                case DeviceType.R1024by600:
+                case DeviceType.mts4:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     // The large resolutions share one layout; only this branch sets the header and
                     // outer margins, and it leaves the slider top margin at its previous value.
                     Margin = (int)(width * 0.021);
@@ -143,7 +143,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     STrapStrokeColor = Color.White;
                     break;
 
-                case DeviceType.R800by480:
+                case DeviceType.tablet4_3:
                     MarginGridDetails = (int)(width * 0.086);
                     MarginRightGridDetails = (int)(width * 0.061);
                     SliderTopMargin = (int)(height * 0.05);
@@ -158,7 +158,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     STrapStrokeColor = UIHelper.White60;
                     break;
 
-                case DeviceType.R640by480:
+                case DeviceType.tablet16_9:
                     MarginGridDetails = (int)(width * 0.074);
                     MarginRightGridDetails = (int)(width * 0.055);
                     SliderTopMargin = (int)((height * 0.07));
@@ -171,7 +171,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     STrapStrokeColor = UIHelper.White60;
                     break;
 
-                case DeviceType.Other:
+                case DeviceType.mobile:
                     SliderStrokeColor = UIHelper.BorderGray;
                     STrapStrokeColor = UIHelper.White60;
                     ColorSliderPickerWidth = (int)(width * 0.12);

@@ -177,7 +177,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
             _vm =
                 new BaseViewModel
                 {
-                    TopBarVisibilityMask = (UIMeasure.DeviceType != DeviceType.Tablet) ? "10001" : "10011",
+                    TopBarVisibilityMask = (UIMeasure.DeviceType != DeviceType.mobile) ? "10001" : "10011",
                     TopBarSVGLeftImage = "SS_home_close",
                     LeftButtonTopBarTapped = _closeCommand,
                     TopBarSVGRightImage = "SS_home_confirm",

@@ -61,7 +61,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.OutputControlDetails
                     AbsoluteLayout.SetLayoutBounds(PartialLine,PartialLine2);
                     PartialLine.Color = ByMeLib.Constants.Colors.GetMainColor();
                 }
-                else if (ByMeLib.Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.smallPhone) {
+                else if (ByMeLib.Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.mobile) {
                     AbsoluteLayout.SetLayoutFlags(PartialLayout,AbsoluteLayoutFlags.All);
                     AbsoluteLayout.SetLayoutBounds(PartialLayout,new Rectangle(1,0,1,1));
                     // On small phones the panel fills the screen, so the top bar shows a title

@@ -96,9 +96,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.OutputControlDetails
             {
                 // These three device types share one layout. Only this group sets Margin,
                 // MarginLeftGridDetails, HeaderHeight and a fixed slider top margin of 59.3.
-                case DeviceType.SmartphonePropToBlock:
-                case DeviceType.Smalltablet:
-                case DeviceType.FullFrame:
+                case DeviceType.mts4:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     {
                         Margin = (int)(width * 0.021);
                         MarginRightGridDetails = (int)(width * 0.04);
@@ -111,7 +111,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.OutputControlDetails
                         StrokeSize = 3;
                         break;
                     }
-                case DeviceType.Iphone6Plus:
+                case DeviceType.tablet4_3:
                     {
                         MarginGridDetails = (int)(width * 0.086);
                         MarginRightGridDetails = (int)(width * 0.061);
@@ -121,7 +121,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.OutputControlDetails
                         WidgetTextSize = (int)(height * 0.037);
                         break;
                     }
-                case DeviceType.Ipad:
+                case DeviceType.tablet16_9:
                     {
                         MarginGridDetails = (int)(width * 0.074);
                         MarginRightGridDetails = (int)(width * 0.055);
@@ -134,7 +134,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.OutputControlDetails
                         
                 // The smartphone branch leaves StrokeSize unchanged and takes its text size from a
                 // fixed font size, not from the height.
-                case DeviceType.Smartphone:
+                case DeviceType.mobile:
                     {
                         MarginGridDetails = (int)(width * 0.030);
                         MarginRightGridDetails = (int)(width * 0.030);

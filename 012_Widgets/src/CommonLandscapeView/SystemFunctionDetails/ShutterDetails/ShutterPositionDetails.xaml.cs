@@ -127,7 +127,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
                 PartialLine.Color = Colors.GetMainColor();
             }
 
-            else if (UIMeasure.DeviceType == DeviceType.Mobile)
+            else if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 AbsoluteLayout.SetLayoutFlags(PartialLayout, AbsoluteLayoutFlags.All);
                 AbsoluteLayout.SetLayoutBounds(PartialLayout, new Rectangle(1, 0, 1, 1));
@@ -459,12 +459,12 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
         {
             if (_isScenario || UIMeasure.DeviceType.IsMts())
             {
-                if (UIMeasure.DeviceType == DeviceType.MTS7)
+                if (UIMeasure.DeviceType == DeviceType.tablet4_3)
                 {
                     TitlePage.Margin = new Thickness{ Left = (double)_model.Margin, Right = (double)(_width*0.09)};
                 }
 
-                if (UIMeasure.DeviceType == DeviceType.MTS10)
+                if (UIMeasure.DeviceType == DeviceType.tablet16_9)
                 {
                     TitlePage.Margin = new Thickness{ Left = (double)_model.Margin, Right = (double)(_width*0.085)};
                 }

@@ -88,9 +88,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
 			SetSize(width, height);
 			switch (UIMeasure.DeviceType)
 			{
-				case DeviceType.IPAD:
-				case DeviceType.IPADPRO:
-				case DeviceType.NexusTablet:
+				case DeviceType.mts4:
+				case DeviceType.mts7:
+				case DeviceType.mts10:
 					MarginGridDetails = (int)(width * 0.03);
 					MarginRightGridDetails = (int)(width * 0.03);
 					SliderHeight = (int)(height * 0.65);
@@ -121,7 +121,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
 						SlatWidth = (int)(width *0.48);
 					}
 					break;
-				case DeviceType.MOBILE:
+				case DeviceType.mobile:
 					MarginGridDetails = (int)(width * 0.08);
 					MarginRightGridDetails = (int)(width * 0.03);
 					SliderHeight = (int)(height * 0.52);
@@ -148,7 +148,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
 					}
 					break;
 				// Foldables ignore the column sizes and always size the slat from the full area.
-				case DeviceType.FOLD:
+				case DeviceType.tablet4_3:
 					MarginGridDetails = (int)(width * 0.086);
 					MarginRightGridDetails = (int)(width * 0.061);
 					SlatHeight = (int)(height * 0.337);
@@ -158,7 +158,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
 					StrokeSize = 5;
 					WidgetTextSize = (int)(height * 0.037);
 					break;
-				case DeviceType.FOLD_OLD:
+				case DeviceType.tablet16_9:
 					MarginGridDetails = (int)(width * 0.074);
 					MarginRightGridDetails = (int)(width * 0.055);
 					SlatHeight = (int)(height * 0.326);

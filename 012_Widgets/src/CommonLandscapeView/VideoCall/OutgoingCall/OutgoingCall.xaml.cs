@@ -275,7 +275,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
 
             // Mobile gets bottom portrait panels. Every other device type gets left, second-left
             // and right panels plus the drop zone.
-            if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.Mobile)
+            if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.mobile)
             {
                 InitMobileView();
             }
@@ -416,15 +416,15 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
                         _isPanelAlreadyClosed = true;
                     }
 
-                    if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.Tablet7)
+                    if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.mts4)
                     {
                         // Base sizes are multiplied by ScaleValue: 1.5 gives 75 high by 172.5
                         // wide.
                         _weatherStation.HeightRequest = 50 * ConstantsUtils.UIMeasure.ScaleValue;
                         _weatherStation.WidthRequest = 115 * ConstantsUtils.UIMeasure.ScaleValue;
                     }
-                    else if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.Tablet10
-                        || ConstantsUtils.UIMeasure.DeviceType == DeviceType.Tablet12)
+                    else if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.mts7
+                        || ConstantsUtils.UIMeasure.DeviceType == DeviceType.mts10)
                     {
                         _weatherStation.WidthRequest = 128 * ConstantsUtils.UIMeasure.ScaleValue;
                     }
@@ -448,7 +448,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
 
             _singleTapGesture.Tapped += ClickedEvent;
 
-            if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.Mobile)
+            if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.mobile)
             {
                 if (_videoCallBottomPanel != null)
                 {
@@ -522,7 +522,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
 
             _singleTapGesture.Tapped -= ClickedEvent;
 
-            if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.Mobile)
+            if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.mobile)
             {
                 if (_videoCallBottomPanel != null)
                 {
@@ -599,7 +599,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
             _dropZone = new CurtainDropZone { IsDropZone = true };
             _dropZone.BackgroundColor = Color.Black;
             Rectangle rectangle;
-            if (ConstantsUtils.DeviceInfoMobile.IsIOS && ConstantsUtils.UIMeasure.DeviceType == DeviceType.Mobile)
+            if (ConstantsUtils.DeviceInfoMobile.IsIOS && ConstantsUtils.UIMeasure.DeviceType == DeviceType.mobile)
             {
                 // Proportional bounds with a negative Y place the zone fully above the top edge.
                 // With height 800, the zone is 0.175 * 800 = 140 high at y = (800 - 140) * -0.215
@@ -641,8 +641,8 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
 
             _topBar = new Widgets.TopBar.TopBar
             {
-                InitWeatherStationWidget = ConstantsUtils.UIMeasure.DeviceType != DeviceType.Mobile,
-                IsWeatherWidgetVisible = ConstantsUtils.UIMeasure.DeviceType != DeviceType.Mobile
+                InitWeatherStationWidget = ConstantsUtils.UIMeasure.DeviceType != DeviceType.mobile,
+                IsWeatherWidgetVisible = ConstantsUtils.UIMeasure.DeviceType != DeviceType.mobile
             };
 
             _topBar.SetBinding(TopBar.TopBar.LeftButtonTappedCommandProperty, new Binding { Path = "LeftButtonTopBarTapped" });
@@ -653,7 +653,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
 
             // The top bar takes the full width and 16% of the height on mobile, 11% elsewhere.
             AbsoluteLayout.SetLayoutBounds(_topBar,
-                ConstantsUtils.UIMeasure.DeviceType == DeviceType.Mobile
+                ConstantsUtils.UIMeasure.DeviceType == DeviceType.mobile
                     ? new Rectangle(0, 0, 1, 0.16)
                     : new Rectangle(0, 0, 1, 0.11));
             AbsoluteLayout.SetLayoutFlags(_topBar, AbsoluteLayoutFlags.All);
@@ -830,7 +830,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
             _dropZone = new CurtainDropZone { IsDropZone = true };
             _dropZone.BackgroundColor = Color.Black;
             Rectangle rectangle;
-            if (ConstantsUtils.DeviceInfoMobile.IsIOS && ConstantsUtils.UIMeasure.DeviceType == DeviceType.Mobile)
+            if (ConstantsUtils.DeviceInfoMobile.IsIOS && ConstantsUtils.UIMeasure.DeviceType == DeviceType.mobile)
             {
                 // Same placement as InitDropZone: with height 800, 140 high at y ≈ -142, just off
                 // the top edge.
@@ -1000,7 +1000,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
                     MediaPlayer = new MediaPlayer(_libvlc)
                 };
 
-                if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.Mobile)
+                if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     // On mobile the digital video fills the width and half the height, in the
                     // lower part of the page. With height 800 it spans y = (800 - 400) * 0.7 = 280
@@ -1202,7 +1202,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
         {
             MainThread.BeginInvokeOnMainThread(() =>
             {
-                if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.NoConstraint)
+                if (ConstantsUtils.UIMeasure.DeviceType == DeviceType.tablet16_9)
                 {
                     // NoConstraint devices use a fixed 23% of the page width instead of
                     // LeftPanelDimension.Width. With width 1920 the offset is about -442.
@@ -1275,15 +1275,15 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
         {
             switch (ConstantsUtils.UIMeasure.DeviceType)
             {
-                case DeviceType.Tablet7:
-                case DeviceType.Tablet10:
-                case DeviceType.Tablet12:
+                case DeviceType.mts4:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     return _cameraRightPanel.Width * 0.71;
 
-                case DeviceType.Tablet15:
+                case DeviceType.tablet4_3:
                     return _cameraRightPanel.Width - (_cameraRightPanel.Width * 0.252);
 
-                case DeviceType.NoConstraint:
+                case DeviceType.tablet16_9:
                     return _cameraRightPanel.Width - (_cameraRightPanel.Width * 0.258);
             }
             return 0;
@@ -1304,17 +1304,17 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
                 {
                     switch (ConstantsUtils.UIMeasure.DeviceType)
                     {
-                        case DeviceType.Tablet7:
+                        case DeviceType.mts4:
                             _cameraRightPanel?.TranslateTo(_cameraRightPanel.Width, 0, timer);
                             break;
 
-                        case DeviceType.Tablet10:
-                        case DeviceType.Tablet12:
+                        case DeviceType.mts7:
+                        case DeviceType.mts10:
                             _cameraRightPanel?.TranslateTo(this.Width, 0, timer);
                             break;
 
-                        case DeviceType.Tablet15:
-                        case DeviceType.NoConstraint:
+                        case DeviceType.tablet4_3:
+                        case DeviceType.tablet16_9:
                             _cameraRightPanel?.TranslateTo(_cameraRightPanel.Width, 0, timer);
                             break;
                     }
@@ -1324,17 +1324,17 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
                 {
                     switch (ConstantsUtils.UIMeasure.DeviceType)
                     {
-                        case DeviceType.Tablet7:
+                        case DeviceType.mts4:
                             _rightPanel?.TranslateTo(_rightPanel.Width, 0, timer);
                             break;
 
-                        case DeviceType.Tablet10:
-                        case DeviceType.Tablet12:
+                        case DeviceType.mts7:
+                        case DeviceType.mts10:
                             _rightPanel?.TranslateTo(this.Width, 0, timer);
                             break;
 
-                        case DeviceType.Tablet15:
-                        case DeviceType.NoConstraint:
+                        case DeviceType.tablet4_3:
+                        case DeviceType.tablet16_9:
                             _rightPanel?.TranslateTo(_rightPanel.Width, 0, timer);
                             break;
                     }
@@ -1378,20 +1378,20 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
                     // 44.8% of the page width. Mobile has no case and does not move.
                     switch (ConstantsUtils.UIMeasure.DeviceType)
                     {
-                        case DeviceType.Tablet7:
+                        case DeviceType.mts4:
                             _rightPanel?.TranslateTo(_rightPanel.Width - (_rightPanel.Width * 0.312), 0, timer);
                             break;
 
-                        case DeviceType.Tablet10:
-                        case DeviceType.Tablet12:
+                        case DeviceType.mts7:
+                        case DeviceType.mts10:
                             _rightPanel?.TranslateTo(this.Width * 0.448, 0, timer);
                             break;
 
-                        case DeviceType.Tablet15:
+                        case DeviceType.tablet4_3:
                             _rightPanel?.TranslateTo(_rightPanel.Width * 0.72, 0, timer);
                             break;
 
-                        case DeviceType.NoConstraint:
+                        case DeviceType.tablet16_9:
                             _rightPanel?.TranslateTo(_rightPanel.Width * 0.714, 0, timer);
                             break;
                     }

@@ -199,7 +199,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
                 deviceNameEntry.BottomPlaceholder = true;
                 deviceNameEntry.WidthRequest = _model.EntryCellWidth;
                 // On phones the row weights become 0.15/0.10/0.48 instead of 0.23/0.2/0.35.
-                if (UIMeasure.DeviceType == DeviceType.Phone)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     row2.Height = new GridLength(0.15, GridUnitType.Star);
                     row3.Height = new GridLength(0.10, GridUnitType.Star);

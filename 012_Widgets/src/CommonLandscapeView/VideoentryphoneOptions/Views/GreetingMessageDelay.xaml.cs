@@ -165,7 +165,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
             // 40 title font.
             if (Width > 0 && Height > 0 && !_viewModel.IsSizeSetted)
             {
-                if (UIMeasure.DeviceType == DeviceType.Phone)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     TitleLabel.FontSize = (int)UIMeasure.BigFontSize_Default;
                     TextLabel.FontSize = (int)UIMeasure.MediumFontSize_Default;

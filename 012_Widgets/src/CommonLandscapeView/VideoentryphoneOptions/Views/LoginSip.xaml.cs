@@ -268,7 +268,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
                 deviceNameEntry.Placeholder      = AppResources.NameString;
                 deviceNameEntry.BottomPlaceholder = true;
                 deviceNameEntry.WidthRequest      = _model.EntryCellWidth;
-                if (Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.Phone)
+                if (Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.mobile)
                 {
                     // Phones get a larger text row (0.33 instead of 0.23) and horizontal margins
                     // on the label.

@@ -127,7 +127,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
             {
                 // The title font is 5% of the page height, e.g. 600 gives 30.
                 TitleLabel.FontSize = 0.05 * Height;
-                if (Constants.UIMeasure.DeviceType == DeviceType.Phone)
+                if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     GridLayoutContainer.BackgroundColor = UIHelper.DarkGray;
                     // Phone columns become 0.128 : 1 : 0.128, so the picker takes about 80% of the

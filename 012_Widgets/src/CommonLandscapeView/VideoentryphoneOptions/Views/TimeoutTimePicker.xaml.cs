@@ -145,7 +145,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
                 // Title font scales with page height, for example 0.05 × 800 = 40.
                 TitleLabel.FontSize = 0.05 * Height;
 
-                if (UIMeasure.DeviceType == DeviceType.TABLET)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     GridLayoutContainer.BackgroundColor = UIHelper.DarkGray;
                     gridTimePicker.ColumnDefinitions[0].Width = new GridLength(UIMeasure.ArrowButtonTimeOutSettings, GridUnitType.Star);

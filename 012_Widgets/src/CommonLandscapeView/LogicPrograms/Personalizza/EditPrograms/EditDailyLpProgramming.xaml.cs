@@ -25,7 +25,7 @@ namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza.EditPrograms
     {
         private const int Delta = 10;
 
-        private readonly bool _isMobile = UIMeasure.DeviceType == DeviceType.Mobile;
+        private readonly bool _isMobile = UIMeasure.DeviceType == DeviceType.mobile;
 
         private EditDetailProgrammingViewModel _viewModel;
 

@@ -131,7 +131,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.Multip
         public void AddIconCommands(List<IconWidget.IconWidgetView> widgets)
         {
             DeleteAllButton();
-            var buttonsCount = (Constants.UIMeasure.DeviceType != DeviceType.Phone) ? 6 : 3;
+            var buttonsCount = (Constants.UIMeasure.DeviceType != DeviceType.mobile) ? 6 : 3;
             for (var i = 0; i < widgets.Count; i++)
             {
                 // Icons fill row by row. With 6 per row, index 7 goes to row 1, column 1. With 3
@@ -171,7 +171,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.Multip
             var control = (MultipleActionDetail)bindable;
             var isFullSize = (bool)newValue;
 
-            if (Constants.UIMeasure.DeviceType == DeviceType.Phone)
+            if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
             {
                 SetListGridFullSizeForPortrait(control, isFullSize);
             }
@@ -328,7 +328,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.Multip
                 _width = width;
                 _viewModel.SetSize(base.Width, base.Height);
                 SetTitlePageMargin();
-                if (Constants.UIMeasure.DeviceType == DeviceType.Phone)
+                if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     AbsoluteLayout.SetLayoutBounds(SlContainer, new Xamarin.Forms.Rectangle(0, 0, 1, 1));
                     AbsoluteLayout.SetLayoutFlags(SlContainer, AbsoluteLayoutFlags.All);
@@ -370,12 +370,12 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.Multip
         {
             if (ShowAcceptButton)
             {
-                if (Constants.UIMeasure.DeviceType == DeviceType.Tablet)
+                if (Constants.UIMeasure.DeviceType == DeviceType.tablet4_3)
                 {
                     // For example, a width of 1000 gives a right margin of 90.
                     Suggestion1.Margin = new Thickness() { Left = _viewModel.Margin, Right = _width * 0.09 };
                 }
-                if (Constants.UIMeasure.DeviceType == DeviceType.Mobile)
+                if (Constants.UIMeasure.DeviceType == DeviceType.tablet16_9)
                 {
 
                     Suggestion1.Margin = new Thickness() { Left = _viewModel.Margin, Right = _width * 0.085 };

@@ -199,7 +199,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.Single
                 // This runs after _width is stored, because the right margin scales with it. For
                 // example, a tablet 1000 wide gets a right margin of 90.
                 SetTitlePageMargin();
-                if (UIMeasure.DeviceType == DeviceType.Desktop)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     AbsoluteLayout.SetLayoutBounds(slContainer, new Rectangle(0, 0, 1, 1));
                 }
@@ -214,7 +214,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.Single
         {
             if (ShowAcceptButton)
             {
-                if (UIMeasure.DeviceType == DeviceType.dTablet)
+                if (UIMeasure.DeviceType == DeviceType.tablet4_3)
                 {
                     TitlePage.Margin = new Thickness()
                     {
@@ -223,7 +223,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.Single
                     };
                 }
 
-                if (UIMeasure.DeviceType == DeviceType.dMobilePL)
+                if (UIMeasure.DeviceType == DeviceType.tablet16_9)
                 {
                     TitlePage.Margin = new Thickness()
                     {

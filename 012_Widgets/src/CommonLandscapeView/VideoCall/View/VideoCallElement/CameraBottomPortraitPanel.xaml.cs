@@ -310,7 +310,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
             int div = add / 3;
             // The base class always receives the widget, but this grid shows favourites only on
             // desktop devices.
-            if (UIMeasure.DeviceType == DeviceType.Desktop)
+            if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 Grid.Children.Add(widgetView, mod + 1, div + 1);
             }

@@ -88,7 +88,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
             // Rectangle, which gives it zero size.
             switch (Constants.UIMeasure.DeviceType)
             {
-                case DeviceType.Smartwatch:
+                case DeviceType.mts4:
                     defaultVisibleArea = new Rectangle
                     {
                         X = 1,
@@ -97,8 +97,8 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
                         Height = 1
                     };
                     break;
-                case DeviceType.Mobile:
-                case DeviceType.MobileX:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     defaultVisibleArea = new Rectangle
                     {
                         X = 1,
@@ -107,7 +107,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
                         Height = 1
                     };
                     break;
-                case DeviceType.MobileE:
+                case DeviceType.tablet4_3:
                     defaultVisibleArea = new Rectangle
                     {
                         X = 1,
@@ -163,7 +163,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
                     }
 
                     break;
-                case DeviceType.Tablet:
+                case DeviceType.tablet16_9:
                     defaultVisibleArea = new Rectangle
                     {
                         X = 1,
@@ -214,7 +214,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
                 // Web is the only layout that fills the full width and shortens the height to 95%,
                 // anchored at the top-left. Its columns are symmetric, with narrow outer columns
                 // around three equal button columns.
-                case DeviceType.Web:
+                case DeviceType.mobile:
                     defaultVisibleArea = new Rectangle
                     {
                         X = 0,
@@ -342,7 +342,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
         /// </summary>
         void AddItemGrid(IconWidgetView widgetView, int nItem)
         {
-            if (Constants.UIMeasure.DeviceType == DeviceType.Web)
+            if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
                 Grid.Children.Add(widgetView, nItem, 1);
             else
                 Grid.Children.Add(widgetView, 0, nItem);
@@ -362,7 +362,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
             var colPosition = index % 3;
             // Web lays the grid out sideways, so the slot picks the column and the group picks the
             // row. Other devices swap the two, so each group of three fills one column downwards.
-            if (Constants.UIMeasure.DeviceType == DeviceType.Web)
+            if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
                 Grid.Children.Add(widgetView, colPosition + 1, rowPosition);
             else
                 Grid.Children.Add(widgetView, rowPosition, colPosition + 1);

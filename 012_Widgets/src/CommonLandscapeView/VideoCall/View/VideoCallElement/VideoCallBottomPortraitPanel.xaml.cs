@@ -927,7 +927,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
             var positionY = nTotalItem / 3;
             // Only on Mts devices are favourites added to the grid. The add is posted to the main
             // thread, so it happens after this method returns.
-            if (UIMeasure.DeviceType == DeviceType.Mts)
+            if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 MainThread.BeginInvokeOnMainThread(() =>
                 {

@@ -142,26 +142,26 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 			var arrowRect = new Rectangle();
 			switch (UIMeasure.DeviceType)
 			{
-				case DeviceType.Tablet43:
+				case DeviceType.mts4:
 					// Bounds are proportional because both views use AbsoluteLayoutFlags.All: x =
 					// 1 anchors the grid to the right edge, and 0.938 is its share of the width;
 					// the arrow sits at x = 0 at 46% of the height.
 					panelRect = new Rectangle(1, 0, 0.938, 1);
 					arrowRect = new Rectangle(0, 0.46, 0.062, 0.083);
 					break;
-				case DeviceType.Tablet169:
-				case DeviceType.Tablet169_10:
+				case DeviceType.mts7:
+				case DeviceType.mts10:
 					panelRect = new Rectangle(1, 0, 0.905, 1);
 					arrowRect = new Rectangle(0, 0.46, 0.065, 0.073);
 					break;
-				case DeviceType.Tablet43_10:
+				case DeviceType.tablet4_3:
 					panelRect = new Rectangle(1, 0, 0.946, 1);
 					arrowRect = new Rectangle(0, 0.46, 0.054, 0.119);
 					// Only these two tablet types replace the grid sizes from the XAML; the other
 					// types keep the bound cell sizes.
 					if (Grid != null) SetGridRowAndColumnDefinitionsForTablet43();
 					break;
-				case DeviceType.Tablet169_14:
+				case DeviceType.tablet16_9:
 					panelRect = new Rectangle(1, 0, 0.949, 1);
 					arrowRect = new Rectangle(0, 0.46, 0.051, 0.114);
 					if (Grid != null) SetGridRowAndColumnDefinitionsForTablet169();
@@ -294,7 +294,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 		/// </summary>
 		private void AddItemGrid(IconWidgetView widgetView, int nItem)
 		{
-			if (UIMeasure.DeviceType == DeviceType.Mobile)
+			if (UIMeasure.DeviceType == DeviceType.mobile)
 			{
 				Grid.Children.Add(widgetView, nItem, 1);
 			}
@@ -319,7 +319,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 			int numRow = totalItems / 3;
 			int item = totalItems % 3;
 
-			if (UIMeasure.DeviceType == DeviceType.Mobile)
+			if (UIMeasure.DeviceType == DeviceType.mobile)
 			{
 				Grid.Children.Add(widgetView, item + 1, numRow);
 			}

@@ -37,7 +37,7 @@ namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza.EditPrograms.We
         protected PieProgramming()
         {
             InitializeComponent();
-            _isMobile = UIMeasure.DeviceType == DeviceType.iOS;
+            _isMobile = UIMeasure.DeviceType == DeviceType.mobile;
             InitViewModel();
             NavigationPage.SetHasNavigationBar(this, false);
             Pies = new List<DayPie>();
