@@ -141,7 +141,7 @@ namespace Widgets.CommonLandscapeView.LogicPrograms
             {
                 // The value sent is the opposite of the current state: a program that is ON gets
                 // "Stopped", and any other state gets "Running".
-                var change = state == ItemsState.ON ? "Stopped" : "Running";
+                var change = state == ItemsState.Active ? "Stopped" : "Running";
                 ConnectionSetupService.Instance.SendCommand(change, command, lp.GatewayUid, null, true);
             }
             realm.TryDispose();

@@ -197,7 +197,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.Access
             if (light != null)
             {
                 // Any state other than On, unknown included, sends "On".
-                if (light.State == ItemsState.On)
+                if (light.State == ItemsState.Active)
                     action = "Off";
                 var command = light.Commands?.FirstOrDefault(c => "SFE_Cmd_OnOff".Equals(c.Sfetype));
                 var gwUidLight = light.GatewayUid;

@@ -298,7 +298,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
         private void OnOffCommandIconTapped()
         {
             var command = "On";
-            if (ActuatorItem.State == Constants.ItemsState.On)
+            if (ActuatorItem.State == Constants.ItemsState.Active)
             {
                 command = "Off";
             }
@@ -448,7 +448,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
             description.Add((ActuatorItem?.TryGetLocalizedName() ?? AppResources.ActuatorDetailsDefaultTitle,
                 Color.White));
 
-            if (ActuatorItem?.State == Constants.ItemsState.On && !string.IsNullOrWhiteSpace(_oldValueDimmer))
+            if (ActuatorItem?.State == Constants.ItemsState.Active && !string.IsNullOrWhiteSpace(_oldValueDimmer))
             {
                 description.Add((" - ", Color.White));
                 description.Add(

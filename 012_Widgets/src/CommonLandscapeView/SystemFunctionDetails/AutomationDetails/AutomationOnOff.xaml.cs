@@ -249,7 +249,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
                 {
                     // Only the On state sends "Off". Every other state, including unknown ones,
                     // sends "On".
-                    if (automation.State == ItemsState.On)
+                    if (automation.State == ItemsState.Active)
                         action = "Off";
                     
                     var actionCommand = automation.Commands?.FirstOrDefault(c => "SFE_Cmd_OnOff".Equals(c.Sfetype));

@@ -31,7 +31,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails {
             States = sfd.States;
             Commands = sfd.Commands;
         }
-        public ItemsCategory Category { get => ItemsCategory.IRRIGATION; }
+        public ItemsCategory Category { get => ItemsCategory.Irrigator; }
         /// <summary>
         /// Callers going through ISystemFunction always get an empty command list, while the
         /// class's own Commands property returns the commands copied from the source data.

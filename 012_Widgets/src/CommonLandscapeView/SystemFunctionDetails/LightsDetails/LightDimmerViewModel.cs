@@ -432,7 +432,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
 
             // Sends the opposite of the current state; any state other than On, including unknown,
             // sends "On".
-            if (aux.State == ItemsState.On)
+            if (aux.State == ItemsState.Active)
             {
                 sendBool = "Off";
             }
