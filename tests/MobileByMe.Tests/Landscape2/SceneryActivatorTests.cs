@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Linq;
+using Comm.IPConnector.RequestArgs;
+using Widgets.CommonLandscapeView.SceneryWizardLandscape;
+using Xunit;
+
+namespace MobileByMe.Tests.Landscape2
+{
+    public class SceneryActivatorTests
+    {
+        [Fact]
+        public void ActivatorsRepeatOnlyWhenIdTypeAndValueAllMatch()
+        {
+            var activators = new List<ActivatorArgs>
+            {
+                new ActivatorArgs { Idsf = 5, Sfetype = "SFE_Cmd_UpKey_ActiveScene", Value = "Execute" },
+                new ActivatorArgs { Idsf = 5, Sfetype = "SFE_Cmd_UpKey_ActiveScene", Value = "Execute" },
+                new ActivatorArgs { Idsf = 5, Sfetype = "SFE_Cmd_DownKey_ActiveScene", Value = "Execute" },
+                new ActivatorArgs { Idsf = 6, Sfetype = "SFE_Cmd_UpKey_ActiveScene", Value = "Execute" },
+                new ActivatorArgs { Idsf = 6, Sfetype = null, Value = null },
+                new ActivatorArgs { Idsf = 6, Sfetype = null, Value = null },
+            };
+            var comparer = new ActivatorArgsEqualityComparer();
+
+            Assert.Equal(4, activators.Distinct(comparer).Count());
+            Assert.False(comparer.Equals(activators[0], null));
+        }
+    }
+}
