@@ -13,7 +13,6 @@ using Realms;
 using SkiaSharp;
 using Widgets.CommonLandscapeView.Audio.Portrait;
 using Widgets.IconWidget;
-using Widgets.IconWidget.enums;
 using Widgets.IconWidget.ViewModels;
 using Widgets.SimpleSlider;
 using Widgets.TopBar;
@@ -158,7 +157,7 @@ namespace Widgets.CommonLandscapeView.Audio
 
             // The first visibility comes from ActiveStatus. After that, AudioCallback drives it
             // from the SFE_State_OnOff value.
-            VisibilityCommand(ViewModel.ActiveStatus == ItemsState.CmdScenarioState_On);
+            VisibilityCommand(ViewModel.ActiveStatus == ItemsState.Active);
 
             UpdateSource();
         }
