@@ -278,3 +278,12 @@ namespace Java.Net
             => new Java.Util.ListEnumeration(_nic.GetIPProperties().UnicastAddresses.Select(u => (Java.Lang.Object)InetAddress.From(u.Address)).ToList());
     }
 }
+
+namespace Android.Runtime
+{
+    public static unsafe partial class JNIEnv
+    {
+        /// <summary>No Java VM runs here, so there is no JNI environment to hand over.</summary>
+        public static IntPtr Handle => IntPtr.Zero;
+    }
+}

@@ -23,6 +23,7 @@ using System.Threading.Tasks;
 using Widgets.Common;
 
 using Path = System.IO.Path;
+using Stream = System.IO.Stream;
 using ExifInterface = AndroidX.ExifInterface.Media.ExifInterface;
 
 [assembly: Xamarin.Forms.Dependency(typeof(MobileByMe.Droid.Interfaces.PhotoPickerService))]
