@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net.Security;
 using System.Reactive.Linq;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
 using Comm.Backend;
 using Comm.Common;
 using Comm.Log;
@@ -54,18 +55,22 @@ namespace Comm.Websocket
                 }
             };
 
-            WsConnection.SslConfiguration.ClientCertificates = new X509Certificate2Collection(Utils.CaCertificate);
-            WsConnection.SslConfiguration.EnabledSslProtocols = System.Security.Authentication.SslProtocols.Tls12;
-            WsConnection.SslConfiguration.ServerCertificateValidationCallback = (_, __, chain, ___) =>
+            // The package refuses an SSL configuration on a plain ws:// connection.
+            if (WsConnection.IsSecure)
             {
-                if (url.Contains(Endpoint.Server) && ___ == SslPolicyErrors.None)
-                    // Validation without deep check: Server virtuale funziona correttamente.
-                    return true;
+                WsConnection.SslConfiguration.ClientCertificates = new X509Certificate2Collection(Utils.CaCertificate);
+                WsConnection.SslConfiguration.EnabledSslProtocols = System.Security.Authentication.SslProtocols.Tls12;
+                WsConnection.SslConfiguration.ServerCertificateValidationCallback = (_, __, chain, ___) =>
+                {
+                    if (url.Contains(Endpoint.Server) && ___ == SslPolicyErrors.None)
+                        // Validation without deep check: Server virtuale funziona correttamente.
+                        return true;
 
-                // Validation with deep check.
-                return chain.ChainElements.Cast<X509ChainElement>()
-                    .Any(x => x.Certificate.Issuer == Utils.CaCertificate.Issuer && x.Certificate.Subject == Utils.CaCertificate.Subject);
-            };
+                    // Validation with deep check.
+                    return chain.ChainElements.Cast<X509ChainElement>()
+                        .Any(x => x.Certificate.Issuer == Utils.CaCertificate.Issuer && x.Certificate.Subject == Utils.CaCertificate.Subject);
+                };
+            }
 
             WsConnection.OnOpen += Connection_OnOpened;
             WsConnection.OnError += Connection_OnError;
@@ -93,7 +98,9 @@ namespace Comm.Websocket
                                           $"Model: {GatewayType}");
 
             // Connection start: the result is managed by event handler (Connection_OnOpened, Connection_OnClosed).
-            WsConnection?.ConnectAsync();
+            // The package's ...Async forms use delegate BeginInvoke, which this runtime refuses:
+            // its blocking forms run on the thread pool instead, here and below.
+            Task.Run(() => WsConnection?.Connect());
 
             Action pingAction = () =>
             {
@@ -142,7 +149,8 @@ namespace Comm.Websocket
 
                     try
                     {
-                        WsConnection?.SendAsync(message, b => { LogBroker.Instance.TraceDebug($"SEND Completed = {b}", logOnMqtt); });
+                        var ws = WsConnection;
+                        Task.Run(() => ws?.Send(message)).ContinueWith(t => { LogBroker.Instance.TraceDebug($"SEND Completed = {!t.IsFaulted}", logOnMqtt); });
                         return true;
                     }
                     catch (Exception e)
@@ -177,7 +185,8 @@ namespace Comm.Websocket
                                               $"Model: {GatewayType}.");
 
                 // Connection close: the result is managed by event handler (Connection_OnClosed).
-                WsConnection?.CloseAsync(CloseStatusCode.Normal); // Sets a normal close reason.
+                var ws = WsConnection;
+                Task.Run(() => ws?.Close(CloseStatusCode.Normal)); // Sets a normal close reason.
             }
             else
             {
@@ -243,7 +252,8 @@ namespace Comm.Websocket
                                               $@"IsVolatile {IsVolatile}, " +
                                               $"Model: {GatewayType}");
 
-                WsConnection?.CloseAsync(CloseStatusCode.Abnormal, "Closed for error " + e.Message);
+                var ws = WsConnection;
+                Task.Run(() => ws?.Close(CloseStatusCode.Abnormal, "Closed for error " + e.Message));
                 ConnectionError?.Invoke(this, EventArgs.Empty);
             }
             else
