@@ -1,6 +1,6 @@
 using System.IO;
 using System.Linq;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Interfaces;
 using Swordfish.NET.Collections;

@@ -1,4 +1,4 @@
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using System;

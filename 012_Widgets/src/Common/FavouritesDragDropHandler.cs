@@ -10,7 +10,7 @@ using Widgets.ViewModels;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Resx;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using System.Linq;
 
 

@@ -10,7 +10,7 @@ using Comm.Common;
 using Comm.Log;
 
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Converters;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;

@@ -2,7 +2,7 @@ using System;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Comm.Common;
 using Syncfusion.SfChart.XForms;
 

@@ -1,4 +1,4 @@
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using System;
 using System.Runtime;
 using System.Runtime.CompilerServices;

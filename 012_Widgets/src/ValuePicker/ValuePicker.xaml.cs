@@ -8,7 +8,7 @@ using SkiaSharp.Extended.Svg;
 using SkiaSharp.Views.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Helper;
 
 namespace Widgets.ValuePicker

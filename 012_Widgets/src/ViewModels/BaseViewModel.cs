@@ -3,7 +3,7 @@ using Comm.Common;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using System;
 using Xamarin.Forms;
 using System.Collections.Generic;

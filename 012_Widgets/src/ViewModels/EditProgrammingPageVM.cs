@@ -9,7 +9,7 @@ using Realms;
 using Widgets.Helpers.FormattedString;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Database;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 
 namespace Widgets.ViewModels
 {

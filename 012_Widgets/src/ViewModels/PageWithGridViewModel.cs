@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Input;
 
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 
 using Xamarin.Forms;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using Realms;
 using Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;

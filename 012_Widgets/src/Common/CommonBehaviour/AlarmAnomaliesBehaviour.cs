@@ -1,6 +1,6 @@
 using System;
 using Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using Xamarin.Essentials;

@@ -15,7 +15,7 @@ using ByMeLib.Resx;
 using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Linq;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Comm.Common;
 using Xamarin.Essentials;
 using ByMeLib;

@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using ByMeLib;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.Entities;

@@ -1,5 +1,5 @@
 using System;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ElementsInterface;
 using Widgets.CommonLandscapeView.Audio;
 using Xamarin.Forms;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;

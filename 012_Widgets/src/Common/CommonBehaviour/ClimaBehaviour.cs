@@ -1,5 +1,5 @@
 using System;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using Widgets.CommonLandscapeView.Clima;
 using Widgets.IconWidget.ViewModels;

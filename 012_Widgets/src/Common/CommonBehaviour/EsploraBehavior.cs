@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.NavigationManager;

@@ -1,6 +1,6 @@
 using System;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using Comm.Log;

@@ -1,7 +1,7 @@
 using System;
 using Widgets.CommonLandscapeView.SystemFunctionDetails.OutputControlDetails;
 using ByMeLib.DataModel;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using Xamarin.Forms;
 

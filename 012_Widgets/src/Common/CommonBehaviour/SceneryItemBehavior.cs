@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Widgets.IconWidget.ViewModels;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 
 

@@ -8,7 +8,7 @@ using SkiaSharp.Views.Forms;
 using ByMeLib.Helper;
 using System.Collections.Specialized;
 using Newtonsoft.Json;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Resx;
 using System.Linq;
 using ByMeLib.DataModel;

@@ -2,7 +2,7 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.ComponentModel;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Resx;
 using ByMeLib.Models;
 using Comm.Log;

@@ -1,4 +1,4 @@
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using System;
 namespace Widgets.OptionsListTemplate.ItemControls
 {

@@ -1,4 +1,4 @@
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.ObjectModel;

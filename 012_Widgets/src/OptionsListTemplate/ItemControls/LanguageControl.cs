@@ -1,4 +1,4 @@
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Resx;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

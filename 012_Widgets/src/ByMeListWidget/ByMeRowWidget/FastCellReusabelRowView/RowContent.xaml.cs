@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Helper;
 using Lottie.Forms;
 using SkiaSharp;
