@@ -7,7 +7,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using Widgets.ClimaGauge;
-using Widgets.CommonLandscapeView.Clima.Personalizza.Popups.Thermostats.AnimationPages;
+using Widgets.CommonLandscapeView.Irrigation.AnimationPages;
 using Widgets.CommonLandscapeView.LogicPrograms.Personalizza.EditPrograms.WeeklyProgramming;
 using Widgets.CustomButton;
 using Widgets.DragAndDropElements;
@@ -188,7 +188,7 @@ namespace Widgets.CommonLandscapeView.Clima.Personalizza.Popups.Thermostats
 
                 TransitioningToNextPage = true;
                 var action = SendData();
-                await Navigation.TryPushAsync(new SendingWeeklyProgrammingPage(action));
+                await Navigation.TryPushAsync(new SendingWeeklyProgrammingPageIrrigation(action));
                 // This page is removed after the sending page is pushed, so going back does not
                 // return to the stale editor.
                 Navigation.RemovePage(this);
