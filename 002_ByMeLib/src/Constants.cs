@@ -1029,7 +1029,7 @@ namespace ByMeLib
                     ex.TraceException(true);
                     // On any exception the connector's device name is returned, so the caller
                     // never sees the failure.
-                    return IPConnector.Info.DeviceName;
+                    return Comm.IPConnector.Info.DeviceName;
                 }
             }
             /// <summary>

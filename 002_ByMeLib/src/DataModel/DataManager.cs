@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Comm.Common;
 using Comm.IPConnector;
 using Comm.IPConnector.Response;
 using Comm.Log;

@@ -14,7 +14,14 @@ namespace ByMeLib.DataModel
 
         public string ParentUniqueId { get; set; }
 
-        public Constants.ItemsCategory ItemsCategory { get; set; }
+        public int ItemsCategoryInt { get; set; }
+
+        [Ignored]
+        public Constants.ItemsCategory ItemsCategory
+        {
+            get => (Constants.ItemsCategory)ItemsCategoryInt;
+            set => ItemsCategoryInt = (int)value;
+        }
 
         public string PlantUid { get; set; }
 
@@ -28,7 +35,7 @@ namespace ByMeLib.DataModel
         {
             UniqueId = favourite.UniqueId;
             ParentUniqueId = favourite.ParentUniqueId;
-            ItemsCategory = favourite.ItemsCategory;
+            ItemsCategoryInt = favourite.ItemsCategoryInt;
             PlantUid = favourite.PlantUid;
             OrderView = favourite.OrderView;
             IsPlateCamera = favourite.IsPlateCamera;

@@ -4,6 +4,8 @@ using SkiaSharp.Views.Forms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Xamarin.Forms.Internals;
+using PreserveAttribute = Realms.PreserveAttribute;
 
 namespace ByMeLib.DataModel
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Comm.Model;
+using ByMeLib.Models;
 using Newtonsoft.Json;
 
 namespace ByMeLib.DataModel
@@ -16,6 +16,6 @@ namespace ByMeLib.DataModel
         public string PlantName { get; set; }
 
         [JsonProperty("gateways")]
-        public List<Gateway> Gateways { get; set; }
+        public List<GwxConnectionModel> Gateways { get; set; }
     }
 }

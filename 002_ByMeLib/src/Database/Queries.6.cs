@@ -151,7 +151,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r">Istanza del database</param>
         /// <param name="parent">parent</param>
-        public static IQueryable<FavouriteModel> GetFavouritesFor(this Realm r, string parent) => GetAllFavouriteModel(r).Where(f => f.ParentUniqueId == parent && f.PlantUid == DataManager.Instance.MainPlantUid).OrderBy(x => x.OrderView);
+        public static IQueryable<FavouriteModel> GetFavouritesFor(this Realm r, string parent = null) => GetAllFavouriteModel(r).Where(f => f.ParentUniqueId == parent && f.PlantUid == DataManager.Instance.MainPlantUid).OrderBy(x => x.OrderView);
 
         /// <summary>
         /// Recupero i preferiti di tipo 'Piastra'

@@ -11,6 +11,7 @@ using static ByMeLib.Constants.NotificationLed;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using comm = Comm.Common.Utils;
+using Swordfish.NET.General;
 
 namespace ByMeLib.LedNotification
 {

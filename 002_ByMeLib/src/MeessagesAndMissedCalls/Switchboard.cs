@@ -313,11 +313,11 @@ namespace ByMeLib.MeessagesAndMissedCalls
                 var dateFormat = (Constants.DateFormat)deviceInfo.DateFormat;
                 // The AM/PM suffix is built by hand because the invariant culture would otherwise
                 // decide the designator.
-                var amPm = hourFormat == Constants.HourFormat.H24 ? "" : date.TimeOfDay.Hours >= 12 ? " PM" : " AM";
+                var amPm = hourFormat == Constants.HourFormat.TwentyFour ? "" : date.TimeOfDay.Hours >= 12 ? " PM" : " AM";
 
-                return date.ToString(hourFormat == Constants.HourFormat.H24 ? "HH:mm" : "hh:mm", CultureInfo.InvariantCulture) + amPm
+                return date.ToString(hourFormat == Constants.HourFormat.TwentyFour ? "HH:mm" : "hh:mm", CultureInfo.InvariantCulture) + amPm
                        + " " + AppResources.CallRegisterHourDateConcatenationToken + " " +
-                       date.ToString(dateFormat == Constants.DateFormat.DdMmYyyy ? "dd/MM/yyyy" : "MM/dd/yyyy",
+                       date.ToString(dateFormat == Constants.DateFormat.GGMMAA ? "dd/MM/yyyy" : "MM/dd/yyyy",
                            CultureInfo.InvariantCulture);
             }
 

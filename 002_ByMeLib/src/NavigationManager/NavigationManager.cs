@@ -12,6 +12,7 @@ using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.ExtensionsAndUtils.ByMeLib.ExtensionsAndUtils;
+using Swordfish.NET.General;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -41,14 +42,11 @@ namespace ByMeLib.NavigationManager
             plantsRightStacks.AddRange(ByMeLib.Database.Queries.GetFavouritesItemsQueries(null));
 
             var homeNavigation = new NavigationToken(
-                item: new HomeItem(Constants.ItemsCategory.HomeLogin, "Sample Home", null),
+                selectedItem: new HomeItem(Constants.ItemsCategory.HomeLogin, "Sample Home", null),
                 title: "Sample Home",
                 plantsLeftStacks,
                 plantsRightStacks,
-                plantsLeftFilter: null,
-                plantsRightFilter: null,
-                exitConfirmation: null,
-                onHidden: null
+                exitConfirmation: null
             );
 
             return new List<NavigationToken>
