@@ -5,10 +5,6 @@ using System;
 using Android.Runtime;
 
 namespace Android.Content {
-    public abstract partial class Context : Java.Lang.Object { }
-
-    public partial class Intent : Java.Lang.Object { }
-
     public abstract partial class BroadcastReceiver : Java.Lang.Object {
         public BroadcastReceiver () { }
         protected BroadcastReceiver (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }

@@ -46,7 +46,7 @@ namespace Android.Runtime {
         public static IntPtr GetObjectClass (IntPtr jobject) => IntPtr.Zero;
         public static string GetClassNameFromInstance (IntPtr jobject) => null;
         public static bool IsInstanceOf (IntPtr jobject, IntPtr jclass) => false;
-        public static IntPtr NewGlobalRef (IntPtr jobject) => jobject;
+        public static IntPtr NewGlobalRef (IntPtr jobject) => IntPtr.Zero;
         public static void DeleteGlobalRef (IntPtr jobject) { }
         public static void DeleteLocalRef (IntPtr jobject) { }
 
