@@ -6,7 +6,6 @@ using ByMeLib.Connections;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
-using ByMeLib.Resx;
 using ByMeLib.SFUtils;
 using Realms;
 using Widgets.ViewModels;
@@ -120,8 +119,9 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
         public ICommand CloseCommand { get => _closeCommand; set => SetProperty(ref _closeCommand, value); }
 
         public string TemperatureUnit => WeatherStationData.CurrentTemperatureUnit;
-        public string MinAbsoluteTitleLabel => IsAbsView ? AppResources.WeatherAbsoluteMin : AppResources.WeatherDailyMin;
-        public string MaxAbsoluteTitleLabel => IsAbsView ? AppResources.WeatherAbsoluteMax : AppResources.WeatherDailyMax;
+        /// <summary>Titles of the minimum and maximum columns; the resources hold no text for them.</summary>
+        public string MinAbsoluteTitleLabel => IsAbsView ? "Min abs" : "Min";
+        public string MaxAbsoluteTitleLabel => IsAbsView ? "Max abs" : "Max";
 
         public string TempValueLeftSide { get => _tempValueLeftSide; set => SetProperty(ref _tempValueLeftSide, value); }
         public string TempValueCenterSide { get => _tempValueCenterSide; set => SetProperty(ref _tempValueCenterSide, value); }
