@@ -4,8 +4,8 @@ namespace Comm.Log
 {
     /// <summary>
     /// The app's one log: every part writes its traces here. A line is written with its time and
-    /// level (unless preText is false) to the error stream, and with logMqtt it is also handed to
-    /// the cloud log, which publishes it only while the cloud config enables app logs.
+    /// level (unless preText is false) to the error stream. logMqtt marks the lines meant for the
+    /// cloud log too; this build's MQTT client publishes nothing, so they stay here.
     /// </summary>
     public sealed class LogBroker
     {
