@@ -8,6 +8,9 @@ namespace Comm.Connectivity
         None = 0,
         LAN = 1,
         Wifi = 2,
-        Mobile = 3
+        Mobile = 3,
+        // Other names the app's parts use.
+        WiFi = Wifi,
+        WAN = Mobile
     }
 }

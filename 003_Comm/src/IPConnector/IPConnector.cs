@@ -82,7 +82,16 @@ namespace Comm.IPConnector
             { SystemFunctionCategoryKeys.SF_GW_SAI, "Sai" },
             { SystemFunctionCategoryKeys.SF_PROPERTY, "Property" },
             { SystemFunctionCategoryKeys.SF_PHILIPS_HUE, "PhilipsHUE" },
-            { SystemFunctionCategoryKeys.SF_THIRD_PARTY_INTEGRATION, "ThirdPartIntegration" }
+            { SystemFunctionCategoryKeys.SF_THIRD_PARTY_INTEGRATION, "ThirdPartIntegration" },
+            { SystemFunctionCategoryKeys.Diagnostics, "Diagnostics" },
+            { SystemFunctionCategoryKeys.Gw, "Gw" },
+            { SystemFunctionCategoryKeys.NetworkingConfiguration, "NetworkingConfiguration" },
+            { SystemFunctionCategoryKeys.NetworkingStatus, "NetworkingStatus" },
+            { SystemFunctionCategoryKeys.SF_SYS_ADMIN, "SysAdmin" },
+            { SystemFunctionCategoryKeys.SF_SYS_LINKS, "SysLinks" },
+            { SystemFunctionCategoryKeys.SF_SYS_MEDIA, "SysMedia" },
+            { SystemFunctionCategoryKeys.SYSTEMPROTOCOL, "SystemProtocol" },
+            { SystemFunctionCategoryKeys.WhereIAm, "WhereIAm" }
         };
 
         public enum SystemFunctionCategoryKeys
@@ -96,7 +105,20 @@ namespace Comm.IPConnector
             SF_GW_SAI,
             SF_PROPERTY,
             SF_PHILIPS_HUE,
-            SF_THIRD_PARTY_INTEGRATION
+            SF_THIRD_PARTY_INTEGRATION,
+            // Other names the app's parts use for the categories above.
+            GlobalFunctions = SF_PLANT,
+            BigData = SF_BIG_DATA,
+            GlideScenarioModality = SF_SCENE,
+            AppLogic = SF_LOGIC_PROGRAM,
+            SfConfigCategory = SF_GW_CONF,
+            Confdiscovery = SF_GW_CONF,
+            SystemCategory = SF_GW_INFO,
+            Infodiscovery = SF_GW_INFO,
+            AggregatorPhilipsHue = SF_PHILIPS_HUE,
+            AggregatorHomeKit = SF_THIRD_PARTY_INTEGRATION,
+            // Further categories the app's parts ask for.
+            Diagnostics = SF_THIRD_PARTY_INTEGRATION + 1, Gw, NetworkingConfiguration, NetworkingStatus, SF_SYS_ADMIN, SF_SYS_LINKS, SF_SYS_MEDIA, SYSTEMPROTOCOL, WhereIAm
         }
 
 

@@ -54,6 +54,23 @@ namespace Comm.Model
             VideoGatewayIP,
             Mts,
             IoT,
+            // Other names the app's parts use for the types above.
+            Undefined = NoTypeOfGateway,
+            Ag = Domotica,
+            PlantAg = Domotica,
+            Domo = Domotica,
+            BYALARM = ByAlarm,
+            PlantSeldatix = ByAlarm,
+            VG2F = VideoGateway2F,
+            VGIP = VideoGatewayIP,
+            // Types the app's parts name; ParseGatewayType gives none of them.
+            BUS = IoT + 1, BYMEBTICINO, ByMeBox, Controller2, Delos3, DomusTek, EV, GATEWAY10,
+            GWF, GWY, Gateway2, HUB, Hac3Km, Hac3Rb, Ii8Delos, Ii8Epic,
+            KNX_BRIDGE, Knx, MCM, MCM2, MCM3, MobileVideoGatewayM4, MobileVideoGatewayS, MyHomeServer1,
+            MyHomeServerOpen, Philips, SCS, THERMOSTAT, Tlk, VMG, VOCAL_ASSISTANT, VOIP,
+            VSC, VSC6280, VSC6284, VSC6740, VSCSERVER, Vdec, Vdes, VideoBase,
+            VideoDoorEntry, VideoStb, WGateway, Web, XW, Xmpp, byalarmpro, byme,
+            byme_plus, videodoor, videodoor_hub,
         }
 
         /// <summary>

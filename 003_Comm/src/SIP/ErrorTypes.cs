@@ -5,6 +5,10 @@ namespace Comm.SIP
         /// <summary>
         /// Raised through IDratazaListener.OnError when a core iteration fails.
         /// </summary>
-        CoreIterateFailed
+        CoreIterateFailed,
+        /// <summary>
+        /// Raised when the SIP account cannot register.
+        /// </summary>
+        RegistrationFailed
     }
 }

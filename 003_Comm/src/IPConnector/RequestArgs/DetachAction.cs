@@ -6,6 +6,10 @@ namespace Comm.IPConnector.RequestArgs
     public enum DetachAction
     {
         Logout,
-        Remove
+        Remove,
+        NONE,
+        ON_DEMAND,
+        StopStream,
+        closing
     }
 }
