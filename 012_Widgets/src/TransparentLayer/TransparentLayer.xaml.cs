@@ -7,8 +7,7 @@ using Xamarin.Forms.Xaml;
 namespace Widgets.TransparentLayer
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("TransparentLayer/TransparentLayerMobile.xaml")]
-    public partial class TransparentLayer : EvsaTiaContentView
+    public partial class TransparentLayer : ByMeContentView
     {
         /// <summary>
         /// Both colours default to white, so the layer paints a uniform white until one of them is

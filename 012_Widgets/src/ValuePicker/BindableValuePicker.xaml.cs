@@ -1,10 +1,10 @@
 using System;
 using System.Collections;
 using System.Windows.Input;
-using EvsaTiaLib;
-using EvsaTiaLib.Constants;
-using EvsaTiaLib.ExtensionsAndUtils;
-using EvsaTiaLib.Helper;
+using ByMeLib;
+using static ByMeLib.Constants;
+using ByMeLib.ExtensionsAndUtils;
+using ByMeLib.Helper;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Widgets.IconWidget;
@@ -14,7 +14,7 @@ using Widgets.Common;
 
 namespace Widgets.ValuePicker
 {
-    public partial class BindableValuePicker : EvsaTiaContentView
+    public partial class BindableValuePicker : ByMeContentView
     {
         /// <summary>
         /// Sizing runs only on the first allocation with a positive width and height; later resizes

@@ -1,11 +1,6 @@
-using EvsaTiaLib;
-using EvsaTiaLib.ExtensionsAndUtils;
-using EvsaTiaLib.Forms.DialogService.Dialogs;
-using EvsaTiaLib.Forms.DialogService.Extensions;
-using EvsaTiaLib.ModalViewHost;
+using ByMeLib;
+using ByMeLib.ExtensionsAndUtils;
 using HtmlAgilityPack;
-using Swordfish.NET.Collections.Auxiliary;
-using Swordfish.NET.Diagnostics;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -14,7 +9,7 @@ using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Shapes;
 
-namespace Widgets.EvsaTiaListWidget.EvsaTiaRowWidget
+namespace Widgets.ByMeListWidget.ByMeRowWidget
 {
     /// <summary>
     /// View model for one list row. Every settable property notifies through SetProperty, so a
@@ -249,9 +244,9 @@ namespace Widgets.EvsaTiaListWidget.EvsaTiaRowWidget
         /// <summary>
         /// Read from the device type on each access; no change notification exists for it.
         /// </summary>
-        public bool IsMobile => EvsaTiaLib.Constants.UIMeasure.DeviceType == DeviceType.Mobile;
+        public bool IsMobile => ByMeLib.Constants.UIMeasure.DeviceType == DeviceType.Mobile;
 
-        public bool NotIsMobile => EvsaTiaLib.Constants.UIMeasure.DeviceType != DeviceType.Mobile;
+        public bool NotIsMobile => ByMeLib.Constants.UIMeasure.DeviceType != DeviceType.Mobile;
 
         #endregion Properties in telated to variable properties
 

@@ -1,10 +1,10 @@
 using Widgets.CustomButton;
-using EvsaTiaLib.Constants;
-using EvsaTiaLib.ApplicationManagement.Fdroid;
-using EvsaTiaLib.ApplicationManagement;
-using EvsaTiaLib.Resx;
+using static ByMeLib.Constants;
+using ByMeLib.ApplicationManagement.Fdroid;
+using ByMeLib.ApplicationManagement;
+using ByMeLib.Resx;
 
-namespace Widgets.EvsaTiaListWidget.EvsaTiaRowWidget.FDroidRow
+namespace Widgets.ByMeListWidget.ByMeRowWidget.FDroidRow
 {
     public class AppRowModel : RowModel
     {

@@ -5,7 +5,7 @@ using Lottie.Forms;
 
 using Widgets.CustomButton;
 
-namespace Widgets.EvsaTiaListWidget.EvsaTiaRowWidget.FastCellReusabelRowView
+namespace Widgets.ByMeListWidget.ByMeRowWidget.FastCellReusabelRowView
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FastCellReusableRowView : AbsoluteLayout
@@ -60,7 +60,7 @@ namespace Widgets.EvsaTiaListWidget.EvsaTiaRowWidget.FastCellReusabelRowView
 
         public StackLayout TestiLayout { get => RowContent.TestiLayout; }
 
-        public EvsaTiaSkCanvasView BorderView { get => RowContent.BorderView; }
+        public ByMeSkCanvasView BorderView { get => RowContent.BorderView; }
 
         public BoxView MaskView { get => RowContent.MaskView; }
 
