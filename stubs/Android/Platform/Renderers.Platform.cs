@@ -243,3 +243,40 @@ namespace Xamarin.Forms.Platform.Android
             => new global::Android.Graphics.Color((int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255), (int)(color.A * 255));
     }
 }
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public delegate SizeRequest? GetDesiredSizeDelegate(object renderer, int widthConstraint, int heightConstraint);
+    public delegate bool OnLayoutDelegate(object renderer, bool changed, int l, int t, int r, int b);
+    public delegate bool OnMeasureDelegate(object renderer, int widthMeasureSpec, int heightMeasureSpec);
+
+    /// <summary>A Forms view that holds a native Android view, as Xamarin.Forms wraps one added to a layout.</summary>
+    public partial class NativeViewWrapper : Xamarin.Forms.View
+    {
+        public NativeViewWrapper(AView nativeView, GetDesiredSizeDelegate getDesiredSizeDelegate = null,
+            OnLayoutDelegate onLayoutDelegate = null, OnMeasureDelegate onMeasureOverrideDelegate = null)
+        {
+            NativeView = nativeView;
+            GetDesiredSizeDelegate = getDesiredSizeDelegate;
+            OnLayoutDelegate = onLayoutDelegate;
+            OnMeasureDelegate = onMeasureOverrideDelegate;
+        }
+
+        public AView NativeView { get; }
+        public GetDesiredSizeDelegate GetDesiredSizeDelegate { get; }
+        public OnLayoutDelegate OnLayoutDelegate { get; }
+        public OnMeasureDelegate OnMeasureDelegate { get; }
+    }
+
+    public static partial class LayoutExtensions
+    {
+        public static void Add(this System.Collections.Generic.IList<Xamarin.Forms.View> children, AView view,
+            GetDesiredSizeDelegate getDesiredSizeDelegate = null, OnLayoutDelegate onLayoutDelegate = null, OnMeasureDelegate onMeasureOverrideDelegate = null,
+            GetDesiredSizeDelegate getMinimumSizeDelegate = null)
+            => children.Add(view.ToView(getDesiredSizeDelegate, onLayoutDelegate, onMeasureOverrideDelegate));
+
+        public static Xamarin.Forms.View ToView(this AView view, GetDesiredSizeDelegate getDesiredSizeDelegate = null,
+            OnLayoutDelegate onLayoutDelegate = null, OnMeasureDelegate onMeasureOverrideDelegate = null)
+            => new NativeViewWrapper(view, getDesiredSizeDelegate, onLayoutDelegate, onMeasureOverrideDelegate);
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using ByMeLib.Interfaces;
+using Comm.Interfaces;
+using MobileByMe.Droid;
+using MobileByMe.Droid.Services;
+using MobileByMe.Interfaces;
+using Xamarin.Forms;
+using Xunit;
+
+namespace MobileByMe.Tests.Android
+{
+    public class AndroidServicesTests
+    {
+        /// <summary>
+        /// After the host's Forms.Init, each interface the Android side registers resolves to its
+        /// implementation, as DependencyService.Get finds it when the app runs.
+        /// </summary>
+        [Fact]
+        public void FormsInitResolvesEveryRegisteredDependencyService()
+        {
+            Forms.Init(new global::Android.App.Activity(), null);
+
+            var expected = new Dictionary<object, Type>
+            {
+                [DependencyService.Get<IOpenAlexa>()] = typeof(OpenAlexa),
+                [DependencyService.Get<IPhoneCallManager>()] = typeof(MobileByMe.Droid.DependencyServices.PhoneCallDependencyService),
+                [DependencyService.Get<ILoadStreamFromLocalFile>()] = typeof(AndroidLibrary.DependencyServices.LoadStreamFromLocalFile),
+                [DependencyService.Get<ISettings<int>>()] = typeof(AndroidLibrary.DependencyServices.SettingsDependencyService),
+                [DependencyService.Get<IRuntime>()] = typeof(AndroidLibrary.DependencyServices.RuntimeDependencyService),
+            };
+
+            foreach (var pair in expected)
+            {
+                Assert.IsType(pair.Value, pair.Key);
+            }
+        }
+
+        /// <summary>
+        /// A boot broadcast reaches the boot receiver, which starts the wake-up service through
+        /// the host; a stop request then stops it.
+        /// </summary>
+        [Fact]
+        public void BootBroadcastStartsTheWakeUpServiceAndStopStopsIt()
+        {
+            var context = global::Android.App.Application.Context;
+
+            new BootReceiver().OnReceive(context, new Intent(Intent.ActionBootCompleted));
+            Assert.True(WakeUpService.IsStarted);
+
+            WakeUpService.Stop(context);
+            Assert.False(WakeUpService.IsStarted);
+        }
+    }
+}
