@@ -14,6 +14,17 @@ namespace MobileByMe.Tests.Android
     public class AndroidServicesTests
     {
         /// <summary>
+        /// Android loads every assembly of the app's package before the app runs, so Forms'
+        /// dependency service finds them whichever test first asks it for a service.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void LoadAppPackage()
+        {
+            _ = typeof(OpenAlexa).Assembly;
+            _ = typeof(AndroidLibrary.Resource).Assembly;
+        }
+
+        /// <summary>
         /// After the host's Forms.Init, each interface the Android side registers resolves to its
         /// implementation, as DependencyService.Get finds it when the app runs.
         /// </summary>
