@@ -30,7 +30,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using ByMeLib;
 using ByMeLib.ComponentManager;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Context;
 using ByMeLib.Converters;
 using ByMeLib.DataModel;

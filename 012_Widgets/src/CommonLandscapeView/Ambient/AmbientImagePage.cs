@@ -6,7 +6,7 @@ using Realms;
 using Widgets.CustomButton;
 using Widgets.ViewModels;
 using Xamarin.Forms;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Converters;
 using ByMeLib.DataModel;
 using ByMeLib.Database;

@@ -22,7 +22,7 @@ namespace Widgets.CommonLandscapeView.Ambient
     using Xamarin.Forms;
     using Xamarin.Forms.Internals;
     using Xamarin.Essentials;
-    using ByMeLib.Constants;
+    using static ByMeLib.Constants;
     using System.Threading.Tasks;
 
     public sealed class AmbientList : ByMeContentView

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using ByMeLib;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Converters;
 using ByMeLib.DataModel;
 using ByMeLib.Database;

@@ -2,7 +2,7 @@ using System.Windows.Input;
 using Widgets.CustomButton;
 using Widgets.SimpleSlider;
 using Widgets.Common;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ViewModels.Clima;
 using ByMeLib.Helper;
 using Xamarin.Forms;

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using ByMeLib;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Enum;
 using ByMeLib.Helper;

@@ -11,7 +11,7 @@ using System.Windows.Input;
 using Realms;
 using ByMeLib;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataAccess;
 using ByMeLib.Database;
 using ByMeLib.DataModel;

@@ -10,7 +10,7 @@ using System.Linq;
 using ByMeLib.Resx;
 using Widgets.IconWidgetsView;
 using ByMeLib.NavigationManager;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Widgets.CommonLandscapeView.Ambient;
 using Widgets.CustomButton;
 using ByMeLib.ExtensionsAndUtils;

@@ -1,5 +1,5 @@
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Enum;
 using ByMeLib.ExtensionsAndUtils;

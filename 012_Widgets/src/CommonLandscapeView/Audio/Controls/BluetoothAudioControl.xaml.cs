@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.Entities.Configuration;

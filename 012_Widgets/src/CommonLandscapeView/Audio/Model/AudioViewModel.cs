@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
@@ -52,10 +52,10 @@ namespace Widgets.CommonLandscapeView.Audio.Model
         /// <summary>
         /// Active while the zone reports "On"; any other value, or none, is not active.
         /// </summary>
-        public Constants.ItemsState ActiveStatus =>
+        public ItemsState ActiveStatus =>
             AudioSf?.States?.FirstOrDefault(s => s.Sfetype == "SFE_State_OnOff")?.Value == "On"
-                ? Constants.ItemsState.Active
-                : Constants.ItemsState.NotActive;
+                ? ItemsState.Active
+                : ItemsState.NotActive;
 
         public EventHandler<int> ModifyRadioEventHandler { get; set; }
 

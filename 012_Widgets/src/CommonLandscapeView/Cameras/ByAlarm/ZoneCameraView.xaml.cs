@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using Widgets.CustomButton;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using Comm.SIP;

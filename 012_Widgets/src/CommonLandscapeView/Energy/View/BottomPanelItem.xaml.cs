@@ -1,4 +1,4 @@
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -5,7 +5,7 @@ namespace Widgets.CommonLandscapeView.Energy.View
     using System.Linq;
     using ByMeLib.Helper;
     using ByMeLib.Resx;
-    using ByMeLib.TelemetryConstants;
+    using static ByMeLib.TelemetryConstants;
     using CustomButton;
     using Widgets.ByMeCollectionView;
     using Widgets.VideoCallElement;

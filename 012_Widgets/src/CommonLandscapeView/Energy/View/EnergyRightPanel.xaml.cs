@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Widgets.CustomButton;
 using Widgets.Util.XamarinUtil.Controls;
 using Widgets.VideoCallElement;

@@ -1,6 +1,6 @@
 using System;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Helper;
 using SkiaSharp.Views.Forms;
 using Xamarin.Forms;

@@ -1,5 +1,5 @@
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using System.Collections.Generic;
 using Widgets.Util.XamarinUtil.Controls;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Input;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Helper;
 using ByMeLib.Resx;

@@ -1,6 +1,6 @@
 using ByMeLib;
 using ByMeLib.Connections;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;

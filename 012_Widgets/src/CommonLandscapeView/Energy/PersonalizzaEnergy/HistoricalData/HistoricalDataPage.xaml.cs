@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using ByMeLib;
 using ByMeLib.Helper;
 using ByMeLib.Resx;
-using ByMeLib.TelemetryConstants;
+using static ByMeLib.TelemetryConstants;
 using Comm.Log;
 using Swordfish.NET.General;
 using Widgets.AbstractLib;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using Comm.Common;

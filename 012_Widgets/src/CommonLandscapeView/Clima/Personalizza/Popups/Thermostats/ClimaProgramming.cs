@@ -17,7 +17,7 @@ using ByMeLib.Connections;
 using ByMeLib.DataModel;
 using ByMeLib.Helper;
 using ByMeLib.Enum;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.Resx;
 using SkiaSharp;

@@ -10,7 +10,7 @@ using Widgets.ViewModels;
 using Widgets.CustomButton;
 using Widgets.ClimaGauge.AddSliceStrategy;
 using Widgets.SimpleSlider;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Enum;
 using ByMeLib.Helper;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.Extensions;

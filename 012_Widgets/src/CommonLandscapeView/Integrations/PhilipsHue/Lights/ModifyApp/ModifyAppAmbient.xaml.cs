@@ -6,7 +6,7 @@ using Xamarin.Forms;
 using ByMeLib;
 using ByMeLib.Resx;
 using ByMeLib.Helper;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using Widgets.PopUps;
 using Comm.IPConnector;
