@@ -2753,30 +2753,44 @@ namespace ByMeLib
             AnomaliesAlarm,
             MelvetoSmartThermostat,
             TelemetriaTermostato,
-            AccessRadarDetector
+            AccessRadarDetector,
+            OptionSchedule
         }
         /// <summary>
-        /// Groups of home items and command items: the number a HomeItem or CommandItemModel is
-        /// queried by.
+        /// Groups of home items (Main, Menas, Iothome, Iotsettings; numbered after the item
+        /// categories) and the commands of each system function type, numbered as the
+        /// ItemsCategory a CommandItemModel is stored with.
         /// </summary>
         public enum Category
         {
-            Main,
+            Main = 1000,
             Menas,
             Iothome,
             Iotsettings,
-            Cmdzb,
-            Comu481,
-            Comuttcbtn,
-            Cmdoperatortvcc,
-            Cmdctr,
-            Cmdctrh,
-            Cmdinst,
-            Cmdist,
-            Cmdone,
-            Cmdtwo,
-            CmdlogInt,
-            CmdlogRef,
+            Cmdzb = (int)ItemsCategory.LightsAllOff,
+            Comu481 = (int)ItemsCategory.OpenAllShutters,
+            Comuttcbtn = (int)ItemsCategory.CloseAllShutters,
+            Cmdoperatortvcc = (int)ItemsCategory.Sequence,
+            Cmdctr = (int)ItemsCategory.ClimaAllOn,
+            Cmdctrh = (int)ItemsCategory.ClimaAllOff,
+            Cmdinst = (int)ItemsCategory.MessagesAndMissedCalls,
+            Cmdist = (int)ItemsCategory.SilentModeCategory,
+            Cmdone = (int)ItemsCategory.AbsentModeCategory,
+            Cmdtwo = (int)ItemsCategory.EnableGreetingsMessageCategory,
+            CmdlogInt = (int)ItemsCategory.StartAll,
+            CmdlogRef = (int)ItemsCategory.StopAll,
+        }
+
+
+        /// <summary>
+        /// Sftype values of video entry phone functions.
+        /// </summary>
+        public static class VideoEntryphoneType
+        {
+            public const string SF_Plate = "SF_Plate";
+            public const string SF_Digital_Camera = "SF_Digital_Camera";
+            public const string SF_Tvcc = "SF_Tvcc";
+            public const string SF_Porter = "SF_Porter";
         }
 
         public enum ItemsState
@@ -2786,7 +2800,8 @@ namespace ByMeLib
             AlarmMemory,
             Alarm,
             NotAvailable,
-            ActiveMemory
+            ActiveMemory,
+            AlarmMemoryNotActive
         }
         public struct LightCommands
         {

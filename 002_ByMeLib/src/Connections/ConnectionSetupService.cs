@@ -23,6 +23,7 @@ using Comm.Log;
 using Comm.Model;
 using Realms;
 using Xamarin.Forms.Internals;
+using UserType = Comm.IPConnector.UserType;
 // ReSharper disable all
 
 namespace ByMeLib.Connections
@@ -759,7 +760,7 @@ namespace ByMeLib.Connections
                 var totalGateway = new List<GwxConnectionModel>();
                 if (allGateways != null)
                 {
-                    allGateways.DistinctBy(g => g.DeviceUUID).ForEach(totalGateway.Add);
+                    Enumerable.DistinctBy(allGateways, g => g.DeviceUUID).ForEach(totalGateway.Add);
                 }
 
                 totalGateway.Sort(new GatewayPriorityComparer());

@@ -1,6 +1,7 @@
 using static ByMeLib.Constants;
 using Comm.Common;
 using ByMeLib.DataModel;
+using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Interfaces;
 using Comm.Log;
@@ -193,7 +194,7 @@ namespace ByMeLib.Connections
                     // The value is converted from kB to MB despite the variable name; for example
                     // 215040 kB gives 210 MB.
                     double kbValue = (double)dbSizeInKb / 1024;
-                    long availableMemory = _appLauncher.GetAvailableMemory();
+                    double availableMemory = _appLauncher.GetAvailableMemory();
                     LogBroker.Instance.TraceInfo($"MEMORY: Realm Database Size is {kbValue:0.###}MB");
 
                     // Only on MTS-type devices, once the database exceeds 200 MB, is the app

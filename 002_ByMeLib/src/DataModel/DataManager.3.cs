@@ -210,7 +210,7 @@ namespace ByMeLib.DataModel
 
                 // "cmd" is tested before "label", so an Sfetype containing both becomes only a
                 // command. Matching is a case-insensitive substring test.
-                foreach (Element element in sf.Elements) {
+                foreach (Comm.IPConnector.Element element in sf.Elements) {
 					if (element.Sfetype.IndexOf ("cmd", StringComparison.CurrentCultureIgnoreCase) >= 0) {
 						ActionCommand commandFromElement = new ActionCommand { Uid = string.Format("{0}-{1}-{2}", source, sf.Idsf, element.Sfetype), Idsf = sf.Idsf, Sfetype = element.Sfetype, Value = element.Value, Enable = element.Enable };
 						systemFunctionDataObject.Commands.Add(commandFromElement);
@@ -465,7 +465,7 @@ namespace ByMeLib.DataModel
 		/// matches, the method returns, so a command with the same Sfetype, as labels have, is left
 		/// untouched.
 		/// </summary>
-		private static void UpdateSfInWriteTransaction(ISystemFunctionData sfItem, Element element)
+		private static void UpdateSfInWriteTransaction(ISystemFunctionData sfItem, Comm.IPConnector.Element element)
 		{
 			var state = sfItem.States?.FirstOrDefault(s => s.Sfetype == element?.Sfetype);
 			if (state != null)

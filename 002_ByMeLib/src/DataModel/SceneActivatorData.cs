@@ -7,7 +7,7 @@ namespace ByMeLib.DataModel
     /// A scene activator of a gateway, with one command per element it reported.
     /// </summary>
     [Preserve(AllMembers = true)]
-    public class SceneActivatorData : RealmObject
+    public class SceneActivatorData : RealmObject, ISystemFunctionData
     {
         public int Idsf { get; set; }
 
@@ -21,6 +21,25 @@ namespace ByMeLib.DataModel
 
         public string UuidGateway { get; set; }
 
+        public int? IdAmbient { get; set; }
+
         public IList<ActionCommand> Commands { get; } = new List<ActionCommand>();
+
+        public IList<StateSFData> States => new List<StateSFData>();
+
+        public string Uid => UuidGateway + "-" + Idsf;
+
+        public string Id => Idsf.ToString();
+
+        public string GatewayUid => UuidGateway;
+
+        public Constants.ItemsCategory Category => Constants.ItemsCategory.Scenario;
+
+        public string SubCategory => Sstype;
+
+        [Ignored]
+        public bool PopForwardLevel => false;
+
+        public int CompareTo(ISystemFunction other) => Uid == other.Uid ? 0 : -1;
     }
 }

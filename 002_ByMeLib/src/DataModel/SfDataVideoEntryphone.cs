@@ -11,7 +11,7 @@ using static ByMeLib.Constants;
 
 namespace ByMeLib.DataModel
 {
-    public class SfDataVideoEntryphone : RealmObject, ISystemFunctionData, IPlantObject
+    public class SfDataVideoEntryphone : RealmObject, ISystemFunctionData, IPlantObject, ILocalizeable
     {        
         [PrimaryKey]
         public int Idsf { get; set; }

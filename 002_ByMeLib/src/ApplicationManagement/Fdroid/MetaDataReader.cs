@@ -222,11 +222,11 @@ namespace ByMeLib.ApplicationManagement.Fdroid
         /// </summary>
         private async Task<XmlDocument> GetXmlAsync()
         {
-            string url = Backend.Endpoint.FdroidXmlPath;
+            string url = Comm.Backend.Endpoint.FdroidXmlPath;
             // When the device serial is known, it is sent as the duid query parameter.
-            if (!string.IsNullOrEmpty(IPConnector.Info.DeviceSerial))
+            if (!string.IsNullOrEmpty(Comm.IPConnector.Info.DeviceSerial))
             {
-                url = Backend.Endpoint.FdroidXmlPath + "?duid=" + IPConnector.Info.DeviceSerial;
+                url = Comm.Backend.Endpoint.FdroidXmlPath + "?duid=" + Comm.IPConnector.Info.DeviceSerial;
             }
 
             XmlDocument xmlDoc = new XmlDocument();

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace ByMeLib.Resx
+{
+    /// <summary>
+    /// The app's language: the one in use, the one used when the device's language is not
+    /// offered, and the ones offered.
+    /// </summary>
+    public static class Languages
+    {
+        public static CultureInfo DefaultCulture { get; } = new CultureInfo("en");
+
+        public static IList<CultureInfo> AdmittedLanguages { get; } = new List<CultureInfo>
+        {
+            new CultureInfo("en"),
+            new CultureInfo("it"),
+            new CultureInfo("ar")
+        };
+
+        public static CultureInfo CurrentLanguage { get; set; } = DefaultCulture;
+    }
+}
