@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Comm.IPConnector.RequestArgs;
+using ByMeLib.Resx;
 using Widgets.CommonLandscapeView.SceneryWizardLandscape;
+using Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.ViewModel;
 using Xunit;
 
 namespace MobileByMe.Tests.Landscape2
@@ -24,6 +26,18 @@ namespace MobileByMe.Tests.Landscape2
 
             Assert.Equal(4, activators.Distinct(comparer).Count());
             Assert.False(comparer.Equals(activators[0], null));
+        }
+
+        [Fact]
+        public void EntryphoneButtonsAreNamedByCommandAndMarkedWhenAnotherSceneryHasThem()
+        {
+            var start = new VideoentryphoneControlButton(3, "SFE_Cmd_CallStart_ActiveScene", VideoentryphoneButtonType.CallType, "Evening");
+            var none = new VideoentryphoneControlButton(0, string.Empty, VideoentryphoneButtonType.NoButtonType);
+
+            Assert.Equal(AppResources.VideoentryPhoneCommandScene_1, start.Name);
+            Assert.True(start.AlreadyChecked);
+            Assert.Equal(AppResources.NoWantPhysicButton, none.Name);
+            Assert.False(none.AlreadyChecked);
         }
     }
 }
