@@ -1000,7 +1000,7 @@ namespace Drataza.Android
 
             var registrationState = new RegistrationStatePcl
             {
-                State = state,
+                State = (RegistrationStateValues)state,
                 Domain = config?.Domain,
                 Proxy = config?.Route
             };

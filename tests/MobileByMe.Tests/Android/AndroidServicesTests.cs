@@ -63,5 +63,25 @@ namespace MobileByMe.Tests.Android
             WakeUpService.Stop(context);
             Assert.False(WakeUpService.IsStarted);
         }
+
+        /// <summary>
+        /// Only an off-hook phone counts as a phone call in progress: a ringing phone does not
+        /// stop the intercom call from being answered.
+        /// </summary>
+        [Fact]
+        public void PhoneCallManagerCountsOnlyOffHookAsInCall()
+        {
+            var telephony = (global::Android.Telephony.TelephonyManager)global::Android.App.Application.Context
+                .GetSystemService(Context.TelephonyService);
+            var manager = new MobileByMe.Droid.DependencyServices.PhoneCallDependencyService();
+
+            telephony.CallState = global::Android.Telephony.CallState.Ringing;
+            Assert.False(manager.IsInCall());
+
+            telephony.CallState = global::Android.Telephony.CallState.Offhook;
+            Assert.True(manager.IsInCall());
+
+            telephony.CallState = global::Android.Telephony.CallState.Idle;
+        }
     }
 }
