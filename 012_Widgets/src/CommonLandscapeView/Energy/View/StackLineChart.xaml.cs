@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using SkiaSharp;
 using Swordfish.NET.General;
-using Swordfish.NET.Definitions;
 using SkiaSharp.HarfBuzz;
 using ByMeLib;
 using System.Collections.Specialized;
