@@ -17,8 +17,7 @@ namespace AndroidHost {
     public sealed class Host {
         readonly Assembly head;
         readonly Action<string> print;
-        readonly Thread main;
-        readonly ManualResetEventSlim looping = new ManualResetEventSlim ();
+        readonly ManualResetEventSlim stopped = new ManualResetEventSlim ();
         Activity activity;
         bool printPending;
         int exitCode;
@@ -27,43 +26,39 @@ namespace AndroidHost {
         {
             this.head = head;
             this.print = print;
-            main = new Thread (Run) { Name = "main" };
         }
 
         public static Host Launch (Assembly head, Action<string> print)
         {
             var host = new Host (head, print);
-            host.main.Start ();
-            host.looping.Wait ();
+            Looper.UncaughtException += host.Crash;
+            Looper.MainLooper.Post (host.Start, 0);
             return host;
         }
 
-        public void Stop () => Looper.MainLooper.Quit ();
+        public void Stop () => Looper.MainLooper.Post (() => {
+            if (activity != null && !activity.IsFinishing)
+                activity.PerformPause ();
+            activity?.PerformStop ();
+            activity?.PerformDestroy ();
+            stopped.Set ();
+        }, 0);
 
         public void StopAfter (TimeSpan time) => Looper.MainLooper.Post (Stop, (long) time.TotalMilliseconds);
 
         public int Wait ()
         {
-            main.Join ();
+            stopped.Wait ();
             return exitCode;
         }
 
-        void Run ()
+        // As on Android, an exception nobody catches on the main thread ends the app.
+        void Crash (Exception e)
         {
-            Looper.PrepareMainLooper ();
-            new Handler (Looper.MainLooper).Post (Start);
-            looping.Set ();
-            try {
-                Looper.Loop ();
-                if (activity != null && !activity.IsFinishing)
-                    activity.PerformPause ();
-                activity?.PerformStop ();
-                activity?.PerformDestroy ();
-            } catch (Exception e) {
-                Console.Error.WriteLine ("FATAL EXCEPTION: main");
-                Console.Error.WriteLine (e);
-                exitCode = 1;
-            }
+            Console.Error.WriteLine ("FATAL EXCEPTION: main");
+            Console.Error.WriteLine (e);
+            exitCode = 1;
+            stopped.Set ();
         }
 
         void Start ()

@@ -118,7 +118,7 @@ namespace Xamarin.Forms {
             Main.Post (Tick, (long) interval.TotalMilliseconds);
         }
 
-        public void QuitApplication () => Main.Quit ();
+        public void QuitApplication () => (Forms.Context as global::Android.App.Activity)?.Finish ();
 
         // No native view measures here: text is taken as 0.55 em wide a character and 1.3 em a line.
         public SizeRequest GetNativeSize (VisualElement view, double widthConstraint, double heightConstraint)

@@ -1,69 +1,56 @@
-// Stand-in for the Android host (Mono.Android): Android.OS.Looper, the message loop of a thread.
-// The main looper is the app's main (UI) thread: Xamarin.Forms' main-thread dispatch, timers and
-// the SynchronizationContext of the main thread post to it.
+// Stand-in for the Android host (Mono.Android): Android.OS.Looper, the message loop of the app's
+// main (UI) thread. As on Android, the main thread is there before any app code runs: it is started
+// with the looper, and Xamarin.Forms' main-thread dispatch, timers and the main thread's
+// SynchronizationContext post to it.
 using System;
 using System.Collections.Generic;
 using System.Threading;
 
 namespace Android.OS {
     public sealed partial class Looper : Java.Lang.Object {
-        [ThreadStatic] static Looper current;
-        Thread thread;
         readonly SortedDictionary<(long due, long seq), Action> queue = new SortedDictionary<(long, long), Action> ();
+        Thread thread;
         long seq;
-        bool quit;
 
-        public static Looper MyLooper () => current;
+        static Looper ()
+        {
+            var main = new Thread (() => MainLooper.Loop ()) { IsBackground = true, Name = "main" };
+            MainLooper.thread = main;
+            main.Start ();
+        }
+
         public bool IsCurrentThread => Thread.CurrentThread == thread;
 
-        public static void Prepare ()
-        {
-            if (current != null)
-                throw new InvalidOperationException ("Only one Looper may be created per thread");
-            current = new Looper { thread = Thread.CurrentThread };
-        }
+        // What the host does when a message throws (on Android the app dies with it).
+        internal static event Action<Exception> UncaughtException;
 
-        public static void PrepareMainLooper ()
+        void Loop ()
         {
-            current = MainLooper;
-            MainLooper.thread = Thread.CurrentThread;
-        }
-
-        // Runs the messages of this thread's looper, each when it is due, until Quit.
-        public static void Loop ()
-        {
-            var me = current;
-            SynchronizationContext.SetSynchronizationContext (new LooperSynchronizationContext (me));
+            SynchronizationContext.SetSynchronizationContext (new LooperSynchronizationContext (this));
             while (true) {
                 Action action;
-                lock (me.queue) {
+                lock (queue) {
                     while (true) {
-                        if (me.quit)
-                            return;
                         var now = System.Environment.TickCount64;
                         long wait = Timeout.Infinite;
-                        if (me.queue.Count > 0) {
-                            using var e = me.queue.GetEnumerator ();
+                        if (queue.Count > 0) {
+                            using var e = queue.GetEnumerator ();
                             e.MoveNext ();
                             if (e.Current.Key.due <= now) {
                                 action = e.Current.Value;
-                                me.queue.Remove (e.Current.Key);
+                                queue.Remove (e.Current.Key);
                                 break;
                             }
                             wait = e.Current.Key.due - now;
                         }
-                        Monitor.Wait (me.queue, (int) wait);
+                        Monitor.Wait (queue, (int) wait);
                     }
                 }
-                action ();
-            }
-        }
-
-        public void Quit ()
-        {
-            lock (queue) {
-                quit = true;
-                Monitor.PulseAll (queue);
+                try {
+                    action ();
+                } catch (Exception e) when (UncaughtException != null) {
+                    UncaughtException (e);
+                }
             }
         }
 
