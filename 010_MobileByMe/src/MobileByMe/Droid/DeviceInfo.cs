@@ -287,7 +287,7 @@ namespace MobileByMe.Droid
             {
                 switch (vol)
                 {
-                    case Vol.Ringer:
+                    case Vol.Ring:
                         // Percent is scaled to the stream's step range and truncated, e.g. 50% of
                         // a 7-step max gives 3.
                         audioManager.SetStreamVolume(Stream.Ring, (int)(value / 100.0 * audioManager.GetStreamMaxVolume(Stream.Ring)), VolumeNotificationFlags.PlaySound);
@@ -556,7 +556,7 @@ namespace MobileByMe.Droid
 
             switch (vol)
             {
-                case Vol.Ringer:
+                case Vol.Ring:
                     retVal = audioManager.GetStreamVolume(Stream.Ring);
                     // Converts steps to a percent, e.g. 3 of 7 becomes 42 after truncation.
                     retVal = retVal / audioManager.GetStreamMaxVolume(Stream.Ring) * 100;
