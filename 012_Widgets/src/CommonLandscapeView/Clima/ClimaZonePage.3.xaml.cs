@@ -3,7 +3,6 @@ using Widgets.CustomButton;
 using Widgets.SimpleSlider;
 using Widgets.Common;
 using static ByMeLib.Constants;
-using ByMeLib.ViewModels.Clima;
 using ByMeLib.Helper;
 using Xamarin.Forms;
 
@@ -288,24 +287,6 @@ namespace Widgets.CommonLandscapeView.Clima
         {
             // Does nothing when no accept command has been set.
             _acceptCommand?.Execute(null);
-        }
-
-        void PlusButton_Clicked(object sender, EventArgsButtonClicked e)
-        {
-            // A new touch clears the long-press stop flag before the touch action is handled, so
-            // repeated changes can run again after an earlier stop.
-            _isStoppingLongPress = false;
-            // The setter casts ViewModel to ClimaZoneViewModel. A view model of any other type
-            // throws InvalidCastException when the handler applies a value.
-            _sliderButtonHandler.HandleClimaTap(e.TouchAction, (temperature) => ((ClimaZoneViewModel)ViewModel).Temperature = temperature, true);
-        }
-
-        void MinusButton_Clicked(object sender, EventArgsButtonClicked e)
-        {
-            // The minus handler makes exactly the same call as the plus handler, including the
-            // final true argument. Nothing in this method tells the two buttons apart.
-            _isStoppingLongPress = false;
-            _sliderButtonHandler.HandleClimaTap(e.TouchAction, (temperature) => ((ClimaZoneViewModel)ViewModel).Temperature = temperature, true);
         }
     }
 }

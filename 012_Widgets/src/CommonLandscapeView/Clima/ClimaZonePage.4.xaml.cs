@@ -30,11 +30,6 @@ namespace Widgets.CommonLandscapeView.Clima
 {
     public partial class ClimaZonePage : ByMeContentPage
     {
-        #region CompositeDisposable
-
-        IDisposable _climaSubscription;
-
-        #endregion
 
         #region Handlers
 
