@@ -30,7 +30,7 @@ namespace ByMeLib.Database
 
         #region Call History
 
-        public static IQueryable<CallHistoryItemModel> GetCallHistory(Realm r)
+        public static IQueryable<CallHistoryItemModel> GetCallHistory(this Realm r)
         {
             var callHistory =  r.All<CallHistoryItemModel>()
                 .Where(m => m.PlantUid == DataManager.Instance.MainPlantUid)
@@ -111,7 +111,7 @@ namespace ByMeLib.Database
             return r.All<SgaInitStatusModel>();
         }
 
-        public static IQueryable<SystemFunctionData> GetOutputControls(Realm r)
+        public static IQueryable<SystemFunctionData> GetOutputControls(this Realm r)
         {
             // Sorted by ambient, then by function id within it, so items group by room for
             // display.
@@ -126,14 +126,14 @@ namespace ByMeLib.Database
         /// Matches on the subtype, not the SF_OutputControl function type used by
         /// GetOutputControls, and returns null when nothing matches.
         /// </summary>
-        public static SystemFunctionData GetOutputControlById(Realm r, string uid)
+        public static SystemFunctionData GetOutputControlById(this Realm r, string uid)
         {
             var output = GetAllSfData(r)
                 .FirstOrDefault(x => x.Sstype == "SS_Automation_OutputControl" && x.Uid == uid);
             return output;
         }
 
-        public static IQueryable<RingtonesSettings> GetRingtonesSettings(Realm r)
+        public static IQueryable<RingtonesSettings> GetRingtonesSettings(this Realm r)
         {
             return r.All<RingtonesSettings>();
         }
@@ -179,7 +179,7 @@ namespace ByMeLib.Database
             return byAlarms;
         }
 
-        public static SystemFunctionData GetSystemFunctionDataByUid(Realm r, string uid)
+        public static SystemFunctionData GetSystemFunctionDataByUid(this Realm r, string uid)
         {
             // Primary-key lookup; null when no function has this uid.
             var sfData = r.Find<SystemFunctionData>(uid);
@@ -236,14 +236,14 @@ namespace ByMeLib.Database
                 .Where(expr);
         }
 
-        public static IQueryable<SystemFunctionData> GetCalls(Realm r)
+        public static IQueryable<SystemFunctionData> GetCalls(this Realm r)
         {
             var calls = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Call");
             return calls;
         }
 
-        public static IQueryable<SystemFunctionData> GetCloseCallWithKey(Realm r)
+        public static IQueryable<SystemFunctionData> GetCloseCallWithKey(this Realm r)
         {
             var calls = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_FlagCloseCallWithKey");
@@ -257,7 +257,7 @@ namespace ByMeLib.Database
             return dnd;
         }
 
-        public static IQueryable<SystemFunctionData> GetLights(Realm r)
+        public static IQueryable<SystemFunctionData> GetLights(this Realm r)
         {
             var lights = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Light")
@@ -275,7 +275,7 @@ namespace ByMeLib.Database
             return actuatorLights;
         }
 
-        public static IQueryable<SystemFunctionData> GetActuatorLightsSip(Realm r)
+        public static IQueryable<SystemFunctionData> GetActuatorLightsSip(this Realm r)
         {
             var actuatorLights = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Actuator" && sf.Sstype == "SS_Actuator_Light_Sip")
@@ -299,7 +299,7 @@ namespace ByMeLib.Database
             return actuatorAccess;
         }
 
-        public static IQueryable<SystemFunctionData> GetActuatorAutomationSip(Realm r)
+        public static IQueryable<SystemFunctionData> GetActuatorAutomationSip(this Realm r)
         {
             var actuatorAccess = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Actuator" && sf.Sstype == "SS_Actuator_Automation_Sip")
@@ -341,7 +341,7 @@ namespace ByMeLib.Database
             return energyKnxDevices;
         }
         
-        public static IQueryable<SystemFunctionData> GetAwmSettings(Realm r)
+        public static IQueryable<SystemFunctionData> GetAwmSettings(this Realm r)
         {
             var awmSettings = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_AwmSettings")
@@ -383,7 +383,7 @@ namespace ByMeLib.Database
             return variousActuators;
         }
 
-        public static IQueryable<SystemFunctionData> GetShutters(Realm r)
+        public static IQueryable<SystemFunctionData> GetShutters(this Realm r)
         {
             var shutters = GetAllSfData(r)
                 .Where(sf => sf.Sftype == "SF_Shutter")

@@ -100,7 +100,7 @@ namespace ByMeLib.Database
             return GetAllSfData (r).Where (sf => sf.Sftype == "SF_Sensor").OrderBy (sf => sf.IdAmbient).ThenBy (sf => sf.Idsf);
         }
         
-        public static SystemFunctionData GetSensorById (Realm r, string uid)
+        public static SystemFunctionData GetSensorById (this Realm r, string uid)
         {
             return GetAllSfData (r).FirstOrDefault (sf => sf.Sftype == "SF_Sensor" && sf.Uid == uid);
         }
@@ -123,17 +123,17 @@ namespace ByMeLib.Database
             return GetAllSfData (r).Where (sf => sf.Sftype == "SF_Sensor" && sf.Sstype == "SS_Sensor_WeatherStation" && sf.Uid == uid);
         }
         
-        public static IQueryable<SystemFunctionData> GetClimas (Realm r)
+        public static IQueryable<SystemFunctionData> GetClimas (this Realm r)
         {
             return GetAllSfData (r).Where (sf => sf.Sftype == "SF_Clima").OrderBy (sf => sf.IdAmbient).ThenBy (sf => sf.Idsf);
         }
 
-        public static SystemFunctionData GetClimaByUid (Realm r, string uid)
+        public static SystemFunctionData GetClimaByUid (this Realm r, string uid)
         {
             return GetAllSfData (r).FirstOrDefault (sf => sf.Sftype == "SF_Clima" && sf.Uid == uid);
         }
 
-        public static IQueryable<SystemFunctionData> GetClimaByUidReturnedIQueryable(Realm r, string uid)
+        public static IQueryable<SystemFunctionData> GetClimaByUidReturnedIQueryable(this Realm r, string uid)
         {
             return GetAllSfData(r).Where(sf => sf.Sftype == "SF_Clima" && sf.Uid == uid);
         }
@@ -147,7 +147,7 @@ namespace ByMeLib.Database
 			return GetClimaByUid (r, uid)?.States.FirstOrDefault(sf => sf.Sfetype == heatOrCoolProgramming)?.Value;
         }
 
-        public static string GetClimaSetPointsFromUid (Realm r, string uid, Constants.TemperatureModality temperatureModality)
+        public static string GetClimaSetPointsFromUid (this Realm r, string uid, Constants.TemperatureModality temperatureModality)
         {
 			var heatOrCoolProgramming = temperatureModality == Constants.TemperatureModality.Winter ? "SFE_State_HeatProgramSetpoints" : "SFE_State_CoolProgramSetpoints";
 			// Unlike the weekly program, the type is matched ignoring case. A null Sfetype counts
@@ -166,7 +166,7 @@ namespace ByMeLib.Database
             return GetClimaOnOffModalityData (r).FirstOrDefault (sf => sf.Uid == uid);
         }
 
-        public static IQueryable<SystemFunctionData> GetAreas (Realm r)
+        public static IQueryable<SystemFunctionData> GetAreas (this Realm r)
         {
             return GetAllSfData (r).Where (sf => sf.Sftype == "SF_Area").OrderBy (sf => sf.IdAmbient).ThenBy (sf => sf.Idsf);
         }
@@ -248,7 +248,7 @@ namespace ByMeLib.Database
             return r.All<ZoneCameraAssociation> ().Where (z => z.PlantUid == DataManager.Instance.MainPlantUid);
         }
 
-        public static IQueryable<SystemFunctionData> GetEnergySystemFunctions (Realm r)
+        public static IQueryable<SystemFunctionData> GetEnergySystemFunctions (this Realm r)
         {
 			return GetAllSfData(r).Where(s => s.Sftype == "SF_Energy").OrderBy(s => s.Idsf);
 		}

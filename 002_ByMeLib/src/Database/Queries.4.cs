@@ -115,7 +115,7 @@ namespace ByMeLib.Database
 				(current, elem) => current.Or(sf => sf.Idsf == elem.Idsf));
 			return GetMainLps(r).Where(searchF);
 		}
-		public static IQueryable<SystemFunctionData> GetAstroTimerLogicProgram(Realm r)
+		public static IQueryable<SystemFunctionData> GetAstroTimerLogicProgram(this Realm r)
 		{
 			return GetAllSfData(r)
 				.Where(sf => sf.Sftype == "SF_AstroTimerLogicProgram");
@@ -149,7 +149,7 @@ namespace ByMeLib.Database
 				.OrderBy(sf => sf.Idsf);
 		}
 
-		public static IQueryable<SystemFunctionData> GetSFItemsWithAmbientIDForAmbientView(Realm r, int idAmbient)
+		public static IQueryable<SystemFunctionData> GetSFItemsWithAmbientIDForAmbientView(this Realm r, int idAmbient)
 		{
 			// This adds excludedSsForAmbientView on top of the filters in GetSFItemsWithAmbientID,
 			// so its result is always a subset of that query for the same room.
@@ -274,7 +274,7 @@ namespace ByMeLib.Database
 		}
 
         #region DoorEntryphone / Hands Free Sets
-		public static IQueryable<SystemFunctionData> GetMailBox(Realm r)
+		public static IQueryable<SystemFunctionData> GetMailBox(this Realm r)
 		{     
 			return GetAllSfData(r)
 			.Where(sf => sf.Sftype == "SF_AwmMailbox")

@@ -64,7 +64,7 @@ namespace ByMeLib.Database
       return !orderByAscending ? GetAllSceneryData(realm).OrderByDescending(s => s.Idsf) : GetAllSceneryData(realm).OrderBy(s => s.Idsf);
     }
 
-    public static IQueryable<SceneryData> GetSceneriesByIdAmbient(Realm r, int idAmbient)
+    public static IQueryable<SceneryData> GetSceneriesByIdAmbient(this Realm r, int idAmbient)
     {
       return r.All<SceneryData>().Where(s => s.IdAmbient == idAmbient).OrderBy(s => s.Idsf);
     }
@@ -141,7 +141,7 @@ namespace ByMeLib.Database
       return GetAllHomeItem(r).Where(i => i.HomeCategory == (int)Constants.Category.Main || i.HomeCategory == (int)Constants.Category.Iotsettings).OrderBy(i => i.HomeCategory);
     }
 
-    public static IQueryable<SettingItemModel> GetPersonalizzaSettings(Realm r, bool isMts)
+    public static IQueryable<SettingItemModel> GetPersonalizzaSettings(this Realm r, bool isMts)
     {
       // The filter starts as always-false, so each category is shown only when a condition below
       // adds it.

@@ -33,7 +33,7 @@ namespace ByMeLib.Database
         /// </summary>
         /// <param name="r">Istanza del database</param>
         /// <param name="uid">Uid</param>
-        public static IQueryable<SystemFunctionData> GetDynamicDimmerLightByUid(Realm r, string uid) => GetAllSfData(r).Where(sf => sf.Uid == uid && (sf.Sstype == "SS_Light_DynamicDimmer" || sf.Sstype == "SS_Light_PhilipsDynamicDimmer"));
+        public static IQueryable<SystemFunctionData> GetDynamicDimmerLightByUid(this Realm r, string uid) => GetAllSfData(r).Where(sf => sf.Uid == uid && (sf.Sstype == "SS_Light_DynamicDimmer" || sf.Sstype == "SS_Light_PhilipsDynamicDimmer"));
 
         /// <summary>
         /// Query sui sf con matching per Uid
@@ -76,7 +76,7 @@ namespace ByMeLib.Database
         /// Query SS sui sf SF_Audio 
         /// </summary>
         /// <param name="r">Istanza del database</param>
-        public static IQueryable<SystemFunctionData> GetAudio(Realm r) => GetAllSfData(r).Where(sf => sf.Sftype == "SF_Audio");
+        public static IQueryable<SystemFunctionData> GetAudio(this Realm r) => GetAllSfData(r).Where(sf => sf.Sftype == "SF_Audio");
 
         /// <summary>
         /// Query SS sui sf SS_Audio_Zone 

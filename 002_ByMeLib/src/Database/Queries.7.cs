@@ -285,7 +285,7 @@ namespace ByMeLib.Database
         /// <summary>
         /// Lower Priority values come first.
         /// </summary>
-        public static IQueryable<NotificationLedData> GetNotificationLeds(Realm r) =>
+        public static IQueryable<NotificationLedData> GetNotificationLeds(this Realm r) =>
             r.All<NotificationLedData>().OrderBy(n => n.Priority);
 
         /// <summary>

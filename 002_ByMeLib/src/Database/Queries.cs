@@ -53,7 +53,7 @@ namespace ByMeLib.Database
 
         #region AmbientView
 
-        public static IQueryable<AmbientViewDataModel> GetAmbientViewById(Realm r, int id, string ambientUuidGateway)
+        public static IQueryable<AmbientViewDataModel> GetAmbientViewById(this Realm r, int id, string ambientUuidGateway)
         {
             // Room ids only identify a room together with the gateway, so both must match.
             var ambientView = r.All<AmbientViewDataModel>().Where(a => a.IdAmbient == id && a.UuidGateway == ambientUuidGateway);
@@ -67,7 +67,7 @@ namespace ByMeLib.Database
 
             return ambientView;
         }
-        public static IQueryable<UpdateGwxPopupVisibilityModel> GetUpdateGwxPopupVisibilityByUid(Realm r, string uid)
+        public static IQueryable<UpdateGwxPopupVisibilityModel> GetUpdateGwxPopupVisibilityByUid(this Realm r, string uid)
         {
             return r.All<UpdateGwxPopupVisibilityModel>().Where(m => m.GwxUid == uid);
         }
@@ -94,7 +94,7 @@ namespace ByMeLib.Database
 
         #region SystemFunction
 
-        public static IEnumerable<ISystemFunctionData> GetSystemFunctionDataVG2F(Realm r)
+        public static IEnumerable<ISystemFunctionData> GetSystemFunctionDataVG2F(this Realm r)
         {
             // Each source is prepended to the running list, so the result runs in reverse call
             // order: plates first, then access SIP and access actuators, lights SIP and lights,
@@ -186,7 +186,7 @@ namespace ByMeLib.Database
             return result;
         }
 
-        public static IQueryable<SystemFunctionData> GetVideoDoorEntrySystem(Realm r)
+        public static IQueryable<SystemFunctionData> GetVideoDoorEntrySystem(this Realm r)
         {
             // Only the 2F and Sip subsystems count as video door-entry systems; any other
             // subsystem under this function type is ignored.
@@ -234,7 +234,7 @@ namespace ByMeLib.Database
 
         #region C2Sip
 
-        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphonePorters(Realm r)
+        public static IQueryable<SfDataVideoEntryphone> GetVideoentryphonePorters(this Realm r)
         {
             return GetAllVideoentryphone(r).Where(sf => sf.Sftype == "SF_Porter").OrderBy(sf => sf.IdAmbient).ThenBy(sf => sf.Idsf);
         }
@@ -317,7 +317,7 @@ namespace ByMeLib.Database
 
         #region VideoMessageList
 
-        public static IQueryable<VideoMessageItemModel> GetAllVideoMessages(Realm r)
+        public static IQueryable<VideoMessageItemModel> GetAllVideoMessages(this Realm r)
         {
             return r.All<VideoMessageItemModel>().Where(m => m.PlantUid == DataModel.DataManager.Instance.MainPlantUid);
         }

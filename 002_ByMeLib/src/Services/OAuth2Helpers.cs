@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xamarin.Auth;
+using Xamarin.Essentials;
+
+namespace ByMeLib.Services
+{
+    /// <summary>
+    /// The cloud account the user signed in with and its access token. The account's properties
+    /// (access_token, refresh_token...) are kept as JSON in the preferences by the sign-in.
+    /// </summary>
+    public static class OAuth2Helpers
+    {
+        private const string AccountKey = "oauth2_account";
+
+        /// <summary>The signed-in account, or null before any sign-in.</summary>
+        public static Account GetAccount()
+        {
+            var json = Preferences.Get(AccountKey, null);
+            return json == null ? null : new Account("", JsonConvert.DeserializeObject<Dictionary<string, string>>(json));
+        }
+
+        /// <summary>
+        /// True when the token is missing, unreadable, or its "exp" time (a JWT claim, in Unix
+        /// seconds) has passed.
+        /// </summary>
+        public static bool IsTokenExpired(string token)
+        {
+            var parts = token?.Split('.');
+            if (parts == null || parts.Length < 2)
+                return true;
+            try
+            {
+                var payload = parts[1].Replace('-', '+').Replace('_', '/');
+                payload = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
+                var exp = JObject.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(payload)))["exp"]?.Value<long>();
+                return exp == null || DateTimeOffset.FromUnixTimeSeconds(exp.Value) <= DateTimeOffset.UtcNow;
+            }
+            catch (Exception)
+            {
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Renewing the token takes the sign-in service, which is not part of this build, so no
+        /// new token is obtained and the caller signs the user out.
+        /// </summary>
+        public static Task<bool> RequestAccessTokenAsync() => Task.FromResult(false);
+    }
+}
