@@ -12,7 +12,6 @@ using Syncfusion.DataSource.Extensions;
 using System.Collections.ObjectModel;
 using Widgets.ByMeListWidget;
 using Widgets.ByMeListWidget.ByMeRowWidget.SensorRow;
-using Widgets.CommonLandscapeView.Shared;
 
 namespace Widgets.CommonLandscapeView.Sensors
 {

@@ -10,10 +10,7 @@ using ByMeLib.Helper;
 using ByMeLib.Resx;
 using Widgets.BlurView;
 using Widgets.CustomButton;
-using Widgets.HomeView;
-using Widgets.Scenarios.ScenarioBuilder.InsertCommand;
 using Widgets.TopBar;
-using Widgets.Utils;
 using Xamarin.Forms;
 
 namespace Widgets.CommonLandscapeView.Sensors

@@ -9,7 +9,6 @@ using ByMeLib.Helper;
 using ByMeLib.Resx;
 using ByMeLib.Database;
 using Realms;
-using Widgets.CommonLandscapeView.LogicPrograms.Personalizza.CyclicTemp;
 using Widgets.CommonLandscapeView.LogicPrograms.Personalizza.EditPrograms.WeeklyProgramming;
 using Widgets.CustomButton;
 using Widgets.ViewModels;

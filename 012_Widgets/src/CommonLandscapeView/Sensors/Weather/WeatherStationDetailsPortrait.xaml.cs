@@ -3,13 +3,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ByMeLib.Interfaces;
 using ByMeLib;
-using ByMeLib.SupportMethods;
 using ByMeLib.Helper;
-using ByMeLib.Interfaces.EventsArgs;
 using System.Reactive.Subjects;
 using Comm;
 using FFImageLoading.Forms;
-using ByMeLib.DataModels;
 
 namespace Widgets.CommonLandscapeView.Sensors.Weather
 {

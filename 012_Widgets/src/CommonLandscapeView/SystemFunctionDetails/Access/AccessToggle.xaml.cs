@@ -19,7 +19,6 @@ using Comm.Log;
 using Realms;
 using Widgets.TopBar.ViewModel;
 using Widgets.TopBar;
-using ByMeLib.Database.Repositories;
 
 namespace Widgets.CommonLandscapeView.SystemFunctionDetails.Access
 {

@@ -9,7 +9,6 @@ using ByMeLib.Connections;
 using ByMeLib.DataModel;
 using ByMeLib.Helper;
 using ByMeLib.Models.ByAlarm;
-using ByMeLib.ByWebWrapper;
 using ByMeLib.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

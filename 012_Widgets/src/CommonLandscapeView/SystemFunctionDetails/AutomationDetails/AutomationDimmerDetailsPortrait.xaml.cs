@@ -7,7 +7,6 @@ using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
-using ByMeLib.Infrastructure;
 using ByMeLib.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -7,7 +7,6 @@ using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
-using ByMeLib.NetworkSearch;
 using ByMeLib.Resx;
 using Realms;
 using SkiaSharp;

@@ -1,7 +1,6 @@
 using ByMeLib;
 using static ByMeLib.Constants;
 using ByMeLib.Connections;
-using ByMeLib.Database.QueryModel;
 using ByMeLib.Resx;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
@@ -22,7 +21,6 @@ using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
 using Widgets.SliderIntensity;
 using Widgets.TopBar;
-using Widgets.ViewModels.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Realms;

@@ -5,7 +5,6 @@ using Realms;
 using Xamarin.Forms;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
-using Widgets.PageWidgets;
 using System.Reactive.Linq;
 using ByMeLib.Resx;
 using LogBroker = Comm.Log.LogBroker;

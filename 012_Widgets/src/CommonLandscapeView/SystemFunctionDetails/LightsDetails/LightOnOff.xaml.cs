@@ -1,6 +1,5 @@
 using System;
 using ByMeLib.Resx;
-using ByMeLib.Settings;
 using ByMeLib.ExtensionsAndUtils;
 using SkiaSharp.Views.Forms;
 using ByMeLib;
@@ -19,7 +18,6 @@ using FFImageLoading.Forms;
 using System.Windows.Input;
 using Realms;
 using ByMeLib.Database;
-using Widgets.Constants;
 using Swordfish.Helpers;
 
 namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails

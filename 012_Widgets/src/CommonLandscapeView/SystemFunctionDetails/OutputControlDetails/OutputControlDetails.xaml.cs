@@ -7,7 +7,6 @@ using Widgets.BlurView;
 using Widgets.CustomButton;
 using Widgets.IconWidget.ViewModels;
 using Widgets.IconWidget;
-using Widgets.Resources;
 using Xamarin.Essentials;
 using Comm.Common;
 using ByMeLib;

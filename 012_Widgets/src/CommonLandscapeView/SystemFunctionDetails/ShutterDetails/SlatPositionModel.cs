@@ -1,7 +1,6 @@
 using ByMeLib;
 using static ByMeLib.Constants;
 using SkiaSharp;
-using Widgets.Pages;
 using Widgets.ViewModels;
 using Xamarin.Forms;
 

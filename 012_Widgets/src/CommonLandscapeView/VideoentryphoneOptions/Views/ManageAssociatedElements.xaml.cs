@@ -8,7 +8,6 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
     using static ByMeLib.Constants;
     using ByMeLib.Database;
     using ByMeLib.DataModel;
-    using ByMeLib.Enumerator;
     using ByMeLib.ExtensionsAndUtils;
     using ByMeLib.Helper;
     using Comm.Log;
@@ -17,7 +16,6 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
     using Widgets.ByMeListWidget.ByMeRowWidget;
     using Widgets.ByMeListWidget.ByMeRowWidget.ModifyLabelIntercomRow;
     using Widgets.Common;
-    using Widgets.Common.BaseContent;
     using Widgets.CustomButton;
     using Widgets.TransparentLayer;
     using Xamarin.Essentials;

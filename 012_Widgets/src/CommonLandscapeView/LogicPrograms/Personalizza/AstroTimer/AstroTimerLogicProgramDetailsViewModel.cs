@@ -1,6 +1,5 @@
 using ByMeLib.Database;
 using ByMeLib.DataModel;
-using ByMeLib.Settings;
 using System;
 using System.Linq;
 using Comm.Common;

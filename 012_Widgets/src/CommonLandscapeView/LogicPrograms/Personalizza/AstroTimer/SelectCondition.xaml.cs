@@ -1,5 +1,4 @@
 using Widgets.AlarmContent.AlarmContentLogic;
-using Widgets.BaseUtils;
 using Widgets.CustomListView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -7,15 +6,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Comm.Common;
-using Widgets.BaseUtils.iOSNotch;
 using ByMeLib.DataModel;
 using Widgets.ViewModels;
 using static ByMeLib.Constants;
-using Widgets.CommonLandscapeView.Dynamic;
-using ByMeLib.Settings;
-using Widgets.CommonLandscapeView.LogicPrograms.Settings;
-using Widgets.CommonLandscapeView.Settings.SettingsGateways;
-using Widgets.CommonLandscapeView.Settings.SettingsGateways.Utils;
 using ByMeLib.Database;
 using ByMeLib.Connections;
 

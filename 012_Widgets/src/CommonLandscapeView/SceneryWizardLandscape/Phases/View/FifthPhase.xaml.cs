@@ -5,7 +5,6 @@ using ByMeLib;
 using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
-using ByMeLib.Extensions;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Resx;
 using Comm.IPConnector.RequestArgs;

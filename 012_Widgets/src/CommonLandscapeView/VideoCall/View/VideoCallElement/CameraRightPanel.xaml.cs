@@ -3,7 +3,6 @@ using System.Linq;
 using ByMeLib;
 using ByMeLib.Helper;
 using ByMeLib.Resx;
-using Comm.Enums;
 using SkiaSharp.Views.Forms;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
