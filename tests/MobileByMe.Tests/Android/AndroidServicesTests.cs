@@ -83,5 +83,44 @@ namespace MobileByMe.Tests.Android
 
             telephony.CallState = global::Android.Telephony.CallState.Idle;
         }
+
+        /// <summary>
+        /// After Forms.Init the renderers the Android side exports are the ones Forms creates:
+        /// a plain label gets MyLabelRenderer, an HTML label shows its markup as text.
+        /// </summary>
+        [Fact]
+        public void FormsInitCreatesTheExportedLabelRenderers()
+        {
+            var context = new global::Android.App.Activity();
+            Forms.Init(context, null);
+
+            var label = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(new Label { Text = "Kitchen", MaxLines = 1 }, context);
+            var html = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(new global::Widgets.Common.HtmlFormattedLabel { Text = "<b>Door</b> open" }, context);
+
+            var labelRenderer = Assert.IsType<AndroidLibrary.CustomRenderer.MyLabelRenderer>(label);
+            Assert.True(labelRenderer.Control.IsSingleLine);
+            var htmlRenderer = Assert.IsType<AndroidLibrary.CustomRenderer.CustomHtmlFormattedLabelRenderer>(html);
+            Assert.Equal("Door open", htmlRenderer.Control.Text);
+        }
+
+        /// <summary>
+        /// A text longer than the label's lines is cut at a word and ends with an ellipsis, with
+        /// trailing punctuation dropped before it.
+        /// </summary>
+        [Fact]
+        public void EllipsizingTextViewCutsAtAWordAndEndsWithAnEllipsis()
+        {
+            var view = new AndroidLibrary.CustomRenderer.EllipsizingTextView(new global::Android.App.Activity());
+            view.SetMaxLines(1);
+            view.Ellipsize = global::Android.Text.TextUtils.TruncateAt.End;
+            view.TextSize = 10;
+            view.Measure(100, 40);
+            view.SetText(new Java.Lang.String("Front door, garage door and gate are open"), global::Android.Widget.TextView.BufferType.Spannable);
+
+            view.Draw(new global::Android.Graphics.Canvas());
+
+            Assert.True(view.IsEllipsized());
+            Assert.Equal("Front door\u2026", view.Text);
+        }
     }
 }
