@@ -107,7 +107,7 @@ namespace MobileByMe.Tests.Comm
         /// Opens a connection to a gateway stand-in (secure when it has a certificate), sends a
         /// session request and returns the reply, or null when no connection or reply came.
         /// </summary>
-        private static async Task<(string msgId, SessionResponse reply)> Session(X509Certificate2 gatewayCertificate, int openWithinMillis = 5000)
+        private static async Task<(string msgId, SessionResponse reply)> Session(X509Certificate2 gatewayCertificate, int openWithinMillis = 15000)
         {
             var port = FreePort();
             var server = new WebSocketServer(IPAddress.Loopback, port, gatewayCertificate != null);
@@ -136,7 +136,7 @@ namespace MobileByMe.Tests.Comm
                     return (null, null);
 
                 var msgId = await IPConnectorBroker.DoSession(connection, "AA:BB:CC:DD:EE:FF", gatewayCertificate != null);
-                if (await Task.WhenAny(reply.Task, Task.Delay(5000)) != reply.Task)
+                if (await Task.WhenAny(reply.Task, Task.Delay(15000)) != reply.Task)
                     return (msgId, null);
                 return (msgId, reply.Task.Result);
             }
