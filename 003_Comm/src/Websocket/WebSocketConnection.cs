@@ -239,7 +239,9 @@ namespace Comm.Websocket
             // E.g: IP address is changed - Phisical disconnect - Server turned off;
             WsConnection.OnClose += Connection_OnClosed;
 
-            ConnectionEstablished?.Invoke(this, EventArgs.Empty);
+            // Raised once the package's open has returned: a reply that came in while it was still
+            // running would be handed on through delegate BeginInvoke, which this runtime refuses.
+            Task.Run(() => ConnectionEstablished?.Invoke(this, EventArgs.Empty));
         }
 
         private void Connection_OnError(object sender, ErrorEventArgs e)
