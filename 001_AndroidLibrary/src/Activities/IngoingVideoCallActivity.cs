@@ -17,7 +17,7 @@ using Android.Widget;
 using AndroidLibrary.DependencyServices;
 using AndroidLibrary.Fragment;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;

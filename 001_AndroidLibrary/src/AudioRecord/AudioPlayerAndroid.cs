@@ -7,7 +7,7 @@ using Android.Content.Res;
 using Android.Media;
 using ByMeLib;
 using ByMeLib.Common;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using Comm.Common;

@@ -2,7 +2,7 @@ using Android.App;
 using Android.Content;
 using Android.Media;
 using Android.OS;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Plugin.AudioRecorder;
 using Comm.Common;

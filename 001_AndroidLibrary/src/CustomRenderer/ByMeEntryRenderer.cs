@@ -11,7 +11,7 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using ByMeLib;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Widgets.ByMeEntry;
 using Widgets.Common;
 using AndroidApp = Android.App.Application;

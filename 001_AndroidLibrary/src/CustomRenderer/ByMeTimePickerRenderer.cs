@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Android.Content;
 using Android.Runtime;
 using Android.Views;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Application = Android.App.Application;

@@ -2,7 +2,7 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Comm.Common;
 using Comm.Log;
 using Comm.Services;

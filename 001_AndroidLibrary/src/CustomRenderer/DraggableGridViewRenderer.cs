@@ -5,7 +5,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using AndroidLibrary.Helpers;
-using ByMeLib.Constants;
+using static ByMeLib.Constants;
 using Comm.Common;
 using Comm.Log;
 using Widgets.DragAndDropElements;

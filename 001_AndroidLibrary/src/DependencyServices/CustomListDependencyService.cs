@@ -4,7 +4,7 @@ namespace AndroidLibrary.DependencyServices
     using Android.App;
     using Android.Graphics;
     using Android.Widget;
-    using ByMeLib.Constants;
+    using static ByMeLib.Constants;
     using Comm.Common;
     using System;
     using Widgets.CustomListView;

@@ -5,7 +5,7 @@ namespace AndroidLibrary.DependencyServices
     using Android.Util;
     using Android.Views;
     using ByMeLib;
-    using ByMeLib.Constants;
+    using static ByMeLib.Constants;
     using ByMeLib.ExtensionsAndUtils;
     using System;
     using System.Text.RegularExpressions;

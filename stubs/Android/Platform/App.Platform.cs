@@ -61,6 +61,7 @@ namespace Android.App
             {
                 view = (View)Activator.CreateInstance(typeof(T), (Context)this);
                 view.Id = id;
+                view.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
                 _views[id] = view;
             }
             return view as T;
