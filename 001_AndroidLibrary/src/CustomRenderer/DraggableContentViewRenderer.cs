@@ -5,7 +5,6 @@ using Android.Views;
 using static ByMeLib.Constants;
 using Comm.Common;
 using Comm.Log;
-using Comm.Services;
 using Java.Lang;
 using System;
 using Widgets.DragAndDropElements;
