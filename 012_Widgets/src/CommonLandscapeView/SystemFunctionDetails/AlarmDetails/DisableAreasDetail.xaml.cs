@@ -254,14 +254,14 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails
             // Creates the popup only once; later successful responses do not push a second one.
             if (_popUp == null)
             {
-                _topTitle = new List<(string, Color)>
+                var topTitle = new List<(string, Color)>
                 {
                     (AppResources.ByAlarmAlarmDisarmed, UIHelper.Yellow)
                 };
                 _popUp = new ConfirmationPopUp(acceptCommand)
                 {
                     ForceTopBar = true,
-                    PopUpColoredTitle = _topTitle,
+                    PopUpColoredTitle = topTitle,
                     IsAutoClosingEnabled = true,
                     AcceptButtonVisible = false,
                     IsBlurredBackground = true,
