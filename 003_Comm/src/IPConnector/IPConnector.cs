@@ -94,6 +94,32 @@ namespace Comm.IPConnector
             { SystemFunctionCategoryKeys.WhereIAm, "WhereIAm" }
         };
 
+        /// <summary>Keys of the runtime information a verbose attach outcome carries.</summary>
+        public static class IPConnectorConstants
+        {
+            public const string KeyMissing = "KeyMissing";
+            public const string KeyCAT = "CAT";
+
+            /// <summary>Verbose outcome: where the gateway runs (key, port, endpoint type) and how long it took.</summary>
+            public class Verbose
+            {
+                public RuntimeInformationArgs RuntimeInformation { get; set; } = new RuntimeInformationArgs();
+                public TimeInformationArgs TimeInformation { get; set; } = new TimeInformationArgs();
+            }
+
+            public class RuntimeInformationArgs
+            {
+                public string KEY { get; set; }
+                public string Port { get; set; }
+                public string EndPointType { get; set; }
+            }
+
+            public class TimeInformationArgs
+            {
+                public string TimeElapsed { get; set; }
+            }
+        }
+
         public enum SystemFunctionCategoryKeys
         {
             SF_PLANT,

@@ -83,6 +83,8 @@ namespace Comm.IPConnector
 
         #endregion
 
+        /// <summary>Raised with OnResponseArgs for every parsed response, before its typed event.</summary>
+        public event EventHandler<EventArgs> OnResponse;
         public event IPConnectorBroker_OnSessionResponse OnSession;
         public event IPConnectorBroker_OnAttachResponse OnAttach;
         public event IPConnectorBroker_OnAmbientDiscoveryResponse OnAmbientDiscovery;
@@ -795,6 +797,7 @@ namespace Comm.IPConnector
                     return;
                 }
 
+                OnResponse?.Invoke(this, new OnResponseArgs(response));
                 LogBroker.Instance.TraceDebug("Check response type");
                 if (response is SessionResponse responseSession)
                 {

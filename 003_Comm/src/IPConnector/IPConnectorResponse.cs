@@ -8,8 +8,18 @@ namespace Comm.IPConnector {
         public string Source { get; set; }
         public string Target { get; set; }
         public string Msgid { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public string Id { get => Msgid; set => Msgid = value; }
         public string Token { get; set; }
         public int Error { get; set; }
+        private CompletedEventArgs _outcomeNotificationArgs;
+        /// <summary>Outcome of the reply; unless set, the one its error code gives.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public CompletedEventArgs OutcomeNotificationArgs
+        {
+            get => _outcomeNotificationArgs ?? CompletedEventArgs.From(this);
+            set => _outcomeNotificationArgs = value;
+        }
         public bool IsError () {
             return Error != 0;
         }

@@ -7,6 +7,7 @@ namespace Comm.IPConnector {
     public class OnResponseArgs : EventArgs {
         public IPConnectorResponse Response { get; private set; }
         public string StoredToken { get; set; }
+        public OutcomeArgs OutcomeArgs => Response?.OutcomeNotificationArgs?.OutcomeArgs;
         public OnResponseArgs (IPConnectorResponse response) {
             // Response is fixed here and cannot be replaced by handlers afterwards.
             Response = response;

@@ -19,6 +19,8 @@ namespace Comm.IPConnector
    public class OnGatewayRequestArgs : EventArgs
    {
       public IPConnectorGatewayRequest Request { get; private set; }
+      /// <summary>Duid of the gateway whose socket carried the request.</summary>
+      public string GatewayIdentifier { get; set; }
       /// <summary>
       /// Likewise null until a handler sets it.
       /// </summary>

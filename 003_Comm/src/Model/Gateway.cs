@@ -45,6 +45,20 @@ namespace Comm.Model
             VideoGateway,
         }
 
+        /// <summary>Endpoint type a gateway reports at attach (runtime information), by name.</summary>
+        public enum DeviceVirtualTypes
+        {
+            Undefined = 0,
+            Domotica,
+            ByAlarm,
+            VideoGateway2F,
+            VideoGatewayIP,
+            Mts,
+            IoT,
+        }
+
+        public DeviceVirtualTypes DeviceVirtualType { get; set; }
+
         public enum GatewayTypes
         {
             NoTypeOfGateway = 0,

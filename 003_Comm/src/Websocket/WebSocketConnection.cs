@@ -30,6 +30,8 @@ namespace Comm.Websocket
         public event EventHandler<EventArgs> ConnectionDestroyed;
         public event EventHandler<EventArgs> ConnectionEstablished;
         public event EventHandler<EventArgs> ConnectionError;
+        /// <summary>Raised with OnGatewayRequestArgs for each request the gateway sends on this socket.</summary>
+        public event EventHandler<EventArgs> OnGatewayRequestArgs;
         #endregion
 
         #region Constructor & destructor
@@ -165,6 +167,12 @@ namespace Comm.Websocket
             return false;
         }
 
+        public bool SendMessage<T>(T request) where T : Comm.IPConnector.Request.IPConnectorRequest =>
+            Send(JsonKungFoo.SerializeRequest(request));
+
+        /// <summary>Closes the socket (Release without the open check).</summary>
+        public void Close() => Release(false);
+
         public void Release(bool isOpenChecking = true)
         {
             _isAliveTimerDisposable?.Dispose();
@@ -284,6 +292,12 @@ namespace Comm.Websocket
         {
             //Forward the incoming Ws event.
             IncomingMessage?.Invoke(this, new WssIncomingMessageEventArgs(e.Data));
+            if (OnGatewayRequestArgs != null && JsonKungFoo.IsType(e.Data, "request"))
+            {
+                var request = JsonKungFoo.ParseGatewayRequest(e.Data);
+                if (request != null)
+                    OnGatewayRequestArgs.Invoke(this, new Comm.IPConnector.OnGatewayRequestArgs(request) { GatewayIdentifier = Duid });
+            }
         }
         #endregion
         public void UnsubscribeAllEvents()

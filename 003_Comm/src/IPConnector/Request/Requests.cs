@@ -16,6 +16,9 @@ namespace Comm.IPConnector.Request
 
         public List<Params> Params { get; set; }
 
+        public string OperationName { get; set; }
+        public string OperationObject { get; set; }
+
         public AmbientDiscoveryRequest() : base()
         {
             this.Function = RequestTypes.RQ_AMBIENT_DISCOVERY;
@@ -526,6 +529,26 @@ namespace Comm.IPConnector.Request
             Args = new List<ArgsDescriptor>();
             Params = new List<Tparam>();
         }
+    }
+
+    /// <summary>
+    /// Discovery of one function category (Category goes into the first args descriptor), with
+    /// the operation (Action) and the object it applies to.
+    /// </summary>
+    public class SFDiscoveryRequest : SFDiscoveryRequest<Comm.IPConnector.ParamItem.DiscoveryParams>
+    {
+        public string Category
+        {
+            get => Args.Count > 0 ? Args[0].Sfcategory : null;
+            set
+            {
+                if (Args.Count == 0) Args.Add(new ArgsDescriptor());
+                Args[0].Sfcategory = value;
+            }
+        }
+
+        public string Action { get; set; }
+        public string Object { get; set; }
     }
 
     /// <summary>

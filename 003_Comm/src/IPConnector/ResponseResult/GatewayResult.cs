@@ -15,6 +15,8 @@ namespace Comm.IPConnector.ResponseResult {
         public List<string> Sfcategory { get; set; }
         public SipDataArgs Sipdata { get; set; }
         public List<string> Permissions { get; set; }
+        /// <summary>Capability stamp of the gateway configuration; a change means the cached configuration is stale.</summary>
+        public string Capability { get; set; }
         public GatewayResult () {
             // Only Sfcategory is pre-created; Permissions and Sipdata stay null until set.
             Sfcategory = new List<string> ();

@@ -6,5 +6,6 @@ namespace Comm.IPConnector.ResponseResult {
     /// </summary>
     public class SessionResult : Result {
         public CommunicationServerArgs Communication { get; set; }
+        public string Token { get; set; }
     }
 }
