@@ -30,6 +30,9 @@ namespace ByMeLib.Connections
 {
     public sealed class ConnectionSetupService : IDisposable
     {
+        /// <summary>Set at attach: the gateway's capability changed, so its configuration is stored again.</summary>
+        public bool UpdateCache { get; set; }
+
         #region Private properties
 
         private static readonly Object Padlock = new Object();

@@ -9,6 +9,7 @@ namespace ByMeLib.Connections
     using ByMeLib.ExtensionsAndUtils;
 
     using Comm;
+    using Constants = ByMeLib.Constants;
     using Comm.IPConnector.Response;
     using Comm.Model;
     using Comm.Common;
@@ -49,12 +50,12 @@ namespace ByMeLib.Connections
 
                     // Disposing the returned subscription disposes every per-function send at
                     // once.
-                    return new DisposableBag(subscriptions);
+                    return new System.Reactive.Disposables.CompositeDisposable(subscriptions);
                 })
                 : Observable.Return(new RegisterResponse());
         }
 
-        public IObservable<DetachResponse> Detach(DetachAction action)
+        public IObservable<DetachResponse> Detach(DetachAction action = DetachAction.Logout)
         {
             // Deferred with Observable.Create so the detach request is built from the Token
             // current at subscription time, not at call time.
@@ -77,7 +78,7 @@ namespace ByMeLib.Connections
             // One keep-alive is sent per interval tick; SelectMany merges responses, so a slow
             // reply does not hold back the next tick.
             return Observable.Interval(_keepAliveInterval)
-                .Select(_ => Send(new KeepaliveArgs(IpcClientHelperExtensions.defaultTag)))
+                .Select(_ => Send(new KeepaliveArgs(HelpersExtension.defaultTag)))
                 .SelectMany(responseObservable => responseObservable.Select(
                                 x =>
                                 {
@@ -95,7 +96,7 @@ namespace ByMeLib.Connections
                 handler => Connection.OnGatewayRequestArgs -= handler)
                 .Select(pattern => pattern.EventArgs as OnGatewayRequestArgs)
                 .Where(args => args?.Request is ChangeStatusGatewayRequest &&
-                               string.Equals(args.GatewayIdentifier, gatewayId, StringComparison.OrdinalIgnoreCase))
+                               string.Equals(args.GatewayIdentifier, Duid, StringComparison.OrdinalIgnoreCase))
                 .Select(args => args.Request as ChangeStatusGatewayRequest);
         }
 
@@ -106,7 +107,7 @@ namespace ByMeLib.Connections
                 handler => Connection.OnGatewayRequestArgs -= handler)
                 .Select(pattern => pattern.EventArgs as OnGatewayRequestArgs)
                 .Where(args => args?.Request is ExpireGatewayRequest &&
-                               string.Equals(args.GatewayIdentifier, gatewayId, StringComparison.OrdinalIgnoreCase))
+                               string.Equals(args.GatewayIdentifier, Duid, StringComparison.OrdinalIgnoreCase))
                 .Select(args => args.Request as ExpireGatewayRequest);
         }
 

@@ -134,7 +134,7 @@ namespace ByMeLib.Connections
                             SipDoorLockMsgBody = sipDoorLockMsgBody,
                             ShouldUnregister = (!string.IsNullOrEmpty(oldPassword) && oldPassword != SipData.Pwd) || (!Connection.IsCloudConnection && !string.IsNullOrEmpty(oldProxy) && oldProxy != proxy),
                         });
-                        Constants.VG2FHelper.SetSipDeviceName(SipData.Devicename);
+                        Constants.VG2FHelper.SetSipDeviceName(SipData.Devicename, null);
                     }
                     else
                     {

@@ -91,12 +91,7 @@ namespace ByMeLib.Connections
                     new ActionArgs
                     {
                         Sfetype = command.Sfetype,
-                        Fields = new List<KeyValue>{ new KeyValue { Key = command.Field , Value = value }},
-                        OpCode = command.OpCode,
-                        StopCode = command.StopCode,
-                        CriticalPriority = command.CriticalPriority,
-                        ExecPriority = command.ExecPriority,
-                        RepetitionEvents = command.RepetitionEvents,
+                        Value = value,
                         Idsf = command.Idsf
                     }
                 };
@@ -353,7 +348,7 @@ namespace ByMeLib.Connections
             // One entry when only the latest notification is wanted, otherwise at most 250.
             var maxNotification = onlyOneNotification ? 1 : 250;
             // ReSharper disable once InconsistentNaming
-            var msgid = IPConnectorBroker.Instance.DoGetLog(Connection, Duid, Token, passCode, levels, categories, from: 0, to: 0, maxItems: maxNotification, filter: 0);
+            var msgid = IPConnectorBroker.Instance.DoGetLog(Connection, Duid, Token, passCode, levels, categories, from: 0, to: 0, count: maxNotification);
             SendKeepAlive();
             return msgid;
         }
@@ -369,16 +364,6 @@ namespace ByMeLib.Connections
         #endregion public methods
         #region private methods
         bool DeleteSFWhereGWUid(SystemFunctionData x) => x.GatewayUid == Duid;
-        void RegisterChangeStatusReceiver()
-        {
-            SipRegister(true);
-        }
-
-        void UnregisterChangeStatusReceiver()
-        {
-            SipRegister(false);
-        }
-
         IDisposable Session(IObserver<SessionResponse> observer)
         {
             var msgId = string.Empty;
@@ -402,7 +387,7 @@ namespace ByMeLib.Connections
                 .Timeout(_defaultTimeout)
                 .Catch<OnResponseArgs, TimeoutException>(err => { IpcError(err); ws?.Close(); Disconnect(); CompleteTask(false); return Observable.Throw<OnResponseArgs>(err); })
                 .Do(_ => ws?.Close())
-                .Select(x => (SessionResponse)x)
+                .Select(x => (SessionResponse)x.Response)
                 .Take(1)
                 .Subscribe(observer);
 
@@ -441,7 +426,7 @@ namespace ByMeLib.Connections
                 .Timeout(_defaultTimeout)
                 .Catch<OnResponseArgs, TimeoutException>(err => { IpcError(err); Connection?.Close(); Disconnect(); CompleteTask(false); return Observable.Throw<OnResponseArgs>(err); })
                 .Do(_ => Connection?.Close())
-                .Select(x => (AttachResponse)x)
+                .Select(x => (AttachResponse)x.Response)
                 .Do(SaveAttachStatus)
                 .Take(1)
                 .Subscribe(observer);
@@ -477,7 +462,7 @@ namespace ByMeLib.Connections
                 .Where(x => Predicate(x, msgId))
                 .Timeout(_defaultTimeout)
                 .Catch<OnResponseArgs, TimeoutException>(err => { IpcError(err); CompleteTask(false); return Observable.Empty<OnResponseArgs>(); })
-                .Select(x => (SFDiscoveryResponse)x)
+                .Select(x => (SFDiscoveryResponse)x.Response)
                 .Take(1)
                 .Subscribe(observer);
 

@@ -125,7 +125,7 @@ namespace ByMeLib.Connections
             Session()
                 .Subscribe(response =>
                            {
-                               if (response.Result is SessionResult sessionResult)
+                               if (response.Result.FirstOrDefault() is SessionResult sessionResult)
                                {
                                    KeepAliveSub.Dispose();
                                    // The old keep-alive timer is disposed first, so reconnecting
@@ -136,7 +136,7 @@ namespace ByMeLib.Connections
                                    Token = sessionResult.Token;
                                    // The resync timer is restarted only once a session token has
                                    // been obtained.
-                                   ResetResyncTimeout();
+                                   StartResyncTimer();
                                    Connection?.SendConnectMessage(Duid, disambId: response.Id);
                                }
 
@@ -151,14 +151,14 @@ namespace ByMeLib.Connections
 			Session()
 				.Subscribe(async response =>
 						   {
-							   if (response.Result is SessionResult sessionResult)
+							   if (response.Result.FirstOrDefault() is SessionResult sessionResult)
 							   {
 								   KeepAliveSub.Dispose();
 								   KeepAliveSub = Observable.Interval(_keepAliveInterval).Subscribe(async _ => await KeepAliveFail().ConfigureAwait(true));
 
 								   Token = sessionResult.Token;
 
-								   ResetResyncTimeout();
+								   StartResyncTimer();
 								   Connection?.SendConnectMessage(Duid, disambId: response.Id);
 								   if (Connection != null)
 								   {
@@ -240,7 +240,7 @@ namespace ByMeLib.Connections
 					// Any previous stream subscription is disposed first, so only one stream stays
 					// active.
 					StreamSub.Dispose();
-					StreamSub = Stream().Subscribe(delegate
+					StreamSub = ChangeStatusReceiver().Subscribe(delegate
 					{
 						LogBroker.Instance.TraceDebug("Trying to updateRealm - Done");
 					});
@@ -496,7 +496,7 @@ namespace ByMeLib.Connections
 					// clean this category
 					.ToList().ForEach(delegate(string category)
 					{
-						DataManager.Instance.UpdateSystemFunction(new SFDiscoveryResponse { Source = gwUid }, realm, Gateway.GatewayTypes.Ii8Delos, category, false, internalDfs: internalDfs);
+						DataManager.Instance.UpdateSystemFunction(new SFDiscoveryResponse { Source = gwUid }, realm, Gateway.GatewayTypes.Ii8Delos, category, false);
 					});
 			}
 			catch (Exception e)
@@ -678,7 +678,7 @@ namespace ByMeLib.Connections
 							// the log line are updated in either case.
 							if (!(onResponseArgs.Response as SessionResponse).OutcomeNotificationArgs.Outcome.Equals("error"))
 							{
-								Token = (onResponseArgs.Response as SessionResponse).Result.Token;
+								Token = (onResponseArgs.Response as SessionResponse).Result.FirstOrDefault()?.Token;
 							}
 							msgId = onResponseArgs.Response.Id;
 							LogBroker.Instance.TraceDebug("IpClient - TOKEN RECEIVED for DUID: " + Duid, true);
@@ -687,7 +687,7 @@ namespace ByMeLib.Connections
 						.Take(1)
 						.Subscribe(observer);
 
-				ws.IncomingMessage += IncomingMessage;
+				ws.IncomingMessage += OnIncomingMessage;
 				ws.ConnectionEstablished += (sender, arg) =>
 				{
 					// On every (re)connection the resync timer is cancelled and the token and
@@ -775,7 +775,7 @@ namespace ByMeLib.Connections
 						.Take(1)
 						.Subscribe(observer);
 
-				Connection.IncomingMessage += IncomingMessage;
+				Connection.IncomingMessage += OnIncomingMessage;
 				Connection.ConnectionEstablished += (sender, arg) =>
 				{
 					_resyncTimeoutDisposable?.Dispose();
@@ -853,7 +853,7 @@ namespace ByMeLib.Connections
 						.Take(1)
 						.Subscribe(observer);
 
-				Connection.IncomingMessage += IncomingMessage;
+				Connection.IncomingMessage += OnIncomingMessage;
 				Connection.ConnectionEstablished += (sender, arg) =>
 				{
 					_resyncTimeoutDisposable?.Dispose();
@@ -919,7 +919,7 @@ namespace ByMeLib.Connections
 
 			// The attach result must carry a Result, since Capability is read from it without a
 			// null check.
-			var capability = attachResponse.Result.Capability;
+			var capability = attachResponse.Result.FirstOrDefault()?.Capability;
 
 			// The cache is refreshed only when the attach capability differs from the one stored
 			// on the cloud gateway. For a local gateway CloudGateway is null, so any non-null
@@ -1026,14 +1026,14 @@ namespace ByMeLib.Connections
 							.Select(onResponseArgs => (onResponseArgs.Response as RetrieveLangDictionaryResponse))
 							.Take(1)
 							.Subscribe(observer);
-					Connection.IncomingMessage += IncomingMessage;
+					Connection.IncomingMessage += OnIncomingMessage;
 					Connection.ConnectionEstablished += (sender, arg) =>
 					{
 						if(Connection != null)
 						{
 							// Every re-establishment adds the IncomingMessage handler again. Each
 							// reconnection adds one more subscription.
-							Connection.IncomingMessage += IncomingMessage;
+							Connection.IncomingMessage += OnIncomingMessage;
 						}
 						_resyncTimeoutDisposable?.Dispose();
 						Token = null;
@@ -1134,7 +1134,7 @@ namespace ByMeLib.Connections
 								.Take(1)
 								.Subscribe(observer);
 
-						Connection.IncomingMessage += IncomingMessage;
+						Connection.IncomingMessage += OnIncomingMessage;
 						Connection.ConnectionEstablished += (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
@@ -1224,9 +1224,9 @@ namespace ByMeLib.Connections
                                         // UpdateCache.
                                         if (ConnectionSetupService.Instance.UpdateCache)
                                         {
-											DataManager.Instance.AddDiscovery(response.Response as SFDiscoveryResponse,
-													shouldDataDiscoveryBeInvalidated: deleteSfs,
-													intDfs: true);
+											SaveSystemFunctions(response.Response as SFDiscoveryResponse, gatewayType,
+													IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.SF_GW_CONF],
+													deleteSfs);
                                         }
                                     }
                                     else
@@ -1242,7 +1242,7 @@ namespace ByMeLib.Connections
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        Connection.IncomingMessage += IncomingMessage;
+                        Connection.IncomingMessage += OnIncomingMessage;
                         Connection.ConnectionEstablished += (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
@@ -1260,7 +1260,7 @@ namespace ByMeLib.Connections
 
                         SFDiscoveryRequest request = new SFDiscoveryRequest()
                         {
-                            Category = gatewayType.GetSystemFunctionCategories(),
+                            Category = IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.SF_GW_CONF],
                             Action = "Retrieve",
                             Intent = "Discovery"
 
@@ -1317,7 +1317,7 @@ namespace ByMeLib.Connections
                                     {
                                         // On-demand discovery always stores the result, with no
                                         // UpdateCache check.
-                                        DataManager.Instance.AddDiscovery(discoveryResponse, intDfs: true);
+                                        SaveSystemFunctions(discoveryResponse, EndPointType, IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.SF_GW_CONF]);
                                     }
                                     else
                                     {
@@ -1331,7 +1331,7 @@ namespace ByMeLib.Connections
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        Connection.IncomingMessage += IncomingMessage;
+                        Connection.IncomingMessage += OnIncomingMessage;
                         Connection.ConnectionEstablished += (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
@@ -1351,7 +1351,7 @@ namespace ByMeLib.Connections
                         // whatever the gateway type.
                         SFDiscoveryRequest request = new SFDiscoveryRequest()
                         {
-                            Category = IPConnectorProtocol.SystemFunctionCategory.ProtocolCommon,
+                            Category = IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.SYSTEMPROTOCOL],
                             Action = "Retrieve",
                             Intent = "Discovery"
 
@@ -1394,7 +1394,7 @@ namespace ByMeLib.Connections
 								{
 									if ((response.Response as AmbientDiscoveryResponse).Result.Count > 0)
 									{
-										DataManager.Instance.AddAmbientDiscovery(response.Response as AmbientDiscoveryResponse);
+										SaveAmbients(response.Response as AmbientDiscoveryResponse, EndPointType);
 									}
 									else
 									{
@@ -1410,7 +1410,7 @@ namespace ByMeLib.Connections
 								.Select(response => response.Response as AmbientDiscoveryResponse)
 								.Subscribe(observer);
 
-						Connection.IncomingMessage += IncomingMessage;
+						Connection.IncomingMessage += OnIncomingMessage;
 						Connection.ConnectionEstablished += (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
@@ -1487,10 +1487,10 @@ namespace ByMeLib.Connections
                                     // still reaches the end check below.
                                     if ((response.Response as SFDiscoveryResponse).Result.Count > 0)
                                     {
-                                        DataManager.Instance.UpdateSystemFunction(response.Response as SFDiscoveryResponse,
-                                                                                  gatewayType: gatewayType,
-                                                                                  category: sfCategory,
-                                                                                  deleteSfs: deleteSfs);
+                                        SaveSystemFunctions(response.Response as SFDiscoveryResponse,
+                                                                                  gatewayType,
+                                                                                  sfCategory,
+                                                                                  deleteSfs);
                                     }
 
                                    
@@ -1508,12 +1508,12 @@ namespace ByMeLib.Connections
                                     // and the pipeline keeps waiting for the next part.
                                     observer.OnNext(new SFDiscoveryResponse { Id = end ? "24" : "0" });
                                 })
-                                .Where(o => o.Id == "24")  // Fine invio messaggio di discovery
+                                .Where(o => o.Response.Id == "24")  // Fine invio messaggio di discovery
                                 .Take(1)
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        Connection.IncomingMessage += IncomingMessage;
+                        Connection.IncomingMessage += OnIncomingMessage;
                         Connection.ConnectionEstablished += (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
@@ -1573,7 +1573,7 @@ namespace ByMeLib.Connections
 										// On first connection the result is tagged with the Alarm
 										// category as the one received over the websocket. Later
 										// connections pass null.
-										DataManager.Instance.AddDiscovery((response.Response as SFDiscoveryResponse), categoryReceivedOnWs: isFirstConnection ? IPConnectorProtocol.SystemFunctionCategory.Alarm : null);
+										SaveSystemFunctions((response.Response as SFDiscoveryResponse), gatewayTypes, isFirstConnection ? IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.SF_GW_SAI] : null);
 									}
 
 									msgId = response.Response.Id;
@@ -1588,12 +1588,12 @@ namespace ByMeLib.Connections
 									// discovery has ended.
 									observer.OnNext(new SFDiscoveryResponse { Id = end ? "24" : "0" });
 								})
-								.Where(o => o.Id == "24")  // Fine invio messaggio di discovery
+								.Where(o => o.Response.Id == "24")  // Fine invio messaggio di discovery
 								.Take(1)
 								.Select(response => response.Response as SFDiscoveryResponse)
 								.Subscribe(observer);
 
-						Connection.IncomingMessage += IncomingMessage;
+						Connection.IncomingMessage += OnIncomingMessage;
 						Connection.ConnectionEstablished += (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
@@ -1611,7 +1611,7 @@ namespace ByMeLib.Connections
 
 						SFDiscoveryRequest request = new SFDiscoveryRequest()
 						{
-							Category = gatewayTypes.GetAlarmSystemFunctionCategories(),
+							Category = IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.SF_GW_SAI],
 							Action = "Retrieve"
 
 						};

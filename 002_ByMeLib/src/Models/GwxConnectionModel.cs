@@ -22,6 +22,7 @@ namespace ByMeLib.Models
         #region Private Member
 
         private string deviceUUID;
+        private string capability;
         private string url;
         private string displayName;
         private string plantName;
@@ -138,6 +139,18 @@ namespace ByMeLib.Models
             get { return IsManaged ? this.GetValue<string>(Helpers.Naming.GetMemberName(() => HardwareVersion)) : hardwareVersion; }
             set { if (!IsManaged) { hardwareVersion = value; RaisePropertyChanged(Helpers.Naming.GetMemberName(() => HardwareVersion)); } else { this.SetValue(Helpers.Naming.GetMemberName(() => HardwareVersion), value); } }
         }
+
+        /// <summary>Capability stamp the gateway reported at its last attach.</summary>
+        [JsonProperty]
+        public string Capability
+        {
+            get { return IsManaged ? this.GetValue<string>(Helpers.Naming.GetMemberName(() => Capability)) : capability; }
+            set { if (!IsManaged) { capability = value; RaisePropertyChanged(Helpers.Naming.GetMemberName(() => Capability)); } else { this.SetValue(Helpers.Naming.GetMemberName(() => Capability), value); } }
+        }
+
+        /// <summary>SIP account the gateway gave at attach; not stored.</summary>
+        [Ignored]
+        public Comm.IPConnector.ResponseResult.SipDataArgs SipData { get; set; }
 
         [JsonProperty]
         public string SoftwareVersion

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -19,5 +20,9 @@ namespace ByMeLib.Resx
         };
 
         public static CultureInfo CurrentLanguage { get; set; } = DefaultCulture;
+
+        /// <summary>A language the app no longer offers (not among the admitted ones).</summary>
+        public static bool IsOldLanguage(string twoLetterName) =>
+            AdmittedLanguages.All(c => c.TwoLetterISOLanguageName != twoLetterName);
     }
 }

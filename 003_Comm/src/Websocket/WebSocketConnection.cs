@@ -170,6 +170,20 @@ namespace Comm.Websocket
         public bool SendMessage<T>(T request) where T : Comm.IPConnector.Request.IPConnectorRequest =>
             Send(JsonKungFoo.SerializeRequest(request));
 
+        /// <summary>
+        /// Tells the gateway target that this socket belongs to the session just opened: a
+        /// "connect" request carrying the session reply's message id.
+        /// </summary>
+        public bool SendConnectMessage(string target, string disambId) =>
+            Send(new Newtonsoft.Json.Linq.JObject
+            {
+                ["type"] = "request",
+                ["function"] = "connect",
+                ["source"] = Comm.IPConnector.Info.DeviceSerial,
+                ["target"] = target,
+                ["msgid"] = disambId,
+            }.ToString(Newtonsoft.Json.Formatting.None));
+
         /// <summary>Closes the socket (Release without the open check).</summary>
         public void Close() => Release(false);
 

@@ -549,6 +549,7 @@ namespace Comm.IPConnector.Request
 
         public string Action { get; set; }
         public string Object { get; set; }
+        public string Intent { get; set; }
     }
 
     /// <summary>

@@ -14,3 +14,21 @@ namespace Comm.IPConnector.Response {
 
     }
 }
+
+namespace Comm.IPConnector.Response {
+    /// <summary>Reply listing the offers of a gateway.</summary>
+    public class OfferResponse : IPConnectorResponse {
+        public List<OfferResult> Result { get; set; } = new List<OfferResult> ();
+        public OfferResponse () {
+            Function = "offer";
+        }
+    }
+
+    /// <summary>Reply listing the sceneries of a gateway.</summary>
+    public class SceneryResponse : IPConnectorResponse {
+        public List<SceneryResult> Result { get; set; } = new List<SceneryResult> ();
+        public SceneryResponse () {
+            Function = "scenery";
+        }
+    }
+}
