@@ -2559,6 +2559,12 @@ namespace ByMeLib
         /// Category of each menu item or page; the enum has no set numbers, so adding a member in
         /// the middle shifts the value of every member after it.
         /// </summary>
+        /// <summary>Root menu entries by the category of their aggregator.</summary>
+        public enum RootItemsId
+        {
+            Notifications = ItemsCategory.SystemNotification,
+        }
+
         public enum ItemsCategory
         {
             SceneryOptions,

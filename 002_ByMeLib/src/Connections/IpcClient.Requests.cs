@@ -85,6 +85,10 @@ namespace ByMeLib.Connections
                 return Task.FromResult(Connection?.SendMessage(request) == true ? request.Msgid : null);
             });
 
+        /// <summary>Runs the configuration discovery again, which syncs the time with an NTP-server gateway.</summary>
+        internal IDisposable ResyncNtpServer() =>
+            DoConfDiscovery(EndPointType, false).Subscribe(_ => { }, IpcError);
+
         /// <summary>The offers the gateway lists.</summary>
         private async Task<List<OfferResult>> Offer() =>
             (await Request<OfferResponse>(() => SendFunction("offer")).FirstAsync()).Result;

@@ -261,7 +261,7 @@ namespace ByMeLib.Connections
 					{
 						// Scenes the gateway no longer returns are flagged as invalidated, not
 						// deleted.
-						scenesForDelete.Values.ForEach(delegate(Scene s)
+						scenesForDelete.Values.ToList().ForEach(delegate(Scene s)
 						{
 							s.IsInvalidated = true;
 						});
@@ -770,7 +770,7 @@ namespace ByMeLib.Connections
 
 							observer.OnError(new Exception("Attach - " + data.Outcome + " - " + data.OperationReport.Message));
 						})
-						.Where(response => !string.IsNullOrEmpty((response.Response as AttachResponse)?.Result.Model))
+						.Where(response => !string.IsNullOrEmpty((response.Response as AttachResponse)?.Result.FirstOrDefault()?.Serverinfo?.Model))
 						.Select(response => (response.Response as AttachResponse))
 						.Take(1)
 						.Subscribe(observer);
@@ -848,7 +848,7 @@ namespace ByMeLib.Connections
 
 							observer.OnError(new Exception("Attach - " + data.Outcome + " - " + data.OperationReport.Message));
 						})
-						.Where(Response => !string.IsNullOrEmpty((Response.Response as AttachResponse)?.Result.Model))
+						.Where(Response => !string.IsNullOrEmpty((Response.Response as AttachResponse)?.Result.FirstOrDefault()?.Serverinfo?.Model))
 						.Select(Response => (Response.Response as AttachResponse))
 						.Take(1)
 						.Subscribe(observer);

@@ -402,7 +402,7 @@ namespace ByMeLib.DataModel
 
 			using (var realm = ByMeRealmProvider.GetRealm()) {
 				try {
-					var sfItem = Queries.GetSystemFunctionDataByUid (realm, uid);
+					var sfItem = realm.Find<StateSFData>(uid);
 
 					if (sfItem != null && sfItem.IsValid) {
 						realm.Write (() => sfItem.Value = aps.forcedValue);

@@ -16,6 +16,9 @@ namespace ByMeLib.DataModel
         /// </summary>
         [Preserve]
         public IList<SequenceCameraItem> CameraSequence { get; }
+        /// <summary>Idsf of the cameras in the sequence, in showing order.</summary>
+        [Preserve]
+        public IList<int> ListItems { get; } = new List<int>();
         [Preserve]
         public string PlantUid { get; set; }
         [Preserve]

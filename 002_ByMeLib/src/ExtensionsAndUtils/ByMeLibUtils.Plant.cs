@@ -75,6 +75,15 @@ namespace ByMeLib.ExtensionsAndUtils
             return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var version) ? version : 0;
         }
 
+        /// <summary>Asks every connected gateway for its configuration again, which re-reads the time of the one that is NTP server.</summary>
+        public static void ResyncNtpServerInfo()
+        {
+            foreach (var client in Connections.ConnectionSetupService.Instance.ConnectedGateways.ToList())
+            {
+                client.ResyncNtpServer();
+            }
+        }
+
         /// <summary>True when version is at least minimum; an unreadable version is not.</summary>
         public static bool IsVersionHigherOrEqualThan(string minimum, string version) =>
             Version.TryParse(minimum, out var min) && Version.TryParse(version, out var current) && current >= min;
