@@ -1,6 +1,5 @@
 using ByMeLib;
 using static ByMeLib.Constants;
-using ByMeLib.CustomViews;
 using ByMeLib.ExtensionsAndUtils;
 using System;
 using Widgets.CommonLandscapeView.Audio.Model;

@@ -144,11 +144,11 @@ namespace Widgets.CommonLandscapeView.Energy
                 {
                     x++;
                     pages.Add(new LineWidgetGrid());
-                    ((LineWidgetGrid)pages[x]).InternalGrid.Children.Add(trackView, column: i % 6, row: 0);
+                    ((LineWidgetGrid)pages[x]).InternalGrid.Children.Add(trackView, i % 6, 0);
                 }
                 else
                 {
-                    ((LineWidgetGrid)pages[x]).InternalGrid.Children.Add(trackView, column: i % 6, row: 0);
+                    ((LineWidgetGrid)pages[x]).InternalGrid.Children.Add(trackView, i % 6, 0);
                 }
             }
 

@@ -5,7 +5,7 @@ using ByMeLib.ExtensionsAndUtils.ByMeLib.ExtensionsAndUtils;
 using Realms;
 using Swordfish.NET.General;
 using ByMeLib.Connections;
-using ByMeLib.Constants.UIMeasure;
+using static ByMeLib.Constants.UIMeasure;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
