@@ -42,7 +42,7 @@ namespace AndroidLibrary.CustomRenderer
             if (Control != null)
             {
                 Control.SetBackgroundColor(Android.Graphics.Color.Transparent);
-                Control.TextAlignment = TextAlignment.Center;
+                Control.TextAlignment = Android.Views.TextAlignment.Center;
                 Control.Gravity = GravityFlags.Center;
             }
 
