@@ -88,7 +88,7 @@ namespace Widgets.DateTimeWidget
 			//compose time string
 			string format;// 24-hour or AM/PM
 			// AM/PM suffix is fixed English text, not taken from the culture.
-			if (_hourFormat == HourFormat.H24) {
+			if (_hourFormat == HourFormat.TwentyFour) {
 				format = "";
 			}
 			else if (now.TimeOfDay.Hours >= 12) {
@@ -104,7 +104,7 @@ namespace Widgets.DateTimeWidget
                             : Languages.CurrentLanguage;                                
             
 			// "hh" gives 12-hour digits, e.g. 14:05 becomes "02:05 PM".
-			CurrentTime = now.ToString(_hourFormat == HourFormat.H24 ? "HH:mm" : "hh:mm", cultureInfo) + format;
+			CurrentTime = now.ToString(_hourFormat == HourFormat.TwentyFour ? "HH:mm" : "hh:mm", cultureInfo) + format;
 
 			var monthName = cultureInfo.DateTimeFormat.GetAbbreviatedMonthName(now.Month).ToUpper(cultureInfo);
             var weekDay = cultureInfo.DateTimeFormat.GetAbbreviatedDayName(now.DayOfWeek).ToUpper(cultureInfo);

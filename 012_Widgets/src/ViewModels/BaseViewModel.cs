@@ -15,6 +15,7 @@ namespace Widgets.ViewModels
     {
         public IDictionary<DateFormat, string> Dates { get; set; }
 
+        protected List<(string, Color)> _topBarFormattedCenteredText;
         public List<(string, Color)> TopBarFormattedCenteredText
 
         {
@@ -33,9 +34,9 @@ namespace Widgets.ViewModels
             // UIMeasure.DeviceType again on every access.
             IsMts = ByMeLib.DeviceTypeExtension.IsMts(UIMeasure.DeviceType);
             InitDateFormat();
-            // The "LANGUAGE_CHANGED" key and the sender type object must match the publisher's
+            // The empty message key and the sender type object must match the publisher's
             // exactly, or OnCultureChanged never fires.
-            Xamarin.Forms.MessagingCenter.Subscribe<object, ByMeLib.Resx.CultureChangedMessage>(this, "LANGUAGE_CHANGED", OnCultureChanged);
+            Xamarin.Forms.MessagingCenter.Subscribe<object, ByMeLib.Resx.CultureChangedMessage>(this, string.Empty, OnCultureChanged);
 
         }
 
@@ -47,7 +48,7 @@ namespace Widgets.ViewModels
         {
             try
             {
-                Xamarin.Forms.MessagingCenter.Unsubscribe<object, ByMeLib.Resx.CultureChangedMessage>(this, "LANGUAGE_CHANGED");
+                Xamarin.Forms.MessagingCenter.Unsubscribe<object, ByMeLib.Resx.CultureChangedMessage>(this, string.Empty);
             }
             catch (Exception ex)
             {
@@ -132,6 +133,7 @@ namespace Widgets.ViewModels
             set { SetProperty(ref _title, value); }
         }
 
+        List<(string, Color)> _coloredTitle;
         public virtual List<(string, Color)> ColoredTitle
         {
             get { return _coloredTitle; }
@@ -181,14 +183,14 @@ namespace Widgets.ViewModels
         public bool IsSizeSetted { get; set; }
 
         public bool IsMts { get; set; }
-        public bool IsMobile => ByMeLib.Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.Mobile;
-        public bool IsTablet4_3 => ByMeLib.Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.Tablet4x3;
-        public bool IsTablet16_9 => ByMeLib.Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.Tablet16x9;
+        public bool IsMobile => ByMeLib.Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.mobile;
+        public bool IsTablet4_3 => ByMeLib.Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.tablet4_3;
+        public bool IsTablet16_9 => ByMeLib.Constants.UIMeasure.DeviceType == ByMeLib.DeviceType.tablet16_9;
         /// <summary>
         /// True for either tablet aspect ratio.
         /// </summary>
         public bool IsTablet { get => IsTablet4_3 || IsTablet16_9; }
-        public bool NotIsMobile => ByMeLib.Constants.UIMeasure.DeviceType != ByMeLib.DeviceType.Mobile;
+        public bool NotIsMobile => ByMeLib.Constants.UIMeasure.DeviceType != ByMeLib.DeviceType.mobile;
 
         bool _acceptButtonVisible;
         public bool AcceptButtonVisible
@@ -387,8 +389,8 @@ namespace Widgets.ViewModels
             // key throws KeyNotFoundException.
             Dates = new Dictionary<ByMeLib.Constants.DateFormat, string>
             {
-                {  DateFormat.Format1, LocalizedStrings[ "DateFormat1Uppercase"] },
-                {  DateFormat.Format2, LocalizedStrings[ "DateFormat2Uppercase"] },
+                {  DateFormat.GGMMAA, LocalizedStrings[ "DateFormat1Uppercase"] },
+                {  DateFormat.MMGGAA, LocalizedStrings[ "DateFormat2Uppercase"] },
             };
         }
 
