@@ -31,7 +31,9 @@ namespace MobileByMe.Tests.Android
         [Fact]
         public void FormsInitResolvesEveryRegisteredDependencyService()
         {
-            Forms.Init(new global::Android.App.Activity(), null);
+            var activity = new global::Android.App.Activity();
+            Forms.Init(activity, null);
+            Xamarin.Essentials.Platform.Init(activity, null);
 
             var expected = new Dictionary<object, Type>
             {
@@ -40,6 +42,8 @@ namespace MobileByMe.Tests.Android
                 [DependencyService.Get<ILoadStreamFromLocalFile>()] = typeof(AndroidLibrary.DependencyServices.LoadStreamFromLocalFile),
                 [DependencyService.Get<ISettings<int>>()] = typeof(AndroidLibrary.DependencyServices.SettingsDependencyService),
                 [DependencyService.Get<IRuntime>()] = typeof(AndroidLibrary.DependencyServices.RuntimeDependencyService),
+                [DependencyService.Get<IApplicationLauncher>()] = typeof(AndroidLibrary.DependencyServices.ApplicationManagement.ApplicationLauncher),
+                [DependencyService.Get<global::Widgets.CustomListView.ICustomListDependencyService>()] = typeof(AndroidLibrary.DependencyServices.CustomListDependencyService),
             };
 
             foreach (var pair in expected)
