@@ -9,7 +9,7 @@ namespace ByMeLib.ExtensionsAndUtils
 		static readonly Random Random = new Random();
 		public const float LapCorner = 360;
 
-		public static float NormalizeInRange(float x, float max, float lowerBound = 0, float upperBound = 1, float min = 0)
+		public static float NormalizeInRange(this float x, float max, float lowerBound = 0, float upperBound = 1, float min = 0)
 		{
 			// Maps x from min..max onto lowerBound..upperBound, for example x=5, max=10 gives 0.5
 			// with the defaults. Values outside min..max are not clamped.

@@ -16,8 +16,8 @@ namespace Widgets.DateTimeWidget
 			InitializeComponent();
 
 			// On these devices the time sits at the top of its row instead of centred.
-			if (UIMeasure.DeviceType == DeviceType.MTS7 
-			|| UIMeasure.DeviceType == DeviceType.MTS10)
+			if (UIMeasure.DeviceType == DeviceType.mts7 
+			|| UIMeasure.DeviceType == DeviceType.mts10)
 			{
 				TimeLabel.VerticalTextAlignment = TextAlignment.Start;
 			}
@@ -32,11 +32,11 @@ namespace Widgets.DateTimeWidget
 			// width.
 			if (width > 0 && height > 0 && !_viewModel.IsSizeSetted) {
                 _viewModel.SetSize(width, height);
-				if(UIMeasure.DeviceType == DeviceType.MTS4)
+				if(UIMeasure.DeviceType == DeviceType.mts4)
 				{
 					DateAndTimeGrid.WidthRequest = 100 * UIMeasure.ScaleValue;
 				}
-				else if(UIMeasure.DeviceType == DeviceType.MTS7)
+				else if(UIMeasure.DeviceType == DeviceType.mts7)
 				{
 					DateAndTimeGrid.WidthRequest = 104 * UIMeasure.ScaleValue;
 				}

@@ -87,7 +87,7 @@ namespace Widgets.OptionsListTemplate.ItemControls
             DateFormat = type;
             // Only DatePattern1 gets the first label. Every other DateFormat value, including any
             // added later, shows the second.
-            Name = type == DateFormat.DatePattern1 ? AppResources.DateFormat1Uppercase : AppResources.DateFormat2Uppercase;
+            Name = type == DateFormat.GGMMAA ? AppResources.DateFormat1Uppercase : AppResources.DateFormat2Uppercase;
         }
 
         #endregion Constructor

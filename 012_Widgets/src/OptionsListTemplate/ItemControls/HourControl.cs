@@ -1,3 +1,4 @@
+using ByMeLib;
 using static ByMeLib.Constants;
 using System;
 using System.Collections.ObjectModel;

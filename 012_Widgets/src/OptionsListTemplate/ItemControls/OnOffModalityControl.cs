@@ -93,7 +93,7 @@ namespace Widgets.OptionsListTemplate.ItemControls
                 case OnOffModality.Reduction: Name = AppResources.Reduction; break;
                 case OnOffModality.Protection: Name = AppResources.Protection; break;
                 case OnOffModality.Absence: Name = AppResources.Absence; break;
-                case OnOffModality.OffModality: Name = AppResources.OffModality; break;
+                case OnOffModality.Off: Name = AppResources.OffModality; break;
                 case OnOffModality.Comfort: Name = AppResources.Comfort; break;
                 case OnOffModality.Economy: Name = AppResources.Economy; break;
             }
@@ -141,7 +141,7 @@ namespace Widgets.OptionsListTemplate.ItemControls
 
                 if (isOffModality)
                 {
-                    if (modality == OnOffModality.Absence || modality == OnOffModality.Protection || modality == OnOffModality.OffModality)
+                    if (modality == OnOffModality.Absence || modality == OnOffModality.Protection || modality == OnOffModality.Off)
                     {
                         list.Add(pc);
                     }

@@ -121,15 +121,15 @@ namespace Widgets.OptionsListTemplate.ItemControls
         /// Defaults of Not mean nothing is selected and nothing is marked active. Passing
         /// neutralArea false drops NeutralArea from the list.
         /// </summary>
-        public static (ObservableCollection<IItemControl>, IItemControl) ListOfItems(TemperatureModality typeSelected = TemperatureModality.Not, 
-            TemperatureModality typeActive = TemperatureModality.Not, bool neutralArea = true)
+        public static (ObservableCollection<IItemControl>, IItemControl) ListOfItems(TemperatureModality typeSelected = TemperatureModality.Default, 
+            TemperatureModality typeActive = TemperatureModality.Default, bool neutralArea = true)
         {
             ObservableCollection<IItemControl> list = new ObservableCollection<IItemControl>();
             TemperatureModalityControl mc = null;
 
             List<TemperatureModality> modalities = new List<TemperatureModality>((TemperatureModality[])Enum.GetValues(typeof(TemperatureModality)));
             // Not is never offered as a choice.
-            modalities.Remove(TemperatureModality.Not);
+            modalities.Remove(TemperatureModality.Default);
 
             if (!neutralArea)
             {
