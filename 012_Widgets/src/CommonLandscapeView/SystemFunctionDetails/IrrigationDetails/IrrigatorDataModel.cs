@@ -64,7 +64,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails {
         {
             var realm = ByMeRealmProvider.GetRealm();
             var IrrigatorSF = Queries.GetIrrigations(realm).FirstOrDefault(x => x.Idsf == Idsf);
-            var value = IrrigatorSF?.States?.FirstOrDefault(s => s.Sfetype == SFETypes.SFE_State_ActiveZone)?.Value;
+            var value = IrrigatorSF?.States?.FirstOrDefault(s => s.Sfetype == IrrigationState.State_ActiveZone)?.Value;
             // The state value is read into a local string before the realm is disposed, so nothing
             // is read from the realm after disposal.
             realm.TryDispose();
