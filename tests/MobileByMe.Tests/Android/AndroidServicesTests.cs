@@ -38,6 +38,7 @@ namespace MobileByMe.Tests.Android
             var expected = new Dictionary<object, Type>
             {
                 [DependencyService.Get<IOpenAlexa>()] = typeof(OpenAlexa),
+                [DependencyService.Get<IDeviceInfoManager>()] = typeof(MobileByMe.Droid.DeviceInfo),
                 [DependencyService.Get<IPhoneCallManager>()] = typeof(MobileByMe.Droid.DependencyServices.PhoneCallDependencyService),
                 [DependencyService.Get<ILoadStreamFromLocalFile>()] = typeof(AndroidLibrary.DependencyServices.LoadStreamFromLocalFile),
                 [DependencyService.Get<ISettings<int>>()] = typeof(AndroidLibrary.DependencyServices.SettingsDependencyService),

@@ -439,13 +439,13 @@ namespace MobileByMe.Droid
 
                 if (GetAspectRatio() <= AspectRatio4x3)
                 {
-                    return DeviceType.Horizonal_4_3;
+                    return DeviceType.tablet4_3;
                 }
 
-                return DeviceType.Horizonal_16_10;
+                return DeviceType.tablet16_9;
             }
 
-            return DeviceType.Phone;
+            return DeviceType.mobile;
         }
 
         /// <summary>
