@@ -56,12 +56,14 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
             set => SetProperty(ref marginBottomText, value);
         }
 
+        private Color _sliderStrokeColor;
         public Color SliderStrokeColor
         {
             get => _sliderStrokeColor;
             set => SetProperty(ref _sliderStrokeColor, value);
         }
 
+        private Color _sTrapStrokeColor;
         public Color STrapStrokeColor
         {
             get => _sTrapStrokeColor;

@@ -184,17 +184,17 @@ namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza.AstroTimer
         /// </summary>
         public static AstroTimerSettings GetAstroTimerSettings(string uid, Realm realm)
         {
-            LogicProgramId = realm.GetAstroTimerLogicProgram().FirstOrDefault(sf => sf.Uid.Equals(uid))?.States.FirstOrDefault(sfe => sfe.Sfetype == SFEStates.SFE_State_ProgramId)?.Value;
+            LogicProgramId = realm.GetAstroTimerLogicProgram().FirstOrDefault(sf => sf.Uid.Equals(uid))?.States.FirstOrDefault(sfe => sfe.Sfetype == LogicProgramState.State_ProgramId)?.Value;
             if(!string.IsNullOrEmpty(LogicProgramId))
             {
                 return JsonConvert.DeserializeObject<AstroTimerSettings>(realm.GetAutomations()
-                                .Where(sf => sf.Sstype == SystemSubType.SS_Automation_TimerAstronomic)
+                                .Where(sf => sf.Sstype == AutomationsRealization.TimerAstronomic)
                                 .ToList().Find(sf =>
                                  {
-                                     var stateSFData = sf.States.FirstOrDefault(sfe => sfe.Sfetype == SFEStates.SFE_State_ProgramId);
+                                     var stateSFData = sf.States.FirstOrDefault(sfe => sfe.Sfetype == LogicProgramState.State_ProgramId);
                                      return stateSFData != null && LogicProgramId != null && stateSFData.Value == LogicProgramId;
 
-                                 })?.States?.FirstOrDefault(sfe => sfe.Sfetype == SFEStates.SFE_State_AstronomicProgramSettings)?.Value, _settings);
+                                 })?.States?.FirstOrDefault(sfe => sfe.Sfetype == AutomationState.SS_Automation_TimerAstronomic.OnOff)?.Value, _settings);
             }
 
             return null;
@@ -289,16 +289,16 @@ namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza.AstroTimer
             // The automation is found by matching its ProgramId state to LogicProgramId, so
             // GetAstroTimerSettings must have run first.
             var sf = realm.GetAutomations()
-                                    .Where(sf => sf.Sstype == SystemSubType.SS_Automation_TimerAstronomic)
+                                    .Where(sf => sf.Sstype == AutomationsRealization.TimerAstronomic)
                                     .ToList()
                                     .Where(sf =>
                                             {
-                                                var stateSFData = sf.States.FirstOrDefault(sfe => sfe.Sfetype == SFEStates.SFE_State_ProgramId);
+                                                var stateSFData = sf.States.FirstOrDefault(sfe => sfe.Sfetype == LogicProgramState.State_ProgramId);
                                                 return stateSFData != null && LogicProgramId != null && stateSFData.Value == LogicProgramId;
                                             })
                                     .FirstOrDefault();
             
-            var sfe = sf?.Commands?.FirstOrDefault(sfe => sfe.Sfetype == SFEActionCommands.SFE_Cmd_AstronomicProgramSettings);
+            var sfe = sf?.Commands?.FirstOrDefault(sfe => sfe.Sfetype == AutomationsCmd.SS_Automation_TimerAstronomic.Program);
 
             // Without the settings command nothing is sent, and the case is only logged.
             if (sfe != null)
