@@ -17,6 +17,13 @@ namespace Widgets.LineChartWidget
     {
         private const char Divider = '_';
 
+        /// <summary>
+        /// Week of the date's own calendar year (weeks start on Monday, week 1 holds 1 January),
+        /// so it pairs with dateTime.Year in the YYYYWW key.
+        /// </summary>
+        public static int GetWeekNumber(this DateTime dateTime) =>
+            System.Globalization.CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(dateTime, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+
         public static string SfeFromPeriod(this TelemetryConstants.Period period)
         {
             // Unknown periods map to an empty element type name.
