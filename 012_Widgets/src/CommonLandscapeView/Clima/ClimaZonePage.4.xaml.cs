@@ -1,14 +1,10 @@
 using ByMeLib;
 using static ByMeLib.Constants;
 using ByMeLib.Database;
-using ByMeLib.Database.Realms;
 using ByMeLib.DataModel;
-using ByMeLib.Extension;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using ByMeLib.Interfaces;
-using ByMeLib.RequestManager;
-using ByMeLib.View;
 using Comm.Common;
 using Comm.Log;
 using ImageEditor.Views;
@@ -18,13 +14,11 @@ using ByMeLib.Connections;
 using Realms;
 using System.Reactive.Subjects;
 using System.Reactive.Disposables;
-using Comm.SerialComm.Domain;
 using ByMeLib.Resx;
 using Widgets.SimpleSlider;
 using Xamarin.Forms;
 using ByMeLib.Constants.Modes;
 using System.Globalization;
-using ByMeLib.Notifications.Extensions;
 
 namespace Widgets.CommonLandscapeView.Clima
 {

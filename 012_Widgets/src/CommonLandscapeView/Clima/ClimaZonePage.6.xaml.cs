@@ -1,7 +1,6 @@
 using System;
 using ByMeLib;
 using ByMeLib.Connections;
-using ByMeLib.Controllers;
 using Xamarin.Forms;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
@@ -16,7 +15,6 @@ using Widgets.Colors;
 using Xamarin.Forms.Xaml;
 using System.Linq;
 using System.Globalization;
-using ByMeLib.Database.Factory;
 
 namespace Widgets.CommonLandscapeView.Clima
 {

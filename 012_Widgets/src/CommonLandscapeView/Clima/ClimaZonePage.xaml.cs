@@ -2,8 +2,6 @@ using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
-using ByMeLib.Platform;
-using ByMeLib.ViewModels;
 using Comm.Log;
 using Widgets.BlurView;
 using Widgets.Common;

@@ -4,8 +4,6 @@ using ByMeLib.Connections;
 using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.Database;
-using ByMeLib.Entities.Configuration;
-using ByMeLib.Entities.Modulight;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using Xamarin.Forms;

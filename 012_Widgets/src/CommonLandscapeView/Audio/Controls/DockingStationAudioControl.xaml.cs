@@ -7,7 +7,6 @@ using Xamarin.Essentials;
 using ByMeLib;
 using ByMeLib.Database;
 using ByMeLib.Helper;
-using ByMeLib.Extensions;
 using Realms;
 using ByMeLib.DataModel;
 using Widgets.IconWidget.ViewModels;

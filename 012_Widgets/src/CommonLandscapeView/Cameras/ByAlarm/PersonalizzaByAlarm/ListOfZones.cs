@@ -6,8 +6,6 @@ using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using ByMeLib.Models.ByAlarm;
-using ByMeLib.SF;
-using ByMeLib.SupportEntity;
 using Comm.Common;
 using Comm.Log;
 using System;

@@ -1,5 +1,4 @@
 using ByMeLib.Connections;
-using ByMeLib.CustomResourcesManager;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;

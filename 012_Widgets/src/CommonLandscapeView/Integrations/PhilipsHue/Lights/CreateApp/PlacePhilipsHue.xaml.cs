@@ -2,7 +2,6 @@ using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
-using ByMeLib.Logger;
 using ByMeLib.Models.PhilipsHue;
 using ByMeLib.Resx;
 using Comm.IPConnector;

@@ -4,7 +4,6 @@ using ByMeLib;
 using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
-using ByMeLib.Extensions;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using ByMeLib.Models.PhilipsHue;
