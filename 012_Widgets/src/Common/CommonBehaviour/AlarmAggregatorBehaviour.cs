@@ -15,7 +15,6 @@ using ByMeLib.Resx;
 using Comm;
 using Comm.Common;
 using Comm.IPConnector;
-using Comm.IPConnector.IPConnectorBroker;
 using Comm.IPConnector.Response;
 using Comm.Log;
 using Comm.Model;
