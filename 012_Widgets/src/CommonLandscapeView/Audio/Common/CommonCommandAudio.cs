@@ -35,10 +35,10 @@ namespace Widgets.CommonLandscapeView.Audio.Common
 
             if (command != null)
             {
-                // Payload is the Memory action plus the stored station index e, serialized.
+                // Payload is the select action plus the stored station index e, serialized.
                 var value = new FrequencyControl
                 {
-                    Action = FrequencyControl.FrequencyControlActions.Memory.ToString(), Index = e
+                    Action = FrequencyControl.FrequencyControlActions.select.ToString(), Index = e
                 }.SerializeObject();
 
                 ConnectionSetupService.Instance.SendCommand(value, command,
