@@ -106,7 +106,7 @@ namespace Widgets.ByMeEntry
 
         protected void OnShowPasswordClicked(object sender, EventArgsButtonClicked e)
         {
-            if (e.TouchAction == Effects.TouchAction.Up)
+            if (e.TouchAction == Widgets.Effects.TouchAction.Up)
                 _entry.IsPassword = !_entry.IsPassword;
         }
 
