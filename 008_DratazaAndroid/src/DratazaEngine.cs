@@ -720,7 +720,7 @@ namespace Drataza.Android
         private void RegisterDeviceHacks()
         {
             LogBroker.Instance.TraceDebug("Started RegisterDeviceHacks", false);
-            if (DeviceType == DeviceType.Mts9 || DeviceType == DeviceType.Mts10)
+            if (DeviceType == DeviceType.Mts9 || DeviceType == DeviceType.mts10)
             {
                 // DEVICE HACKS <model = MTS{9,10} >
                 _dratazaCore.MsFactory.addDevicesInfo(
@@ -747,7 +747,7 @@ namespace Drataza.Android
                 // Sync writes the settings to the rc file, so they persist for later cores.
                 _dratazaCore.Config.Sync();
             }
-            else if (DeviceType == DeviceType.Mts7)
+            else if (DeviceType == DeviceType.mts7)
             {
                 // DEVICE HACKS <model = MTS7>
                 _dratazaCore.MsFactory.addDevicesInfo(
@@ -1312,8 +1312,8 @@ namespace Drataza.Android
                     switch (DeviceType)
                     {      
                         case DeviceType.Mts9: micGain = _config.OverrideVGMicGain ?? -2f; playGain = _config.OverrideVGSpeakerGain ?? 6f; break;
-                        case DeviceType.Mts10: micGain = _config.OverrideVGMicGain ?? -2f; playGain = _config.OverrideVGSpeakerGain ??8f; break;
-                        case DeviceType.Mts7: micGain = _config.OverrideVGMicGain ?? 1f; playGain = _config.OverrideVGSpeakerGain ?? 5f; break;
+                        case DeviceType.mts10: micGain = _config.OverrideVGMicGain ?? -2f; playGain = _config.OverrideVGSpeakerGain ??8f; break;
+                        case DeviceType.mts7: micGain = _config.OverrideVGMicGain ?? 1f; playGain = _config.OverrideVGSpeakerGain ?? 5f; break;
                         default: micGain = _config.OverrideVGMicGain ?? 5f; playGain = _config.OverrideVGSpeakerGain ?? 0f; break;
                     }
                     break;
@@ -1321,8 +1321,8 @@ namespace Drataza.Android
                     switch (DeviceType)
                     {
                         case DeviceType.Mts9: micGain = _config.OverrideVGMicGain ?? -1f; playGain = _config.OverrideVGSpeakerGain ?? 6f; break;
-                        case DeviceType.Mts10: micGain = _config.OverrideVGMicGain ?? 1f; playGain = _config.OverrideVGSpeakerGain ?? 6f; break;
-                        case DeviceType.Mts7: micGain = _config.OverrideVGMicGain ?? 4f; playGain = _config.OverrideVGSpeakerGain ?? -2f; break;
+                        case DeviceType.mts10: micGain = _config.OverrideVGMicGain ?? 1f; playGain = _config.OverrideVGSpeakerGain ?? 6f; break;
+                        case DeviceType.mts7: micGain = _config.OverrideVGMicGain ?? 4f; playGain = _config.OverrideVGSpeakerGain ?? -2f; break;
                         default: micGain = _config.OverrideVGMicGain ?? 5f; playGain = _config.OverrideVGSpeakerGain ?? 0f; break;
                     }
                     break;
@@ -1339,7 +1339,7 @@ namespace Drataza.Android
         /// </summary>
         public static DeviceType GetDeviceType(bool isTablet)
         {
-            var defaultDevice = DeviceType.Mts10;
+            var defaultDevice = DeviceType.mts10;
 
             try
             {
@@ -1367,11 +1367,11 @@ namespace Drataza.Android
                     case 600:
                         if (xdpi > 158 && !isTablet)
                         {
-                            return DeviceType.Mts10;
+                            return DeviceType.mts10;
                         }
                         if (xdpi < 120 && !isTablet)
                         {
-                            return DeviceType.Mts7;
+                            return DeviceType.mts7;
                         }
                         break;
                 }

@@ -40,7 +40,7 @@ namespace Widgets
             BindableProperty.Create("IsEnergyLimitation", typeof(bool),
                 typeof(CircularNumberedIcon), false);
 
-        public bool IsMobile => UIMeasure.DeviceType == DeviceType.Mobile;
+        public bool IsMobile => UIMeasure.DeviceType == DeviceType.mobile;
 
         
         public CircularNumberedIcon()

@@ -48,13 +48,13 @@ namespace AndroidLibrary.DependencyServices
             };
             var viewW = weatherWidget;
 
-            ViewContainer<ByMeContentView> viewContainer = new ViewContainer<ByMeContentView>(context, viewW, deviceType == DeviceType.Mobile);
+            ViewContainer<ByMeContentView> viewContainer = new ViewContainer<ByMeContentView>(context, viewW, deviceType == DeviceType.mobile);
             // Px units map one to one, so this is 110 raw pixels whatever the screen density.
             var nativeWidth = (int) TypedValue.ApplyDimension(ComplexUnitType.Px, 110, context.Resources.DisplayMetrics);
             var nativeHeight = (int) TypedValue.ApplyDimension(ComplexUnitType.Px, 110, context.Resources.DisplayMetrics);
             // Mobile gets a fixed 110x110 pixel box; other devices use wrap-content (-2) on both
             // axes.
-            if (deviceType == DeviceType.Mobile)
+            if (deviceType == DeviceType.mobile)
             {
                 viewContainer.LayoutParameters = new ViewGroup.LayoutParams(nativeWidth, nativeHeight);
             }
@@ -84,7 +84,7 @@ namespace AndroidLibrary.DependencyServices
                 view.TapCmd = touchAction;
             }
 
-            ViewContainer<IconWidgetView> viewContainer= new ViewContainer<IconWidgetView>(context, view, deviceType == DeviceType.Mobile);
+            ViewContainer<IconWidgetView> viewContainer= new ViewContainer<IconWidgetView>(context, view, deviceType == DeviceType.mobile);
             // Requested and minimum sizes are both set to the cell size so the tile does not
             // shrink below it.
             view.WidthRequest = UIMeasure.DynamicCellWidth;
@@ -94,7 +94,7 @@ namespace AndroidLibrary.DependencyServices
 
             var nativeWidth = (int) TypedValue.ApplyDimension(ComplexUnitType.Px, 110, context.Resources.DisplayMetrics);
             var nativeHeight = (int) TypedValue.ApplyDimension(ComplexUnitType.Px, 110, context.Resources.DisplayMetrics);
-            if (deviceType == DeviceType.Mobile)
+            if (deviceType == DeviceType.mobile)
             {
                 viewContainer.LayoutParameters = new ViewGroup.LayoutParams(nativeWidth, nativeHeight);
             }
@@ -116,7 +116,7 @@ namespace AndroidLibrary.DependencyServices
             _actions = new SettingsActions();
 
             // The layout depends on the global UIMeasure device type, not on a parameter.
-            var device = Constants.UIMeasure.DeviceType == DeviceType.Mobile;
+            var device = Constants.UIMeasure.DeviceType == DeviceType.mobile;
             Grid grid;
 
             if (device)
@@ -265,7 +265,7 @@ namespace AndroidLibrary.DependencyServices
             {
                 switch (deviceType)
                 {
-                    case DeviceType.Mobile:
+                    case DeviceType.mobile:
                         this.DynamicCellWidth = GetSize(context, 110);
                         this.DynamicCellHeight = GetSize(context, 110);
                         break;

@@ -699,7 +699,7 @@ namespace Widgets.IconWidget
                         case DeviceType.Desktop:
                             paint.TextSize = (float)(int)(UIMeasure.MicroFontSize_Default / UIMeasure.ScaleValue);
                             break;
-                        case DeviceType.Mobile:
+                        case DeviceType.mobile:
                         case DeviceType.IPad:
                         case DeviceType.Tablet:
                             // proportion is canvas pixels per view unit. Example: 300 px over 100
@@ -753,8 +753,8 @@ namespace Widgets.IconWidget
                                 94f,
                                 5f);
                             break;
-                        case DeviceType.Mts7:
-                        case DeviceType.Mts10:
+                        case DeviceType.mts7:
+                        case DeviceType.mts10:
                             DrawTopTitle(canvas, paint, text,
                             CalculateIconRadius(),
                             ViewModel.TopTitlePadding,
@@ -822,7 +822,7 @@ namespace Widgets.IconWidget
 
                 // TEXT SIZE
 
-                if (UIMeasure.DeviceType == DeviceType.Mobile)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     paint.TextSize = (float)(int)(UIMeasure.SmallFontSize_Default * proportion);
                 }
@@ -992,8 +992,8 @@ namespace Widgets.IconWidget
                         radius = 28f;
                     }
                     break;
-                case DeviceType.Mts7:
-                case DeviceType.Mts10:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     radius = 34f;
                     break;
                 default:
@@ -1335,7 +1335,7 @@ namespace Widgets.IconWidget
         /// </summary>
         float GetYCenterText(float height, float textSize)
         {
-            if (DeviceInfoMobile.IsIOS && UIMeasure.DeviceType != DeviceType.Mobile)
+            if (DeviceInfoMobile.IsIOS && UIMeasure.DeviceType != DeviceType.mobile)
             {
                 return -(textSize / 2);
             }
@@ -1344,10 +1344,10 @@ namespace Widgets.IconWidget
             {
                 case DeviceType.Desktop:
                     return 12 - textSize;
-                case DeviceType.Mts7:
-                case DeviceType.Mts10:
+                case DeviceType.mts7:
+                case DeviceType.mts10:
                     return 15 - textSize;
-                case DeviceType.Mobile:
+                case DeviceType.mobile:
                     return -(height * 0.04f);
                 default:
                     return -(height / textSize);

@@ -31,7 +31,7 @@ namespace Widgets.Common.CommonBehaviour
                 return;
             }
             AudioDetailsBase audioDetails;
-            if(ByMeLib.Constants.UIMeasure.DeviceType==DeviceType.Mobile)
+            if(ByMeLib.Constants.UIMeasure.DeviceType==DeviceType.mobile)
                 audioDetails = new AudioMobileDetails(iconWidget.Model.Uid, IsScenario);
             else
                 audioDetails = new AudioDetails(iconWidget.Model.Uid, IsScenario);

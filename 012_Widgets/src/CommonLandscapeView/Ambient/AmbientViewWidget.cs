@@ -783,7 +783,7 @@ namespace Widgets.CommonLandscapeView.Ambient
             _topBar.SetTopBarBackgroundForAmbientView(_isExploreFlow);
 
             AbsoluteLayout.SetLayoutFlags(_topBar, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutBounds(_topBar, UIMeasure.DeviceType != DeviceType.Mobile ? new Rectangle(0, 0, 1, 0.11) : new Rectangle(0, 0, 1, 0.16));
+            AbsoluteLayout.SetLayoutBounds(_topBar, UIMeasure.DeviceType != DeviceType.mobile ? new Rectangle(0, 0, 1, 0.11) : new Rectangle(0, 0, 1, 0.16));
             _mainLayout.Children.Add(_topBar);
         }
 
@@ -941,7 +941,7 @@ namespace Widgets.CommonLandscapeView.Ambient
             _curtainDropZone.FontSize = UIMeasure.DeviceType.IsMts() ? UIMeasure.BigFontSize_Default : UIMeasure.LargeFontSize_Default;
 
             Rectangle bounds;
-            if (DeviceInfoMobile.IsIOS && UIMeasure.DeviceType == DeviceType.Mobile)
+            if (DeviceInfoMobile.IsIOS && UIMeasure.DeviceType == DeviceType.mobile)
             {
                 // The drop zone's Y bound is negative, so it starts above the screen. iOS mobile
                 // uses a taller zone that starts further up.

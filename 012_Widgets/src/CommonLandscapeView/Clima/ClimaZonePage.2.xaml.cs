@@ -78,13 +78,13 @@ namespace Widgets.CommonLandscapeView.Clima
                 RightButtonTappedCommand = _acceptCommand,
                 SVGLeftImage = "SS_home_close",
                 SVGRightImage = "SS_home_confirm",
-                VisibilityMask = (UIMeasure.DeviceType == DeviceType.Mobile ? "1000" : "1100") + (_isScenario ? "1" : "0"),
+                VisibilityMask = (UIMeasure.DeviceType == DeviceType.mobile ? "1000" : "1100") + (_isScenario ? "1" : "0"),
             };
 
             AbsoluteLayout.SetLayoutFlags(_topBar, AbsoluteLayoutFlags.All);
             // The top bar takes the full width and a proportional height: 9.8% of the page on
             // mobile and 16% elsewhere.
-            AbsoluteLayout.SetLayoutBounds(_topBar, UIMeasure.DeviceType == DeviceType.Mobile ? new Rectangle(0, 0, 1, 0.098) : new Rectangle(0, 0, 1, 0.16));
+            AbsoluteLayout.SetLayoutBounds(_topBar, UIMeasure.DeviceType == DeviceType.mobile ? new Rectangle(0, 0, 1, 0.098) : new Rectangle(0, 0, 1, 0.16));
 
             _mainLayout.Children.Add(_topBar);
             _closeButton = new CloseButton
@@ -286,14 +286,14 @@ namespace Widgets.CommonLandscapeView.Clima
 
             _minusFanButton = new CircularButton
             {
-                IconCategory = UIMeasure.DeviceType == DeviceType.Mobile ? "SFE_meno" : "SS_value_less",
+                IconCategory = UIMeasure.DeviceType == DeviceType.mobile ? "SFE_meno" : "SS_value_less",
                 FullDimension = true,
                 AutomationId = "MinusFanButton",
             };
 
             _plusFanButton = new CircularButton
             {
-                IconCategory = UIMeasure.DeviceType == DeviceType.Mobile ? "SS_mess_nuovo" : "SS_value_more",
+                IconCategory = UIMeasure.DeviceType == DeviceType.mobile ? "SS_mess_nuovo" : "SS_value_more",
                 FullDimension = true,
                 AutomationId = "PlusFanButton",
             };
@@ -324,7 +324,7 @@ namespace Widgets.CommonLandscapeView.Clima
 
             _minusFanButtonPortrait = new PortraitCircularButton
             {
-                IconCategory = UIMeasure.DeviceType == DeviceType.Mobile ? "SFE_meno" : "SS_value_less",
+                IconCategory = UIMeasure.DeviceType == DeviceType.mobile ? "SFE_meno" : "SS_value_less",
                 FullDimension = true,
                 TextHeightPadding = 15,
                 AutomationId = "MinusFanPortraitButton",
@@ -332,7 +332,7 @@ namespace Widgets.CommonLandscapeView.Clima
 
             _plusFanButtonPortrait = new PortraitCircularButton
             {
-                IconCategory = UIMeasure.DeviceType == DeviceType.Mobile ? "SS_mess_nuovo" : "SS_value_less",
+                IconCategory = UIMeasure.DeviceType == DeviceType.mobile ? "SS_mess_nuovo" : "SS_value_less",
                 FullDimension = true,
                 IsRight = true,
                 TextHeightPadding = 15,
@@ -389,7 +389,7 @@ namespace Widgets.CommonLandscapeView.Clima
             UpdateTemperatureSlider();
             UpdateFanSpeedSlider();
 
-            if (UIMeasure.DeviceType == DeviceType.Mobile)
+            if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 _autoFanButton.TextHeightPadding = 16;
                 _layout.Children.Add(_minusButtonPortrait);

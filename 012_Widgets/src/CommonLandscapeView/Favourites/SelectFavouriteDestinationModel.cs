@@ -257,7 +257,7 @@ namespace Widgets.CommonLandscapeView.Favourites
                 if (aggregatorModel != null || energyAggregator != null)
                     FavouriteTitle = AggregatorViewModel.GetTitle(_itemsCategory);
             }
-            else if (_itemsCategory == ItemsCategory.scenario)
+            else if (_itemsCategory == ItemsCategory.Scenario)
             {
                 if (int.TryParse(_uid, out int scnId))
                 {

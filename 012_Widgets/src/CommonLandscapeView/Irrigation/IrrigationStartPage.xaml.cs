@@ -230,7 +230,7 @@ namespace Widgets.CommonLandscapeView.Irrigation
 			double iconMargin;
 			switch (UIMeasure.DeviceType)
 			{
-				case DeviceType.MTS7:
+				case DeviceType.mts7:
 					var mTS7MarginW = UIMeasure.DeviceWidth * 0.00125;
 					var mTS7MarginH = UIMeasure.DeviceHeight * 0.002084;
 					buttonSize = 56;
@@ -247,7 +247,7 @@ namespace Widgets.CommonLandscapeView.Irrigation
 					marginFooter = mTS7MarginH * buttonSize + mTS7MarginH * 16;
 					iconMargin = mTS7MarginW * iconMargin;
 					break;
-				case DeviceType.MTS10:
+				case DeviceType.mts10:
 				case DeviceType.Tablet43:
 					var tablet43Width = UIMeasure.DeviceWidth * 0.0009765625;
 					var tablet43Height = UIMeasure.DeviceHeight * 0.0016666667;

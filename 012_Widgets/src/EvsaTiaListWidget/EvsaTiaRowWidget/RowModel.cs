@@ -244,9 +244,9 @@ namespace Widgets.ByMeListWidget.ByMeRowWidget
         /// <summary>
         /// Read from the device type on each access; no change notification exists for it.
         /// </summary>
-        public bool IsMobile => ByMeLib.Constants.UIMeasure.DeviceType == DeviceType.Mobile;
+        public bool IsMobile => ByMeLib.Constants.UIMeasure.DeviceType == DeviceType.mobile;
 
-        public bool NotIsMobile => ByMeLib.Constants.UIMeasure.DeviceType != DeviceType.Mobile;
+        public bool NotIsMobile => ByMeLib.Constants.UIMeasure.DeviceType != DeviceType.mobile;
 
         #endregion Properties in telated to variable properties
 

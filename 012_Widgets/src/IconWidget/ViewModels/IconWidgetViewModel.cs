@@ -869,12 +869,12 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SettingsConnectionsPhilipsCategory:
                 case ItemsCategory.SettingsPhilipsBridge:
                 case ItemsCategory.CimPhilipsHue:
-                case ItemsCategory.KNXDevice:
+                case ItemsCategory.KnxDevice:
                 case ItemsCategory.Gateway:
                 case ItemsCategory.ManageImagesSavedRestored:
                 case ItemsCategory.AmbientTemperatureSensor:
                 case ItemsCategory.SettingsNotification:
-                case ItemsCategory.Homekit:
+                case ItemsCategory.HomeKit:
                 case ItemsCategory.SFEVC_AVdevice:
                 case ItemsCategory.SettingsDisplay:
                 case ItemsCategory.ClimateModeSelector:
@@ -954,7 +954,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.ManageImagesSavedRestored:
                 case ItemsCategory.AmbientTemperatureSensor:
                 case ItemsCategory.SettingsNotification:
-                case ItemsCategory.Homekit:
+                case ItemsCategory.HomeKit:
                 case ItemsCategory.SettingsDisplay:
                     return IconWidgetShape.Square;
 
@@ -1026,7 +1026,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.AllLights:
                 case ItemsCategory.CimKNX:
                 case ItemsCategory.CimClimaMultiSplit:
-                case ItemsCategory.KNXDevice:
+                case ItemsCategory.KnxDevice:
                 case ItemsCategory.CimClimaMultiSplitO:
                 case ItemsCategory.CimClimaMultiSplitMaster:
                 case ItemsCategory.Lock:
@@ -1116,7 +1116,7 @@ namespace Widgets.IconWidget.ViewModels
             switch (realCategory)
             {
                 //l'icona del device KNX
-                case ItemsCategory.KNXDevice:
+                case ItemsCategory.KnxDevice:
                     // The KNX icon is looked up from the stored model's Uid, not from the
                     // argument.
                     return KnxUtils.GetKnxDeviceIconByCategory(_model.Uid);
@@ -1270,7 +1270,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SettingsPhilipsBridge: 
                     return "IN_Philips_Bridge";
 
-                case ItemsCategory.Homekit:
+                case ItemsCategory.HomeKit:
                     return "homekit";
 
                 case ItemsCategory.CimPhilipsHue:

@@ -76,7 +76,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm.PinKeyboard.View
                 CloseButtonClicked?.Invoke(this, EventArgs.Empty);
             });
 
-            if(UIMeasure.DeviceType == DeviceType.Mobile)
+            if(UIMeasure.DeviceType == DeviceType.mobile)
                 _viewModel.TitleSize = (int)UIMeasure.LargeFontSize_Default;
         }
 
@@ -231,7 +231,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm.PinKeyboard.View
             }
 
             // On mobile, the grid sizes from the XAML are replaced on every size allocation.
-            if (UIMeasure.DeviceType == DeviceType.Mobile)
+            if (UIMeasure.DeviceType == DeviceType.mobile)
             {
                 SetLayoutForMobile();
                 return;

@@ -61,7 +61,7 @@ namespace Widgets.CommonLandscapeView.Clima.Personalizza.Popups.Thermostats
             _uid = uid;
             _temperatureModality = modality;
            
-            _isMobile =  UIMeasure.DeviceType == ByMeLib.DeviceType.Mobile;
+            _isMobile =  UIMeasure.DeviceType == ByMeLib.DeviceType.mobile;
             // The realm is only needed to read the name, so it is disposed straight after.
             Realm realm = ByMeRealmProvider.GetRealm();
             
