@@ -104,6 +104,13 @@ namespace ByMeLib.ExtensionsAndUtils
             }
         }
 
+        /// <summary>
+        /// A Celsius reading sent as text, shown in the unit chosen in the settings with its
+        /// symbol: "20" gives "20°C", or "68°F" in Fahrenheit.
+        /// </summary>
+        public static string GetConvertedTemperature(this string value) =>
+            SFUtils.WeatherStationData.TemperatureByCurrentTemperatureUnit(value) + SFUtils.WeatherStationData.CurrentTemperatureUnit;
+
         /// <summary>A number sent as text, read with a dot as decimal separator; 0 when unreadable.</summary>
         public static double ConvertToDoubleValue(string value) =>
             double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var result) ? result : 0;

@@ -383,6 +383,8 @@ namespace Widgets.IconWidget.ViewModels
             }
         }
 
+        Color _backgroundColorCell;
+
         public Color BackgroundColorCell
         {
             get
@@ -650,7 +652,7 @@ namespace Widgets.IconWidget.ViewModels
 
                 // binary with command toggle case
                 case ItemsCategory.CimSettings:
-                case ItemsCategory.Shutter:
+                case ItemsCategory.Tapparelle:
                 case ItemsCategory.ShutterPosition:
                 case ItemsCategory.ShutterClosed:
                 case ItemsCategory.ShutterOpen:
@@ -660,7 +662,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SlatPos2:
                 case ItemsCategory.SlatPos3:
                 case ItemsCategory.SlatPos100:
-                case ItemsCategory.Light:
+                case ItemsCategory.Luci:
                 case ItemsCategory.Ambient:
                 case ItemsCategory.Generic:
                 case ItemsCategory.Multimedia:
@@ -712,13 +714,13 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.CimProgrammingUnitStart:
                 case ItemsCategory.CimProgrammingUnitStop:
                 case ItemsCategory.SFESAIGCentralUnit:
-                case ItemsCategory.Irrigation:
+                case ItemsCategory.Irrigator:
                 case ItemsCategory.IrrigationZone:
                 case ItemsCategory.IrrigationSequence:
                 case ItemsCategory.SwitchOn:
                 case ItemsCategory.Scale:
                 case ItemsCategory.FewHue:
-                case ItemsCategory.LightsRGB:
+                case ItemsCategory.LuciRGB:
                 case ItemsCategory.AllLights:
                 case ItemsCategory.CimKNX:
                 case ItemsCategory.SFEVC_BuildingEntranceDevice:
@@ -783,8 +785,8 @@ namespace Widgets.IconWidget.ViewModels
                     }
                     return state;
 
-                case ItemsCategory.LogicalProgram:
-                case ItemsCategory.Astro:
+                case ItemsCategory.LogicProgram:
+                case ItemsCategory.AstroTimerLogicProgram:
                     // In the customize section, programs always show as NotActive, whatever their
                     // status is.
                     ItemsCategory pvmCategory = NavigationManager.Instance.GetMainCategory();
@@ -807,7 +809,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.CimAlarm:
                 case ItemsCategory.AreeImageList:
                 case ItemsCategory.Alarm:
-                case ItemsCategory.Areas:
+                case ItemsCategory.Area:
                 case ItemsCategory.SFESAIGTrigger:
                     // Alarm and area widgets are the only categories here that move IsTrasparent
                     // both ways. Every branch sets it explicitly, but the final fallback leaves it
@@ -824,7 +826,7 @@ namespace Widgets.IconWidget.ViewModels
                         return IconWidgetState.NotActive;
                     }
 
-                    else if (ActiveStatus == ItemsState.RedActiveBordered)
+                    else if (ActiveStatus == ItemsState.AlarmMemoryNotActive)
                     {
                         // The bordered red state draws a transparent body, and it also clears the
                         // selection.
@@ -833,13 +835,13 @@ namespace Widgets.IconWidget.ViewModels
                         return IconWidgetState.RedBorderedTransparentIcon;
                     }
 
-                    else if (ActiveStatus == ItemsState.RedActiveFilled)
+                    else if (ActiveStatus == ItemsState.Alarm)
                     {
                         IsTrasparent = false;
                         return IconWidgetState.RedIcon;
                     }
 
-                    else if (ActiveStatus == ItemsState.RedActiveTredBordered)
+                    else if (ActiveStatus == ItemsState.AlarmMemory)
                     {
                         IsTrasparent = false;
                         return IconWidgetState.RedBorderActiveIcon;
@@ -897,7 +899,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.CimSPlus:
                     // S-Plus only turns red for RedActiveFilled. Every other status shows as
                     // NotActive.
-                    return (ActiveStatus == ItemsState.RedActiveFilled) ? IconWidgetState.RedSvgTransparentIcon : IconWidgetState.NotActive;
+                    return (ActiveStatus == ItemsState.Alarm) ? IconWidgetState.RedSvgTransparentIcon : IconWidgetState.NotActive;
 
                 // Categories not listed here get the Available state, whatever ActiveStatus is.
                 default:
@@ -958,7 +960,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SettingsDisplay:
                     return IconWidgetShape.Square;
 
-                case ItemsCategory.Shutter:
+                case ItemsCategory.Tapparelle:
                 case ItemsCategory.ShutterPosition:
                 case ItemsCategory.ShutterClosed:
                 case ItemsCategory.ShutterOpen:
@@ -968,7 +970,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SlatPos2:
                 case ItemsCategory.SlatPos3:
                 case ItemsCategory.SlatPos100:
-                case ItemsCategory.Light:
+                case ItemsCategory.Luci:
                 case ItemsCategory.Generic:
                 case ItemsCategory.Multimedia:
                 case ItemsCategory.ScenarioWithB:
@@ -986,7 +988,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.OpenDoor:
                 case ItemsCategory.AreeImageList:
                 case ItemsCategory.AccessRedirection:
-                case ItemsCategory.Areas:
+                case ItemsCategory.Area:
                 case ItemsCategory.CimAlarmOutput:
                 case ItemsCategory.CimAlarmSounderStrobe:
                 case ItemsCategory.DoorOn:
@@ -1022,7 +1024,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SwitchOn:
                 case ItemsCategory.Scale:
                 case ItemsCategory.FewHue:
-                case ItemsCategory.LightsRGB:
+                case ItemsCategory.LuciRGB:
                 case ItemsCategory.AllLights:
                 case ItemsCategory.CimKNX:
                 case ItemsCategory.CimClimaMultiSplit:
@@ -1053,13 +1055,13 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.FavouritesMoveDown:
                 case ItemsCategory.FavouritesMoveUp:
                 case ItemsCategory.FavouritesRemove:
-                case ItemsCategory.Irrigation:
+                case ItemsCategory.Irrigator:
                 case ItemsCategory.SFEVC_BuildingEntranceDevice:
                 case ItemsCategory.SFEVC_AllarmeMod:
                     return IconWidgetShape.Hexagon;
 
-                case ItemsCategory.LogicalProgram:
-                case ItemsCategory.Astro:
+                case ItemsCategory.LogicProgram:
+                case ItemsCategory.AstroTimerLogicProgram:
                     // This needs Application.Current.MainPage to exist. Pages are matched by a
                     // substring of their type name, so a renamed page class changes the result.
                     // Programs are squares only in the customize section, and only when neither a
@@ -1127,7 +1129,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.GenericWebPage:
                     return "webview_generica";
 
-                case ItemsCategory.Shutter:
+                case ItemsCategory.Tapparelle:
                     return "SS_Shutter_Position_0";
 
                 case ItemsCategory.ShutterPosition:
@@ -1160,10 +1162,10 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SlatPos100:
                     return "SS_Slat_Position_100";
 
-                case ItemsCategory.Light:
+                case ItemsCategory.Luci:
                 case ItemsCategory.Scale:
                 case ItemsCategory.FewHue:
-                case ItemsCategory.LightsRGB:
+                case ItemsCategory.LuciRGB:
                 case ItemsCategory.AllLights:
                     return "SS_Light_DimmerRGB_State";
 
@@ -1200,10 +1202,10 @@ namespace Widgets.IconWidget.ViewModels
 
                 case ItemsCategory.CimScenario:
                 case ItemsCategory.AdvancedIrrigation:
-                case ItemsCategory.LogicalProgram:
+                case ItemsCategory.LogicProgram:
                     return "SC_Programmi";
 
-                case ItemsCategory.Astro:
+                case ItemsCategory.AstroTimerLogicProgram:
                     return "SS_programmastro";
 
                 case ItemsCategory.CimGeneral:
@@ -1333,7 +1335,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.AreeImageList:
                     return SetImageArea(model);
 
-                case ItemsCategory.Areas:
+                case ItemsCategory.Area:
                     return "SFE_aree";
 
                 case ItemsCategory.VideocallCallList:
@@ -1530,7 +1532,7 @@ namespace Widgets.IconWidget.ViewModels
                     string on = (p is SystemFunctionData) ? p.States?.FirstOrDefault(state => state.Sfetype.Equals("SFE_State_Crowding"))?.Value : null;
                     return (on?.Equals(true.ToString()) == true) ? "596_presenza_AFF" : "436_presenza";
 
-                case ItemsCategory.Irrigation:
+                case ItemsCategory.Irrigator:
                 case ItemsCategory.IrrigationZone:
                 case ItemsCategory.IrrigationSequence:
                 case ItemsCategory.IrrigationMonitorSensor:
@@ -1636,11 +1638,11 @@ namespace Widgets.IconWidget.ViewModels
             if (pvmCategory != ItemsCategory.CustomizeCategories)
             {
 
-                if (Category == ItemsCategory.LogicalProgram)
+                if (Category == ItemsCategory.LogicProgram)
                 {
                     SvgName = state == IconWidgetState.NotActive ? "SS_programma_OFF" : "SC_Programmi";
                 }
-                else if (Category == ItemsCategory.Astro)
+                else if (Category == ItemsCategory.AstroTimerLogicProgram)
                 {
                     SvgName = state == IconWidgetState.NotActive ? "SS_programma_OFF" : "SS_programmastro";
                 }
