@@ -146,7 +146,7 @@ namespace Drataza.Android
             else
             {
                 var fromAddress = message?.FromAddress?.Username;
-                var peopleName = ByMeLibUtils.GetCallerInfo(fromAddress).Item1;
+                var peopleName = VideoGatewayHelper.GetCallerInfo(fromAddress).Item1;
                 LogBroker.Instance.TraceWarning($"Someone that is not a VGIP is sending a SIP Message. Message sent by " +
                                  $"{fromAddress} {peopleName} is: {message?.Text}");
             }

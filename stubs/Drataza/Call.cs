@@ -20,7 +20,9 @@ namespace Drataza
 
     public enum CallState
     {
-        Idle, IncomingReceived, OutgoingInit, OutgoingProgress, OutgoingRinging, OutgoingEarlyMedia,
+        // Numbered as the engine numbers them (2 is a state the project never names): callers cast
+        // a state to Comm's CallStatePCL, whose members carry these numbers.
+        Idle, IncomingReceived, OutgoingInit = 3, OutgoingProgress, OutgoingRinging, OutgoingEarlyMedia,
         Connected, StreamsRunning, Pausing, Paused, Resuming, Referred, Error, End, PausedByRemote,
         UpdatedByRemote, IncomingEarlyMedia, Updating, Released, EarlyUpdatedByRemote, EarlyUpdating
     }

@@ -164,8 +164,9 @@ namespace Android.Content.Res
     {
         internal static readonly AssetManager Instance = new AssetManager();
 
+        /// <summary>Assets come packaged with the app, as in its APK: the Assets folder beside its assemblies (or ANDROID_ASSETS).</summary>
         public static string Root
-            => System.Environment.GetEnvironmentVariable("ANDROID_ASSETS") ?? Path.Combine(HostPaths.Root, "assets");
+            => System.Environment.GetEnvironmentVariable("ANDROID_ASSETS") ?? Path.Combine(System.AppContext.BaseDirectory, "Assets");
 
         private static string Find(string fileName)
         {

@@ -32,7 +32,7 @@ namespace Android.OS
         public static Looper MainLooper { get; } = new Looper();
     }
 
-    /// <summary>Runs posted actions on Xamarin.Forms' main thread (the host's) after their delay.</summary>
+    /// <summary>Runs posted actions on its looper's thread after their delay.</summary>
     public partial class Handler : Java.Lang.Object
     {
         public Handler(Looper looper) { Looper = looper; }
@@ -40,8 +40,7 @@ namespace Android.OS
 
         public bool PostDelayed(Action action, long delayMillis)
         {
-            System.Threading.Tasks.Task.Delay(TimeSpan.FromMilliseconds(Math.Max(0, delayMillis)))
-                .ContinueWith(_ => Xamarin.Forms.Device.BeginInvokeOnMainThread(action));
+            Looper.Post(action, delayMillis);
             return true;
         }
     }
