@@ -17,7 +17,6 @@ namespace Widgets.CommonLandscapeView.Ambient
     using Widgets.ByMeListWidget.ByMeRowWidget;
     using Widgets.ByMeListWidget;
     using Widgets.IconWidget.ViewModels;
-    using Widgets.Common.Pages.Base;
 
     using Xamarin.Forms;
     using Xamarin.Forms.Internals;

@@ -11,7 +11,6 @@ using ByMeLib.Resx;
 using Comm.Common;
 using Realms;
 using SkiaSharp;
-using Widgets.CommonLandscapeView.Audio.Portrait;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
 using Widgets.SimpleSlider;
@@ -19,7 +18,6 @@ using Widgets.TopBar;
 using Views = Widgets.CommonLandscapeView.Audio.Portrait;
 using SkiaSharp.Views.Forms;
 using Widgets.CustomButton;
-using Widgets.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,6 @@
 using ByMeLib.DataModel;
 using System.ComponentModel;
 using Widgets.CustomListView;
-using Widgets.CustomPopup;
 
 namespace Widgets.CommonLandscapeView.Audio
 {

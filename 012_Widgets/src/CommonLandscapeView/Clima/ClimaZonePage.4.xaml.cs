@@ -7,7 +7,6 @@ using ByMeLib.Helper;
 using ByMeLib.Interfaces;
 using Comm.Common;
 using Comm.Log;
-using ImageEditor.Views;
 using System;
 using System.Linq;
 using ByMeLib.Connections;
@@ -17,7 +16,6 @@ using System.Reactive.Disposables;
 using ByMeLib.Resx;
 using Widgets.SimpleSlider;
 using Xamarin.Forms;
-using ByMeLib.Constants.Modes;
 using System.Globalization;
 
 namespace Widgets.CommonLandscapeView.Clima

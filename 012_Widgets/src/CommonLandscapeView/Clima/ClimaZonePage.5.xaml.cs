@@ -12,10 +12,8 @@ using Comm.Log;
 using Realms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Widgets.Cst;
 using Widgets.CustomButton;
 using Widgets.Effects;
-using Widgets.Helper;
 using Widgets.SimpleSlider;
 
 // ReSharper disable UseNullPropagation

@@ -12,7 +12,6 @@ using Widgets.ViewModels;
 using Realms;
 using System;
 using System.Windows.Input;
-using Melveto.Locale;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Linq;
@@ -27,8 +26,8 @@ namespace Widgets.CommonLandscapeView.Clima
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ClimaZonePage : ByMeContentPage
     {
-        private const OnOffModality DeadzoneOnModality = OnOffModality.Eco;
-        private const OnOffModality DeadzoneOffModality = OnOffModality.Comfortable;
+        private const OnOffModality DeadzoneOnModality = OnOffModality.Economy;
+        private const OnOffModality DeadzoneOffModality = OnOffModality.Comfort;
         private const int TimeOutInMillisBeforeDoAction = 500;
         public static bool LongTouchActive { set; get; }
         private readonly string _climaUid;
@@ -243,8 +242,8 @@ namespace Widgets.CommonLandscapeView.Clima
 
         private void InitOnOffModality()
         {
-            // Dead zone overrides any stored on/off modality: on is always Eco and off is always
-            // Comfortable in that change-over mode.
+            // Dead zone overrides any stored on/off modality: on is always Economy and off is always
+            // Comfort in that change-over mode.
             if (_changeOverMode?.Value == "Dead zone")
             {
                 _offModality = DeadzoneOffModality.ToString();

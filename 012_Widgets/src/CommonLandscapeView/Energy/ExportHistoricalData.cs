@@ -84,7 +84,7 @@ namespace Widgets.CommonLandscapeView.Energy
 
         public static BindableProperty ContentElementProperty =
             BindableProperty.Create(nameof(ContentElement),
-                typeof(View),
+                typeof(Xamarin.Forms.View),
                 typeof(ExportHistoricalData), null,
                 BindingMode.TwoWay, null, OnContentPropertyChanged);
 
@@ -252,15 +252,15 @@ namespace Widgets.CommonLandscapeView.Energy
             object newValue)
         {
             var myContentPage = (ExportHistoricalData)bindable;
-            var newValueAsView = (View)newValue;
+            var newValueAsView = (Xamarin.Forms.View)newValue;
             // Each new value is appended. Earlier views stay in the layout, so setting this twice
             // shows both.
             myContentPage.ContentLayout.Children.Add(newValueAsView);
         }
 
-        public View ContentElement
+        public Xamarin.Forms.View ContentElement
         {
-            get => (View)GetValue(ContentElementProperty);
+            get => (Xamarin.Forms.View)GetValue(ContentElementProperty);
             set => SetValue(ContentElementProperty, value);
         }
         #endregion

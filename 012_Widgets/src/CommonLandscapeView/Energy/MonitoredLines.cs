@@ -36,7 +36,6 @@ using Widgets.ByMeListWidget.ByMeRowWidget;
 using Widgets.ByMeListWidget;
 using Widgets.ByMeListWidget.ByMeRowWidget.EnergyRow;
 using Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy.HistoricalData;
-using Widgets.CommonLandscapeView.Home.AlarmsWidget;
 using Widgets.Common;
 using System.Reactive.Linq;
 

@@ -8,14 +8,12 @@ using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Family = ByMeLib.Enums.Family;
 using Comm.Common;
 using ByMeLib.Resx;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
 using Element = Xamarin.Forms.Element;
 using Realms;
-using Widgets.Utilities;
 
 namespace Widgets.CommonLandscapeView.Audio.Controls
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using ByMeLib;
 using static ByMeLib.Constants;
 using Widgets.CustomButton;
-using Widgets.Util.XamarinUtil.Controls;
 using Widgets.VideoCallElement;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

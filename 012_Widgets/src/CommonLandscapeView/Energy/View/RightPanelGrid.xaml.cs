@@ -2,7 +2,6 @@ using ByMeLib;
 using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
 using System.Collections.Generic;
-using Widgets.Util.XamarinUtil.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

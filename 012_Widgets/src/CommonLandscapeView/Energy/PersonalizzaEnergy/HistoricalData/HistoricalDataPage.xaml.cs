@@ -9,7 +9,6 @@ using ByMeLib.Resx;
 using static ByMeLib.TelemetryConstants;
 using Comm.Log;
 using Swordfish.NET.General;
-using Widgets.AbstractLib;
 using Widgets.Common;
 using Widgets.CommonLandscapeView.Energy.View;
 using Widgets.CustomButton;

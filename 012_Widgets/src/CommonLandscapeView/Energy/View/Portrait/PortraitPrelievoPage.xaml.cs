@@ -15,7 +15,6 @@ using ByMeLib.Helpers;
 using ByMeLib.Resx;
 using SkiaSharp;
 using Widgets.IconWidget;
-using Widgets.IconWidget.StatusView;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
