@@ -658,13 +658,13 @@ namespace ByMeLib.Connections
 				}
 
 				var url = Gateway?.WssEndpoint;
-				var ws = new WebSocketConnection(url, true, Model, Duid);
+				var ws = new WebSocketConnection(url, true, Model, Duid, false);
 
 				// If no matching response arrives within the 10 second timeout, the Catch turns
 				// the TimeoutException into an empty, completed sequence instead of an error. A
 				// caller using FirstAsync on such a sequence gets an InvalidOperationException for
 				// the empty sequence.
-				IDisposable d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+				IDisposable d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
 						.Select(x => x.EventArgs as OnResponseArgs)
 						.Where(e => e.Response.Id == msgId && e.Response is SessionResponse)
 						.Timeout(_defaultTimeout)
@@ -696,6 +696,8 @@ namespace ByMeLib.Connections
 					_resyncTimeoutDisposable?.Dispose();
 					Token = null;
 					msgId = string.Empty;
+					// The session request goes out on the socket just opened; its reply is matched by this id.
+					msgId = IPConnectorBroker.DoSession(ws, Duid, SecureCommunicationManager.GetIfSecure()).Result;
 				};
 				ws.ConnectionError += (sender, arg) =>
 				{
@@ -722,7 +724,7 @@ namespace ByMeLib.Connections
 				var url = await GetUrl();
 				var ws = new WebSocketConnection(url, true, Model, Duid);
 
-				var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+				var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
 						.Select(x => x.EventArgs as OnResponseArgs)
 						.Where(e => e.Response.Id == msgId && e.Response is AttachResponse)
 						.Timeout(_defaultTimeout)
@@ -807,7 +809,7 @@ namespace ByMeLib.Connections
 				var url = await GetUrl();
 				var ws = new WebSocketConnection(url, true, Model, Duid);
 
-				var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+				var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
 						.Select(x => x.EventArgs as OnResponseArgs)
 						.Where(e => e.Response.Id == msgId && e.Response is AttachResponse)
 						.Timeout(_defaultTimeout)
@@ -980,7 +982,7 @@ namespace ByMeLib.Connections
 					                                                
 					var ws = new WebSocketConnection(url, true, Model, Duid);
 
-					var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+					var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
 							.Select(x => x.EventArgs as OnResponseArgs)
 							.Where(e => e.Response.Id == msgId && e.Response is RetrieveLangDictionaryResponse)
 							.Timeout(_defaultTimeout)
@@ -1116,7 +1118,7 @@ namespace ByMeLib.Connections
 						var url = await GetUrl();
 						WebSocketConnection ws = new WebSocketConnection(url, true, Model, Duid);
 
-						var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+						var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
 								.Select(x => x.EventArgs as OnResponseArgs)
 								.Where(e => e.Response.Id == msgId && e.Response is SFDiscoveryResponse)
 								.Timeout(_defaultTimeout)
@@ -1188,7 +1190,7 @@ namespace ByMeLib.Connections
                         var ws = new WebSocketConnection(url, true, Model, Duid);
 
 
-                        var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+                        var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
                                 .Select(x => x.EventArgs as OnResponseArgs)
                                 .Where(e => e.Response.Id == msgId 
                                        && (e.Response is SFDiscoveryResponse)
@@ -1284,7 +1286,7 @@ namespace ByMeLib.Connections
                         WebSocketConnection ws = new WebSocketConnection(url, true, Model, Duid);
 
 
-                        var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+                        var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
                                 .Select(x => x.EventArgs as OnResponseArgs)
                                 .Where(e => e.Response.Id == msgId 
                                        && (e.Response is SFDiscoveryResponse)
@@ -1382,7 +1384,7 @@ namespace ByMeLib.Connections
 						var ws = new WebSocketConnection(url, true, Model, Duid);
 
 
-						var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+						var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
 								.Select(x => x.EventArgs as OnResponseArgs)
 								.Where(e => e.Response.Id == msgId && e.Response is AmbientDiscoveryResponse)
 								.Timeout(_defaultTimeout)
@@ -1457,7 +1459,7 @@ namespace ByMeLib.Connections
                         var ws = new WebSocketConnection(url, true, Model, Duid);
 
 
-                        var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+                        var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
                                 .Select(x => x.EventArgs as OnResponseArgs)
                                 .Where(e => e.Response.Id == msgId 
                                        && (e.Response is SFDiscoveryResponse) 
@@ -1556,7 +1558,7 @@ namespace ByMeLib.Connections
 						var ws = new WebSocketConnection(url, true, Model, Duid);
 
 
-						var d = Observable.FromEventPattern<EventArgs>(e => Connection.IncomingMessage += e, e => Connection.IncomingMessage -= e)
+						var d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
 								.Select(x => x.EventArgs as OnResponseArgs)
 								.Where(e => e.Response.Id == msgId
 									   && (e.Response is SFDiscoveryResponse)

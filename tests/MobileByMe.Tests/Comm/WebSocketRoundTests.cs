@@ -27,80 +27,18 @@ namespace MobileByMe.Tests.Comm
     [Collection("IPConnectorBroker")] // the broker is one instance: its event tests run one at a time
     public class WebSocketRoundTests
     {
-        private static readonly X509Certificate2 Ca = SelfSigned("CN=Test Gateway CA");
+        private static readonly X509Certificate2 Ca = TestGateway.SelfSigned("CN=Test Gateway CA");
 
         public class TestCerts : ICerts
         {
             public X509Certificate2 GetCertificate(string fileName) => Ca;
         }
 
-        private class GatewayStandIn : WebSocketBehavior
-        {
-            public GatewayStandIn()
-            {
-                Protocol = IPConnectorProtocol.ProtocolTag;
-            }
-
-            protected override void OnMessage(MessageEventArgs e)
-            {
-                var request = JObject.Parse(e.Data);
-                Send(Mocks.SessionResponse.Replace("\"msgid\":\"0\"", $"\"msgid\":\"{request["msgid"]}\""));
-            }
-        }
-
-        /// <summary>
-        /// The least of a Forms platform, for DependencyService and Device when nothing has
-        /// started Forms in this test run.
-        /// </summary>
-        private class TestPlatform : IPlatformServices
-        {
-            public bool IsInvokeRequired => false;
-            public OSAppTheme RequestedTheme => OSAppTheme.Unspecified;
-            public string RuntimePlatform => "Test";
-            public void BeginInvokeOnMainThread(Action action) => action();
-            public Ticker CreateTicker() => throw new NotSupportedException();
-            public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
-            public string GetHash(string input) => throw new NotSupportedException();
-            public string GetMD5Hash(string input) => throw new NotSupportedException();
-            public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => 14;
-            public Color GetNamedColor(string name) => Color.Default;
-            public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
-            public void OpenUriAction(Uri uri) { }
-            public void StartTimer(TimeSpan interval, Func<bool> callback) { }
-            public void QuitApplication() { }
-            public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => default;
-        }
-
         public WebSocketRoundTests()
         {
-            try
-            {
-                _ = Device.PlatformServices;
-            }
-            catch (InvalidOperationException)
-            {
-                Device.PlatformServices = new TestPlatform();
-            }
+            TestGateway.EnsureFormsPlatform();
             Info.DeviceSerial = Mocks.DeviceSerial;
             DependencyService.Register<ICerts, TestCerts>();
-        }
-
-        private static X509Certificate2 SelfSigned(string subject)
-        {
-            using var key = ECDsa.Create(ECCurve.NamedCurves.nistP256);
-            var request = new CertificateRequest(subject, key, HashAlgorithmName.SHA256);
-            using var cert = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
-            return X509CertificateLoader.LoadPkcs12(cert.Export(X509ContentType.Pfx), null);
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>
@@ -109,15 +47,8 @@ namespace MobileByMe.Tests.Comm
         /// </summary>
         private static async Task<(string msgId, SessionResponse reply)> Session(X509Certificate2 gatewayCertificate, int openWithinMillis = 15000)
         {
-            var port = FreePort();
-            var server = new WebSocketServer(IPAddress.Loopback, port, gatewayCertificate != null);
-            if (gatewayCertificate != null)
-            {
-                server.SslConfiguration.ServerCertificate = gatewayCertificate;
-                server.SslConfiguration.EnabledSslProtocols = System.Security.Authentication.SslProtocols.Tls12;
-            }
-            server.AddWebSocketService<GatewayStandIn>("/ws");
-            server.Start();
+            var port = TestGateway.FreePort();
+            var server = TestGateway.Start(port, gatewayCertificate, request => TestGateway.SessionReply(request));
 
             var reply = new TaskCompletionSource<SessionResponse>();
             var opened = new TaskCompletionSource<bool>();
@@ -152,7 +83,7 @@ namespace MobileByMe.Tests.Comm
         public async Task SessionIsAnsweredOverASecureWebsocket()
         {
             // A gateway certificate standing for the CA the app knows.
-            var (msgId, reply) = await Session(SelfSigned(Utils.CaCertificate.Subject));
+            var (msgId, reply) = await Session(TestGateway.SelfSigned(Utils.CaCertificate.Subject));
 
             Assert.NotNull(reply);
             Assert.Equal(msgId, reply.Msgid);
@@ -162,7 +93,7 @@ namespace MobileByMe.Tests.Comm
         [Fact]
         public async Task GatewayWithACertificateOfAnotherIssuerIsRefused()
         {
-            var (msgId, reply) = await Session(SelfSigned("CN=Somebody Else"), 400);
+            var (msgId, reply) = await Session(TestGateway.SelfSigned("CN=Somebody Else"), 400);
 
             Assert.Null(msgId);
             Assert.Null(reply);
