@@ -449,6 +449,11 @@ namespace ByMeLib
             /// Length of a sequence step in seconds.
             /// </summary>
             public const double SecondsOfSequence = 15;
+            /// <summary>
+            /// Star width of the arrow columns beside the time-out picker on phones, against 1 for
+            /// the picker between them.
+            /// </summary>
+            public const double ArrowButtonTimeOutSettings = 0.25;
 
             public static double UltraFontSize_Default { get; set; }
             public static double BigFontSize_Default { get; set; }

@@ -88,7 +88,7 @@ namespace ByMeLib.ExtensionsAndUtils
         public static bool IsVersionHigherOrEqualThan(string minimum, string version) =>
             Version.TryParse(minimum, out var min) && Version.TryParse(version, out var current) && current >= min;
 
-        public static bool IsValidSaiPlantAnomalyState(string sfeType) => LedNotificationManager.SeldatixStateList.Contains(sfeType);
+        public static bool IsValidSaiPlantAnomalyState(this string sfeType) => LedNotificationManager.SeldatixStateList.Contains(sfeType);
 
         public static bool IsCelsiusDegreesSelected()
         {

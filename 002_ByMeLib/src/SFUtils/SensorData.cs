@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using ByMeLib.DataModel;
+using ByMeLib.ExtensionsAndUtils;
 
 namespace ByMeLib.SFUtils
 {
@@ -38,5 +39,35 @@ namespace ByMeLib.SFUtils
 
         /// <summary>A sensor is listed in a section once its gateway has reported a state.</summary>
         public bool IsValid(Constants.ItemsCategory section) => Sf.IsValid && Sf.States.Count > 0;
+
+        /// <summary>The unit the gateway reports the sensor's value in; null when not reported.</summary>
+        public string MeasureUnit => StateValue("SFE_State_UnitOfMeasure");
+
+        /// <summary>
+        /// Whether the alarm fires above ("Greater than") or below ("Less than") the set point.
+        /// </summary>
+        public string SetPointThresholdDirection => StateValue(Constants.SensorsState.ThresholdDirection);
+
+        /// <summary>
+        /// The alarm set point: the state whose type names a set point (SFE_State_...Setpoint), read
+        /// with a dot as decimal separator; 0 when the sensor reports none.
+        /// </summary>
+        public double SetPoint => ByMeLibUtils.ConvertToDoubleValue(Sf.States
+            .FirstOrDefault(s => s.Sfetype != null && s.Sfetype.EndsWith("Setpoint", StringComparison.Ordinal))?.Value);
+
+        /// <summary>
+        /// The highest set point the sensor accepts (its SFE_State_...SetpointMax state), or null
+        /// when it reports no limit of its own.
+        /// </summary>
+        public double? MaxValueSetPoint
+        {
+            get
+            {
+                var max = Sf.States.FirstOrDefault(s => s.Sfetype != null && s.Sfetype.EndsWith("SetpointMax", StringComparison.Ordinal))?.Value;
+                return max == null ? (double?)null : ByMeLibUtils.ConvertToDoubleValue(max);
+            }
+        }
+
+        private string StateValue(string sfeType) => Sf.States.FirstOrDefault(s => s.Sfetype == sfeType)?.Value;
     }
 }

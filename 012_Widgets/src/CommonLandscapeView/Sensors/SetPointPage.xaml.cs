@@ -8,6 +8,7 @@ using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using ByMeLib.Resx;
+using SFUtils = ByMeLib.SFUtils;
 using Widgets.BlurView;
 using Widgets.CustomButton;
 using Widgets.TopBar;
@@ -71,7 +72,7 @@ namespace Widgets.CommonLandscapeView.Sensors
 
 
 
-            SetHasNavigationBar(this,
+            NavigationPage.SetHasNavigationBar(this,
                 false);
 
 

@@ -3,7 +3,6 @@ using ByMeLib.Helper;
 using Widgets.CustomButton;
 using Widgets.TopBar;
 using Xamarin.Forms;
-using Widgets.Status;
 using static ByMeLib.Constants;
 using ByMeLib.Resx;
 

@@ -6,7 +6,6 @@ using ByMeLib;
 using ByMeLib.Helper;
 using System.Reactive.Subjects;
 using Comm;
-using FFImageLoading.Forms;
 
 namespace Widgets.CommonLandscapeView.Sensors.Weather
 {

@@ -146,7 +146,7 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
             WindValueRightSide = Format(IsAbsView ? WeatherStationData.RetrieveAbsMaxWindSpeed(sf) : WeatherStationData.RetrieveDailyMaxWindSpeed(sf), WeatherStationData.WindSpeedByKilometersPerHour);
             LumValueLeftSide = Format(WeatherStationData.RetrieveCurrentBrightness(sf), WeatherStationData.LuminosityByCulture);
             var condition = sf == null ? null : WeatherStationData.RetrieveWeatherCondition(sf);
-            LumValueRightSide = condition?.Description ?? string.Empty;
+            LumValueRightSide = condition?.Condition ?? string.Empty;
             WeatherSVGImage = condition?.Icon;
             OnPropertyChanged(nameof(MinAbsoluteTitleLabel));
             OnPropertyChanged(nameof(MaxAbsoluteTitleLabel));

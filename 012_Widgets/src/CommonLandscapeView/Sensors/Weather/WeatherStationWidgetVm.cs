@@ -168,7 +168,7 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
 
         private void StationsSubscription(IRealmCollection<SystemFunctionData> sender, ChangeSet changes, Exception error)
         {
-            this.TraceDebug($"[WeatherStation] WeatherStationWidgetVm -> StationsSubscription PRE " +
+            LogBroker.Instance.TraceDebug($"[WeatherStation] WeatherStationWidgetVm -> StationsSubscription PRE " +
                             $"| errors = {error != null} | changes is null? {changes == null}");
             
             if (error != null)
@@ -187,7 +187,7 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
                 RetrieveWeatherStationData(FavoriteWeatherStationViewModel);
             }
             
-            this.TraceDebug($"[WeatherStation] WeatherStationWidgetVm -> StationsSubscription POST");
+            LogBroker.Instance.TraceDebug($"[WeatherStation] WeatherStationWidgetVm -> StationsSubscription POST");
         }
 
         /// <summary>

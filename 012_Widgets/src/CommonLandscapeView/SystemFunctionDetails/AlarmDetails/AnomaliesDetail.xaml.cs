@@ -4,9 +4,9 @@ using ByMeLib.DataModel;
 using ByMeLib.Helper;
 using ByMeLib.Resx;
 using Widgets.ByMeListWidget.ByMeRowWidget;
+using AlarmRow = Widgets.ByMeListWidget.ByMeRowWidget.AlarmRow;
 using Realms;
 using Swordfish.NET.Collections;
-using Swordfish.NET.Collections.Auxiliary;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -245,7 +245,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails
                 IsAnomalyInMemory = Common.AlarmUtils.IsAnomalyMemory(anomalyState),
                 AnomalyStatus = Common.AlarmUtils.GetAnomalyStatus(anomalyState),
                 SsTypeAnomaly = anomaly?.Sstype,
-                ZoneStatus = ManageAlarmZoneStatus.Void,
+                ZoneStatus = ManageAlarmZoneStatus.NoStatus,
                 IsAnomalyRow = true,
             };
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using ByMeLib.Database;
+using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Resx;
 using Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.SingleActionDetail;

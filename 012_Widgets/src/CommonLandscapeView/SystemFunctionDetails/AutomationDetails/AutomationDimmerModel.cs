@@ -32,6 +32,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AutomationDetails
         private int _widgetTextSize;
         private int _marginBottomText;
         private bool _permissionToSendCommand;
+        private List<(string, Color)> _formattedText;
 
         public int CircleFadingShowSideSize
         {

@@ -19,7 +19,6 @@ using Widgets.ColorSliderPicker;
 using Widgets.CustomButton;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
-using Widgets.SliderIntensity;
 using Widgets.TopBar;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

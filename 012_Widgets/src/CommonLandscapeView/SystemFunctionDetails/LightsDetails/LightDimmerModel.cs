@@ -44,6 +44,8 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
         private int _widgetTextSize;
         private int _marginBottomText;
         private int _sliderTopMargin;
+        private Color _sliderStrokeColor;
+        private Color _sTrapStrokeColor;
 
         private readonly SKColor _activeColor;
         private readonly SKColor _inactiveColor;

@@ -34,6 +34,8 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
         private int _widgetTextSize;
         private int _marginBottomText;
         private int _sliderTopMargin;
+        private Color _sliderStrokeColor;
+        private Color _sTrapStrokeColor;
 
         public int CircleFadingShowSideSize
         {
@@ -199,7 +201,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
             PickerIsVisible = true;
         }
 
-        public void Callback(IRealmCollection<SystemFunctionData> sender, ChangeSet changes, Exception error, ColorSliderPicker picker)
+        public void Callback(IRealmCollection<SystemFunctionData> sender, ChangeSet changes, Exception error, ColorSliderPicker.ColorSliderPicker picker)
         {
             // A notification error is rethrown on the thread that delivered the notification
             // instead of being swallowed.
@@ -292,7 +294,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
             return storeValue - remoteValue < 2;
         }
 
-        public void SetUpWidget(ColorSliderPicker picker)
+        public void SetUpWidget(ColorSliderPicker.ColorSliderPicker picker)
         {
             var realmInstance = ByMeRealmProvider.GetRealm();
             var auxObj = realmInstance.GetLights().FirstOrDefault(l => l.Idsf == LightItemId);

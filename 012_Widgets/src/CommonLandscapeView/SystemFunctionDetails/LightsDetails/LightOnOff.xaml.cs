@@ -14,11 +14,9 @@ using System.Reactive.Disposables;
 using Xamarin.Essentials;
 using HarfBuzzSharp;
 using static ByMeLib.Constants;
-using FFImageLoading.Forms;
 using System.Windows.Input;
 using Realms;
 using ByMeLib.Database;
-using Swordfish.Helpers;
 
 namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
 {

@@ -30,7 +30,6 @@ using Widgets.LeftTopMenuWidget;
 using Widgets.TopBar;
 using Widgets.TransparentLayer;
 using Comm.Log;
-using FFImageLoading.Transformations;
 using LibVLCSharp.Shared;
 using HarfBuzzSharp;
 using Widgets.ByMeGridWidget;
@@ -365,7 +364,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
             }
 
             Model.Title = args.TryGetLocalizedName();
-            _leftPanel.NavigationToken = new NavigationToken(args, args.TryGetLocalizedName(), leftItemsSource);
+            _leftPanel.NavigationToken = new NavigationToken(args, args.TryGetLocalizedName(), leftItemsSource, null);
         }
 
         /// <summary>

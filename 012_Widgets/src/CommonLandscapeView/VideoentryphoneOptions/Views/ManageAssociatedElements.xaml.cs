@@ -329,7 +329,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
 
         public override void Dispose()
         {
-            Utils.FastCellCache?.FlushAllCaches();
+            Common.Utils.FastCellCache?.FlushAllCaches();
 
             if (this._sfList != null)
             {

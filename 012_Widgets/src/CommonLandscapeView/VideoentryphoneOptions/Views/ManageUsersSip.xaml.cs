@@ -77,7 +77,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
         {
             if (error is not null)
             {
-                TraceException(error);
+                error.TraceException();
                 return;
             }
 
@@ -110,7 +110,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
 
                 foreach (var item in sipUsers)
                 {
-                    var isCurrentUser = item.Name.IsCurrentDeviceName();
+                    var isCurrentUser = VG2FHelper.IsCurrentDeviceName(item.Name);
 
                     LogBroker.Instance.TraceDebug($"Device {item.Name} isCurrentUser: {isCurrentUser}");
 
@@ -155,7 +155,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
             }
             catch (Exception ex)
             {
-                TraceException(ex);
+                ex.TraceException();
             }
         }
 
@@ -255,7 +255,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
 
             PlantList.IconTapped -= RemoveSipUser;
 
-            Utils.FastCellCache?.FlushAllCaches();
+            Common.Utils.FastCellCache?.FlushAllCaches();
         }
     }
 }

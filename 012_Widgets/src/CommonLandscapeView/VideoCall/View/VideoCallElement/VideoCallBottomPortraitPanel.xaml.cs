@@ -554,7 +554,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
                 var value = intValue.ToString();
                 // This log line says "brightness" for contrast commands as well.
                 LogBroker.Instance.TraceDebug("Set brightness value - " + value);
-                ConnectionSetupService.Instance.SendCommand(value: value, command: command, gatewayUuid: homeUuid);
+                ConnectionSetupService.Instance.SendCommand(value: value, command: command, target: homeUuid);
             }
         }
 

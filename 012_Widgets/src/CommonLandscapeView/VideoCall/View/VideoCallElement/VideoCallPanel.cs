@@ -60,6 +60,14 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
             _sfBehaviorList.Add(new AudioBehavior());
         }
 
+        /// <summary>
+        /// The plate of the call changed: the door opener and the favourites use it from now on.
+        /// </summary>
+        public void UpdateIdSfPlate(string idsf)
+        {
+            IdSFPlate = idsf;
+        }
+
         public virtual void DroppedInDropZone()
         {
             AddFavourites();

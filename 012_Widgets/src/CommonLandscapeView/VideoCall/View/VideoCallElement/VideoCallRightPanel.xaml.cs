@@ -13,7 +13,6 @@ using ByMeLib.Helper;
 using ByMeLib.Interfaces;
 using ByMeLib.Resx;
 using Comm.Log;
-using FFImageLoading.Forms;
 using Newtonsoft.Json;
 using SkiaSharp.Views.Forms;
 using Widgets.CustomButton;
@@ -663,7 +662,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 		private void DoorOpenerAction()
 		{
 			var realm = ByMeRealmProvider.GetRealm();
-			var sysFunc = GetKeyButtons(realm).ToArray().FirstOrDefault();
+			var sysFunc = Queries.GetKeyButtons(realm).ToArray().FirstOrDefault();
 			try
 			{
 				if (_setDoorOpenerNotActiveActionDisposable == null)
@@ -695,7 +694,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 				{
 					if (DeviceInfoMobile.IsIOS)
 					{
-						var plates = GetVideoentryphonePlates(realm).ToList();
+						var plates = Queries.GetVideoentryphonePlates(realm).ToList();
 
 						LogBroker.Instance.TraceDebug($"IdsfPlate: {IdSFPlate}");
 						// On iOS the plate is matched by its SIP value; when there is no match,
