@@ -4,6 +4,7 @@ using ByMeLib;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Interfaces;
+using Comm.Common;
 using Comm.Log;
 
 namespace AndroidLibrary

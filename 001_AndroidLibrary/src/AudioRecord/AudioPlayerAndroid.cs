@@ -6,7 +6,6 @@ using Android.App;
 using Android.Content.Res;
 using Android.Media;
 using ByMeLib;
-using ByMeLib.Common;
 using static ByMeLib.Constants;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
@@ -77,7 +76,7 @@ namespace AndroidLibrary.AudioRecord
                 case OutputType.Ringtone:
                     iOutputType = Stream.Ring;
                     break;
-                case OutputType.Media:
+                case OutputType.Music:
                     iOutputType = Stream.Music;
                     break;
                 default:
@@ -127,7 +126,7 @@ namespace AndroidLibrary.AudioRecord
             {
                 AssetFileDescriptor afd = Android.App.Application.Context.Assets.OpenFd(url);
 
-                InitMediaPlayer(OutputType.Media);
+                InitMediaPlayer(OutputType.Music);
 
                 _mediaPlayer.Reset();
 
@@ -150,7 +149,7 @@ namespace AndroidLibrary.AudioRecord
         {
             try
             {
-                InitMediaPlayer(ringtone? OutputType.Ringtone : OutputType.Media);
+                InitMediaPlayer(ringtone? OutputType.Ringtone : OutputType.Music);
 
                 _mediaPlayer.Reset();
 
@@ -301,7 +300,7 @@ namespace AndroidLibrary.AudioRecord
         public int GetLenghtInSeconds(string pathToAudioFile)
         {
             
-            InitMediaPlayer(OutputType.Media);
+            InitMediaPlayer(OutputType.Music);
 
             if (pathToAudioFile != null)
             {

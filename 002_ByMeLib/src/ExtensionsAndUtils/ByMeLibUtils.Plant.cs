@@ -16,7 +16,7 @@ namespace ByMeLib.ExtensionsAndUtils
     /// What the app asks about the main plant and its gateways, the device's settings and the
     /// values gateways send as text.
     /// </summary>
-    public static class ByMeLibUtils
+    public static partial class ByMeLibUtils
     {
         public static bool IsPlantIoT() =>
             string.Equals(DataManager.Instance.MainPlantType, nameof(PlantType.IOT), StringComparison.OrdinalIgnoreCase);

@@ -45,6 +45,9 @@ namespace MobileByMe.Tests.Android
                 [DependencyService.Get<IRuntime>()] = typeof(AndroidLibrary.DependencyServices.RuntimeDependencyService),
                 [DependencyService.Get<IApplicationLauncher>()] = typeof(AndroidLibrary.DependencyServices.ApplicationManagement.ApplicationLauncher),
                 [DependencyService.Get<global::Widgets.CustomListView.ICustomListDependencyService>()] = typeof(AndroidLibrary.DependencyServices.CustomListDependencyService),
+                [DependencyService.Get<global::Widgets.CommonLandscapeView.VideoentryphoneOptions.Utils.IAudioPlayer>()] = typeof(AndroidLibrary.AudioRecord.AudioPlayerAndroid),
+                [DependencyService.Get<global::ByMeLib.Plugin.AudioRecorder.IPlatformAudioRecordService>()] = typeof(AndroidLibrary.AudioRecord.AudioRecordService_Android),
+                [DependencyService.Get<global::Widgets.IDratazaViewCreator>()] = typeof(AndroidLibrary.DependencyServices.DratazaViewCreator),
             };
 
             foreach (var pair in expected)
