@@ -12,7 +12,11 @@ namespace Widgets.ByMeListWidget
     {
         public event EventHandler<ByMeRowIconTapped> IconTapped;
 
-        public ByMeList()
+        public ByMeList() : this(ListViewCachingStrategy.RecycleElementAndDataTemplate)
+        {
+        }
+
+        public ByMeList(ListViewCachingStrategy strategy) : base(strategy)
         {
             ItemTemplate = new ByMeListTemplateSelector();
             HasUnevenRows = true;

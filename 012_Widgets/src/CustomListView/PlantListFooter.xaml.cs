@@ -1,6 +1,5 @@
 using System;
 using static ByMeLib.Constants;
-using ByMeLib.StaticModels;
 
 using SkiaSharp;
 using SkiaSharp.Views.Forms;

@@ -19,6 +19,8 @@ namespace Widgets.ByMeListWidget.ByMeRowWidget
         SecondRightButton,
         ThirdRightButton,
         Checkbox,
-        Slider
+        Slider,
+        /// <summary>The row itself, outside its buttons.</summary>
+        MainRect
     }
 }

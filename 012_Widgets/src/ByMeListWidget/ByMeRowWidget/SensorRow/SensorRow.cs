@@ -1,11 +1,9 @@
 using System.ComponentModel;
 using Widgets.Common;
 using Widgets.CustomButton;
-using Widgets.Widgets;
 using Xamarin.Forms;
 using SkiaSharp.Views.Forms;
 using ByMeLib;
-using Image = Widgets.CustomImage.Image;
 
 namespace Widgets.ByMeListWidget.ByMeRowWidget.SensorRow
 {
