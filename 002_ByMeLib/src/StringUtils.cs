@@ -69,6 +69,11 @@ namespace ByMeLib
         }
 
         /// <summary>
+        /// The minutes as an "HH:mm" time, e.g. 90 gives "01:30".
+        /// </summary>
+        public static string ToHMins(this int mins) => ToHMins(mins, ByMeLib.Enum.ValueFormat.HMin);
+
+        /// <summary>
         /// "01:30" gives 90. Parts that don't parse count as 0. With no colon, both parts are the
         /// same string, so "5" gives 5*60+5 = 305. Null input throws on Split.
         /// </summary>
