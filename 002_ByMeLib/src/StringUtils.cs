@@ -28,6 +28,8 @@ namespace ByMeLib
             switch (format)
             {
                 case ByMeLib.Enum.ValueFormat.HMin:
+                case ByMeLib.Enum.ValueFormat.ExactTimeHHmm:
+                case ByMeLib.Enum.ValueFormat.DurationHHmm:
                     // Hours are padded to two digits but never cut, so 600 gives "10:00".
                     if (hDigit > 9)
                         result = hDigit.ToString();
@@ -46,6 +48,8 @@ namespace ByMeLib
 
 
                 case ByMeLib.Enum.ValueFormat.HMinStr:
+                case ByMeLib.Enum.ValueFormat.DAY_TO_MIN:
+                case ByMeLib.Enum.ValueFormat.FULL:
 
                     var hh = hDigit.ToString() + AppResources.ShortHourUnitMeasure;
                     var mm = mDigit.ToString() + " " + AppResources.ShortMinutesUnitMeasure.ToLower();

@@ -10,6 +10,11 @@ namespace ByMeLib.Enum
 		HMin,
 		HMinStr,
 		HH_MM_SS,
-        Default
+        Default,
+		HourFormat,
+		DAY_TO_MIN,
+		ExactTimeHHmm,
+		DurationHHmm,
+		FULL
 	}
 }
