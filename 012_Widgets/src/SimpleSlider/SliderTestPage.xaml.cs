@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using ByMeLibrary.Interfaces;
 using Comm.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
