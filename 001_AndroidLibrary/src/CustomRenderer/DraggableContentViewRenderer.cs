@@ -11,6 +11,8 @@ using Widgets.DragAndDropElements;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(DraggableContentView), typeof(AndroidLibrary.CustomRenderer.DraggableContentViewRenderer))]
+
 namespace AndroidLibrary.CustomRenderer
 {
 	/// <summary>

@@ -13,6 +13,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using static Widgets.DragAndDropElements.DraggableGridView;
 
+[assembly: ExportRenderer(typeof(DraggableGridView), typeof(AndroidLibrary.CustomRenderer.DraggableGridViewRenderer))]
+
 namespace AndroidLibrary.CustomRenderer
 {
 	/// <summary>
@@ -128,11 +130,11 @@ namespace AndroidLibrary.CustomRenderer
 					// while it rests in the zone.
 					if (x < thresholdLeft && x < _oldValueLocationX)
 					{
-						Element?.ScrollPage(Direction.Left);
+						Element?.ScrollPage(Direction.LEFT);
 					}
 					else if (x > thresholdRight && x > _oldValueLocationX)
 					{
-						Element?.ScrollPage(Direction.Right);
+						Element?.ScrollPage(Direction.RIGHT);
 					}
 					_oldValueLocationX = x;
 					break;

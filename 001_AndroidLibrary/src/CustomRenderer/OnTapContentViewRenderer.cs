@@ -6,6 +6,8 @@ using Comm.Common;
 using Widgets;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(OnTapContentView), typeof(AndroidLibrary.CustomRenderer.OnTapContentViewRenderer))]
+
 namespace AndroidLibrary.CustomRenderer
 {
 	/// <summary>
