@@ -3010,7 +3010,8 @@ namespace ByMeLib
             teleloop,
             vcAiria,
             videocitofonia,
-            videocontrollo
+            videocontrollo,
+            ProductsConfiguration
         }
         /// <summary>
         /// Groups of home items (Main, Menas, Iothome, Iotsettings; numbered after the item

@@ -87,6 +87,53 @@ namespace Swordfish.NET.Collections
             Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
+        public void AddRange(IEnumerable<T> items)
+        {
+            int index;
+            var list = new List<T>(items);
+            lock (_lock)
+            {
+                index = _items.Count;
+                _items.AddRange(list);
+            }
+            Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list, index));
+        }
+
+        public void InsertRange(int index, IEnumerable<T> items)
+        {
+            var list = new List<T>(items);
+            lock (_lock)
+                _items.InsertRange(index, list);
+            Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list, index));
+        }
+
+        /// <summary>
+        /// Removes each of the items that is in the list and reports one reset.
+        /// </summary>
+        public void RemoveRange(IEnumerable<T> items)
+        {
+            lock (_lock)
+            {
+                foreach (var item in items)
+                    _items.Remove(item);
+            }
+            Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        /// <summary>
+        /// Replaces the whole content and reports one reset.
+        /// </summary>
+        public void Reset(IEnumerable<T> items)
+        {
+            var list = new List<T>(items);
+            lock (_lock)
+            {
+                _items.Clear();
+                _items.AddRange(list);
+            }
+            Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
         public int IndexOf(T item) { lock (_lock) return _items.IndexOf(item); }
 
         public bool Contains(T item) { lock (_lock) return _items.Contains(item); }

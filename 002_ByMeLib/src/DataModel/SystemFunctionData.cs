@@ -13,7 +13,7 @@ using ByMeLib;
 namespace ByMeLib.DataModel
 {
     [Preserve(AllMembers = true)]
-    public class SceneryData : RealmObject, ISystemFunctionData
+    public class SceneryData : RealmObject, ISystemFunctionData, ILocalizeable
     {
         [PrimaryKey]
         [Preserve]

@@ -552,7 +552,7 @@ namespace Widgets.IconWidget
 
             if (ViewModel.Model is AggregatorModel aggregator)
             {
-                ContentIcon.SetUpDragAndDrop($"{aggregator.AggregatorCategory}", ViewModel.Id.ToString(), aggregator.Category, deletable: true, dragEnabled: DragDropEnabled);
+                ContentIcon.SetUpDragAndDrop($"{aggregator.AggregatorCategory}", ViewModel.Id.ToString(), aggregator.Category, isDropZone: true, isDraggable: DragDropEnabled);
             }
             else
             {
@@ -562,7 +562,7 @@ namespace Widgets.IconWidget
 
                         if (ViewModel.Model is AmbientDataModel ambient)
                         {
-                            ContentIcon.SetUpDragAndDrop($"{ambient.IdAmbient}", ViewModel.Id.ToString(), ambient.Category, deletable: true, dragEnabled: DragDropEnabled);
+                            ContentIcon.SetUpDragAndDrop($"{ambient.IdAmbient}", ViewModel.Id.ToString(), ambient.Category, isDropZone: true, isDraggable: DragDropEnabled);
                         }
                         break;
 
@@ -570,7 +570,7 @@ namespace Widgets.IconWidget
 
                         if (ViewModel.Model is SceneryData scene)
                         {
-                            ContentIcon.SetUpDragAndDrop($"{scene.Idsf}", ViewModel.Id.ToString(), scene.Category, deletable: true, dragEnabled: DragDropEnabled);
+                            ContentIcon.SetUpDragAndDrop($"{scene.Idsf}", ViewModel.Id.ToString(), scene.Category, isDropZone: true, isDraggable: DragDropEnabled);
                         }
                         break;
 
@@ -580,14 +580,14 @@ namespace Widgets.IconWidget
                         {
                             if (ViewModel.Model is SfDataVideoEntryphone videoEntryphone)
                             {
-                                ContentIcon.SetUpDragAndDrop($"{videoEntryphone.Idsf}", ViewModel.Id.ToString(), videoEntryphone.Category, deletable: true, dragEnabled: DragDropEnabled);
+                                ContentIcon.SetUpDragAndDrop($"{videoEntryphone.Idsf}", ViewModel.Id.ToString(), videoEntryphone.Category, isDropZone: true, isDraggable: DragDropEnabled);
                             }
                         }
                         else
                         {
                             // Here the model must implement IPlantObject, otherwise the as-cast
                             // gives null and the access throws.
-                            ContentIcon.SetUpDragAndDrop($"{(ViewModel.Model as IPlantObject).Id}-{(ViewModel.Model as IPlantObject).GatewayUid}", ViewModel.Id.ToString(), (ViewModel.Model as IPlantObject).Category, deletable: true, dragEnabled: DragDropEnabled);
+                            ContentIcon.SetUpDragAndDrop($"{(ViewModel.Model as IPlantObject).Id}-{(ViewModel.Model as IPlantObject).GatewayUid}", ViewModel.Id.ToString(), (ViewModel.Model as IPlantObject).Category, isDropZone: true, isDraggable: DragDropEnabled);
                         }
                         break;
 
@@ -1304,7 +1304,7 @@ namespace Widgets.IconWidget
                 {
                     // State On gives black text, NotAvailable gives IconDarkBordered, and any
                     // other state gives white.
-                    paint.ColorFilter = SKColorFilter.CreateBlendMode(ViewModel.State == IconWidgetState.On
+                    paint.ColorFilter = SKColorFilter.CreateBlendMode(ViewModel.State == IconWidgetState.Active
                         ? SKColors.Black
                         : ViewModel.State == IconWidgetState.NotAvailable
                             ? UIHelper.IconDarkBordered.ToSKColor()
@@ -1423,7 +1423,7 @@ namespace Widgets.IconWidget
 
             switch (ViewModel.UpperLayoutSelector)
             {
-                case UpperLayoutSelector.None:
+                case UpperLayoutSelector.NoAggregator:
                     canvas.DrawShapedCenterText(ShrinkWords(paint, text, width), y, paint);
                     break;
                 case UpperLayoutSelector.First:

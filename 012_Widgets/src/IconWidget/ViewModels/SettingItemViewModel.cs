@@ -213,7 +213,7 @@ namespace Widgets.IconWidget.ViewModels
             // state at that moment.
             using (var realm = ByMeRealmProvider.GetRealm(false))
             {
-                var bridgesSf = realm.QueryConfigBridges()
+                var bridgesSf = Queries.GetConfigBridges(realm)
                     .FirstOrDefault();
                 // The bridge list is kept as a serialized value in the SFE_State_CurrentBridges
                 // state of the first config-bridges function. If the function or the state is

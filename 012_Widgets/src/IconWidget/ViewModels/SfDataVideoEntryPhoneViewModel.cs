@@ -41,7 +41,7 @@ namespace Widgets.IconWidget.ViewModels
         {
             // The status is set to On before the base update runs, so every call starts from On
             // and the base update can act on or replace it.
-            ActiveStatus = ByMeLib.Constants.ItemsState.On;
+            ActiveStatus = ByMeLib.Constants.ItemsState.Active;
 
             base.Update(sf);
             // The top title is cleared after the base update, so it stays empty whatever the base
@@ -67,9 +67,9 @@ namespace Widgets.IconWidget.ViewModels
         {
             bool isCamera = false;
             LogBroker.Instance.TraceDebug($"Container exists {(container != null)}");
-            // Only Uscite-category models that are shown inside a container can be cameras;
+            // Only plate models that are shown inside a container can be cameras;
             // everything else stays false.
-            if ((model as IPlantObject).Category == Uscite
+            if ((model as IPlantObject).Category == Plate
                 && container != null)
             {
                 // Only the first container's category is used; an empty container list gives the
@@ -78,7 +78,7 @@ namespace Widgets.IconWidget.ViewModels
                 LogBroker.Instance.TraceDebug($"Parent category - {parentCategory}");
                 switch (parentCategory)
                 {
-                    case AbilitazioniConfigurationCategory:
+                    case Abilitazioni:
                         // In the permissions configuration, the tile is a camera unless the plate
                         // is a favourite.
                         isCamera = !(model as SfDataVideoEntryphone)?.IsPlateFavourite() ?? false;
