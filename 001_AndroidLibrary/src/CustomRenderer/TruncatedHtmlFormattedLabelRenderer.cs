@@ -140,7 +140,7 @@ namespace AndroidLibrary.CustomRenderer
                 // Java exceptions from layout are logged and swallowed, so a failed layout pass
                 // does not crash the page.
                 LogBroker.Instance.TraceError("CustomHTMLFormattedLabel Error on Layout!");
-                Utils.TraceException(e);
+                Comm.Common.Utils.TraceException(e);
             }
         }
 
