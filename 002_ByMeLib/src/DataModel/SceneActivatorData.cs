@@ -7,7 +7,7 @@ namespace ByMeLib.DataModel
     /// A scene activator of a gateway, with one command per element it reported.
     /// </summary>
     [Preserve(AllMembers = true)]
-    public class SceneActivatorData : RealmObject, ISystemFunctionData
+    public class SceneActivatorData : RealmObject, ISystemFunctionData, ILocalizeable
     {
         public int Idsf { get; set; }
 
@@ -39,6 +39,10 @@ namespace ByMeLib.DataModel
 
         [Ignored]
         public bool PopForwardLevel => false;
+
+        /// <summary>The activator's name as the lists show it, in the current language.</summary>
+        [Ignored]
+        public string Title => this.TryGetLocalizedName();
 
         public int CompareTo(ISystemFunction other) => Uid == other.Uid ? 0 : -1;
     }

@@ -154,5 +154,16 @@ namespace ByMeLib.ExtensionsAndUtils
                 realm.TryDispose();
             }
         }
+
+        /// <summary>
+        /// After a heavy page goes: collects what it left behind and logs the memory still in use.
+        /// </summary>
+        public static void AnalyzeMemoryAndPleaseLetMeLive()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Comm.Log.LogBroker.Instance.TraceDebug($"Memory in use: {GC.GetTotalMemory(false) / 1024} KB");
+        }
     }
 }

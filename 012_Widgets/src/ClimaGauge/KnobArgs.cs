@@ -1,5 +1,4 @@
 using System;
-using StreamExtension = ByMeLib.ExtensionsAndUtils.StreamExtension;
 using SkiaSharp;
 using Widgets.ClimaGauge;
 

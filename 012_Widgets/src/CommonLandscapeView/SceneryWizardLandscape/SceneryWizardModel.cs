@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using ByMeLib.Resx;
 using Comm.IPConnector.RequestArgs;
@@ -129,7 +130,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
         }
 
         /// <summary>Ids of the chosen functions, as the gateway wants them.</summary>
-        public List<int> GetSfIds() => AllSelected.Select(sf => sf.Idsf).Distinct().ToList();
+        public List<int> GetSfIds() => AllSelected.Select(sf => int.Parse(sf.Idsf)).Distinct().ToList();
 
         /// <summary>Every activator of the scene, without repeats.</summary>
         public List<ActivatorArgs> GetAllActivators() =>

@@ -1,4 +1,3 @@
-using Widgets.AlarmContent.AlarmContentLogic;
 using Widgets.CustomListView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

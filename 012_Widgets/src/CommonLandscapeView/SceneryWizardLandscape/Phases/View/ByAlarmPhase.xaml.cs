@@ -20,6 +20,7 @@ using static ByMeLib.Constants.UIMeasure;
 using static ByMeLib.Constants.DeviceInfoMobile;
 using ByMeLib.DataModel;
 using Resx = ByMeLib.Resx;
+using DeviceType = ByMeLib.DeviceType;
 
 namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
 {
@@ -253,7 +254,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
 
             // One activator is stored per area and event pair, so an area with several events
             // shows up more than once; collapsing by Idsf leaves one entry per area.
-            var distinctSelected = selectedSaiActivators.DistinctBy(a => a.Idsf).ToList();
+            var distinctSelected = Enumerable.DistinctBy(selectedSaiActivators, a => a.Idsf).ToList();
 
             // The two fixed rows, "none" and "all", are subtracted from the row count. If every
             // real area is selected, "all" is selected instead and the single areas are skipped.
@@ -273,7 +274,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.View
 
             // Events are collapsed by Sfetype so each event row is selected once, even when it was
             // stored for several areas.
-            foreach (var item in selectedSaiActivators.DistinctBy(e => e.Sfetype).ToList())
+            foreach (var item in Enumerable.DistinctBy(selectedSaiActivators, e => e.Sfetype).ToList())
             {
                 SelectEventOption(item);
             }
