@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using ByMeLib.Rows;
 using Widgets.DragAndDropElements;
 using Xamarin.Forms;
 using Xunit;
@@ -30,6 +31,32 @@ namespace MobileByMe.Tests.Android
             await doubleTap.Task.WaitAsync(TimeSpan.FromSeconds(5));
             await Task.Delay(300);
             Assert.Equal(0, taps);
+        }
+    
+        sealed class RoomRow : ByMeRow
+        {
+            public static RoomRow Last;
+            public RoomRow() { Last = this; }
+            protected override void InitializeCell() { }
+        }
+
+        /// <summary>
+        /// A row view the list hands back for reuse keeps the cell built for it, which then shows
+        /// the next item.
+        /// </summary>
+        [Fact]
+        public void ARowViewHandedBackForReuseShowsTheNextItem()
+        {
+            var activity = new global::Android.App.Activity();
+            var list = new global::Android.Widget.ListView(activity);
+            var renderer = new AndroidLibrary.CustomRenderer.ByMeRowRenderer();
+
+            var view = renderer.GetCell(new RoomRow { BindingContext = "Kitchen" }, null, list, activity);
+            var built = RoomRow.Last;
+            Assert.True(built.IsInitialized);
+
+            Assert.Same(view, renderer.GetCell(new RoomRow { BindingContext = "Garage" }, view, list, activity));
+            Assert.Equal("Garage", built.BindingContext);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using ByMeLib.Common;
-using ByMeLib.DataProvider;
 using Android.Content;
 using Android.Views;
 using Widgets.ByMeListWidget.ByMeRowWidget;
