@@ -28,7 +28,7 @@ using DeviceType = ByMeLib.DeviceType;
 using Color = Xamarin.Forms.Color;
 using Rectangle = Xamarin.Forms.Rectangle;
 using TopBar;
-using ViewModels;
+using Widgets.ViewModels;
 using Xamarin.Auth;
 using Xamarin.Essentials;
 using Xamarin.Forms;
