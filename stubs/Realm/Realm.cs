@@ -196,10 +196,13 @@ namespace Realms
                 if (existing != null && !update)
                     throw new RealmDuplicatePrimaryKeyValueException($"A {obj.GetType().Name} with primary key '{key}' is already stored.");
             }
+            // Read before the object becomes managed: its hand-woven properties still hold their fields.
+            var fieldValues = info.Helper == null ? info.FieldBacked.Select(p => (p.Name, Value: p.GetValue(obj))).ToList() : null;
             WithAutoCommit(() =>
             {
                 obj._row = existing?._row ?? new Row(Store);
                 obj.Realm = this;
+                fieldValues?.ForEach(v => obj._row.Values[v.Name] = v.Value);
                 if (existing == null && info.PrimaryKey != null && info.Helper != null)
                     obj._row.Values[info.PrimaryKey.Name] = key;
                 Store.Insert(obj, existing);

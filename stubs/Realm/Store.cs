@@ -162,6 +162,7 @@ namespace Realms
 
         public readonly PropertyInfo PrimaryKey;
         public readonly PropertyInfo[] Stored;
+        public readonly PropertyInfo[] FieldBacked;
         public readonly Weaving.IRealmObjectHelper Helper;
 
         private ClassInfo(Type type)
@@ -174,6 +175,11 @@ namespace Realms
                     (p.IsDefined(typeof(WovenPropertyAttribute), true) ||
                      p.DeclaringType.GetField($"<{p.Name}>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance) != null))
                 .ToArray();
+            // Hand-woven properties: read their own field while unmanaged and the row once managed.
+            FieldBacked = props.Where(p => p.CanRead && p.CanWrite && !p.IsDefined(typeof(IgnoredAttribute), true) &&
+                    p.DeclaringType.GetField(char.ToLowerInvariant(p.Name[0]) + p.Name.Substring(1), BindingFlags.NonPublic | BindingFlags.Instance) != null)
+                .ToArray();
+            Stored = Stored.Union(FieldBacked).ToArray();
             var woven = type.GetCustomAttribute<WovenAttribute>();
             if (woven != null)
                 Helper = (Weaving.IRealmObjectHelper)Activator.CreateInstance(woven.HelperType, true);

@@ -25,14 +25,17 @@ namespace ByMeLib.ExtensionsAndUtils
 
         public static bool IsVgIpInPlant() => MainPlantModels().Contains("VGIP");
 
-        /// <summary>A P495 gateway is among the main plant's gateways.</summary>
-        public static bool IsP495GwsConfigured() => MainPlantModels().Any(m => m.Contains("P495"));
+        /// <summary>
+        /// A P495 gateway (a thermostat: STW or STL; its telemetry keys carry the 495 prefix) is
+        /// among the main plant's gateways.
+        /// </summary>
+        public static bool IsP495GwsConfigured() => MainPlantModels().Any(Comm.Model.Gateway.IsThermostat);
 
-        /// <summary>The main plant has gateways and all of them are P378 ones.</summary>
+        /// <summary>The main plant has gateways and all of them are P378 ones (video, AG and alarm models).</summary>
         public static bool IsOnlyP378GwsConnected()
         {
             var models = MainPlantModels();
-            return models.Count > 0 && models.All(m => m.Contains("P378"));
+            return models.Count > 0 && models.All(Comm.Model.Gateway.IsP378Gateway);
         }
 
         /// <summary>The main plant has gateways and all of them are AG (P378) ones.</summary>
