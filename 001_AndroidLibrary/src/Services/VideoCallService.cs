@@ -8,7 +8,6 @@ using AndroidLibrary.Activities;
 using AndroidLibrary.Helpers;
 using AndroidX.Core.App;
 using ByMeLib;
-using ByMeLib.BasePages;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Resx;
@@ -20,7 +19,6 @@ using Java.Net;
 using static ByMeLib.Database.VideoGatewayHelper;
 using Widgets.CommonLandscapeView.VideoCall;
 using Widgets.Common.CommonBehaviour;
-using ByMeLib.Parameters;
 
 
 namespace AndroidLibrary.Services

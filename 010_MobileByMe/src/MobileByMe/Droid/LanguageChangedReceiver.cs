@@ -40,9 +40,9 @@ namespace MobileByMe.Droid
             DependencyService.Get<IPlatformsHelper>()
                              .ForceMainActivityToFront();
 
-            // Discarded task: entry point runs in the background and its failures are not awaited
-            // here.
-            _ = ConnectionSetupService.Instance.MobileEntryPoint(true);
+            // Called from the main thread, the entry point runs in the background and its failures
+            // are not awaited here.
+            ConnectionSetupService.Instance.MobileEntryPoint(true);
         }
     }
 }

@@ -23,6 +23,7 @@ using System.Threading.Tasks;
 using Widgets.Common;
 
 using Path = System.IO.Path;
+using Utils = Comm.Common.Utils;
 using Stream = System.IO.Stream;
 using ExifInterface = AndroidX.ExifInterface.Media.ExifInterface;
 
