@@ -35,7 +35,7 @@ namespace Widgets.ByMeGridWidget
         bool BypassCache { get; }
 
         /// <summary>
-        /// Functions already picked for a scenery: their tiles show as selected.
+        /// Functions already picked for a scenery (see UpdateSelectionScenery).
         /// </summary>
         public List<ISystemFunction> ScenerySelectedElements { get; set; }
 
@@ -77,8 +77,8 @@ namespace Widgets.ByMeGridWidget
         public IList<OrderedViewModel> Items => Parts.SelectMany(p => p.Items.ToList()).OrderBy(x => x.OrderId).ToList();
 
         /// <summary>
-        /// Marks as selected the tiles whose function is in ScenerySelectedElements and clears
-        /// the others; without a selection nothing changes.
+        /// In a scenery selection the picked functions show solid and can be dragged away; the
+        /// others show transparent. Without a selection nothing changes.
         /// </summary>
         public void UpdateSelectionScenery()
         {
@@ -88,8 +88,11 @@ namespace Widgets.ByMeGridWidget
             var uids = new HashSet<string>(ScenerySelectedElements.Select(x => x.Uid));
             foreach (var item in Items)
             {
-                if (item.ViewModel?.Model != null)
-                    item.ViewModel.IsSelected = uids.Contains(item.ViewModel.Model.Uid);
+                if (item.ViewModel?.Model == null)
+                    continue;
+                var selected = uids.Contains(item.ViewModel.Model.Uid);
+                item.ViewModel.IsTrasparent = !selected;
+                item.ViewModel.CanBeAddedToFavourites = selected;
             }
         }
 

@@ -80,7 +80,7 @@ namespace Widgets.DragAndDropElements
 				paint.Color = IsBlack ? SKColors.Black : SKColors.White;
 				SkiaUtil.DrawBackground(Shape, canvas, paint, minSide);
 
-				SkiaUtil.DrawSvg(canvas, paint, SvgName, paint.Color, minSide, e.Info, isDropZone: false);
+				SkiaUtil.DrawSvg(canvas, paint, SvgName, paint.Color, minSide, e.Info);
 			}
 			finally
 			{
