@@ -1,7 +1,5 @@
-using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using ByMeLib.SFUtils;
-using Widgets.CommonLandscapeView.Sensors;
 using Xamarin.Forms;
 using static ByMeLib.Constants;
 
@@ -12,7 +10,7 @@ namespace Widgets.ByMeListWidget.ByMeRowWidget.SensorRow
     /// sstype) coloured by its alarm state (red in alarm, yellow in alarm memory, white otherwise),
     /// and a right button that opens the page setting the sensor's alert threshold.
     /// </summary>
-    public class SensorsRowModel : RowModel
+    public partial class SensorsRowModel : RowModel
     {
         public SensorData SensorData { get; private set; }
 
@@ -104,7 +102,10 @@ namespace Widgets.ByMeListWidget.ByMeRowWidget.SensorRow
         public void OnButtonPressed(RowButton button)
         {
             if (button == RowButton.RightButton)
-                Application.Current?.MainPage?.Navigation.TryPushAsync(new SetPointPage(SensorData));
+                OpenSetPointPage();
         }
+
+        /// <summary>Opens the page setting the sensor's alert threshold (SensorsRowModel.SetPoint.cs).</summary>
+        partial void OpenSetPointPage();
     }
 }
