@@ -7,7 +7,6 @@ using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Factories;
 using ByMeLib.Models.Telemetry;
 using ByMeLib.Resx;
-using ByMeLib.Telemetry;
 using Comm;
 using Comm.Common;
 using Comm.Log;
