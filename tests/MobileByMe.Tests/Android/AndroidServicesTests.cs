@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using ByMeLib.Interfaces;
 using Comm.Interfaces;
@@ -25,8 +26,9 @@ namespace MobileByMe.Tests.Android
         }
 
         /// <summary>
-        /// After the host's Forms.Init, each interface the Android side registers resolves to its
-        /// implementation, as DependencyService.Get finds it when the app runs.
+        /// After the host's Forms.Init, each service the Android side registers with
+        /// [assembly: Dependency] resolves, for every interface of the project it implements, to
+        /// that implementation, as DependencyService.Get finds it when the app runs.
         /// </summary>
         [Fact]
         public void FormsInitResolvesEveryRegisteredDependencyService()
@@ -35,24 +37,20 @@ namespace MobileByMe.Tests.Android
             Forms.Init(activity, null);
             Xamarin.Essentials.Platform.Init(activity, null);
 
-            var expected = new Dictionary<object, Type>
-            {
-                [DependencyService.Get<IOpenAlexa>()] = typeof(OpenAlexa),
-                [DependencyService.Get<IDeviceInfoManager>()] = typeof(MobileByMe.Droid.DeviceInfo),
-                [DependencyService.Get<IPhoneCallManager>()] = typeof(MobileByMe.Droid.DependencyServices.PhoneCallDependencyService),
-                [DependencyService.Get<ILoadStreamFromLocalFile>()] = typeof(AndroidLibrary.DependencyServices.LoadStreamFromLocalFile),
-                [DependencyService.Get<ISettings<int>>()] = typeof(AndroidLibrary.DependencyServices.SettingsDependencyService),
-                [DependencyService.Get<IRuntime>()] = typeof(AndroidLibrary.DependencyServices.RuntimeDependencyService),
-                [DependencyService.Get<IApplicationLauncher>()] = typeof(AndroidLibrary.DependencyServices.ApplicationManagement.ApplicationLauncher),
-                [DependencyService.Get<global::Widgets.CustomListView.ICustomListDependencyService>()] = typeof(AndroidLibrary.DependencyServices.CustomListDependencyService),
-                [DependencyService.Get<global::Widgets.CommonLandscapeView.VideoentryphoneOptions.Utils.IAudioPlayer>()] = typeof(AndroidLibrary.AudioRecord.AudioPlayerAndroid),
-                [DependencyService.Get<global::ByMeLib.Plugin.AudioRecorder.IPlatformAudioRecordService>()] = typeof(AndroidLibrary.AudioRecord.AudioRecordService_Android),
-                [DependencyService.Get<global::Widgets.IDratazaViewCreator>()] = typeof(AndroidLibrary.DependencyServices.DratazaViewCreator),
-            };
+            var get = typeof(DependencyService).GetMethod(nameof(DependencyService.Get), new[] { typeof(DependencyFetchTarget) });
+            var implementors = new[] { typeof(OpenAlexa).Assembly, typeof(AndroidLibrary.Resource).Assembly }
+                .SelectMany(a => a.GetCustomAttributesData())
+                .Where(d => d.AttributeType == typeof(DependencyAttribute))
+                .Select(d => (Type)d.ConstructorArguments[0].Value)
+                .ToList();
+            Assert.Contains(typeof(OpenAlexa), implementors);
 
-            foreach (var pair in expected)
+            foreach (var implementor in implementors)
             {
-                Assert.IsType(pair.Value, pair.Key);
+                foreach (var service in implementor.GetInterfaces().Where(i => !i.Namespace.StartsWith("System") && !i.Namespace.StartsWith("Java") && !i.Namespace.StartsWith("Android")))
+                {
+                    Assert.IsType(implementor, get.MakeGenericMethod(service).Invoke(null, new object[] { DependencyFetchTarget.GlobalInstance }));
+                }
             }
         }
 

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using ByMeLib.ExtensionsAndUtils;
 using MobileByMe.Interfaces;
 using Widgets;
 using Xamarin.Forms;
@@ -27,6 +28,8 @@ namespace MobileByMe.Droid
             base.OnCreate(savedInstanceState);
 
             Instance = this;
+            // The app's UI runs in this process: pushes and the call service leave calls to it.
+            ByMeLibUtils.IsAppNotCrashed = true;
             Xamarin.Essentials.Platform.Init(this, savedInstanceState);
             Forms.Init(this, savedInstanceState);
             LoadApplication(new App());
