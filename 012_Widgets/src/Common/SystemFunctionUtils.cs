@@ -32,7 +32,7 @@ namespace Widgets.Common
             if (command != null && gatewayUid != null)
             {
                 LogBroker.Instance.TraceDebug($"{ callerName } => Sending Command...");
-                string? result = ConnectionSetupService.Instance.SendCommand(value, command, gatewayUid, check_interlocking: true);
+                string? result = ConnectionSetupService.Instance.SendCommand(value, command, gatewayUid);
                 // Any reply not starting with "Not a valid" counts as accepted, so only that
                 // prefix signals rejection.
                 return !result.StartsWith("Not a valid");
@@ -72,7 +72,7 @@ namespace Widgets.Common
             }
 
             LogBroker.Instance.TraceDebug($"{ callerName } => Sending Commands...");
-            string? result = ConnectionSetupService.Instance.SendCommands(vettCommandValues, gatewayUid, check_interlocking: true);
+            string? result = ConnectionSetupService.Instance.SendCommands(vettCommandValues, gatewayUid);
             // As in SendCommand, only a reply starting with "Not a valid" is treated as rejection.
             return !result.StartsWith("Not a valid");
         }

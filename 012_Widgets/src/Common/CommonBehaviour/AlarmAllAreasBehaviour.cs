@@ -110,14 +110,14 @@ namespace Widgets.Common.CommonBehaviour
             // area management.
             switch (activeStatus)
             {
-                case ItemsState.INACTIVE:
-                case ItemsState.MEMORY:
-                case ItemsState.ALERT:
+                case ItemsState.NotActive:
+                case ItemsState.AlarmMemory:
+                case ItemsState.Alarm:
                     if (displayArmButton)
                     {
                         // This branch handles a technical alarm with no burglary in any area, and
                         // only on SELDATIX2 plants.
-                        if (activeStatus == ItemsState.ALERT && isSeldatix2 && areaStatus.Contains("Technical") &&
+                        if (activeStatus == ItemsState.Alarm && isSeldatix2 && areaStatus.Contains("Technical") &&
                             !areaStatus.Contains("Burglar"))
                         {
                             //tutte le aree in modalità esclusa non è ingressabile
@@ -145,7 +145,7 @@ namespace Widgets.Common.CommonBehaviour
                         }
                         else
                         {
-                            if (activeStatus == ItemsState.MEMORY)
+                            if (activeStatus == ItemsState.AlarmMemory)
                             {
                                 pageToPush = new DisableAreasDetailMemory(uid);
                             }

@@ -30,8 +30,8 @@ namespace Widgets.Common.CommonBehaviour
                 // Only ACTIVE and ALERT open the page. Any other state makes the tap do nothing.
                 switch (activeStatus)
                 {
-                    case ItemsState.ACTIVE:
-                    case ItemsState.ALERT:
+                    case ItemsState.Active:
+                    case ItemsState.Alarm:
                         Application.Current.MainPage.Navigation.TryPushAsync(new AnomaliesDetail());
                         break;
                 }

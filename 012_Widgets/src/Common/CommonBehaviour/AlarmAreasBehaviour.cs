@@ -80,9 +80,9 @@ namespace Widgets.Common.CommonBehaviour
             // area management.
             switch (activeStatus)
             {
-                case ItemsState.INACTIVE:
-                case ItemsState.MEMORY:
-                case ItemsState.ALERT:
+                case ItemsState.NotActive:
+                case ItemsState.AlarmMemory:
+                case ItemsState.Alarm:
                     if (displayArmButton)
                     {
                         // These states are read only here, where they decide the page. Either may
@@ -95,7 +95,7 @@ namespace Widgets.Common.CommonBehaviour
                         
                         // The Burglar test compares with false, so a null areaStatus fails it and
                         // falls through to the disarm pages.
-                        if (activeStatus == ItemsState.ALERT && isSeldatix2 && areaStatus?.Contains("Technical") == true &&
+                        if (activeStatus == ItemsState.Alarm && isSeldatix2 && areaStatus?.Contains("Technical") == true &&
                             areaStatus?.Contains("Burglar") == false) //Allarme tecnico senza intrusione durante ingresso
                         {
                             // An area whose insert mode is "Dis" goes to area management.
@@ -130,7 +130,7 @@ namespace Widgets.Common.CommonBehaviour
                         }
                         else //Ingresso/Uscita da remoto
                         {
-                            if (activeStatus == ItemsState.MEMORY)
+                            if (activeStatus == ItemsState.AlarmMemory)
                             {
                                 pageToPush = new DisableAreasDetailMemory(uid);
                             }

@@ -26,7 +26,7 @@ namespace Widgets.Common.CommonBehaviour
         {
             var iconWidget = args.ClickedItem;
             // Unavailable devices ignore taps.
-            if (iconWidget.ActiveStatus == ItemsState.Unavailable)
+            if (iconWidget.ActiveStatus == ItemsState.NotAvailable)
             {
                 return;
             }

@@ -35,7 +35,7 @@ namespace Widgets.Common.CommonBehaviour
             var item = args.ClickedItem;
             // Only a command tile in the ToBeActivated state triggers the sweep, so taps in any
             // other state do nothing.
-            if (item.Model is CommandItemModel && item.ActiveStatus == ItemsState.ToBeActivated)
+            if (item.Model is CommandItemModel && item.ActiveStatus == ItemsState.NotActive)
             {
                 // The realm is disposed only after the button reset delay; an exception before
                 // that point skips the dispose.
@@ -71,7 +71,7 @@ namespace Widgets.Common.CommonBehaviour
                         }
                     } 
 
-                item.ActiveStatus = ItemsState.Activated;
+                item.ActiveStatus = ItemsState.Active;
                 // The button shows Activated for about one second, then falls back to Inactive.
                 await ResetButton(item as CommandItemViewModel).ConfigureAwait(true);
                 realm.TryDispose();
@@ -84,7 +84,7 @@ namespace Widgets.Common.CommonBehaviour
         {
             // ConfigureAwait(false) means the status reset may run off the UI thread.
             await Task.Delay(1000).ConfigureAwait(false);
-            c.ActiveStatus = ItemsState.Inactive;
+            c.ActiveStatus = ItemsState.NotActive;
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Widgets.Common.CommonBehaviour
         {
             var item = args.ClickedItem;
             // Runs only for a command tile that is in the ToBeActivated state.
-            if (item.Model is CommandItemModel && item.ActiveStatus == ItemsState.ToBeActivated)
+            if (item.Model is CommandItemModel && item.ActiveStatus == ItemsState.NotActive)
             {
                 Realms.Realm realm = ByMeRealmProvider.GetRealm(threadSafe: false);
                     foreach (var clima in Queries.GetClimas(realm))
@@ -66,7 +66,7 @@ namespace Widgets.Common.CommonBehaviour
                         }
                     } 
 
-                item.ActiveStatus = ItemsState.Activated;
+                item.ActiveStatus = ItemsState.Active;
                 // The tile goes back to Inactive about one second later; the realm is disposed
                 // only after that.
                 await ResetButton(item as CommandItemViewModel).ConfigureAwait(true);
@@ -79,7 +79,7 @@ namespace Widgets.Common.CommonBehaviour
         private async Task ResetButton(CommandItemViewModel c)
         {
             await Task.Delay(1000).ConfigureAwait(false);
-            c.ActiveStatus = ItemsState.Inactive;
+            c.ActiveStatus = ItemsState.NotActive;
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace Widgets.Common.CommonBehaviour
             var item = args.ClickedItem;
 
             // Tiles whose status is ClimaOff do not open the page.
-            if (item.ActiveStatus != ItemsState.ClimaOff)
+            if (item.ActiveStatus != ItemsState.NotActive)
             {
                 var climaZonePage = new ClimaZonePage(item.Model.Uid, IsScenario);
 

@@ -49,8 +49,8 @@ namespace Widgets.Common.CommonBehaviour
             // whichever realm the navigation supplies.
             var navigation = new NavigationToken(item.Model,
                                                  item.Title,
-                                                 leftItemProducer: mainAmbients,
-                                                 rightItemProducer: rightItems);
+                                                 leftItems: mainAmbients,
+                                                 rightItems: rightItems);
             // Add to journey ...
             NavigationManager.Instance.Push(navigation);
         }

@@ -57,7 +57,7 @@ namespace Widgets.Common.CommonBehaviour
         {
             // Keeps the tile active for 1500 ms before turning it off.
             await Task.Delay(1500);
-            item.ActiveStatus = ItemsState.OffStatus;
+            item.ActiveStatus = ItemsState.NotActive;
         }
     }
 }
