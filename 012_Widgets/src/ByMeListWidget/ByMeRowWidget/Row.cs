@@ -8,10 +8,9 @@ using Xamarin.Forms;
 namespace Widgets.ByMeListWidget.ByMeRowWidget
 {
     /// <summary>
-    /// Cell of a ByMeList showing a RowModel in a FastCellReusableRowView: title and description texts,
-    /// left icon and up to three right buttons, whose taps reach the list as ByMeRowIconTapped.
-    /// Each row
-    /// kind sets its icons and bindings in InitializeCell.
+    /// Cell of a ByMeList showing a RowModel in a FastCellReusableRowView: title and description
+    /// texts, left icon and up to three right buttons, whose taps reach the list as
+    /// ByMeRowIconTapped. Each row kind sets its icons and bindings in InitializeCell.
     /// </summary>
     public class Row : ByMeRow
     {
