@@ -7,7 +7,7 @@ namespace Widgets.Common
     /// <summary>
     /// Helpers shared by the widgets and pages.
     /// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>
         /// Tells the user, on the main thread, that the operation needs a connection that is not

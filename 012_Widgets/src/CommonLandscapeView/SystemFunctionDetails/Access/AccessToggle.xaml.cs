@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 using static ByMeLib.Constants.UIMeasure;
 using Comm.Log;
 using Realms;
-using Widgets.TopBar.ViewModel;
 using Widgets.TopBar;
 
 namespace Widgets.CommonLandscapeView.SystemFunctionDetails.Access

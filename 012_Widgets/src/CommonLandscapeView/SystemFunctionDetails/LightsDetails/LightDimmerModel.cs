@@ -418,7 +418,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                 _oldValueOnOff = stateSFdata.Value;
             }
 
-            _onOffCommandIconViewModel = light.FromISystemFunction();
+            _onOffCommandIconViewModel = IconWidgetConverter.FromISystemFunction(light);
             _onOffCommandIconViewModel.IsOnOffCommand = true;
             _onOffCommandIcon = new IconWidgetView
             {

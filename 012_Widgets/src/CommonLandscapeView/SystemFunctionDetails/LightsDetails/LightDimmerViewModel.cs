@@ -385,7 +385,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
 
             // Only the exact value "Enabled" shows the button as on; any other value, or no state,
             // shows it off.
-            var ctrlState = postConstCtrlState?.Value == "Enabled" ? IconWidgetState.On : IconWidgetState.Off;
+            var ctrlState = postConstCtrlState?.Value == "Enabled" ? IconWidgetState.Active : IconWidgetState.NotActive;
             _clControlCommandIconViewModel = new IconWidgetViewModel(null, false)
             {
                  TopTitle = string.Empty,
@@ -413,7 +413,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                 return;
             }
 
-            viewModel.State = state.Equals("Enabled") ? IconWidgetState.On : IconWidgetState.Off;
+            viewModel.State = state.Equals("Enabled") ? IconWidgetState.Active : IconWidgetState.NotActive;
             viewModel.SendRedrawSignal();
         }
 
