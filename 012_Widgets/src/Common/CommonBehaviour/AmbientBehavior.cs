@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using static ByMeLib.Constants;
 using ByMeLib.DataModel;
-using ElementsInterface;
 using Widgets.CommonLandscapeView.Ambient;
 using Xamarin.Forms;
 using ByMeLib.NavigationManager;
@@ -61,7 +60,7 @@ namespace Widgets.Common.CommonBehaviour
                 // A top-level room also gets the room aggregators next to its sibling rooms.
                 if (ambient.IdParent == 0)
                     additionalExpandablesParent.Add(r => Queries
-                        .GetAggregators(r).Where(a => a.AggregatorCategory == AggregatorCategories.AmbientAggregator));
+                        .GetAggregators(r).Where(a => a.AggregatorCategory == (int)AggregatorCategories.AmbientAggregator));
                 additionalExpandablesParent.Add(r => Queries
                     .GetAmbientsByIdParent(r, ambient.IdParent).Where(a => a.IdParent >= 0 && a.IdAmbient > 0));
             }

@@ -1,6 +1,6 @@
 using System;
+using ByMeLib;
 using static ByMeLib.Constants;
-using ElementsInterface;
 using Widgets.CommonLandscapeView.Audio;
 using Xamarin.Forms;
 using ByMeLib.ExtensionsAndUtils;

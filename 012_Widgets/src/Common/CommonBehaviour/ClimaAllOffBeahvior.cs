@@ -39,7 +39,7 @@ namespace Widgets.Common.CommonBehaviour
             {
                 // The realm is disposed only after the button reset delay; an exception before
                 // that point skips the dispose.
-                Realms.Realm realm = ByMeRealmProvider.GetRealm(threadSafe: false);
+                Realms.Realm realm = ByMeRealmProvider.GetRealm(false);
                 foreach (var clima in Queries.GetClimas(realm))
                     {
                         // These subsystem types take a plain "Off" on the OnOff command; every

@@ -35,7 +35,7 @@ namespace Widgets.Common.CommonBehaviour
             // Runs only for a command tile that is in the ToBeActivated state.
             if (item.Model is CommandItemModel && item.ActiveStatus == ItemsState.NotActive)
             {
-                Realms.Realm realm = ByMeRealmProvider.GetRealm(threadSafe: false);
+                Realms.Realm realm = ByMeRealmProvider.GetRealm(false);
                     foreach (var clima in Queries.GetClimas(realm))
                     {
                         // These subsystem types are switched with a plain "On"; all other types

@@ -15,12 +15,12 @@ namespace Widgets.Common.CommonBehaviour
     {
         public bool IsScenario { get; set; }
         /// <summary>
-        /// Claims a click only when the model's Category is Shutter. The model must implement
+        /// Claims a click only when the model's Category is Tapparelle. The model must implement
         /// IPlantObject or the cast throws.
         /// </summary>
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            if (((IPlantObject)args.ClickedItem.Model).Category == Constants.ItemsCategory.Shutter)
+            if (((IPlantObject)args.ClickedItem.Model).Category == Constants.ItemsCategory.Tapparelle)
             {
                 return true;
             }
