@@ -1,0 +1,59 @@
+using System;
+using ByMeLib.DataModel;
+using ByMeLib.SFUtils;
+using Widgets.IconWidget;
+using Widgets.IconWidget.ViewModels;
+using Xamarin.Forms;
+using Xunit;
+using static ByMeLib.Constants;
+
+namespace MobileByMe.Tests.Landscape2
+{
+    /// <summary>
+    /// Rules of the system function detail pages: the sensor set point page's data and the on/off
+    /// tile of the light details.
+    /// </summary>
+    public class SystemFunctionDetailTests
+    {
+        static SystemFunctionData Sf(string uid, string sfType, string ssType, params (string Type, string Value)[] states)
+        {
+            var sf = new SystemFunctionData { Uid = uid, Idsf = Math.Abs(uid.GetHashCode()), Sftype = sfType, Sstype = ssType, Name = uid };
+            foreach (var (type, value) in states)
+                sf.States.Add(new StateSFData { Uid = uid + "-" + type, Sfetype = type, Value = value });
+            return sf;
+        }
+
+        [Fact]
+        public void ASensorsSetPointPageReadsItsSetPointDirectionAndUnitFromTheStates()
+        {
+            var sensor = new SensorData(Sf("land2b-sensor", "SF_Sensor", "SS_Sensor_Temperature",
+                ("SFE_State_SensorTemperature", "19.5"), ("SFE_State_TemperatureSetpoint", "21.5"),
+                ("SFE_State_ThresholdSwitchDirection", "Greater than"), ("SFE_State_UnitOfMeasure", "°C")));
+
+            Assert.Equal(21.5, sensor.SetPoint);
+            Assert.Equal("Greater than", sensor.SetPointThresholdDirection);
+            Assert.Equal("°C", sensor.MeasureUnit);
+            Assert.Null(sensor.MaxValueSetPoint);
+
+            var limited = new SensorData(Sf("land2b-sensor-max", "SF_Sensor", "SS_Sensor_Generic",
+                ("SFE_State_GenericSetpoint", "3"), ("SFE_State_GenericSetpointMax", "120.5")));
+            Assert.Equal(3, limited.SetPoint);
+            Assert.Equal(120.5, limited.MaxValueSetPoint);
+        }
+
+        [Fact]
+        public void TappingAnOnOffTileShowsTheNewStateAndGivesTheValueToSend()
+        {
+            Forms.Init(new global::Android.App.Activity(), null);
+            var tile = IconWidgetConverter.FromISystemFunction(Sf("land2b-light", "SF_Light", "SS_Light_Switch", ("SFE_State_OnOff", "On")));
+            Assert.Equal(ItemsState.Active, tile.ActiveStatus);
+
+            Assert.Equal("Off", global::Widgets.Common.Utils.ForceIconUpdateBeforeChangeStatus(tile));
+            Assert.Equal(ItemsState.NotActive, tile.ActiveStatus);
+            Assert.Equal(IconWidgetState.NotActive, tile.State);
+
+            Assert.Equal("On", global::Widgets.Common.Utils.ForceIconUpdateBeforeChangeStatus(tile));
+            Assert.Equal(ItemsState.Active, tile.ActiveStatus);
+        }
+    }
+}
