@@ -4056,5 +4056,22 @@ namespace ByMeLib
             public const string Idle = "Idle";
         }
         #endregion
+
+        /// <summary>
+        /// Element types named by their own names (ToString gives the sfetype), for the climate
+        /// mode pages.
+        /// </summary>
+        public enum SFEType
+        {
+            SFE_State_HVACMode,
+            SFE_Cmd_HVACContrMode,
+            SFE_Cmd_HVACContrModeNoAuto,
+            SFE_Cmd_HVACContrModeNoAutoNoHeat,
+            SFE_Cmd_HVACContrModeNoFan,
+            SFE_Cmd_HVACContrModeNoHeat,
+            SFE_Cmd_FAN,
+            SFE_Cmd_ChangeHEATING,
+            SFE_Cmd_ChangeCOOLING
+        }
     }
 }

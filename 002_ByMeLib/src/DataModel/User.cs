@@ -32,6 +32,11 @@ namespace ByMeLib.DataModel
             };
         }
 
+        /// <summary>
+        /// True for the local base user that CreateBaseUser makes (uuid "0", type User).
+        /// </summary>
+        public bool IsBaseUser() => PrimaryKey == CreatePrimaryKey("0", "User");
+
         public User()
         {
             // Override constructor for [Preserve] attribute.

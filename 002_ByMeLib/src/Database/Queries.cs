@@ -284,7 +284,7 @@ namespace ByMeLib.Database
                 (sf.Sftype == "SF_Digital_Camera" && sf.PlantUid == DataModel.DataManager.Instance.MainPlantUid))));
         }
 
-        public static IQueryable<SfDataVideoEntryphone> GetAllCameraVideoentryphone(Realm r)
+        public static IQueryable<SfDataVideoEntryphone> GetAllCameraVideoentryphone(this Realm r)
         {
             // The && binds before ||, so the main-installation test limits only digital cameras;
             // plates and Tvcc entries are taken from every installation.

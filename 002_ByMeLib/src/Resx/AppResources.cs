@@ -1883,5 +1883,17 @@ namespace ByMeLib.Resx {
                 return ResourceManager.GetString("minuteText", resourceCulture);
             }
         }
+
+        public static string DeleteCameraSubtitle {
+            get {
+                return ResourceManager.GetString("DeleteCameraSubtitle", resourceCulture);
+            }
+        }
+
+        public static string DeleteCameraTitle {
+            get {
+                return ResourceManager.GetString("DeleteCameraTitle", resourceCulture);
+            }
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using ByMeLib.Resx;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -17,6 +19,28 @@ namespace Widgets.Common
         {
             MainThread.BeginInvokeOnMainThread(() =>
                 Application.Current?.MainPage?.DisplayAlert(AppResources.Attention, AppResources.FailOpNoConnectivityDescription, AppResources.Ok));
+        }
+
+        /// <summary>
+        /// A value as shown to the user: the current culture's digits with at most two decimals
+        /// and no trailing zeros, e.g. 12.50 gives "12.5" (or "12,5").
+        /// </summary>
+        public static string DecimalToString(this decimal value) =>
+            value.ToString("0.##", CultureInfo.CurrentCulture);
+
+        /// <summary>
+        /// Builds a view, tracing instead of throwing when building fails, so the page still opens.
+        /// </summary>
+        public static void SafeViewInitialization(Action initialization)
+        {
+            try
+            {
+                initialization();
+            }
+            catch (Exception e)
+            {
+                Comm.Common.Utils.TraceException(e);
+            }
         }
     }
 }

@@ -319,7 +319,7 @@ namespace Widgets.CommonLandscapeView.Ambient
                     }
                     catch (Exception e)
                     {
-                        Utils.TraceException(e);
+                        Comm.Common.Utils.TraceException(e);
                     }
                     finally
                     {
@@ -358,7 +358,7 @@ namespace Widgets.CommonLandscapeView.Ambient
                         }
                         catch (Exception e)
                         {
-                            Utils.TraceException(e);
+                            Comm.Common.Utils.TraceException(e);
                         }
                         finally
                         {

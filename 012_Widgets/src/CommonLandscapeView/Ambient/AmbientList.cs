@@ -111,7 +111,7 @@ namespace Widgets.CommonLandscapeView.Ambient
                 // Functions in the scenario category are left out here and scenes are added from
                 // their own query instead. For example, 5 functions of which 2 are scenarios, plus
                 // 3 scenes, gives 6.
-                var systemFunctionsList = Queries.GetSFItemsWithAmbientIDForAmbientView(_realmInstance, ambient.IdAmbient).ToList().Where(sf => sf.Category != CategoryType.Scenario).Count();
+                var systemFunctionsList = Queries.GetSFItemsWithAmbientIDForAmbientView(_realmInstance, ambient.IdAmbient).ToList().Where(sf => sf.Category != ByMeLib.Constants.ItemsCategory.Scenario).Count();
                 systemFunctionsList += Queries.GetSceneriesByIdAmbient(_realmInstance, ambient.IdAmbient).Count();
 
                 var rowModel = new AmbientRowModel

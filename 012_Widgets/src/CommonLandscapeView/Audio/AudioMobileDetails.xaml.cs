@@ -15,7 +15,6 @@ using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
 using Widgets.SimpleSlider;
 using Widgets.TopBar;
-using Views = Widgets.CommonLandscapeView.Audio.Portrait;
 using SkiaSharp.Views.Forms;
 using Widgets.CustomButton;
 using Xamarin.Forms;

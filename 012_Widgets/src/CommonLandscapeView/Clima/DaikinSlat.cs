@@ -90,7 +90,7 @@ namespace Widgets.CommonLandscapeView.Clima
 
                 if (value != null)
                 {
-                    kvp.Value.ViewModel.State = value == "On" ? IconWidgetState.On : IconWidgetState.Off;
+                    kvp.Value.ViewModel.State = value == "On" ? IconWidgetState.Active : IconWidgetState.NotActive;
                     // On takes the dark icon and Off the light one, and the background follows the
                     // state just set.
                     kvp.Value.ViewModel.SvgColor = value == "On" ? DarkColorIcon : LightColorIcon;

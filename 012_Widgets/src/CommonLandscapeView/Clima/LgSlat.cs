@@ -92,7 +92,7 @@ namespace Widgets.CommonLandscapeView.Clima
 
                 if (value != null)
                 {
-                    kvp.Value.ViewModel.State = value == "True" ? IconWidgetState.On : IconWidgetState.Off;
+                    kvp.Value.ViewModel.State = value == "True" ? IconWidgetState.Active : IconWidgetState.NotActive;
                     // On takes the dark icon and Off the light one; the background is derived from
                     // the new state and then redrawn.
                     kvp.Value.ViewModel.SvgColor = value == "True" ? DarkColorIcon : LightColorIcon;

@@ -107,7 +107,7 @@ namespace Widgets.CommonLandscapeView.Clima
 
             var viewModel = new IconWidgetViewModel
             {
-                State = IconWidgetState.Off,
+                State = IconWidgetState.NotActive,
                 Shape = IconWidgetShape.Circle,
                 SvgName = svgName,
                 Title = title

@@ -19,6 +19,7 @@ namespace Widgets.CommonLandscapeView.Favourites
     {
         private readonly ItemsCategory _itemsCategory;
         private readonly string _uid;
+        private readonly Color _activeColor;
 
         private bool _hasView = false;
         private bool _isAlreadyInTheView = false;

@@ -126,7 +126,7 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
                 (AppResources.EnergyFirstSettingTitle, Color.White)
             };
 
-            AddOrUpdateRow(drawLimitation, description, EditRow.EditRowCategory.LimitazionePrelievo, isDisable, update);
+            AddOrUpdateRow(drawLimitation, description, EditRowCategory.LimitazionePrelievo, isDisable, update);
         }
 
         private void AddOrUpdateDrawMaxValue(SystemFunctionData energyControl, bool update = false)
@@ -164,7 +164,7 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
                 (minDrawValue + " kW", UIHelper.Yellow)
             };
             
-            AddOrUpdateRow(drawMaxValue, description, EditRow.EditRowCategory.ValoreMaxPrelievo, false, update);
+            AddOrUpdateRow(drawMaxValue, description, EditRowCategory.ValoreMaxPrelievo, false, update);
         }
 
         /// <summary>
@@ -188,11 +188,11 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
                     (AppResources.EnergyFifthSettingDescription, UIHelper.LightGray) 
                 };
 
-                AddOrUpdateRow(counterValue, description, EditRow.EditRowCategory.ModificaContaimpulsi, false, update);
+                AddOrUpdateRow(counterValue, description, EditRowCategory.ModificaContaimpulsi, false, update);
             }
             else
             {
-                RemoveRow(EditRow.EditRowCategory.ModificaContaimpulsi);
+                RemoveRow(EditRowCategory.ModificaContaimpulsi);
             }
 
             realm.TryDispose();
@@ -248,7 +248,7 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
             }
         }
 
-        private void AddOrUpdateRow(List<(string, Color)> mainText, List<(string, Color)> description, EditRow.EditRowCategory editRowCategory, bool isDisable, bool update = false)
+        private void AddOrUpdateRow(List<(string, Color)> mainText, List<(string, Color)> description, EditRowCategory editRowCategory, bool isDisable, bool update = false)
         {
             // In update mode only the disabled flag and description change, and a row that is not
             // present is not added. This means a counters row removed earlier is never re-added by
@@ -276,7 +276,7 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
             }
         }
         
-        private void RemoveRow(EditRow.EditRowCategory editCategory)
+        private void RemoveRow(EditRowCategory editCategory)
         {
             var rowToRemove = _energyOptionsListSource.FirstOrDefault(row => ((EditRowModel)row).EditCategory == editCategory);
             if (rowToRemove != null)
@@ -297,12 +297,12 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
                     // Category values with no page map to null, which leaves the flag set.
                     IEnergySettingsPage energyPage = editRowIconTapped.EditRowCategory switch
                     {
-                        EditRow.EditRowCategory.LimitazionePrelievo =>
+                        EditRowCategory.LimitazionePrelievo =>
                             new LimitazionePrelievoPage.LimitazionePrelievo(),
-                        EditRow.EditRowCategory.ValoreMaxProduzione => new ValoreMaxProduzione(),
-                        EditRow.EditRowCategory.ValoreMaxPrelievo => new ValoreMaxPrelievo(),
-                        EditRow.EditRowCategory.ValoreMaxAccumulo => new ValoreMaxAccumulo(),
-                        EditRow.EditRowCategory.ModificaContaimpulsi => new ModificaContaimpulsi(),
+                        EditRowCategory.ValoreMaxProduzione => new ValoreMaxProduzione(),
+                        EditRowCategory.ValoreMaxPrelievo => new ValoreMaxPrelievo(),
+                        EditRowCategory.ValoreMaxAccumulo => new ValoreMaxAccumulo(),
+                        EditRowCategory.ModificaContaimpulsi => new ModificaContaimpulsi(),
                         _ => null
                     };
                     if (energyPage != null)

@@ -70,7 +70,7 @@ namespace Widgets.CommonLandscapeView.Irrigation.AnimationPages
         /// <summary>
         /// The side menu is turned off for this page.
         /// </summary>
-        public SendingWeeklyProgrammingPageVm() : base(useSideMenu: false)
+        public SendingWeeklyProgrammingPageVm() : base(isDescription: false)
         {
         }
     }
