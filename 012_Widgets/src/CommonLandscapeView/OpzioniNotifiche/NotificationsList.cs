@@ -82,40 +82,40 @@ namespace Widgets.CommonLandscapeView.OpzioniNotifiche
             
             switch (notificationEvent)
             {
-                case NotificationLed.NotificationEvent.VideoEntryphoneAlarm:
+                case NotificationLed.NotificationEvent.Alarm:
                     title = Resx.AppResources.AlarmNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.MemoryAreaAlarm:
+                case NotificationLed.NotificationEvent.AreaMemoryAlarm:
                     title = Resx.AppResources.AreaMemoryAlarmNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.VideoEntryphoneDeviceTamperAlarm:
+                case NotificationLed.NotificationEvent.DeviceTamperAlarm:
                     title = Resx.AppResources.DeviceTamperAlarmNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.MemoryDeviceTamperAlarm:
+                case NotificationLed.NotificationEvent.DeviceTamperMemoryAlarm:
                     title = Resx.AppResources.DeviceTamperMemoryAlarmNotificationTitle;
                     break;
-                case NotificationLed.NotificationEvent.EnergyLoadManager:
+                case NotificationLed.NotificationEvent.EnergyLoad:
                     title = Resx.AppResources.EnergyLoadNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.MissedCall:
+                case NotificationLed.NotificationEvent.NewMissedCall:
                     title = Resx.AppResources.NewMissedCallNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.Messages:
+                case NotificationLed.NotificationEvent.NewTextMessage:
                     title = Resx.AppResources.NewTextMessageNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.VideoMessage:
+                case NotificationLed.NotificationEvent.NewVideoMessage:
                     title = Resx.AppResources.NewVideoMessageNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.SdStorage:
+                case NotificationLed.NotificationEvent.SDOutOfMemory:
                     title = Resx.AppResources.SDOutOfMemoryNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.MemoryTechnicalAlarm:
+                case NotificationLed.NotificationEvent.TechnicalAlarm:
                     title = Resx.AppResources.TechnicalMemoryAlarmNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.VideoEntryphoneZoneMaskAlarm:
+                case NotificationLed.NotificationEvent.ZoneMaskAlarm:
                     title = Resx.AppResources.ZoneMaskAlarmNotificationRowTitle;
                     break;
-                case NotificationLed.NotificationEvent.VideoEntryphoneZoneTamperAlarm:
+                case NotificationLed.NotificationEvent.ZoneTamperAlarm:
                     title = Resx.AppResources.ZoneTamperAlarmNotificationRowTitle;
                     break;
             }
@@ -134,7 +134,7 @@ namespace Widgets.CommonLandscapeView.OpzioniNotifiche
         /// </summary>
         private void List_IconTapped(object sender, ByMeRowIconTapped e)
         {
-            if (e is NotificationLedRowIconTapped item && e.Id == ButtonType.RightButton)
+            if (e is NotificationLedRowIconTapped item && e.Id == RowButton.RightButton)
             {
                 var value = string.Empty;
                 // Preferences is written before the database. If the Realm update fails, the two

@@ -63,7 +63,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
 
             var isDisabled = !IsSceneryEnable();
 
-            var addSceneryButton = new AddNewRow.AddNewRowModel
+            var addSceneryButton = new ByMeListWidget.ByMeRowWidget.AddNewRow.AddNewRowModel
             {
                 MainText = new List<(string, Color)>
                 {
@@ -93,7 +93,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
             _sceneries.ForEach(s =>
             {
                 var ambient = ambients.FirstOrDefault(a => a.IdAmbient == s.IdAmbient);
-                var ambientName = ambient?.Title ?? string.Empty;
+                var ambientName = ambient?.TryGetLocalizedName() ?? string.Empty;
 
                 var numberOfSelectedDevices = s.Sflist?.Count();
 
@@ -235,6 +235,14 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
             var isInConnectingPhase = IsGatewayInConnectingPhase(ConnectionSetupService.Instance.ConnectingGateway.Select(g => g.Duid));
 
             return isSfForSceneryInList && isConnected && !isInConnectingPhase;
+        }
+
+        /// <summary>
+        /// True while any gateway (given by its Duid) is still connecting.
+        /// </summary>
+        private static bool IsGatewayInConnectingPhase(IEnumerable<string> duids)
+        {
+            return duids.Any();
         }
 
         private static bool IsDomoticGatewayInList(IEnumerable<IpcClient> gateways)
@@ -415,7 +423,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
                 {
                     var scenery = sender[index];
                     var ambient = Queries.GetAmbients(realmInstance).FirstOrDefault(a => a.IdAmbient == scenery.IdAmbient);
-                    var ambientName = ambient?.Title ?? string.Empty;
+                    var ambientName = ambient?.TryGetLocalizedName() ?? string.Empty;
                     var numberOfSelectedDevices = scenery.Sflist?.Count;
 
                     _sceneryListSource.Add(new SceneryRowModel
@@ -473,7 +481,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
                         if (currentRow.IdSf == item.Idsf)
                         {
                             var ambient = Queries.GetAmbients(realmInstance).FirstOrDefault(a => a.IdAmbient == item.IdAmbient);
-                            var ambientName = ambient?.Title ?? string.Empty;
+                            var ambientName = ambient?.TryGetLocalizedName() ?? string.Empty;
                             var numberOfSelectedDevices = item.Sflist?.Count;
                             currentRow.MainText = new List<(string, Color)>{
                                 (item.TryGetLocalizedName(), Color.White)
@@ -566,7 +574,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
 
             // The scenery is copied to an unmanaged object before the Realm is disposed, so its
             // name can still be read afterwards.
-            var scenery = Queries.GetSceneries(realm, true).FirstOrDefault(sc => sc.Idsf == _sceneryToDelete).ToUnmanaged();
+            var scenery = Queries.GetSceneries(realm, true).FirstOrDefault(sc => sc.Idsf == _sceneryToDelete).ToUnmanaged() as SceneryData;
             realm.TryDispose();
 
             // A null response also counts as a failure here, but no error code is logged for it.
