@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Widgets.ByMeListWidget;
 using Widgets.ByMeListWidget.ByMeRowWidget;
 using Widgets.ByMeListWidget.ByMeRowWidget.SceneryRow;
@@ -45,6 +46,25 @@ namespace MobileByMe.Tests.Widgets
             var e = Assert.IsType<SceneryRowIconTapped>(tapped);
             Assert.Equal(RowButton.SecondRightButton, e.Id);
             Assert.Equal(42, e.IdSf);
+        }
+
+        [Fact]
+        public void RowShowsItsModelsTextsAsTheyChange()
+        {
+            var model = new SceneryRowModel { MainTextFormattedString = new List<(string, Color)> { ("Night", Color.White) } };
+            var row = new SceneryRow { BindingContext = model };
+            var view = row.FastCellReusableRowView;
+            Assert.Equal("Night", view.MainFormattedString.ToString());
+
+            // A list that edits a row sets its texts anew, on the main thread where bindings apply.
+            Device.InvokeOnMainThreadAsync(() =>
+            {
+                model.MainText = new List<(string, Color)> { ("Late", Color.White), (" night", Color.Yellow) };
+                model.DescriptionHtml = "<b>Living room</b>";
+            }).Wait();
+            Assert.Equal("Late night", view.MainFormattedString.ToString());
+            Assert.True(view.DescriptionTextHtml.IsVisible);
+            Assert.False(view.DescriptionText.IsVisible);
         }
 
         class TappableSceneryRow : SceneryRow
