@@ -1,11 +1,5 @@
 using Xamarin.Forms;
 
-using Swordfish.Core.Comm;
-using Swordfish.Core.XTrace;
-using NorlaTec.Widgets.Helpers;
-using SwordfishUtils.Extensions;
-using NorlaTec.Widgets.Services;
-using Swordfish.Core.Helpers;
 
 
 namespace Widgets

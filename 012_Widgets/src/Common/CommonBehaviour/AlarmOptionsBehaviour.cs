@@ -8,7 +8,6 @@ using ByMeLib.Connections;
 using static ByMeLib.Constants;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
-using ByMeLib.Entities;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.NavigationManager;
 using ByMeLib.Resx;
