@@ -4073,5 +4073,17 @@ namespace ByMeLib
             SFE_Cmd_ChangeHEATING,
             SFE_Cmd_ChangeCOOLING
         }
+
+        /// <summary>
+        /// Function subtypes named by their own names (ToString gives the sstype): the climate
+        /// units of the air-conditioner brands.
+        /// </summary>
+        public enum SystemFunctionComponentType
+        {
+            SS_Clima_Mitsubishi,
+            SS_Clima_Daikin,
+            SS_Clima_DaikinVRV,
+            SS_Clima_LG
+        }
     }
 }

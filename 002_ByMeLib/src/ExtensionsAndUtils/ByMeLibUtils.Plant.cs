@@ -168,5 +168,22 @@ namespace ByMeLib.ExtensionsAndUtils
             GC.Collect();
             Comm.Log.LogBroker.Instance.TraceDebug($"Memory in use: {GC.GetTotalMemory(false) / 1024} KB");
         }
+
+        /// <summary>
+        /// Which energy types the plant measures (electricity, gas, water, thermal energy, by
+        /// index), read from the store.
+        /// </summary>
+        public static bool[] GetEnergyTypesAvailable()
+        {
+            var realm = ByMeRealmProvider.GetRealm();
+            try
+            {
+                return realm.GetEnergyTypesAvailableInWriteTransaction();
+            }
+            finally
+            {
+                realm.TryDispose();
+            }
+        }
     }
 }

@@ -15,7 +15,11 @@ namespace Widgets.CustomButton
             BindableProperty.Create(nameof(AllowMultiTouch), typeof(bool), typeof(ByMeButton), false);
 
         public event EventHandler<EventArgsButtonClicked> Tapped;
-        public event EventHandler<EventArgsButtonClicked> Clicked;
+        /// <summary>
+        /// A plain handler, not an event: callers add to it or set it outright, and test it for
+        /// null.
+        /// </summary>
+        public EventHandler<EventArgsButtonClicked> Clicked;
 
         long? _pressedId;
 

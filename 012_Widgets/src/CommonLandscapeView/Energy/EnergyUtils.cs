@@ -90,7 +90,7 @@ namespace Widgets.CommonLandscapeView.Energy
             // The close command refers to popUp, which is assigned just below, so the local
             // function captures the finished instance.
             var resultCommand = new Command(ClosePopUp);
-            popUp = new ExportHistoricalData(resultCommand)
+            popUp = new ExportHistoricalData(resultCommand, null)
             {
                 AcceptButtonVisible = false,
                 IsAutoClosingEnabled = false,
