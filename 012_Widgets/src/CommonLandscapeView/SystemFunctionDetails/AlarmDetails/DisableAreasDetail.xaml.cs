@@ -258,7 +258,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails
                 {
                     (AppResources.ByAlarmAlarmDisarmed, UIHelper.Yellow)
                 };
-                _popUp = new ConfirmationPopUp(acceptCommand)
+                _popUp = new ConfirmationPopUp(acceptCommand, null)
                 {
                     ForceTopBar = true,
                     PopUpColoredTitle = topTitle,

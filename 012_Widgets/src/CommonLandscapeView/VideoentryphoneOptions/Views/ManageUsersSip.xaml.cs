@@ -195,7 +195,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
                     // later closes the success popup and not this one.
                     RemoveFirstPopup();
 
-                    var removedPopUp = new ConfirmationPopUp(closeCommand)
+                    var removedPopUp = new ConfirmationPopUp(closeCommand, null)
                     {
                         AcceptButtonVisible = false,
                         IsCloseButtonVisible = true,

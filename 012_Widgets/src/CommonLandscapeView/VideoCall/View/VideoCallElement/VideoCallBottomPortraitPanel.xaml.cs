@@ -741,7 +741,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
                 MainThread.BeginInvokeOnMainThread(() => { Application.Current.MainPage.Navigation.RemovePage(popUp); });
                 popUp.TryDispose();
             });
-            popUp = new ConfirmationPopUp(command)
+            popUp = new ConfirmationPopUp(command, null)
             {
                 ForceTopBar = true,
                 PopUpTitle = AppResources.PhoneCallPopupTitle,
