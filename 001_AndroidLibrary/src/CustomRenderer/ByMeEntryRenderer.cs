@@ -25,6 +25,9 @@ using Xamarin.Forms.Platform.Android;
 using Object = Java.Lang.Object;
 using Entry = Xamarin.Forms.Entry;
 using VisualElement = Xamarin.Forms.VisualElement;
+using ImeFlags = Android.Views.InputMethods.ImeFlags;
+
+[assembly: ExportRenderer(typeof(ByMeEntry), typeof(AndroidLibrary.CustomRenderer.ByMeEntryRenderer))]
 
 namespace AndroidLibrary.CustomRenderer
 {

@@ -187,6 +187,11 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         protected virtual void SetUpNewElement(GroupableItemsView newElement) { }
+
+        /// <summary>A scrolling list takes a drag from its children and scrolls by it, as RecyclerView does.</summary>
+        public override bool OnInterceptTouchEvent(global::Android.Views.MotionEvent ev) => ev.Action == global::Android.Views.MotionEventActions.Move;
+
+        public override bool OnTouchEvent(global::Android.Views.MotionEvent e) => true;
     }
 
     /// <summary>Builds the native row of a cell: a container holding the cell's view.</summary>

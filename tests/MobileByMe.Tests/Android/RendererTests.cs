@@ -58,5 +58,45 @@ namespace MobileByMe.Tests.Android
             Assert.Same(view, renderer.GetCell(new RoomRow { BindingContext = "Garage" }, view, list, activity));
             Assert.Equal("Garage", built.BindingContext);
         }
+    
+        /// <summary>
+        /// A list whose scrolling is switched off leaves drags to its children and takes none.
+        /// </summary>
+        [Fact]
+        public void ACollectionViewWithScrollingOffTakesNoDrag()
+        {
+            var activity = new global::Android.App.Activity();
+            Forms.Init(activity, null);
+            var list = new global::Widgets.ByMeCollectionView.ByMeCollectionView();
+            var renderer = Assert.IsType<AndroidLibrary.CustomRenderer.ByMeCollectionViewRenderer>(
+                Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(list, activity));
+            var drag = new global::Android.Views.MotionEvent(global::Android.Views.MotionEventActions.Move, 10, 200);
+            Assert.True(renderer.OnInterceptTouchEvent(drag));
+
+            list.IsScrollEnabled = false;
+
+            Assert.False(renderer.OnInterceptTouchEvent(drag));
+            Assert.False(renderer.OnTouchEvent(drag));
+        }
+
+        /// <summary>
+        /// On a numeric app entry the keyboard offers digits, and its Done key moves on to the
+        /// next item.
+        /// </summary>
+        [Fact]
+        public void ANumericEntryTakesDigitsAndDoneMovesOnToTheNextItem()
+        {
+            var activity = new global::Android.App.Activity();
+            Forms.Init(activity, null);
+            var entry = new global::Widgets.ByMeEntry.ByMeEntry { Keyboard = Keyboard.Numeric };
+            bool movedOn = false;
+            entry.OnNextItemAction += (s, e) => movedOn = true;
+            var renderer = Assert.IsType<AndroidLibrary.CustomRenderer.ByMeEntryRenderer>(
+                Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(entry, activity));
+
+            Assert.Equal(global::Android.Text.InputTypes.ClassNumber, renderer.Control.InputType);
+            renderer.Control.OnEditorAction(global::Android.Views.InputMethods.ImeAction.Done);
+            Assert.True(movedOn);
+        }
     }
 }
