@@ -231,11 +231,11 @@ namespace AndroidLibrary.Activities
             var deviceType = DratazaEngine.Instance.DeviceType;
 
             _closeButton = _formsViewCreator.CreateIconWidget(this,
-                new IconWidgetViewModel(null, people: false)
+                new IconWidgetViewModel(null)
                 {
                     Title = AppResources.CloseCallCommandTitle,
-                    State = IconWidgetState.HangupCall,
-                    Shape = IconWidgetShape.Round,
+                    State = IconWidgetState.CloseCallCommand,
+                    Shape = IconWidgetShape.Circle,
                     SvgName = "SFE_chiamataOFF"
                 },
                 deviceType,
@@ -243,11 +243,11 @@ namespace AndroidLibrary.Activities
             _botcloseButton.AddView(_closeButton);
 
             _answerButton = _formsViewCreator.CreateIconWidget(this,
-                new IconWidgetViewModel(null, people: false)
+                new IconWidgetViewModel(null)
                 {
                     Title = AppResources.AcceptCallCommandTitle,
-                    State = IconWidgetState.AcceptCall,
-                    Shape = IconWidgetShape.Round,
+                    State = IconWidgetState.AcceptCallCommand,
+                    Shape = IconWidgetShape.Circle,
                     SvgName = "SFE_chiamata"
                 },
                 deviceType,
@@ -255,11 +255,11 @@ namespace AndroidLibrary.Activities
             _botanswerButton.AddView(_answerButton);
 
             _noMicButton = _formsViewCreator.CreateIconWidget(this,
-                new IconWidgetViewModel(null, people: false)
+                new IconWidgetViewModel(null)
                 {
                     Title = AppResources.CloseMicKey,
-                    State = IconWidgetState.On,
-                    Shape = IconWidgetShape.Round,
+                    State = IconWidgetState.Active,
+                    Shape = IconWidgetShape.Circle,
                     SvgName = "SFE_microfono_OFF"
                 },
                 deviceType,
@@ -267,11 +267,11 @@ namespace AndroidLibrary.Activities
             _botnoMicButton.AddView(_noMicButton);
 
             _openButton = _formsViewCreator.CreateIconWidget(this,
-                new IconWidgetViewModel(null, people: false)
+                new IconWidgetViewModel(null)
                 {
                     Title = AppResources.DoorOpenerCommandTitle,
-                    State = IconWidgetState.On,
-                    Shape = IconWidgetShape.Round,
+                    State = IconWidgetState.Active,
+                    Shape = IconWidgetShape.Circle,
                     SvgName = "SFE_apriporta"
                 },
                 deviceType,

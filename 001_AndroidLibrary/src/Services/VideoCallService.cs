@@ -382,7 +382,7 @@ namespace AndroidLibrary.Services
                     .SetOngoing(true);
 
                 // The small icon is skipped on devices where IsMts() is true.
-                if (!DratazaEngine.GetDeviceType().IsMts())
+                if (!DratazaEngine.GetDeviceType(false).IsMts())
                 {
                     builder=builder.SetSmallIcon(Resource.Drawable.by_cloud_push);
                 }

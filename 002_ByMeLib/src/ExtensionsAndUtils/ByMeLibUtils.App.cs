@@ -16,5 +16,16 @@ namespace ByMeLib.ExtensionsAndUtils
         /// Set when a call push raised the ringing alert, so the app can tell it was opened from it.
         /// </summary>
         public static bool IsStartedFromPushNotification { get; set; }
+
+        /// <summary>
+        /// True from an incoming intercom call's ringing until its call screen closes.
+        /// </summary>
+        public static bool IsInCall { get; set; }
+
+        /// <summary>
+        /// True while the device shows its standby screen: an incoming call is then announced by
+        /// a notification rather than by opening the call screen.
+        /// </summary>
+        public static bool IsInStandby { get; set; }
     }
 }
