@@ -375,7 +375,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape.SelectSF
             if (_eventArgsIconWidgetTapped != null)
             {
                 _eventArgsIconWidgetTapped?.TappedIcon?.ViewModel?.UpdateSelf();
-                var sf = _eventArgsIconWidgetTapped?.TappedSf;
+                var sf = _eventArgsIconWidgetTapped?.TappedIcon?.ViewModel?.Model;
                 // Here the match is on Model.Id plus GatewayUid, not on Uid as in the add handler.
                 var sfToBeRemoved = _viewModel.Selection.FirstOrDefault(item => item.Model.Id == sf.Id && item.Model.GatewayUid == sf.GatewayUid);
                 if (sfToBeRemoved != null)
