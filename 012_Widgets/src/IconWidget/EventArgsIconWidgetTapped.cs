@@ -1,4 +1,5 @@
 using System;
+using ByMeLib.DataModel;
 
 namespace Widgets.IconWidget
 {
@@ -9,9 +10,15 @@ namespace Widgets.IconWidget
     {
         public IconWidgetView TappedIcon { get; }
 
+        /// <summary>
+        /// The function shown by the tapped icon when it was tapped.
+        /// </summary>
+        public ISystemFunction TappedSf { get; }
+
         public EventArgsIconWidgetTapped(IconWidgetView tappedIcon)
         {
             TappedIcon = tappedIcon;
+            TappedSf = tappedIcon?.ViewModel?.Model;
         }
     }
 }
