@@ -1,6 +1,8 @@
 using System;
 using ByMeLib.DataModel;
 using ByMeLib.SFUtils;
+using Widgets.ByMeListWidget.ByMeRowWidget.AlarmRow;
+using Widgets.Common;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
 using Xamarin.Forms;
@@ -54,6 +56,22 @@ namespace MobileByMe.Tests.Landscape2
 
             Assert.Equal("On", global::Widgets.Common.Utils.ForceIconUpdateBeforeChangeStatus(tile));
             Assert.Equal(ItemsState.Active, tile.ActiveStatus);
+        }
+
+        [Fact]
+        public void AnAlarmPlantsAnomalyStateGivesTheRowsStatusMemoryAndText()
+        {
+            var lowBattery = new StateSFData { Sfetype = "SFE_State_LowBattery", Value = "Memory" };
+            Assert.True(AlarmUtils.IsAnomalyAlarmOrMemory(lowBattery));
+            Assert.True(AlarmUtils.IsAnomalyMemory(lowBattery));
+            Assert.Equal(AnomalyStatus.LowBattery, AlarmUtils.GetAnomalyStatus(lowBattery));
+
+            var quiet = new StateSFData { Sfetype = "SFE_State_DeviceTamper", Value = "NoAlarm" };
+            Assert.False(AlarmUtils.IsAnomalyAlarmOrMemory(quiet));
+            Assert.Equal(AnomalyStatus.NoStatus, AlarmUtils.GetAnomalyStatus(new StateSFData { Sfetype = "SFE_State_AreaAlarm" }));
+
+            Assert.Equal("Tamper keyboard 3", AlarmUtils.GetTextAnomalyStatus("SFE_State_DeviceTamper", "SS_SaiPlant_Keyboard", "3"));
+            Assert.Equal("Low battery", AlarmUtils.GetTextAnomalyStatus("SFE_State_LowBattery", "SS_SaiPlant_ControlUnitAnomalies", ""));
         }
     }
 }
