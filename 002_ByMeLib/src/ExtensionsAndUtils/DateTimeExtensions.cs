@@ -1,0 +1,47 @@
+using System;
+using Comm.Log;
+
+namespace ByMeLib.ExtensionsAndUtils
+{
+    /// <summary>
+    /// Calendar bounds used by the charts (weeks start on Monday) and Unix time stamps.
+    /// </summary>
+    public static class DateTimeExtensions
+    {
+        public static DateTime FirstDayOfMonth(this DateTime date) => new DateTime(date.Year, date.Month, 1, 0, 0, 0, date.Kind);
+
+        public static DateTime LastDayOfMonth(this DateTime date) => date.FirstDayOfMonth().AddMonths(1).AddDays(-1);
+
+        public static DateTime FirstDayOfYear(this DateTime date) => new DateTime(date.Year, 1, 1, 0, 0, 0, date.Kind);
+
+        public static DateTime LastDayOfYear(this DateTime date) => new DateTime(date.Year, 12, 31, 0, 0, 0, date.Kind);
+
+        public static DateTime FirstDayOfWeek(this DateTime date) => date.Date.AddDays(-(((int)date.DayOfWeek + 6) % 7));
+
+        public static DateTime LastDayOfWeek(this DateTime date) => date.FirstDayOfWeek().AddDays(6);
+
+        /// <summary>
+        /// The same reading as the switchboard's: the unit is guessed from the magnitude
+        /// (nanoseconds, microseconds, milliseconds, else seconds) and the result is UTC clock time;
+        /// a stamp out of range gives the current local time.
+        /// </summary>
+        public static DateTime UnixTimeStampToDateTime(this long unixTimeStamp)
+        {
+            try
+            {
+                if (unixTimeStamp >= 10000000000000000 || unixTimeStamp <= -10000000000000000)
+                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000000000d);
+                else if (unixTimeStamp >= 100000000000000 || unixTimeStamp <= -100000000000000)
+                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000000d);
+                else if (unixTimeStamp >= 100000000000 || unixTimeStamp <= -30000000000)
+                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000d);
+                return DateTimeOffset.FromUnixTimeSeconds(unixTimeStamp).DateTime;
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+                LogBroker.Instance.TraceError("Utils: I'm not able to convert unixtime to datetime");
+                return DateTime.Now;
+            }
+        }
+    }
+}
