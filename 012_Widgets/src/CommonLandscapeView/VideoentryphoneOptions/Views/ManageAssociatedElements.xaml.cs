@@ -329,7 +329,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
 
         public override void Dispose()
         {
-            Common.Utils.FastCellCache?.FlushAllCaches();
+            Utils.FastCellCache?.FlushAllCaches();
 
             if (this._sfList != null)
             {
