@@ -8,7 +8,6 @@ using ByMeLib.Helper;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Widgets.IconWidget;
-using Widgets.IconWidget.Utils;
 using Xamarin.Forms;
 using Widgets.Common;
 
@@ -220,7 +219,7 @@ namespace Widgets.ValuePicker
             SkiaUtil.DrawBackground(IconWidgetShape.Circle, canvas, backPaint, arrowRadius);
 
             SkiaUtil.DrawSvg(canvas, arrowPaint, image, arrowPaint.Color, radius, info, 
-                             rotation: 0, applyColorFilter: false); 
+                             NaturalColor: true); 
             
         }
 
