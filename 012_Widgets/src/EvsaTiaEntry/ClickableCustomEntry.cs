@@ -1,4 +1,5 @@
 using System;
+using Widgets.ByMeEntry;
 using Widgets.CustomButton;
 using Xamarin.Forms;
 

@@ -1,5 +1,4 @@
 using System;
-using ByMeLib.DataTypes;
 using Xamarin.Forms;
 
 namespace Widgets.SlatPosition

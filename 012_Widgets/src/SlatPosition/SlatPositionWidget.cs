@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using ByMeLib;
 using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
-using ByMeLib.ExtensionsAndUtils.EnumExtensions;
 using ByMeLib.Helper;
 using Comm.Log;
 using Lottie.Forms;
