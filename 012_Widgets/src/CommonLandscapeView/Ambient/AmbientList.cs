@@ -145,7 +145,7 @@ namespace Widgets.CommonLandscapeView.Ambient
         {
             // Only a tap on the main area of the row opens the details page; other buttons on the
             // row are ignored here.
-            if (e is AmbientRowIconTapped clickedAmbient && e.Id is ByMeRowButtonInteractables.MainRect)
+            if (e is AmbientRowIconTapped clickedAmbient && e.Id is RowButton.MainRect)
             {
                 AmbientDetails ambientDetailsPage =
                     new AmbientDetails(new AmbientViewModel(clickedAmbient.AmbientDataModel.ToUnmanaged() as AmbientDataModel, false));

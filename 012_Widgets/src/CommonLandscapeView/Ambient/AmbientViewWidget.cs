@@ -590,7 +590,7 @@ namespace Widgets.CommonLandscapeView.Ambient
             };
             // The title margin and font size come from bindings on the page's view model, which is
             // set as BindingContext in the constructor.
-            _titleLabel.SetBinding(MarginProperty, "Margin", converter: (MarginLeftConverter)Application.Current.Resources["marginLeftConverter"]);
+            _titleLabel.SetBinding(View.MarginProperty, "Margin", converter: (MarginLeftConverter)Application.Current.Resources["marginLeftConverter"]);
             _titleLabel.SetBinding(Label.FontSizeProperty, "TitleSize");
 
             _topRect.Children.Add(_titleLabel);

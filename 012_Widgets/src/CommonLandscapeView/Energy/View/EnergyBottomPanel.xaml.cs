@@ -158,13 +158,13 @@ namespace Widgets.CommonLandscapeView.Energy.View
                 // constructor call before PhasesEnabled is set depends on Contains being reached
                 // only when the colour comparison is true.
                 this.AllPhaseButton.IsVisible = this.AllPhaseButton.IconBackgroundColor == UIHelper.Yellow &&
-                                                this.PhasesEnabled.Contains(Phase.Tot);
+                                                this.PhasesEnabled.Contains(Phase.Global);
                 this.FirstPhaseButton.IsVisible = this.FirstPhaseButton.IconBackgroundColor == UIHelper.Yellow &&
-                                                  this.PhasesEnabled.Contains(Phase.F1);
+                                                  this.PhasesEnabled.Contains(Phase.L1);
                 this.SecondPhaseButton.IsVisible = this.SecondPhaseButton.IconBackgroundColor == UIHelper.Yellow &&
-                                                   this.PhasesEnabled.Contains(Phase.F2);
+                                                   this.PhasesEnabled.Contains(Phase.L2);
                 this.ThirdPhaseButton.IsVisible = this.ThirdPhaseButton.IconBackgroundColor == UIHelper.Yellow &&
-                                                  this.PhasesEnabled.Contains(Phase.F3);
+                                                  this.PhasesEnabled.Contains(Phase.L3);
                 // If nothing is both highlighted and enabled, Tot is shown and highlighted as the
                 // default, but only when at least one phase is enabled; with an empty list the row
                 // stays empty.
@@ -189,10 +189,10 @@ namespace Widgets.CommonLandscapeView.Energy.View
             }
             else
             {
-                this.AllPhaseButton.IsVisible = this.PhasesEnabled.Contains(Phase.Tot);
-                this.FirstPhaseButton.IsVisible = this.PhasesEnabled.Contains(Phase.F1);
-                this.SecondPhaseButton.IsVisible = this.PhasesEnabled.Contains(Phase.F2);
-                this.ThirdPhaseButton.IsVisible = this.PhasesEnabled.Contains(Phase.F3);
+                this.AllPhaseButton.IsVisible = this.PhasesEnabled.Contains(Phase.Global);
+                this.FirstPhaseButton.IsVisible = this.PhasesEnabled.Contains(Phase.L1);
+                this.SecondPhaseButton.IsVisible = this.PhasesEnabled.Contains(Phase.L2);
+                this.ThirdPhaseButton.IsVisible = this.PhasesEnabled.Contains(Phase.L3);
                 this.TopButtonLayout.IsVisible = false;
                 this.CircularButton.IsVisible = false;
                 Grid.SetColumn(this.BottomButtonLayout, 1);
@@ -318,22 +318,22 @@ namespace Widgets.CommonLandscapeView.Energy.View
                         if (button.IconCategory == "SS_energy_graf_F1")
                         {
                             this.SetStateCircularButton(this.FirstPhaseButton, true);
-                            this.PhaseTapped?.Invoke(this, Phase.F1);
+                            this.PhaseTapped?.Invoke(this, Phase.L1);
                         }
                         else if (button.IconCategory == "SS_energy_graf_F2")
                         {
                             this.SetStateCircularButton(this.SecondPhaseButton, true);
-                            this.PhaseTapped?.Invoke(this, Phase.F2);
+                            this.PhaseTapped?.Invoke(this, Phase.L2);
                         }
                         else if (button.IconCategory == "SS_energy_graf_F3")
                         {
                             this.SetStateCircularButton(this.ThirdPhaseButton, true);
-                            this.PhaseTapped?.Invoke(this, Phase.F3);
+                            this.PhaseTapped?.Invoke(this, Phase.L3);
                         }
                         else if (button.IconCategory == "SS_energy_graf_Tot")
                         {
                             this.SetStateCircularButton(this.AllPhaseButton, true);
-                            this.PhaseTapped?.Invoke(this, Phase.Tot);
+                            this.PhaseTapped?.Invoke(this, Phase.Global);
                         }
                     }
 

@@ -325,10 +325,10 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy.HistoricalData
             // Only the phases reported by the view model get a visible button. On a single-phase
             // meter, for example, the F2 and F3 buttons stay hidden.
             var phases = _viewModel.GetPhases();
-            FirstPhaseButton.IsVisible = phases.Contains(Phase.First);
-            SecondPhaseButton.IsVisible = phases.Contains(Phase.Second);
-            ThirdPhaseButton.IsVisible = phases.Contains(Phase.Third);
-            AllPhaseButton.IsVisible = phases.Contains(Phase.All);
+            FirstPhaseButton.IsVisible = phases.Contains(Phase.L1);
+            SecondPhaseButton.IsVisible = phases.Contains(Phase.L2);
+            ThirdPhaseButton.IsVisible = phases.Contains(Phase.L3);
+            AllPhaseButton.IsVisible = phases.Contains(Phase.Global);
         }
         void InitializeButtons()
         {
@@ -513,25 +513,25 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy.HistoricalData
                     {
                         FirstPhaseButton.IconBackgroundColor = UIHelper.Yellow;
                         FirstPhaseButton.IconColor = Color.Black;
-                        _viewModel.SelectedPhase = Phase.First;
+                        _viewModel.SelectedPhase = Phase.L1;
                     }
                     else if (button.IconCategory == "SS_energy_graf_F2")
                     {
                         SecondPhaseButton.IconBackgroundColor = UIHelper.Yellow;
                         SecondPhaseButton.IconColor = Color.Black;
-                        _viewModel.SelectedPhase = Phase.Second;
+                        _viewModel.SelectedPhase = Phase.L2;
                     }
                     else if (button.IconCategory == "SS_energy_graf_F3")
                     {
                         ThirdPhaseButton.IconBackgroundColor = UIHelper.Yellow;
                         ThirdPhaseButton.IconColor = Color.Black;
-                        _viewModel.SelectedPhase = Phase.Third;
+                        _viewModel.SelectedPhase = Phase.L3;
                     }
                     else if (button.IconCategory == "SS_energy_graf_Tot")
                     {
                         AllPhaseButton.IconBackgroundColor = UIHelper.Yellow;
                         AllPhaseButton.IconColor = Color.Black;
-                        _viewModel.SelectedPhase = Phase.All;
+                        _viewModel.SelectedPhase = Phase.Global;
                     }
                     Task.Run(() =>
                     {
