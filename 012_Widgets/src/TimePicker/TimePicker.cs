@@ -105,7 +105,13 @@ namespace Widgets.TimePicker
         /// <summary>When set, the only values the buttons step through.</summary>
         public List<double> AvailableValues { get; set; }
 
-        public bool IsLowerBoundReached => Value <= LowerBound;
+        public bool IsLowerBoundReached => Value <= StepFloor;
+
+        /// <summary>Lowest value a step goes to.</summary>
+        protected virtual double StepFloor => LowerBound;
+
+        /// <summary>The less and more buttons.</summary>
+        protected CircularButton[] Arrows => new[] { _downButton, _upButton };
 
         /// <summary>Shows message in place of the value until the value changes.</summary>
         public void ShowBoundMessage(string message)
@@ -127,8 +133,8 @@ namespace Widgets.TimePicker
         public void StepDown()
         {
             var next = AvailableValues != null
-                ? AvailableValues.Where(v => v < Value && v >= LowerBound).DefaultIfEmpty(Value).Max()
-                : Math.Max(Value - IncreaseValue, LowerBound);
+                ? AvailableValues.Where(v => v < Value && v >= StepFloor).DefaultIfEmpty(Value).Max()
+                : Math.Max(Value - IncreaseValue, StepFloor);
             if (next < Value)
                 Value = next;
             OnDownPressedEvent?.Invoke(this, EventArgs.Empty);
@@ -171,7 +177,15 @@ namespace Widgets.TimePicker
             _descriptionLabel.IsVisible = ShowDescription && !string.IsNullOrEmpty(Description);
             if (TimeFontSize > 0)
                 TitleLabel.FontSize = _unitLabel.FontSize = TimeFontSize;
-            foreach (var button in new[] { _downButton, _upButton })
+            UpdateButtons();
+            _downButton.IsEnabled = IsEnabled && Value > StepFloor;
+            _upButton.IsEnabled = IsEnabled && Value < UpperBound;
+        }
+
+        /// <summary>Size and look of the buttons from ButtonsSize and ButtonsState.</summary>
+        protected virtual void UpdateButtons()
+        {
+            foreach (var button in Arrows)
             {
                 if (ButtonsSize > 0)
                     button.WidthRequest = button.HeightRequest = ButtonsSize;
@@ -179,8 +193,6 @@ namespace Widgets.TimePicker
                 button.DrawBorder = ButtonsState == IconWidgetState.NotActive;
                 button.IconBackgroundColorFill = ButtonsState != IconWidgetState.NotActive;
             }
-            _downButton.IsEnabled = IsEnabled && Value > LowerBound;
-            _upButton.IsEnabled = IsEnabled && Value < UpperBound;
         }
 
         double _lastShownValue = double.NaN;

@@ -42,6 +42,19 @@ namespace MobileByMe.Tests.Widgets
         }
 
         [Fact]
+        public void ASetPointSelectorStopsAtZeroUnlessNegativeValuesAreAllowed()
+        {
+            var selector = new global::Widgets.ValueSelector { LowerBound = -10, IncreaseValue = 1, Value = 0.5 };
+            selector.StepDown();
+            selector.StepDown();
+            Assert.Equal(0, selector.Value);
+
+            selector.AllowNegativeTime = true;
+            selector.StepDown();
+            Assert.Equal(-1, selector.Value);
+        }
+
+        [Fact]
         public void TimePickerShowsMinutesAsATimeOfDayOrAsHours()
         {
             Assert.Equal("09:05", TimePicker.FormatValue(545, ValueFormat.ExactTimeHHmm, false));
