@@ -21,6 +21,12 @@ namespace ByMeLib.ExtensionsAndUtils
         public static bool IsPlantIoT() =>
             string.Equals(DataManager.Instance.MainPlantType, nameof(PlantType.IOT), StringComparison.OrdinalIgnoreCase);
 
+        /// <summary>
+        /// Set while the app is logging out from the alarm gateway: its pages then leave without
+        /// asking.
+        /// </summary>
+        public static bool ShouldLogoutFromSeldatix { get; set; }
+
         public static bool IsSeldatix2InPlant() => MainPlantModels().Contains("SELDATIX2");
 
         public static bool IsVgIpInPlant() => MainPlantModels().Contains("VGIP");
