@@ -447,7 +447,7 @@ namespace Widgets.Common.CommonBehaviour
                 leftItems,
                 null,
                 () => new Widgets.CommonLandscapeView.Cameras.ByAlarm.PersonalizzaByAlarm.PersonalizzaByAlarm(),
-                innerCallback: null,
+                p: null,
                 _enterConfirmationDelegate,
                 _exitConfirmationDelegate);
 
