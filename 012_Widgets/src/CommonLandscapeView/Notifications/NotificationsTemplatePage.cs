@@ -500,7 +500,7 @@ namespace Widgets.CommonLandscapeView.Notifications
                                                     (GetMainText(x, gateway), GetMainTextColor(x))
                                                 },
 
-                                                DescriptionHtml = GetDateTimeToString(ByMeLibUtils.DateTimeFromUnixTimeStamp(x.Timestamp, TimeZoneInfo.Local.Id, true), _deviceInfo).HtmlWhiteFont(),
+                                                DescriptionHtml = Colors.HtmlWhiteFont(GetDateTimeToString(ByMeLibUtils.DateTimeFromUnixTimeStamp(x.Timestamp, TimeZoneInfo.Local.Id, true), _deviceInfo)),
                                                 LogCategories = GetFilterFromRequest(x),
                                                 LeftIconColor = GetIconColor(x)
                                             };
@@ -746,17 +746,17 @@ namespace Widgets.CommonLandscapeView.Notifications
                 DateFormat dateFormat = (DateFormat)deviceInfo.DateFormat;
 
                 var partOfDay = " ";
-                if (hourFormat == HourFormat.h12)
+                if (hourFormat == HourFormat.Twelve)
                 {
                     partOfDay = dateTime.TimeOfDay.Hours >= 12 ? " PM " : " AM ";
                 }
-                result = dateTime.ToString(hourFormat == HourFormat.h24 ? "HH:mm:ss" : "hh:mm:ss", CultureInfo.InvariantCulture) + partOfDay + dateTime.ToString(dateFormat == DateFormat.DD_MM_YYYY ? "dd/MM/yyyy" : "MM/dd/yyyy", CultureInfo.InvariantCulture);
+                result = dateTime.ToString(hourFormat == HourFormat.TwentyFour ? "HH:mm:ss" : "hh:mm:ss", CultureInfo.InvariantCulture) + partOfDay + dateTime.ToString(dateFormat == DateFormat.GGMMAA ? "dd/MM/yyyy" : "MM/dd/yyyy", CultureInfo.InvariantCulture);
             }
             else
             {
                 result = dateTime.ToString("HH:mm:ss dd/MM/yyyy", CultureInfo.InvariantCulture);
             }
-            return (result ?? "").HtmlWhiteFont();
+            return Colors.HtmlWhiteFont(result ?? "");
         }
 
         private static string GetMainText(GetLogResult log, string gateway)
@@ -941,7 +941,7 @@ namespace Widgets.CommonLandscapeView.Notifications
                         type = Gateway.GatewayTypes.videodoor;
                         _isSystemVideoNotification = true;
                         break;
-                    case Filter.FilterSystemAlarm:
+                    case Filter.FilterAlarm:
                     case Filter.FilterAlarmAll:
                         type = Gateway.GatewayTypes.byalarmpro;
                         break;
