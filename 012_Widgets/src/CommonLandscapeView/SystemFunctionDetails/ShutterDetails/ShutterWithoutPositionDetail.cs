@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ByMeLib.Connections;
+using ByMeLib.Database;
+using ByMeLib.DataModel;
+using ByMeLib.ExtensionsAndUtils;
+using ByMeLib.Resx;
+using Comm.Log;
+using Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.MultipleActionDetail;
+using Widgets.IconWidget;
+using Widgets.IconWidget.ViewModels;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using static ByMeLib.Constants;
+
+namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
+{
+    /// <summary>
+    /// A shutter or curtain that reports no position: up, stop and down, each sent at once as
+    /// SFE_Cmd_ShutterWithoutPosition. Editing a scenario, accept and close raise their events.
+    /// </summary>
+    public class ShutterWithoutPositionDetail : ByMeContentPage
+    {
+        private readonly string _uid;
+        private readonly bool _isScenario;
+        private readonly MultipleActionDetail _detail;
+        private readonly List<IconWidgetView> _icons = new List<IconWidgetView>();
+        private bool _closed;
+
+        public event EventHandler CloseButtonEvent;
+        public event EventHandler AcceptButtonEvent;
+
+        public ShutterWithoutPositionDetail(IconWidgetView iconWidget, bool isScenario, bool isCurtain)
+        {
+            _uid = iconWidget?.ViewModel?.Model?.Uid;
+            _isScenario = isScenario;
+            NavigationPage.SetHasNavigationBar(this, false);
+            _detail = new MultipleActionDetail
+            {
+                ShowAcceptButton = isScenario,
+                Title = iconWidget?.ViewModel?.Title ?? (isCurtain
+                    ? AppResources.ShutterWithoutPositionDetailCurtainTitle
+                    : AppResources.ShutterWithoutPositionDetailShutterTitle)
+            };
+            AddAction(ImageSourceItem.ShutterUp, AppResources.ShutterIncrease, "Up");
+            AddAction(ImageSourceItem.ShutterStop, AppResources.ShutterStop, "Stop");
+            AddAction(ImageSourceItem.ShutterDown, AppResources.ShutterDecrease, "Down");
+            _detail.AddIconCommands(_icons);
+            _detail.CloseButtonEvent += OnClose;
+            _detail.AcceptButtonEvent += OnAccept;
+            Content = _detail;
+        }
+
+        private void AddAction(string svgName, string title, string value)
+        {
+            var icon = new IconWidgetView
+            {
+                ViewModel = new IconWidgetViewModel
+                {
+                    State = IconWidgetState.NotActive,
+                    Shape = IconWidgetShape.Circle,
+                    SvgName = svgName,
+                    Title = title,
+                    IsTrasparent = false
+                },
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            icon.TapCmd = new Command(_ => Send(value));
+            _icons.Add(icon);
+        }
+
+        /// <summary>Sends the value with the function's SFE_Cmd_ShutterWithoutPosition, when it has one.</summary>
+        private void Send(string value)
+        {
+            var realm = ByMeRealmProvider.GetRealm();
+            var item = realm.GetShutters().ToList().FirstOrDefault(s => s.Uid == _uid);
+            var command = item?.Commands?.FirstOrDefault(c => ShutterCommand.Cmd_ShutterWithoutPosition.Equals(c.Sfetype));
+            if (command != null)
+                ConnectionSetupService.Instance.SendCommand(value, command, item.GatewayUid);
+            else
+                LogBroker.Instance.TraceError("No command SFE_Cmd_ShutterWithoutPosition found for this Item");
+            realm.TryDispose();
+        }
+
+        private void OnAccept(object sender, EventArgs e) => Close(AcceptButtonEvent);
+
+        /// <summary>The close event is raised only while editing a scenario.</summary>
+        private void OnClose(object sender, EventArgs e) => Close(_isScenario ? CloseButtonEvent : null);
+
+        private void Close(EventHandler raise)
+        {
+            if (_closed)
+                return;
+            _closed = true;
+            raise?.Invoke(this, EventArgs.Empty);
+            MainThread.BeginInvokeOnMainThread(() => Navigation.RemovePage(this));
+            Dispose();
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            OnClose(this, EventArgs.Empty);
+            return true;
+        }
+
+        public override void Dispose()
+        {
+            _detail.CloseButtonEvent -= OnClose;
+            _detail.AcceptButtonEvent -= OnAccept;
+            _icons.ForEach(i => i.TryDispose());
+        }
+    }
+}
