@@ -43,5 +43,12 @@ namespace ByMeLib.ExtensionsAndUtils
                 return DateTime.Now;
             }
         }
+
+        /// <summary>
+        /// Day, month name in the current language and year of a date, for titles such as
+        /// "13 December 2026".
+        /// </summary>
+        public static (int Day, string Month, int Year) GetDayMonthYearTuple(this DateTime date) =>
+            (date.Day, System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(date.Month), date.Year);
     }
 }

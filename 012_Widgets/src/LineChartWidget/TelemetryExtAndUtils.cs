@@ -119,7 +119,7 @@ namespace Widgets.LineChartWidget
         /// <param name="data">The sampler</param>
         /// <param name="lastUpdate">Unix timestamp of the reference date</param>
         /// <returns>Groups of chart data models keyed by the period key of their date</returns>
-        public static IEnumerable<IGrouping<int, ChartDataModel>> GetDataToPopulateLineChart(TelemetryConstants.Period period,
+        public static IEnumerable<IGrouping<int, ChartDataModel>> GetDataToPopulateLineChart(this TelemetryConstants.Period period,
             IList<float?> data,
             long lastUpdate)
         {
@@ -214,7 +214,7 @@ namespace Widgets.LineChartWidget
         /// <summary>
         /// Missing or unknown phases default to Global.
         /// </summary>
-        public static TelemetryConstants.Phase GetPhaseFromSs(string ss)
+        public static TelemetryConstants.Phase GetPhaseFromSs(this string ss)
         {
             var phase = GetInfoFromSs(ss, SsInfoType.Phase);
             return phase switch
@@ -227,7 +227,7 @@ namespace Widgets.LineChartWidget
             };
         }
 
-        public static TelemetryConstants.SeriesType? GetSeriesTypeFromSs(string ss)
+        public static TelemetryConstants.SeriesType? GetSeriesTypeFromSs(this string ss)
         {
             TelemetryConstants.SeriesType? st = null;
             var seriesTypeStr = "";
@@ -307,7 +307,7 @@ namespace Widgets.LineChartWidget
         /// take the function's own Id, and everything else gets -1. int.Parse throws if the text is
         /// not a number.
         /// </summary>
-        public static int GetTelemetryId(ISystemFunctionData sf)
+        public static int GetTelemetryId(this ISystemFunctionData sf)
         {
             var serieType = GetSeriesTypeFromSs(sf.Sstype);
             bool isMeasureSensor = serieType == TelemetryConstants.SeriesType.EnergyMeasure;
@@ -330,7 +330,7 @@ namespace Widgets.LineChartWidget
         /// than 5 digits lose their decimals, and an all-zero fraction is dropped, so "4.000"
         /// becomes "4".
         /// </summary>
-        public static string RoundTelemetryValueString(string telemetryValue)
+        public static string RoundTelemetryValueString(this string telemetryValue)
         {
             if (telemetryValue?.Contains(".") == true)
             {

@@ -167,8 +167,8 @@ namespace Widgets.ViewModels
 
             //Selezioniamo il gateway corretto
             var ipcClient = energyCategory == EnergyCategory.Thermostat
-                ? ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => g.Model.IsThermostat() && g.Duid == gatewayUid)
-                : ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => g.Model.ParseGatewayType() == Gateway.GatewayTypes.BYMEBTICINO);
+                ? ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => Gateway.IsThermostat(g.Model) && g.Duid == gatewayUid)
+                : ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.BYMEBTICINO);
 
             var realm = ByMeRealmProvider.GetRealm();
             var queryResult = GetQueryByEnergyCategory(realm, energyCategory, gatewayUid, idSf);
@@ -218,7 +218,7 @@ namespace Widgets.ViewModels
             // With no series or no points the title falls back to today.
             var (day, month, year) = ItemsSource?.FirstOrDefault().ChartDataModels?.FirstOrDefault()?.Date.GetDayMonthYearTuple() ?? DateTime.Today.GetDayMonthYearTuple();
 
-            var dateFormat = DateFormat.DDMMYYYY;
+            var dateFormat = DateFormat.GGMMAA;
 
             var realm = ByMeRealmProvider.GetRealm();
             var deviceInfo = Queries.GetDeviceInfo(realm).FirstOrDefault();
@@ -227,7 +227,7 @@ namespace Widgets.ViewModels
                 dateFormat = (DateFormat)deviceInfo.DateFormat;
             }
 
-            var formattedDayMonth = dateFormat == DateFormat.DDMMYYYY ? $"{day} {month} {year}" : $"{month} {day} {year}";
+            var formattedDayMonth = dateFormat == DateFormat.GGMMAA ? $"{day} {month} {year}" : $"{month} {day} {year}";
 
             string title = string.Empty;
             switch (SelectedPeriod)
@@ -240,7 +240,7 @@ namespace Widgets.ViewModels
                     if (lastWeekDate != null)
                     {
                         var (dayW, monthW, yearW) = lastWeekDate.Value.GetDayMonthYearTuple();
-                        var formattedDayMonthW = dateFormat == DateFormat.DDMMYYYY ? $"{dayW} {monthW} {yearW} " : $"{monthW} {dayW} {yearW}";
+                        var formattedDayMonthW = dateFormat == DateFormat.GGMMAA ? $"{dayW} {monthW} {yearW} " : $"{monthW} {dayW} {yearW}";
 
                         // For a week the title shows the last point date, then the divider, then
                         // the first point date.
@@ -608,7 +608,7 @@ namespace Widgets.ViewModels
         private void UpdateTopTitleIfThermostat(IconWidgetViewModel sfvm)
         {
             // Must update the topTitle of the selected SF if the SF is a Thermostat
-            if (sfvm is not null && sfvm.Category == Category.ThermostatRadio)
+            if (sfvm is not null && sfvm.Category == ItemsCategory.TelemetriaTermostato)
             {
                 string topTitle = String.Empty;
                 var state = sfvm.Model?.States?.FirstOrDefault(s => s.Sfetype == "SFE_State_MeasureCounter")?.Value;
