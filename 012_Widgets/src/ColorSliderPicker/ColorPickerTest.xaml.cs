@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Widgets;
-using Widgets.Tools.FullScreen;
 
 namespace Widgets.ColorSliderPicker
 {
