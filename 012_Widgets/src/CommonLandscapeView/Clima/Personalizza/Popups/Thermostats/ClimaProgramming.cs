@@ -330,7 +330,7 @@ namespace Widgets.CommonLandscapeView.Clima.Personalizza.Popups.Thermostats
                 var sysFunc = Queries.GetClimaByUid(realm, _uid);
                 // The gateway command is chosen by modality. When the system function has no
                 // matching command, nothing is sent.
-                var command = sysFunc.Commands?.FirstOrDefault(x => x.Sfetype == (_temperatureModality == TemperatureModality.Heat
+                var command = sysFunc.Commands?.FirstOrDefault(x => x.Sfetype == (_temperatureModality == TemperatureModality.Winter
                     ? "SFE_Cmd_HeatProgramWeekly"
                     : "SFE_Cmd_CoolProgramWeekly"));
                 if (command != null)
