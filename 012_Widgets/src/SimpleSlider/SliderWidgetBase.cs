@@ -121,7 +121,7 @@ namespace Widgets.SimpleSlider
             ValueChanging?.Invoke(this, new SliderEventArgs { Value = Value });
         }
 
-        public void OnPositionChanged(double translation)
+        public virtual void OnPositionChanged(double translation)
         {
             Value = TranslationToValue(translation);
             ValueChanged?.Invoke(this, new SliderEventArgs { Value = Value });

@@ -78,7 +78,7 @@ namespace Widgets.SimpleSlider
             SliderTapped?.Invoke(this, EventArgs.Empty);
         }
 
-        public new void OnPositionChanged(double translation)
+        public override void OnPositionChanged(double translation)
         {
             base.OnPositionChanged(translation);
             _animationFrom = _animationTo;

@@ -99,6 +99,27 @@ namespace MobileByMe.Tests.Widgets
         }
 
         [Fact]
+        public void AShutterTravelStartsFromWhereTheShutterWasAndADragReleaseStartsOneToo()
+        {
+            var slider = new VerticalSliderWidget { MinStepValue = 0, MaxStepValue = 100, MaxValue = 100 };
+            slider.SetValuePassive(20);
+            slider.InitAnimation();
+            var started = new List<bool>();
+            slider.AnimationStarted += (s, e) => started.Add(slider.IsDownAnimation);
+
+            slider.SetValue(100);
+            slider.StartAnimation(true);
+            slider.StopAnimation();
+
+            slider.Layout(new Rectangle(0, 0, 40, 412));
+            var canvas = (SKCanvasView)slider.Content;
+            canvas.SendTouch(new SKTouchEventArgs(1, SKTouchAction.Pressed, new SKPoint(20, 6), true));
+            canvas.SendTouch(new SKTouchEventArgs(1, SKTouchAction.Released, new SKPoint(20, 6), false));
+            Assert.Equal(0, slider.Value);
+            Assert.Equal(new[] { true, false }, started);
+        }
+
+        [Fact]
         public void ColorPickerSetValueOnlyMovesItWhileADragReportsValueAndColour()
         {
             var picker = new ColorSliderPicker { IsColorPicker = true, MaxColors = 100 };
