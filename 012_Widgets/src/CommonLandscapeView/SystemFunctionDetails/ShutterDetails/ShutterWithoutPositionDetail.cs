@@ -18,7 +18,8 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
 {
     /// <summary>
     /// A shutter or curtain that reports no position: up, stop and down, each sent at once as
-    /// SFE_Cmd_ShutterWithoutPosition. Editing a scenario, accept and close raise their events.
+    /// SFE_Cmd_ShutterWithoutPosition (a subclass adds its own actions). Editing a scenario,
+    /// accept and close raise their events.
     /// </summary>
     public class ShutterWithoutPositionDetail : ByMeContentPage
     {
@@ -31,28 +32,34 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
         public event EventHandler CloseButtonEvent;
         public event EventHandler AcceptButtonEvent;
 
-        public ShutterWithoutPositionDetail(IconWidgetView iconWidget, bool isScenario, bool isCurtain)
+        public ShutterWithoutPositionDetail(IconWidgetViewModel iconWidget, bool isScenario, bool isCurtain)
         {
-            _uid = iconWidget?.ViewModel?.Model?.Uid;
+            _uid = iconWidget?.Model?.Uid;
             _isScenario = isScenario;
             NavigationPage.SetHasNavigationBar(this, false);
             _detail = new MultipleActionDetail
             {
                 ShowAcceptButton = isScenario,
-                Title = iconWidget?.ViewModel?.Title ?? (isCurtain
+                Title = iconWidget?.Title ?? (isCurtain
                     ? AppResources.ShutterWithoutPositionDetailCurtainTitle
                     : AppResources.ShutterWithoutPositionDetailShutterTitle)
             };
-            AddAction(ImageSourceItem.ShutterUp, AppResources.ShutterIncrease, "Up");
-            AddAction(ImageSourceItem.ShutterStop, AppResources.ShutterStop, "Stop");
-            AddAction(ImageSourceItem.ShutterDown, AppResources.ShutterDecrease, "Down");
+            AddActions();
             _detail.AddIconCommands(_icons);
             _detail.CloseButtonEvent += OnClose;
             _detail.AcceptButtonEvent += OnAccept;
             Content = _detail;
         }
 
-        private void AddAction(string svgName, string title, string value)
+        /// <summary>The shutter's up, stop and down.</summary>
+        protected virtual void AddActions()
+        {
+            AddAction(ImageSourceItem.ShutterUp, AppResources.ShutterIncrease, ShutterCommand.Cmd_ShutterWithoutPosition, "Up");
+            AddAction(ImageSourceItem.ShutterStop, AppResources.ShutterStop, ShutterCommand.Cmd_ShutterWithoutPosition, "Stop");
+            AddAction(ImageSourceItem.ShutterDown, AppResources.ShutterDecrease, ShutterCommand.Cmd_ShutterWithoutPosition, "Down");
+        }
+
+        protected void AddAction(string svgName, string title, string commandType, string value)
         {
             var icon = new IconWidgetView
             {
@@ -67,20 +74,20 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-            icon.TapCmd = new Command(_ => Send(value));
+            icon.TapCmd = new Command(_ => Send(commandType, value));
             _icons.Add(icon);
         }
 
-        /// <summary>Sends the value with the function's SFE_Cmd_ShutterWithoutPosition, when it has one.</summary>
-        private void Send(string value)
+        /// <summary>Sends the value with the function's command of that type, when it has one.</summary>
+        private void Send(string commandType, string value)
         {
             var realm = ByMeRealmProvider.GetRealm();
             var item = realm.GetShutters().ToList().FirstOrDefault(s => s.Uid == _uid);
-            var command = item?.Commands?.FirstOrDefault(c => ShutterCommand.Cmd_ShutterWithoutPosition.Equals(c.Sfetype));
+            var command = item?.Commands?.FirstOrDefault(c => commandType.Equals(c.Sfetype));
             if (command != null)
                 ConnectionSetupService.Instance.SendCommand(value, command, item.GatewayUid);
             else
-                LogBroker.Instance.TraceError("No command SFE_Cmd_ShutterWithoutPosition found for this Item");
+                LogBroker.Instance.TraceError($"No command {commandType} found for this Item");
             realm.TryDispose();
         }
 
