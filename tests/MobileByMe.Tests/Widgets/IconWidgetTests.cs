@@ -8,6 +8,8 @@ using Realms;
 using Widgets.ByMeGridWidget;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
+using Widgets.IconWidgetsView;
+using Widgets.ScrollingGridWidget;
 using Xamarin.Forms;
 using Xunit;
 
@@ -78,6 +80,28 @@ namespace MobileByMe.Tests.Widgets
 
             factory.Signal -= onSignal;
             factory.Invalidate(Constants.ItemsCategory.AggregatoreLuci);
+        }
+
+        [Fact]
+        public void AGridTapSelectsOnlyTheTappedTileWhenItSelectsAndIsIgnoredWhenTapsAreOff()
+        {
+            Forms.Init(new global::Android.App.Activity(), null);
+            var tiles = new[] { new NoSfIconWidgetViewModel { Title = "a" }, new NoSfIconWidgetViewModel { Title = "b" } };
+            var grid = new ScrollingGrid { CustomSelectionBehavior = true, NoSFItemSource = tiles };
+            var tapped = new System.Collections.Generic.List<string>();
+            grid.ItemTapped += (s, e) => tapped.Add(e.ViewModel.Title);
+            var views = ((Grid)((ScrollView)grid.Content).Content).Children.OfType<IconWidgetView>().ToList();
+
+            views[1].TapCmd.Execute(views[1]);
+            views[0].TapCmd.Execute(views[0]);
+            Assert.Equal(new[] { "b", "a" }, tapped);
+            Assert.True(tiles[0].IsSelected);
+            Assert.False(tiles[1].IsSelected);
+
+            grid.TapActionEnabled = false;
+            views[1].TapCmd.Execute(views[1]);
+            Assert.Equal(2, tapped.Count);
+            Assert.True(tiles[0].IsSelected);
         }
     }
 }
