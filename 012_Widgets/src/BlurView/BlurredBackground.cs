@@ -1,4 +1,5 @@
 using System;
+using Comm.Log;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Widgets.ScreenShotManager;
@@ -57,7 +58,7 @@ namespace Widgets.BlurView
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debug.WriteLine($"BlurredBackground: {ex.Message}");
+                LogBroker.Instance.TraceError($"BlurredBackground: {ex.Message}");
             }
         }
 
