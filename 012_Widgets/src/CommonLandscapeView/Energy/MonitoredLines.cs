@@ -87,7 +87,7 @@ public sealed class MonitoredLines : ByMeContentPage
 
             // The command is read from an unmanaged copy because the Realm object cannot be used
             // from the worker thread that sends the command.
-            SystemFunctionData unmanagedElement = element.ToUnmanaged();
+            SystemFunctionData unmanagedElement = (SystemFunctionData)element.ToUnmanaged();
             ActionCommand command = unmanagedElement.Commands.FirstOrDefault(sf => "SFE_Cmd_TimedDynamicMode".Equals(sf.Sfetype));
             if(command != null)
             {
