@@ -60,6 +60,27 @@ namespace MobileByMe.Tests.Android
         }
     
         /// <summary>
+        /// Once the app has started, a list that closes flushes its renderer's row cache: a view
+        /// handed back afterwards gets a newly built cell.
+        /// </summary>
+        [Fact]
+        public void AClosingListDropsTheRowsItsRendererCached()
+        {
+            new MobileByMe.Droid.MainApplication(IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer).OnCreate();
+            var activity = new global::Android.App.Activity();
+            var list = new global::Android.Widget.ListView(activity);
+            var renderer = new AndroidLibrary.CustomRenderer.ByMeRowRenderer();
+            var view = renderer.GetCell(new RoomRow { BindingContext = "Kitchen" }, null, list, activity);
+            var built = RoomRow.Last;
+
+            global::Widgets.Common.Utils.FastCellCache.FlushAllCaches();
+            renderer.GetCell(new RoomRow { BindingContext = "Garage" }, view, list, activity);
+
+            Assert.NotSame(built, RoomRow.Last);
+            Assert.Equal("Kitchen", built.BindingContext);
+        }
+
+        /// <summary>
         /// A list whose scrolling is switched off leaves drags to its children and takes none.
         /// </summary>
         [Fact]

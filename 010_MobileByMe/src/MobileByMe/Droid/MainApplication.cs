@@ -1,6 +1,7 @@
 using System;
 using Android.App;
 using Android.Runtime;
+using AndroidLibrary.CustomRenderer.FastCells;
 
 namespace MobileByMe.Droid
 {
@@ -9,6 +10,13 @@ namespace MobileByMe.Droid
     {
         public MainApplication(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
+        }
+
+        public override void OnCreate()
+        {
+            base.OnCreate();
+            // The lists flush the row cache of the list renderer when they close.
+            Widgets.Common.Utils.FastCellCache = FastCellCache.Instance;
         }
     }
 }
