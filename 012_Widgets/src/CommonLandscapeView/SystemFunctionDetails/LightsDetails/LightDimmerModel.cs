@@ -497,7 +497,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                 ActionCommand command = light.Commands.FirstOrDefault(c => SFETypeEnum.SFE_Cmd_OnOff.Equals(c.Sfetype));
                 if (command != null)
                 {
-                    ConnectionSetupService.Instance.SendCommand(value, command, light.GatewayUid, waiting: true);
+                    ConnectionSetupService.Instance.SendCommand(value, command, light.GatewayUid);
                 }
             }
             realm.TryDispose();
@@ -525,7 +525,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                 string gatewayUid = light.GatewayUid;
                 if (command != null)
                 {
-                    ConnectionSetupService.Instance.SendCommand(value, command, gatewayUid, waiting: true);
+                    ConnectionSetupService.Instance.SendCommand(value, command, gatewayUid);
                 }
                 else
                 {
@@ -587,7 +587,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
                     if (_permissionToSendCommand)
                     {
                         LogBroker.Instance.TraceDebug("LightDimmerDetail: Send command");
-                        ConnectionSetupService.Instance.SendCommand(value, command, gatewayUid, waiting: true);
+                        ConnectionSetupService.Instance.SendCommand(value, command, gatewayUid);
                         // Permission is consumed, so the next send waits for the next interval
                         // tick or for the final command.
                         _permissionToSendCommand = false;
