@@ -144,12 +144,10 @@ namespace Widgets.CommonLandscapeView.Energy.View
                     SkiaUtil.DrawSvg(
                         canvas      : canvas,
                         paint       : paint,
-                        path        : IconSource,
-                        fillColor   : SKColors.White,
-                        scale       : scale,
-                        info        : info,
-                        translateX  : 0,
-                        isMirror    : false
+                        svgFileName : IconSource,
+                        svgColor    : SKColors.White,
+                        radius      : scale,
+                        info        : info
                     );
                 }
             }
