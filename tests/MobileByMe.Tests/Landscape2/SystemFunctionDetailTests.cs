@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using ByMeLib.DataModel;
 using ByMeLib.SFUtils;
 using Widgets.ByMeListWidget.ByMeRowWidget.AlarmRow;
 using Widgets.Common;
+using Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
 using Xamarin.Forms;
@@ -72,6 +75,19 @@ namespace MobileByMe.Tests.Landscape2
 
             Assert.Equal("Tamper keyboard 3", AlarmUtils.GetTextAnomalyStatus("SFE_State_DeviceTamper", "SS_SaiPlant_Keyboard", "3"));
             Assert.Equal("Low battery", AlarmUtils.GetTextAnomalyStatus("SFE_State_LowBattery", "SS_SaiPlant_ControlUnitAnomalies", ""));
+        }
+
+        [Fact]
+        public void ArmingAnAreaOffersTheEnabledCommandsOrTheModesASeldatix2AreaLists()
+        {
+            var area = Sf("land2b-area", "SF_Area", "SS_Area", ("SFE_AvailableInsertMode", "[{\"mode\":\"ParB\"},{\"mode\":\"Tot\"}]"));
+            area.Commands.Add(new ActionCommand { Uid = "land2b-area-on", Sfetype = "SFE_Cmd_On", Enable = true });
+            area.Commands.Add(new ActionCommand { Uid = "land2b-area-int", Sfetype = "SFE_Cmd_Int", Enable = false });
+            var areas = new List<SystemFunctionData> { area };
+
+            Assert.Equal(new[] { "On" }, ManageAreasDetail.GetModes(area, areas, false).Select(m => m.Mode));
+            Assert.Equal(new[] { "ParB", "Tot" }, ManageAreasDetail.GetModes(area, areas, true).Select(m => m.Mode));
+            Assert.Empty(ManageAreasDetail.GetModes(null, areas, true));
         }
     }
 }
