@@ -78,6 +78,9 @@ namespace Android.App
 
     public abstract partial class Service : ContextWrapper
     {
+        /// <summary>As on Android, a service runs on the application's context.</summary>
+        protected Service() { Attach(Application.Context); }
+
         public bool IsForeground { get; private set; }
         public Notification ForegroundNotification { get; private set; }
 
