@@ -745,7 +745,7 @@ namespace Widgets.IconWidget.ViewModels
 
                 case ItemsCategory.WindowClosed:
                 case ItemsCategory.EntranceOpen:
-                case ItemsCategory.Door:
+                case ItemsCategory.AccessDoor:
                 case ItemsCategory.PresenceDetectorCrowding:
                     IconWidgetState state = IconWidgetState.NotActive;
                     // An OnOff command is looked for first, then a Swipe command. If either
@@ -1019,7 +1019,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.CimProgrammingUnitStop:
                 case ItemsCategory.WindowClosed:
                 case ItemsCategory.EntranceOpen:
-                case ItemsCategory.Door:
+                case ItemsCategory.AccessDoor:
                 case ItemsCategory.CimAlarmPin:
                 case ItemsCategory.SwitchOn:
                 case ItemsCategory.Scale:
@@ -1515,7 +1515,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.EntranceOpen:
                     return "SFE_Ingresso_open";
 
-                case ItemsCategory.Door:
+                case ItemsCategory.AccessDoor:
                 case ItemsCategory.CommandAccessRedirection:
                 case ItemsCategory.Lock:
                     return "SFE_apriporta";

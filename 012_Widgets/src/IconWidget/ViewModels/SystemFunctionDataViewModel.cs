@@ -32,13 +32,17 @@ namespace Widgets.IconWidget.ViewModels
         }
 
         /// <summary>
-        /// The category whose icon the function shows: a shutter shows its position (a slat
-        /// shutter its slat position) in five steps, 0, 1-33, 34-66, 67-99 and 100; every other
-        /// function shows its own category.
+        /// The category whose icon the function shows: a presence or radar detector shows the
+        /// presence icon (crowded or not); a shutter shows its position (a slat shutter its slat
+        /// position) in five steps, 0, 1-33, 34-66, 67-99 and 100; every other function shows its
+        /// own category.
         /// </summary>
         public static ItemsCategory GetIconCategory(SystemFunctionData sf)
         {
             var category = sf.Category;
+            if (category == ItemsCategory.AccessDoor &&
+                ("SS_Access_PresenceDetector".Equals(sf.Sstype) || "SS_Access_RadarDetector".Equals(sf.Sstype)))
+                return ItemsCategory.PresenceDetectorCrowding;
             if (category != ItemsCategory.Tapparelle)
                 return category;
 
