@@ -1014,7 +1014,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
 
             // The media is only prepared here. MediaPlayerPlay must be called afterwards to start
             // it.
-            _media = new Media(_libvlc, address, FromType.FromLocation);
+            _media = new LibVLCSharp.Shared.Media(_libvlc, address, FromType.FromLocation);
             // network-caching is in milliseconds, so the player buffers two seconds of stream
             // before showing it.
             _media.AddOption(":network-caching=2000");
