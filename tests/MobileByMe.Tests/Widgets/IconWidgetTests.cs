@@ -44,6 +44,10 @@ namespace MobileByMe.Tests.Widgets
             var shutter = IconWidgetConverter.FromISystemFunction(Sf("s1", "SF_Shutter", "SS_Shutter_Position", "SFE_State_Shutter", "50"));
             Assert.Equal("SS_Shutter_Position_34_66", shutter.SvgName);
 
+            var zone = IconWidgetConverter.FromISystemFunction(Sf("c1", "SF_Clima", "SS_Clima_Zone", "SFE_State_OutStatus", "Heating"));
+            Assert.Equal(IconWidgetState.Active, zone.State);
+            Assert.Equal("SS_Clima_General_OutStatus_State", zone.SvgName);
+
             Assert.Equal("SFE_apriporta", IconWidgetConverter.FromISystemFunction(Sf("d1", "SF_Access", "SS_Access_Gate", "SFE_State_Access", "Closed")).SvgName);
             Assert.Equal("436_presenza", IconWidgetConverter.FromISystemFunction(Sf("p1", "SF_Access", "SS_Access_PresenceDetector", "SFE_State_Presence", "On")).SvgName);
 

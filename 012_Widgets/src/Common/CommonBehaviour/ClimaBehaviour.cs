@@ -20,7 +20,7 @@ namespace Widgets.Common.CommonBehaviour
         {
             var category = args.ClickedItem.Model.Category;
 
-               return category == ItemsCategory.Clima ||
+               return category == ItemsCategory.ClimaControl ||
                       category == ItemsCategory.VideocallClima ||
                       category == ItemsCategory.TouchMenuClima ||
                       category == ItemsCategory.SelectorTouchMenuClima;

@@ -700,7 +700,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SFEVC_videocenterSegreteria:
                 case ItemsCategory.DeleteEnergyConsumitionChart:
                 case ItemsCategory.DeleteEnergyProductionChart:
-                case ItemsCategory.ClimaGeneral:
+                case ItemsCategory.ClimaControl:
                 case ItemsCategory.Heating:
                 case ItemsCategory.Cooling:
                 case ItemsCategory.ClimateReduction:
@@ -1005,7 +1005,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SFEVC_videocenterSegreteria:
                 case ItemsCategory.DeleteEnergyConsumitionChart:
                 case ItemsCategory.DeleteEnergyProductionChart:
-                case ItemsCategory.ClimaGeneral:
+                case ItemsCategory.ClimaControl:
                 case ItemsCategory.Heating:
                 case ItemsCategory.Cooling:
                 case ItemsCategory.ClimateReduction:
@@ -1413,7 +1413,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.CimSPlus:
                     return "SS_Sensor_InterfaceContact_OUT";
 
-                case ItemsCategory.ClimaGeneral:
+                case ItemsCategory.ClimaControl:
                     if (_drawAlternativeIcon)
                         return "SS_Clima_General_OutStatus_State_Alternative";
                     return "SS_Clima_General_OutStatus_State";
