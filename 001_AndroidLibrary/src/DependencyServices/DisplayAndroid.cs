@@ -7,7 +7,7 @@ namespace AndroidLibrary.DependencyServices
     /// Keeps the screen of the activity in front on (or lets it turn off), as the call screen needs
     /// while it is shown.
     /// </summary>
-    public class DisplayAndroid
+    public partial class DisplayAndroid
     {
         public void SetDisplayOn(bool value)
         {
