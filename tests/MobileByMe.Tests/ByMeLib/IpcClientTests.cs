@@ -14,7 +14,7 @@ namespace MobileByMe.Tests.ByMeLib
     /// The real IpcClient against a gateway stand-in on 127.0.0.1.
     /// </summary>
     [Collection("IPConnectorBroker")] // the broker is one instance: its event tests run one at a time
-    public class IpcClientTests
+    public class IpcClientTests : IDisposable
     {
         public IpcClientTests()
         {
@@ -22,6 +22,9 @@ namespace MobileByMe.Tests.ByMeLib
             Info.DeviceSerial = Mocks.DeviceSerial;
             DependencyService.Register<ICerts, WebSocketRoundTests.TestCerts>();
         }
+
+        /// <summary>The app's own certificates are back for the tests after this one.</summary>
+        public void Dispose() => DependencyService.Register<ICerts, AndroidLibrary.DependencyServices.CertsAndroid>();
 
         private static async Task<bool> Within(Func<bool> condition, int millis = 15000)
         {

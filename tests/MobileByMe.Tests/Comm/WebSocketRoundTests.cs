@@ -25,7 +25,7 @@ namespace MobileByMe.Tests.Comm
     /// gateway stand-in in the test answers, and the reply comes back through the broker's event.
     /// </summary>
     [Collection("IPConnectorBroker")] // the broker is one instance: its event tests run one at a time
-    public class WebSocketRoundTests
+    public class WebSocketRoundTests : IDisposable
     {
         private static readonly X509Certificate2 Ca = TestGateway.SelfSigned("CN=Test Gateway CA");
 
@@ -40,6 +40,9 @@ namespace MobileByMe.Tests.Comm
             Info.DeviceSerial = Mocks.DeviceSerial;
             DependencyService.Register<ICerts, TestCerts>();
         }
+
+        /// <summary>The app's own certificates are back for the tests after this one.</summary>
+        public void Dispose() => DependencyService.Register<ICerts, AndroidLibrary.DependencyServices.CertsAndroid>();
 
         /// <summary>
         /// Opens a connection to a gateway stand-in (secure when it has a certificate), sends a
