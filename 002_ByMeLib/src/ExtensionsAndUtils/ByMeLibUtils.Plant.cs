@@ -97,7 +97,13 @@ namespace ByMeLib.ExtensionsAndUtils
         public static bool IsVersionHigherOrEqualThan(string minimum, string version) =>
             Version.TryParse(minimum, out var min) && Version.TryParse(version, out var current) && current >= min;
 
-        public static bool IsValidSaiPlantAnomalyState(this string sfeType) => LedNotificationManager.SeldatixStateList.Contains(sfeType);
+        /// <summary>
+        /// The anomaly states of the alarm plant: the control unit's (no link, mains, battery, PSTN,
+        /// GSM...) and a device's tamper.
+        /// </summary>
+        public static bool IsValidSaiPlantAnomalyState(this string sfeType) =>
+            sfeType == "SFE_State_DeviceTamper" || typeof(Constants.SaiPlantControlUnitState)
+                .GetFields().Any(f => sfeType != null && sfeType.Equals(f.GetRawConstantValue()));
 
         public static bool IsCelsiusDegreesSelected()
         {

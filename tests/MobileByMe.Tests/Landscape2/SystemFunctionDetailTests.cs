@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ByMeLib.DataModel;
+using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.SFUtils;
 using Widgets.ByMeListWidget.ByMeRowWidget.AlarmRow;
 using Widgets.Common;
@@ -68,6 +69,9 @@ namespace MobileByMe.Tests.Landscape2
             Assert.True(AlarmUtils.IsAnomalyAlarmOrMemory(lowBattery));
             Assert.True(AlarmUtils.IsAnomalyMemory(lowBattery));
             Assert.Equal(AnomalyStatus.LowBattery, AlarmUtils.GetAnomalyStatus(lowBattery));
+            Assert.True(lowBattery.Sfetype.IsValidSaiPlantAnomalyState());
+            Assert.True("SFE_State_DeviceTamper".IsValidSaiPlantAnomalyState());
+            Assert.False("SFE_State_AreaAlarm".IsValidSaiPlantAnomalyState());
 
             var quiet = new StateSFData { Sfetype = "SFE_State_DeviceTamper", Value = "NoAlarm" };
             Assert.False(AlarmUtils.IsAnomalyAlarmOrMemory(quiet));
