@@ -13,11 +13,66 @@ namespace Android.Content
     public abstract partial class Context
     {
         public const string InputMethodService = "input_method";
+        public const string StorageService = "storage";
 
         static Context()
         {
             SystemServices[InputMethodService] = new InputMethodManager();
+            SystemServices[StorageService] = new Android.OS.Storage.StorageManager();
         }
+    }
+
+    public partial class Intent
+    {
+        public const string ActionMediaMounted = "android.intent.action.MEDIA_MOUNTED";
+        public const string ActionMediaUnmounted = "android.intent.action.MEDIA_UNMOUNTED";
+        public const string ActionMediaRemoved = "android.intent.action.MEDIA_REMOVED";
+        public const string ActionMediaBadRemoval = "android.intent.action.MEDIA_BAD_REMOVAL";
+    }
+
+    public partial class IntentFilter
+    {
+        public void AddDataScheme(string scheme) { }
+    }
+}
+
+namespace Android.OS
+{
+    public static partial class Environment
+    {
+        public const string MediaMounted = "mounted";
+        public const string MediaRemoved = "removed";
+    }
+}
+
+namespace Android.OS.Storage
+{
+    /// <summary>
+    /// The host's storage volumes: the shared storage (the host's sdcard folder) and one removable
+    /// card slot, the host's sdcard1 folder, mounted while that folder exists.
+    /// </summary>
+    public partial class StorageManager : Java.Lang.Object
+    {
+        public System.Collections.Generic.IList<StorageVolume> StorageVolumes
+        {
+            get
+            {
+                var card = Path.Combine(Android.Content.HostPaths.Root, "sdcard1");
+                return new[]
+                {
+                    new StorageVolume(Java.IO.File.Ensure(Path.Combine(Android.Content.HostPaths.Root, "sdcard")), false, Environment.MediaMounted),
+                    Directory.Exists(card) ? new StorageVolume(new Java.IO.File(card), true, Environment.MediaMounted) : new StorageVolume(null, true, Environment.MediaRemoved)
+                };
+            }
+        }
+    }
+
+    public partial class StorageVolume : Java.Lang.Object
+    {
+        internal StorageVolume(Java.IO.File directory, bool isRemovable, string state) { Directory = directory; IsRemovable = isRemovable; State = state; }
+        public Java.IO.File Directory { get; }
+        public bool IsRemovable { get; }
+        public string State { get; }
     }
 }
 
