@@ -280,8 +280,8 @@ namespace Widgets.CommonLandscapeView.Favourites
         private void AddFavourite(string parentUid, string favouriteUid)
         {
             DataManager.Instance.AddFavourite(parentUid, favouriteUid, _itemsCategory, _isPlateCamera);
-            NavigationStreamFactory.Left.Invalidate();
-            NavigationStreamFactory.Navigation.Invalidate();
+            NavigationStreamFactory.Left.InvalidateAll();
+            NavigationStreamFactory.Navigation.InvalidateAll();
 
             NavigationManager.Instance.GoHome();
 

@@ -15,7 +15,6 @@ using System.Linq;
 using System.Windows.Input;
 using Widgets.BlurView;
 using Widgets.ByMeListWidget.ByMeRowWidget;
-using Widgets.ByMeListWidget.ByMeRowWidget.AlarmWakeUpZoneRow;
 using Widgets.ByMeListWidget.ByMeRowWidget.ZoneSettingRow;
 using Widgets.Common;
 using Widgets.CustomButton;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ByMeLib.Database;
@@ -12,7 +13,7 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
     /// The rooms a Hue lighting application can be placed in (the root, id 0, is not one), and the
     /// room chosen.
     /// </summary>
-    public class PlacePhilipsHueViewModel : BaseViewModel
+    public class PlacePhilipsHueViewModel : BaseViewModel, IDisposable
     {
         private string _titleText;
         private List<AmbientViewModel> _ambients;
@@ -49,5 +50,11 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
         }
 
         public AmbientDataModel SelectedAmbient { get; set; }
+
+        public void Dispose()
+        {
+            Ambients?.ForEach(a => a.Dispose());
+            NoSFIconList?.ForEach(i => i.Dispose());
+        }
     }
 }

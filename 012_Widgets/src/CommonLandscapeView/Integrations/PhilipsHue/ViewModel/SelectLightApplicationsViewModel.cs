@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ByMeLib.Database;
@@ -11,7 +12,7 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
     /// <summary>
     /// The gateway's lighting applications, one icon each, and the one chosen for the light.
     /// </summary>
-    public class SelectLightApplicationsViewModel : BaseViewModel
+    public class SelectLightApplicationsViewModel : BaseViewModel, IDisposable
     {
         private string _titleText;
         private List<IconWidgetViewModel> _applications;
@@ -38,5 +39,7 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
         }
 
         public ApplicationHue SelectedApplication { get; set; }
+
+        public void Dispose() => Applications?.ForEach(a => a.Dispose());
     }
 }

@@ -289,7 +289,7 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.Lights.CreateApp
         {
             // The realm is only needed to read the gateway UID, so it is disposed as soon as that
             // string is copied out.
-            Realm realm = ByMeRealmProvider.GetRealm(isAsync: false, $"{nameof(CreateApp)}");
+            Realm realm = ByMeRealmProvider.GetRealm(isFirstInstanceMts: false, $"{nameof(CreateApp)}");
 
             var systemFunctionDataForGatewayUid = Queries.GetLightsHue(realm).FirstOrDefault();
 

@@ -192,7 +192,7 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.Lights.ModifyApp
                 Navigation.PopAsync();
             });
 
-            ConfirmationPopUp popUp = new ConfirmationPopUp(backCommand)
+            ConfirmationPopUp popUp = new ConfirmationPopUp(backCommand, null)
             {
                 AcceptButtonVisible = false,
                 IsAutoClosingEnabled = false,
