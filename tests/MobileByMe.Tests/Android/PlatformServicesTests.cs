@@ -4,7 +4,9 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Android.Content;
 using AndroidLibrary.DependencyServices;
+using Syncfusion.SfChart.XForms;
 using Widgets;
+using Widgets.LineChartWidget;
 using Xunit;
 
 namespace MobileByMe.Tests.Android
@@ -61,6 +63,28 @@ namespace MobileByMe.Tests.Android
             context.SendBroadcast(new Intent(Intent.ActionMediaRemoved, global::Android.Net.Uri.Parse("file:///storage/card")));
             Assert.False(sdCard.IsMounted);
             Assert.Null(heard);
+        }
+    
+        /// <summary>
+        /// The trackball shows the point under the touch: on a category axis points stand at
+        /// their index across the plot, and of two series' points there the one nearest in value.
+        /// </summary>
+        [Fact]
+        public void TheTrackballPointIsTheOneNearestTheTouch()
+        {
+            var day = new DateTime(2026, 3, 1);
+            var power = new[] { new ChartDataPoint(day, 10), new ChartDataPoint(day.AddDays(1), 20), new ChartDataPoint(day.AddDays(2), 30) };
+            var gas = new[] { new ChartDataPoint(day, 80), new ChartDataPoint(day.AddDays(1), 90), new ChartDataPoint(day.AddDays(2), 100) };
+            var chart = new SfChart { PrimaryAxis = new CategoryAxis { ItemCount = 3 }, SecondaryAxis = new NumericalAxis { Minimum = 0, Maximum = 100 } };
+            chart.Series.Add(new AreaSeries { ItemsSource = power });
+            chart.Series.Add(new AreaSeries { ItemsSource = gas });
+            chart.Layout(new Xamarin.Forms.Rectangle(0, 0, 200, 100));
+            var service = new ChartDependencyService();
+
+            Assert.Same(power[1], service.GetNearestPoints(110, 85, chart));
+            Assert.Same(gas[2], service.GetNearestPoints(190, 5, chart));
+            Assert.False(service.IsTouchedInPlotArea(210, 50, chart));
+            Assert.Equal(100, service.SecondaryVisibleRange(chart).End);
         }
     }
 }
