@@ -183,7 +183,7 @@ namespace Widgets.CommonLandscapeView.Clima
                 {
                     if (!_isClimaRegulator)
                     {
-                        _durationTextView.Text = string.Format("{0} {1}", _temperatureSlider.GetShowedSliderValue(),
+                        _durationLabel.Text = string.Format("{0} {1}", _temperatureSlider.GetShowedSliderValue(),
                             ByMeLib.Extension.ExtensionHelper.GetUnitMeasureConvertedTemperature());
                     }
 
@@ -210,7 +210,7 @@ namespace Widgets.CommonLandscapeView.Clima
                             if (_currTempSetPoint != _temperatureSlider.Value)
                             {
                                 LogBroker.Instance.TraceDebug("[ClimaZonePage] [TemperatureSlider] SendCommand", newLine: true, preText: false);
-                                SendClimaCommand(_temperatureSlider.Value);
+                                TemperatureSlider_Changed();
                                 _isChangingSliderTemp = false;
                             }
                             else
@@ -250,7 +250,7 @@ namespace Widgets.CommonLandscapeView.Clima
                             if (_fanSpeedSlider.IsScrolling)
                                 return;
 
-                            SendClimaFanSpeedCommand(_fanSpeedSlider.Value);
+                            FanSpeedSlider_Changed();
                         }, TimeSpan.FromMilliseconds(CONST.SLIDER_FAN_SPEED_TIME_CHANGE_COMMAND));
                     }
                     catch (Exception ex)
@@ -371,7 +371,7 @@ namespace Widgets.CommonLandscapeView.Clima
                     var text = _isMitsubishi ? AppResources.ClimaMitsubishiTitle : AppResources.ClimaZoneTitle;
                     // Names longer than 26 characters are wrapped, and a space is added before the
                     // colon in that case.
-                    var climaZoneNameFormatted = climaObjectName?.Length > 26 ? $"{climaObjectName.WrapTextIfNecessary(26)} :" :
+                    var climaZoneNameFormatted = climaObjectName?.Length > 26 ? $"{StringUtils.WrapTextIfNecessary(climaObjectName, 26)} :" :
                         climaObjectName != null ? $"{climaObjectName}:" : string.Empty;
                     var temperatureConverted = (_temperatureSf?.Value).GetConvertedTemperature();
                     title = string.Format(text, climaZoneNameFormatted, $"\u202A{temperatureConverted}\u202C");

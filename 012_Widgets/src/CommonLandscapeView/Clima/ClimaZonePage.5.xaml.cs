@@ -71,7 +71,7 @@ namespace Widgets.CommonLandscapeView.Clima
             // Regulators use the water set point and all other zones the ambient one. The same
             // choice is repeated in the plus and minus handlers.
             var setpointCommand = sysFunc?.Commands?.FirstOrDefault(s =>
-                s.Sfetype == (_isClimaRegulator ? SfeCmdType.SFE_Cmd_WaterSetpoint : SfeCmdType.SFE_Cmd_AmbientSetpoint));
+                s.Sfetype == (_isClimaRegulator ? Constants.ClimaCommands.Cmd_WaterSetpoint : Constants.ClimaCommands.Cmd_AmbientSetpoint));
             
             LogBroker.Instance.TraceDebug($"[ClimaZonePage] [TemperatureSlider] setpointCommand is null? {setpointCommand == null}");
             
@@ -107,7 +107,7 @@ namespace Widgets.CommonLandscapeView.Clima
                         var realm = ByMeRealmProvider.GetRealm();
                         var sysFunc = realm.GetClimaByUid(_climaUid);
                         var setpointCommand = sysFunc?.Commands?.FirstOrDefault(s =>
-                            s.Sfetype == SfeCmdType.SFE_Cmd_AmbientSetPointStep);
+                            s.Sfetype == Constants.ClimaCommands.Cmd_AmbientSetpointStep);
                         if (setpointCommand != null)
                         {
                             ConnectionSetupService.Instance.SendCommand("Increase", setpointCommand, sysFunc.GatewayUid);
@@ -171,7 +171,7 @@ namespace Widgets.CommonLandscapeView.Clima
                         var realm = ByMeRealmProvider.GetRealm();
                         var sysFunc = realm.GetClimaByUid(_climaUid);
                         var setpointCommand = sysFunc?.Commands?.FirstOrDefault(s =>
-                            s.Sfetype == (_isClimaRegulator ? SfeCmdType.SFE_Cmd_WaterSetpoint : SfeCmdType.SFE_Cmd_AmbientSetpoint));
+                            s.Sfetype == (_isClimaRegulator ? Constants.ClimaCommands.Cmd_WaterSetpoint : Constants.ClimaCommands.Cmd_AmbientSetpoint));
                         
                         LogBroker.Instance.TraceDebug($"[ClimaZonePage] [PlusButton] {downSubTap} - setpointCommand is null? {setpointCommand == null}");
                         
@@ -209,7 +209,7 @@ namespace Widgets.CommonLandscapeView.Clima
                         var sysFunc = realm.GetClimaByUid(_climaUid);
                         var setpointCommand =
                             sysFunc?.Commands?.FirstOrDefault(s =>
-                                s.Sfetype == SfeCmdType.SFE_Cmd_AmbientSetPointStep);
+                                s.Sfetype == Constants.ClimaCommands.Cmd_AmbientSetpointStep);
                         if (setpointCommand != null)
                         {
                             ConnectionSetupService.Instance.SendCommand("Decrease", setpointCommand, sysFunc.GatewayUid);
@@ -270,7 +270,7 @@ namespace Widgets.CommonLandscapeView.Clima
                         var realm = ByMeRealmProvider.GetRealm();
                         var sysFunc = realm.GetClimaByUid(_climaUid);
                         var setpointCommand = sysFunc?.Commands?.FirstOrDefault(s =>
-                            s.Sfetype == (_isClimaRegulator ? SfeCmdType.SFE_Cmd_WaterSetpoint : SfeCmdType.SFE_Cmd_AmbientSetpoint));
+                            s.Sfetype == (_isClimaRegulator ? Constants.ClimaCommands.Cmd_WaterSetpoint : Constants.ClimaCommands.Cmd_AmbientSetpoint));
                         
                         LogBroker.Instance.TraceDebug($"[ClimaZonePage] [MinusButton] {downSubTap} - setpointCommand is null? {setpointCommand == null}");
                         
@@ -295,7 +295,7 @@ namespace Widgets.CommonLandscapeView.Clima
         {
             var realm = ByMeRealmProvider.GetRealm();
             var sysFunc = realm.GetClimaByUid(_climaUid);
-            var setpointCommand = sysFunc?.Commands?.FirstOrDefault(s => s.Sfetype == SfeCmdType.SFE_Cmd_FanSpeed);
+            var setpointCommand = sysFunc?.Commands?.FirstOrDefault(s => s.Sfetype == Constants.ClimaCommands.Cmd_FanSpeed);
 
             if (setpointCommand != null)
             {

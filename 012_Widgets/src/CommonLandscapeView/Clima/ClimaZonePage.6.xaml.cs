@@ -40,7 +40,7 @@ namespace Widgets.CommonLandscapeView.Clima
 
             // Captured before CheckModeIsAutoAndChangeToTimedManual runs, so the log shows the
             // value from before the mode change.
-            var downSubTap = subTap;
+            var downSubTap = Widgets.Effects.LongPressEffect.NextMboxSubIntDown;
             CheckModeIsAutoAndChangeToTimedManual();
 
             var realm = ByMeRealmProvider.GetRealm(false);

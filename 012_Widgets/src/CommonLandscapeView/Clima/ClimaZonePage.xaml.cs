@@ -37,6 +37,7 @@ namespace Widgets.CommonLandscapeView.Clima
         private bool _isAcceptButtonAlreadyClicked;
         private bool _isClimaRegulator;
         private bool _isMitsubishi;
+        private bool _isVimcoal;
         private bool _isDaikin;
         private bool _isLg;
         private bool _isFanSpeedStateEnabled;

@@ -334,8 +334,7 @@ namespace Widgets.CommonLandscapeView.Clima.Personalizza.Popups.Thermostats
                     ? "SFE_Cmd_HeatProgramWeekly"
                     : "SFE_Cmd_CoolProgramWeekly"));
                 if (command != null)
-                    ConnectionSetupService.Instance.SendCommand(value, command, sysFunc.GatewayUid,
-                        isWeeklyProgramming: true);
+                    ConnectionSetupService.Instance.SendCommand(value, command, sysFunc.GatewayUid);
                 
                 realm.TryDispose();
             });
