@@ -553,7 +553,7 @@ namespace Widgets.CommonLandscapeView.Ambient
                 }
                 catch (Exception e)
                 {
-                    Utils.TraceException(e);
+                    Comm.Common.Utils.TraceException(e);
                 }
 
                 // Repopulating reads the database again. After a successful delete the icons

@@ -157,7 +157,7 @@ namespace Widgets.CommonLandscapeView.Ambient
 
         public override void Dispose()
         {
-            Common.Utils.FastCellCache?.FlushAllCaches();
+            Widgets.Common.Utils.FastCellCache?.FlushAllCaches();
             _realmInstance?.TryDispose();
             _ambientsSubscription?.TryDispose();
 
