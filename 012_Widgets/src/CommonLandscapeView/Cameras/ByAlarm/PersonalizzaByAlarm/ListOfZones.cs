@@ -6,6 +6,8 @@ using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using ByMeLib.Models.ByAlarm;
+using Realms;
+using ZoneState = ByMeLib.Models.ByAlarm.ZoneState;
 using Comm.Common;
 using Comm.Log;
 using System;
@@ -157,7 +159,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm.PersonalizzaByAlarm
         {
             if (error != null)
             {
-                Utils.TraceException(error);
+                Comm.Common.Utils.TraceException(error);
                 return;
             }
             // The zone and area callbacks both touch _zoneListSource, so they share this lock to
@@ -380,7 +382,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm.PersonalizzaByAlarm
             _realm.TryDispose();
             // The shared cell caches are flushed so rows from this page are not reused after it
             // closes.
-            Utils.FastCellCache?.FlushAllCaches();
+            Widgets.Common.Utils.FastCellCache?.FlushAllCaches();
         }
     }
 }
