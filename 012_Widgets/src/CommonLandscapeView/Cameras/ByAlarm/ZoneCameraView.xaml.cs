@@ -147,7 +147,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
 
             switch (status)
             {
-                case AlarmStatus.Alarm:
+                case AlarmStatus.Red:
                     // The title prefix and the zone name are passed together with a width of 45,
                     // and wrapped pieces end with "...". Piece 0 is drawn white, and piece 1 is
                     // drawn red for an alarm or yellow otherwise. A missing piece renders as an
@@ -165,10 +165,10 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);
-            CommLogBroker.Instance.TraceVerbose($"width -> {width}");
+            LogBroker.Instance.TraceVerbose($"width -> {width}");
             if (width > 0 && height > 0 && _isAlreadySetted == false)
             {
-                Utils.IsMethodOnMainThread(Utils.GetCurrentMethod());
+                Comm.Common.Utils.IsMethodOnMainThread(Comm.Common.Utils.GetCurrentMethod());
                 _isAlreadySetted = true;
                 _model.SetSize(width, height);
                 CellContainer.LeftIcon.ColorFilterDisabled = true;
@@ -231,7 +231,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
                         // replaces is neither stopped nor unsubscribed from here.
                         DigitalCameraView.MediaPlayer = new MediaPlayer(libVlc);
                         DigitalCameraView.MediaPlayer.EncounteredError += MediaPlayerOnEncounteredError;
-                        var media = new Media(libVlc, camera.Address, FromType.FromLocation);
+                        var media = new LibVLCSharp.Shared.Media(libVlc, camera.Address, FromType.FromLocation);
                         // Buffers 2000 ms of network data. The two clock options turn off jitter
                         // and clock synchronisation, so frames are shown as they arrive.
                         media.AddOption(":network-caching=2000");
@@ -248,7 +248,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
                         ErrorLayout.IsVisible = false;
                         // The camera is converted to an unmanaged copy so that CallCamera can
                         // still read it after the realm is disposed below.
-                        CallCamera(camera.ToUnmanaged());
+                        CallCamera((SfDataVideoEntryphone)camera.ToUnmanaged());
                     }
                 }
                 else
@@ -288,7 +288,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
 
             }
             // Cleared here because OnCall sets it to true once the call's streams are running.
-            CommonBehaviour.SFVideoentryphoneBehaviour.IsActive = false;
+            Widgets.Common.CommonBehaviour.SFVideoentryphoneBehaviour.IsActive = false;
         }
 
         void InitializeVm()
@@ -375,7 +375,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
             }
             catch (Exception ex)
             {
-                Utils.TraceException(ex);
+                Comm.Common.Utils.TraceException(ex);
             }
         }
 
@@ -386,7 +386,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
             // lazily and reused across calls through the static field.
             if (callState == CallStatePCL.StreamsRunning)
             {
-                CommonBehaviour.SFVideoentryphoneBehaviour.IsActive = true;
+                Widgets.Common.CommonBehaviour.SFVideoentryphoneBehaviour.IsActive = true;
                 if (_videoView == null)
                 {
                     _videoView = dratazaViewCreator.CreateDratazaView();
