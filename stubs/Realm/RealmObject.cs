@@ -16,6 +16,32 @@ namespace Realms
     {
         internal Row _row;
 
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, System.Reflection.FieldInfo[]> ListFields =
+            new System.Collections.Concurrent.ConcurrentDictionary<Type, System.Reflection.FieldInfo[]>();
+
+        /// <summary>
+        /// As Realm's weaver does, a get-only list property (IList&lt;T&gt; X { get; }) starts as
+        /// an empty list.
+        /// </summary>
+        protected RealmObjectBase()
+        {
+            foreach (var field in ListFields.GetOrAdd(GetType(), FindListFields))
+                field.SetValue(this, Activator.CreateInstance(typeof(List<>).MakeGenericType(field.FieldType.GetGenericArguments())));
+        }
+
+        private static System.Reflection.FieldInfo[] FindListFields(Type type)
+        {
+            var fields = new List<System.Reflection.FieldInfo>();
+            for (var t = type; t != null && t != typeof(RealmObjectBase); t = t.BaseType)
+                foreach (var p in t.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    var field = t.GetField($"<{p.Name}>k__BackingField", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    if (!p.CanWrite && field != null && field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(IList<>))
+                        fields.Add(field);
+                }
+            return fields.ToArray();
+        }
+
         public bool IsManaged => _row != null;
 
         public bool IsValid => _row == null || _row.Valid;

@@ -82,7 +82,8 @@ namespace Widgets.CommonLandscapeView.Ambient.PersonalizzaAmbienti
                 foreach (var element in view.Elements.Where(e => chosen.All(c => c.Uid != e.SfUniqueId)).ToList())
                 {
                     view.Elements.Remove(element);
-                    realm.Remove(element);
+                    if (element.IsManaged)
+                        realm.Remove(element);
                 }
 
                 var landscape = UIMeasure.DeviceType.IsLandscapeDevice();
