@@ -19,6 +19,7 @@ using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using ByMeLib.MeessagesAndMissedCalls;
 using ByMeLib.Resx;
+using static ByMeLib.Constants;
 using Color = Xamarin.Forms.Color;
 
 namespace Widgets.Common.CommonBehaviour
@@ -127,8 +128,8 @@ namespace Widgets.Common.CommonBehaviour
                     _sfVideoentryphonePage.TitleLabel.Text = _sfVideoEntryphone.TryGetLocalizedName();
                 }
                 _sfVideoentryphonePage?.UpdateRightPanelIdsf(_sfVideoEntryphone.Idsf.ToString());
-                _sfVideoentryphonePage?.CloseRightPanel();
-                _sfVideoentryphonePage?.CloseBottomPanel();
+                _sfVideoentryphonePage?.CloseRightPanel(250);
+                _sfVideoentryphonePage?.CloseBottomPanel(250);
                 SetCategory(_sfVideoEntryphone);
             }
         }
@@ -141,7 +142,7 @@ namespace Widgets.Common.CommonBehaviour
         public void CloseCall()
         {
             _sfVideoentryphonePage?.ResetPanels();
-            _sfVideoentryphonePage?.CloseBottomPanel();
+            _sfVideoentryphonePage?.CloseBottomPanel(250);
             // The call id is cleared after termination, so a second close press sends nothing to
             // the engine.
             if (_currentCallId != null)
@@ -242,12 +243,12 @@ namespace Widgets.Common.CommonBehaviour
                         _sfVideoentryphonePage.ResetDratazaVideoView();
                         if (!_sfVideoentryphonePage.IsLeftOpen)
                         {
-                            _sfVideoentryphonePage.OpenLeftPanel();
+                            _sfVideoentryphonePage.OpenLeftPanel(250);
                         }
 
                         if (_sfVideoentryphonePage.IsSecondLeftOpen)
                         {
-                            _sfVideoentryphonePage.CloseSecondLeftPanel();
+                            _sfVideoentryphonePage.CloseSecondLeftPanel(250);
                         }
 
                         // Clearing the handled id lets the next call's events through the filter
@@ -284,10 +285,10 @@ namespace Widgets.Common.CommonBehaviour
                 switch (_category)
                 {
                     case OutgoingCategory.OutgoingCallPlate:
-                        _sfVideoentryphonePage.CloseLeftPanelAndAbilitateOtherPanel();
+                        _sfVideoentryphonePage.CloseLeftPanelAndAbilitateOtherPanel(250);
                         break;
                     case OutgoingCategory.OutgoingCallIntercom:
-                        _sfVideoentryphonePage.CloseLeftPanel();
+                        _sfVideoentryphonePage.CloseLeftPanel(250);
                         break;
                 }
 
@@ -320,7 +321,7 @@ namespace Widgets.Common.CommonBehaviour
             {
                 string plantUid = DataManager.Instance.MainPlantUid;
                 string callId = call.CallId;
-                DateTimeOffset callDate = call.StartDate;
+                long callDate = call.StartDate;
                 // Outgoing calls are always marked read. Incoming calls are marked read only when
                 // accepted or missed, and any other incoming status stays unread.
                 bool callRead = !call.IsDirectionIncoming || call.IsDirectionIncoming && (call.CallStatus == CallStatusPCL.Accepted || call.CallStatus == CallStatusPCL.Missed);
@@ -424,18 +425,18 @@ namespace Widgets.Common.CommonBehaviour
             if (!_sfVideoentryphonePage.IsLeftOpen)
             {
                 if (_sfVideoentryphonePage.IsSecondLeftOpen)
-                    _sfVideoentryphonePage.CloseSecondLeftPanel();
-                _sfVideoentryphonePage.OpenLeftPanel();
+                    _sfVideoentryphonePage.CloseSecondLeftPanel(250);
+                _sfVideoentryphonePage.OpenLeftPanel(250);
             }
             else
             {
                 switch (_category)
                 {
                     case OutgoingCategory.OutgoingCallPlate:
-                        _sfVideoentryphonePage.CloseLeftPanelAndAbilitateOtherPanel();
+                        _sfVideoentryphonePage.CloseLeftPanelAndAbilitateOtherPanel(250);
                         break;
                     case OutgoingCategory.OutgoingCallIntercom:
-                        _sfVideoentryphonePage.CloseLeftPanel();
+                        _sfVideoentryphonePage.CloseLeftPanel(250);
                         break;
                 }
             }
