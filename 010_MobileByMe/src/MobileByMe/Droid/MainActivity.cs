@@ -19,6 +19,12 @@ namespace MobileByMe.Droid
         /// </summary>
         public const int PickImageId = 1000;
 
+        /// <summary>
+        /// Request code with which PhotoPickerService opens the camera; the photo is written to its
+        /// temporary image file.
+        /// </summary>
+        public const int TakePhotoId = 1001;
+
         public static MainActivity Instance { get; private set; }
 
         public TaskCompletionSource<Stream> PickImageTaskCompletionSource { get; set; }
@@ -46,6 +52,11 @@ namespace MobileByMe.Droid
                     PickImageTaskCompletionSource.SetResult(ContentResolver.OpenInputStream(intent.Data));
                 else
                     PickImageTaskCompletionSource.SetResult(null);
+            }
+            else if (requestCode == TakePhotoId)
+            {
+                var photo = new Interfaces.PhotoPickerService().GetTempImageFilePath();
+                PickImageTaskCompletionSource.SetResult(resultCode == Result.Ok && File.Exists(photo) ? File.OpenRead(photo) : null);
             }
         }
     }

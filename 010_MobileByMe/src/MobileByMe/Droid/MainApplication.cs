@@ -15,6 +15,8 @@ namespace MobileByMe.Droid
         public override void OnCreate()
         {
             base.OnCreate();
+            // The object store's detached copies are built through these maps.
+            ByMeLib.ExtensionsAndUtils.TypeMappingUtils.InitTypeMappings();
             // The lists flush the row cache of the list renderer when they close.
             Widgets.Common.Utils.FastCellCache = FastCellCache.Instance;
         }
