@@ -1,33 +1,10 @@
-using System;
-using System.Threading.Tasks;
-using Xamarin.Essentials;
-
 namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
 {
     /// <summary>
-    /// Energy setting page of its row in EnergyOptionsList, the shape of its sibling
-    /// ValoreMaxAccumulo: an empty page that raises OnPageClosed once when back is pressed.
+    /// Energy setting page of its row in EnergyOptionsList: its sibling ValoreMaxAccumulo's empty
+    /// page, which raises OnPageClosed once when back is pressed.
     /// </summary>
-    public sealed class ValoreMaxPrelievo : ByMeContentPage, IEnergySettingsPage
+    public sealed class ValoreMaxPrelievo : Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy.ValoreMaxAccumulo
     {
-        private bool _isCloseButtonAlreadyClicked;
-
-        public event EventHandler OnPageClosed;
-
-        protected override bool OnBackButtonPressed()
-        {
-            if (!_isCloseButtonAlreadyClicked)
-            {
-                _isCloseButtonAlreadyClicked = true;
-                OnPageClosed?.Invoke(this, EventArgs.Empty);
-                MainThread.BeginInvokeOnMainThread(async () =>
-                {
-                    await Task.Delay(250); //Wait for page sliding animation to finish
-                    Navigation.RemovePage(this);
-                });
-            }
-
-            return true;
-        }
     }
 }
