@@ -53,18 +53,20 @@ namespace MobileByMe.Tests.Start
         }
 
         /// <summary>
-        /// No picker is installed on this host, so the gallery request comes back cancelled and the
-        /// picked stream is null, as PhotoPickerService's caller sees it.
+        /// No picker or camera is installed on this host, so the gallery and camera requests come back
+        /// cancelled and the picked stream is null, as PhotoPickerService's caller sees it.
         /// </summary>
-        [Fact]
-        public async Task PickImageRequestCompletesWithNullWhenCancelled()
+        [Theory]
+        [InlineData(MainActivity.PickImageId, Intent.ActionGetContent)]
+        [InlineData(MainActivity.TakePhotoId, "android.media.action.IMAGE_CAPTURE")]
+        public async Task PickImageRequestCompletesWithNullWhenCancelled(int requestCode, string action)
         {
             Assert.NotNull(app.FirstPage);
             var started = new TaskCompletionSource<Task<Stream>>();
             new Handler(Looper.MainLooper).Post(() =>
             {
                 var activity = MainActivity.Instance;
-                activity.StartActivityForResult(new Intent(Intent.ActionGetContent), MainActivity.PickImageId);
+                activity.StartActivityForResult(new Intent(action), requestCode);
                 activity.PickImageTaskCompletionSource = new TaskCompletionSource<Stream>();
                 started.SetResult(activity.PickImageTaskCompletionSource.Task);
             });
