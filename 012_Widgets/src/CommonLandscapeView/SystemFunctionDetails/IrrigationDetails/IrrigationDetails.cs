@@ -7,7 +7,6 @@ using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Helper;
 using Realms;
 using Widgets.CustomButton;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
@@ -17,9 +16,8 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
     /// stop, skip zone and pause commands of its IrrigationModel, all following the stored irrigator
     /// and its program. Editing a scenario, accept and close raise their events.
     /// </summary>
-    public class IrrigationDetails : ByMeContentPage
+    public class IrrigationDetails : ScenarioDetailPage
     {
-        private readonly bool _isScenario;
         private readonly Realm _realm;
         private readonly IrrigationModel _model;
         private readonly Label _primaryLabel;
@@ -27,19 +25,14 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
         private readonly CloseButton _closeButton;
         private readonly AcceptButton _acceptButton;
         private readonly List<IDisposable> _subscriptions = new List<IDisposable>();
-        private bool _closed;
-
-        public event EventHandler CloseButtonEvent;
-        public event EventHandler AcceptButtonEvent;
 
         /// <summary>
         /// The irrigator's program is the irrigation logic program carrying the irrigator's
         /// SFE_State_ProgramId; without one the irrigator stands for its program too, which then
         /// never shows as paused.
         /// </summary>
-        public IrrigationDetails(string uid, bool isScenario)
+        public IrrigationDetails(string uid, bool isScenario) : base(isScenario)
         {
-            _isScenario = isScenario;
             NavigationPage.SetHasNavigationBar(this, false);
             BackgroundColor = UIHelper.DarkGray;
             _realm = ByMeRealmProvider.GetRealm();
@@ -95,27 +88,6 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
             base.OnSizeAllocated(width, height);
             if (width > 0 && height > 0)
                 _model.SetSize(width, height);
-        }
-
-        private void OnAccept(object sender, EventArgsButtonClicked e) => Close(AcceptButtonEvent);
-
-        /// <summary>The close event is raised only while editing a scenario.</summary>
-        private void OnClose(object sender, EventArgsButtonClicked e) => Close(_isScenario ? CloseButtonEvent : null);
-
-        private void Close(EventHandler raise)
-        {
-            if (_closed)
-                return;
-            _closed = true;
-            raise?.Invoke(this, EventArgs.Empty);
-            MainThread.BeginInvokeOnMainThread(() => Navigation.RemovePage(this));
-            Dispose();
-        }
-
-        protected override bool OnBackButtonPressed()
-        {
-            OnClose(this, null);
-            return true;
         }
 
         public override void Dispose()

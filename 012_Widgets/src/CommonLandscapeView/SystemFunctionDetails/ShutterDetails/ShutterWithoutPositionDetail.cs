@@ -10,7 +10,6 @@ using Comm.Log;
 using Widgets.CommonLandscapeView.SystemFunctionDetails.CommonDetails.MultipleActionDetail;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using static ByMeLib.Constants;
 
@@ -21,21 +20,15 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
     /// SFE_Cmd_ShutterWithoutPosition (a subclass adds its own actions). Editing a scenario,
     /// accept and close raise their events.
     /// </summary>
-    public class ShutterWithoutPositionDetail : ByMeContentPage
+    public class ShutterWithoutPositionDetail : ScenarioDetailPage
     {
         private readonly string _uid;
-        private readonly bool _isScenario;
         private readonly MultipleActionDetail _detail;
         private readonly List<IconWidgetView> _icons = new List<IconWidgetView>();
-        private bool _closed;
 
-        public event EventHandler CloseButtonEvent;
-        public event EventHandler AcceptButtonEvent;
-
-        public ShutterWithoutPositionDetail(IconWidgetViewModel iconWidget, bool isScenario, bool isCurtain)
+        public ShutterWithoutPositionDetail(IconWidgetViewModel iconWidget, bool isScenario, bool isCurtain) : base(isScenario)
         {
             _uid = iconWidget?.Model?.Uid;
-            _isScenario = isScenario;
             NavigationPage.SetHasNavigationBar(this, false);
             _detail = new MultipleActionDetail
             {
@@ -89,27 +82,6 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
             else
                 LogBroker.Instance.TraceError($"No command {commandType} found for this Item");
             realm.TryDispose();
-        }
-
-        private void OnAccept(object sender, EventArgs e) => Close(AcceptButtonEvent);
-
-        /// <summary>The close event is raised only while editing a scenario.</summary>
-        private void OnClose(object sender, EventArgs e) => Close(_isScenario ? CloseButtonEvent : null);
-
-        private void Close(EventHandler raise)
-        {
-            if (_closed)
-                return;
-            _closed = true;
-            raise?.Invoke(this, EventArgs.Empty);
-            MainThread.BeginInvokeOnMainThread(() => Navigation.RemovePage(this));
-            Dispose();
-        }
-
-        protected override bool OnBackButtonPressed()
-        {
-            OnClose(this, EventArgs.Empty);
-            return true;
         }
 
         public override void Dispose()

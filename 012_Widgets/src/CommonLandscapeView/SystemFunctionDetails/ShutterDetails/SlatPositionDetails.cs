@@ -11,7 +11,6 @@ using Realms;
 using Widgets.CustomButton;
 using Widgets.SimpleSlider;
 using Widgets.SlatPosition;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using static ByMeLib.Constants;
 
@@ -23,10 +22,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
     /// Both follow the stored states unless the user is moving them. Editing a scenario, accept
     /// and close raise their events.
     /// </summary>
-    public class SlatPositionDetails : ByMeContentPage
+    public class SlatPositionDetails : ScenarioDetailPage
     {
         private readonly int _targetId;
-        private readonly bool _isScenario;
         private readonly Realm _realm;
         private readonly SlatPositionModel _model = new SlatPositionModel();
         private readonly VerticalSliderWidget _slider;
@@ -35,14 +33,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
         private readonly AcceptButton _acceptButton;
         private IDisposable _subscription;
         private bool _isMovingByMe;
-        private bool _closed;
 
-        public event EventHandler CloseButtonEvent;
-        public event EventHandler AcceptButtonEvent;
-
-        public SlatPositionDetails(string itemId, bool isScenario)
+        public SlatPositionDetails(string itemId, bool isScenario) : base(isScenario)
         {
-            _isScenario = isScenario;
             int.TryParse(itemId, out _targetId);
             NavigationPage.SetHasNavigationBar(this, false);
             BindingContext = _model;
@@ -141,27 +134,6 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
                 _model.SetSize(width, height, width / 2, height / 2);
                 _slider.StrokeWidth = _model.StrokeSize;
             }
-        }
-
-        private void OnAccept(object sender, EventArgsButtonClicked e) => Close(AcceptButtonEvent);
-
-        /// <summary>The close event is raised only while editing a scenario.</summary>
-        private void OnClose(object sender, EventArgsButtonClicked e) => Close(_isScenario ? CloseButtonEvent : null);
-
-        private void Close(EventHandler raise)
-        {
-            if (_closed)
-                return;
-            _closed = true;
-            raise?.Invoke(this, EventArgs.Empty);
-            MainThread.BeginInvokeOnMainThread(() => Navigation.RemovePage(this));
-            Dispose();
-        }
-
-        protected override bool OnBackButtonPressed()
-        {
-            OnClose(this, null);
-            return true;
         }
 
         public override void Dispose()
