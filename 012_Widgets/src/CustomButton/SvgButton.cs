@@ -78,10 +78,16 @@ namespace Widgets.CustomButton
                 var bounds = svg.Picture.CullRect;
                 float ratio = Math.Min(e.Info.Width, e.Info.Height) * Scaling * SvgDimension / Math.Max(bounds.Width, bounds.Height);
                 var matrix = SKMatrix.CreateScale(ratio, ratio);
-                matrix.TransX = (e.Info.Width - ratio * bounds.Width) / 2f;
-                matrix.TransY = (e.Info.Height - ratio * bounds.Height) / 2f;
+                PlaceIcon(ref matrix, e.Info, ratio * bounds.Width, ratio * bounds.Height);
                 canvas.DrawPicture(svg.Picture, ref matrix, paint);
             }
+        }
+
+        /// <summary>Moves the scaled icon (width by height) into the surface: centred.</summary>
+        protected virtual void PlaceIcon(ref SKMatrix matrix, SKImageInfo info, float width, float height)
+        {
+            matrix.TransX = (info.Width - width) / 2f;
+            matrix.TransY = (info.Height - height) / 2f;
         }
     }
 }
