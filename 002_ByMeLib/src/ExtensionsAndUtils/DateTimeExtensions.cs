@@ -21,25 +21,36 @@ namespace ByMeLib.ExtensionsAndUtils
         public static DateTime LastDayOfWeek(this DateTime date) => date.FirstDayOfWeek().AddDays(6);
 
         /// <summary>
-        /// The same reading as the switchboard's: the unit is guessed from the magnitude
-        /// (nanoseconds, microseconds, milliseconds, else seconds) and the result is UTC clock time;
-        /// a stamp out of range gives the current local time.
+        /// Guesses the unit from its magnitude: 17 or more digits are nanoseconds, 15 or more are
+        /// microseconds, and 12 or more are milliseconds. For example, 1700000000000 becomes
+        /// 1700000000 seconds. Out-of-range input falls back to the current local time.
         /// </summary>
         public static DateTime UnixTimeStampToDateTime(this long unixTimeStamp)
         {
             try
             {
                 if (unixTimeStamp >= 10000000000000000 || unixTimeStamp <= -10000000000000000)
-                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000000000d);
+                {
+                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000000000d); //nanoseconds
+                }
                 else if (unixTimeStamp >= 100000000000000 || unixTimeStamp <= -100000000000000)
-                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000000d);
+                {
+                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000000d);  //microseconds
+                }
                 else if (unixTimeStamp >= 100000000000 || unixTimeStamp <= -30000000000)
-                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000d);
-                return DateTimeOffset.FromUnixTimeSeconds(unixTimeStamp).DateTime;
+                {
+                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000d); //miliseconds
+                } 
+
+                var res = DateTimeOffset.FromUnixTimeSeconds(unixTimeStamp);
+                // DateTime on a value built from Unix seconds carries a zero offset, so this is
+                // UTC clock time with Unspecified kind.
+                return res.DateTime;
             }
             catch (ArgumentOutOfRangeException)
             {
-                LogBroker.Instance.TraceError("Utils: I'm not able to convert unixtime to datetime");
+                LogBroker.Instance.TraceError(
+                    "Utils: I'm not able to convert unixtime to datetime");
                 return DateTime.Now;
             }
         }

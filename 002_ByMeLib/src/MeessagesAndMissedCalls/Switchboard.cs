@@ -230,7 +230,7 @@ namespace ByMeLib.MeessagesAndMissedCalls
                     MessageType = Constants.MessagesType.ReceivedMessage,
                     From = messageItem.From,
                     FromName = contact != null ? contact.DisplayName : "Not Found",
-                    Time = FormatDateTime(UnixTimeStampToDateTime(messageItem.Date), _deviceInfo),
+                    Time = FormatDateTime(messageItem.Date.UnixTimeStampToDateTime(), _deviceInfo),
                     Timestamp = messageItem.Date,
                     Id = messageItem.Id,
                     Read = messageItem.Read,
@@ -322,41 +322,6 @@ namespace ByMeLib.MeessagesAndMissedCalls
             }
 
             return $"{date:HH:mm} {AppResources.CallRegisterHourDateConcatenationToken} {date:dd/MM/yyyy}";
-        }
-
-        /// <summary>
-        /// Guesses the unit from its magnitude: 17 or more digits are nanoseconds, 15 or more are
-        /// microseconds, and 12 or more are milliseconds. For example, 1700000000000 becomes
-        /// 1700000000 seconds. Out-of-range input falls back to the current local time.
-        /// </summary>
-        DateTime UnixTimeStampToDateTime( long unixTimeStamp)
-        {
-            try
-            {
-                if (unixTimeStamp >= 10000000000000000 || unixTimeStamp <= -10000000000000000)
-                {
-                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000000000d); //nanoseconds
-                }
-                else if (unixTimeStamp >= 100000000000000 || unixTimeStamp <= -100000000000000)
-                {
-                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000000d);  //microseconds
-                }
-                else if (unixTimeStamp >= 100000000000 || unixTimeStamp <= -30000000000)
-                {
-                    unixTimeStamp = (long)Math.Floor(unixTimeStamp / 1000d); //miliseconds
-                } 
-
-                var res = DateTimeOffset.FromUnixTimeSeconds(unixTimeStamp);
-                // DateTime on a value built from Unix seconds carries a zero offset, so this is
-                // UTC clock time with Unspecified kind.
-                return res.DateTime;
-            }
-            catch (ArgumentOutOfRangeException)
-            {
-                LogBroker.Instance.TraceError(
-                    "Utils: I'm not able to convert unixtime to datetime");
-                return DateTime.Now;
-            }
         }
 
         /// <summary>
