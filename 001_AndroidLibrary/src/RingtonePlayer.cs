@@ -20,8 +20,6 @@ namespace AndroidLibrary
 
         private readonly AudioPlayerAndroid _player = new AudioPlayerAndroid();
 
-        public bool IsRinging { get; private set; }
-
         /// <summary>
         /// A caller with no ringtone setting does not ring. ignoreTimeout rings until TryStop.
         /// </summary>
@@ -39,7 +37,6 @@ namespace AndroidLibrary
 
                 LogBroker.Instance.TraceDebug($"RINGTONE: ring {settings.CallRingtonesPath} for {sipId}, push = {isPushNotification}");
                 _player.PlayRingtones(settings.CallRingtonesPath, ignoreTimeout ? 0 : settings.TimeoutSec, true);
-                IsRinging = true;
             }
             catch (Exception ex)
             {
@@ -54,7 +51,6 @@ namespace AndroidLibrary
         public void TryStop()
         {
             _player.StopRingtones();
-            IsRinging = false;
         }
     }
 }

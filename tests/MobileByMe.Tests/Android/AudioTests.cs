@@ -1,4 +1,6 @@
 using System.IO;
+using System.Reflection;
+using MediaPlayer = global::Android.Media.MediaPlayer;
 using AndroidLibrary;
 using AndroidLibrary.AudioRecord;
 using ByMeLib.Database;
@@ -26,10 +28,21 @@ namespace MobileByMe.Tests.Android
                 }, update: true));
 
             RingtonePlayer.Instance.TryRing("door");
-            Assert.True(RingtonePlayer.Instance.IsRinging);
+            var player = MediaPlayerOf(RingtonePlayer.Instance);
+            Assert.True(player.IsPlaying);
+            Assert.Equal(ringtone, player.DataSource);
+            Assert.Equal(global::Android.Media.Stream.Ring, player.AudioStreamType);
+            Assert.True(player.Looping);
 
             RingtonePlayer.Instance.TryStop();
-            Assert.False(RingtonePlayer.Instance.IsRinging);
+            Assert.False(player.IsPlaying);
+        }
+
+        /// <summary>The ringtone player's own media player, the one the ringing goes to.</summary>
+        private static MediaPlayer MediaPlayerOf(RingtonePlayer ringtonePlayer)
+        {
+            var audioPlayer = typeof(RingtonePlayer).GetField("_player", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ringtonePlayer);
+            return (MediaPlayer)typeof(AudioPlayerAndroid).GetField("_mediaPlayer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(audioPlayer);
         }
 
         /// <summary>
