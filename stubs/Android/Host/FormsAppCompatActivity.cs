@@ -3,6 +3,7 @@
 // the window, the page is enabled for the platform, laid out on the screen and sent Appearing.
 using System;
 using System.ComponentModel;
+using System.Linq;
 
 namespace Xamarin.Forms.Platform.Android {
     public partial class FormsAppCompatActivity : global::Android.App.Activity {
@@ -48,6 +49,20 @@ namespace Xamarin.Forms.Platform.Android {
             paused = true;
             application?.SendSleep ();
             base.OnPause ();
+        }
+
+        // The back key goes to the page in front (a modal page it doesn't handle is closed); when the
+        // app doesn't handle it, the activity finishes as Android's does.
+        public override void OnBackPressed ()
+        {
+            var modal = application?.MainPage?.Navigation.ModalStack.LastOrDefault ();
+            if (modal != null) {
+                if (!modal.SendBackButtonPressed ())
+                    application.MainPage.Navigation.PopModalAsync ();
+                return;
+            }
+            if (application?.MainPage?.SendBackButtonPressed () != true)
+                base.OnBackPressed ();
         }
 
         void ShowMainPage ()

@@ -1,0 +1,176 @@
+// Stand-in for the user's hands and Android's system on this host: the commands read from stdin, one
+// a line, run on the main thread; the page is printed after each. A command is a static method
+// `void Name (Host host, string args)` marked [Command] in any file of this program, so another file
+// adds its own commands without touching this one.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Android.OS;
+using SkiaSharp;
+using SkiaSharp.Views.Forms;
+using Xamarin.Forms;
+
+namespace AndroidHost {
+    [AttributeUsage (AttributeTargets.Method)]
+    public sealed class CommandAttribute : Attribute {
+        public CommandAttribute (string usage) { Usage = usage; }
+        /// <summary>The command's name and arguments, e.g. "tap &lt;text or index&gt;".</summary>
+        public string Usage { get; }
+        public string Name => Usage.Split (' ')[0];
+    }
+
+    /// <summary>A command the user gave wrongly: its message is printed, the app goes on.</summary>
+    public sealed class CommandException : Exception {
+        public CommandException (string message) : base (message) { }
+    }
+
+    public sealed partial class Host {
+        static readonly Dictionary<string, (CommandAttribute Command, MethodInfo Method)> commands = typeof (Host).Assembly.GetTypes ()
+            .SelectMany (t => t.GetMethods (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Select (m => (Command: m.GetCustomAttribute<CommandAttribute> (), Method: m))
+            .Where (c => c.Command != null)
+            .ToDictionary (c => c.Command.Name);
+
+        /// <summary>Runs one input line on the main thread, then prints what the screen shows.</summary>
+        public void Run (string line)
+        {
+            var parts = line.Trim ().Split (' ', 2);
+            if (parts[0].Length == 0)
+                return;
+            if (!commands.TryGetValue (parts[0], out var command)) {
+                print ("commands: " + string.Join (", ", commands.Values.Select (c => c.Command.Usage).OrderBy (u => u)));
+                return;
+            }
+            using var done = new ManualResetEventSlim ();
+            Looper.MainLooper.Post (() => {
+                try {
+                    command.Method.Invoke (null, new object [] { this, parts.Length > 1 ? parts[1].Trim () : "" });
+                } catch (TargetInvocationException e) when (e.InnerException is CommandException) {
+                    print (e.InnerException.Message);
+                } catch (TargetInvocationException e) {
+                    Crash (e.InnerException);
+                } finally {
+                    done.Set ();
+                }
+            }, 0);
+            done.Wait ();
+            // What the command set going on the main thread runs before the page is printed.
+            using var printedNow = new ManualResetEventSlim ();
+            Looper.MainLooper.Post (() => {
+                print (printed = DescribeShown ());
+                printedNow.Set ();
+            }, SettleMillis);
+            printedNow.Wait ();
+        }
+
+        const int SettleMillis = 150;
+
+        /// <summary>An element shown: the one printed with that index, else the first visible one with that text.</summary>
+        public object Find (string target)
+        {
+            if (int.TryParse (target, out var index)) {
+                if (index < 0 || index >= shown.Count)
+                    throw new CommandException ($"no element [{index}] on the page shown");
+                return shown[index];
+            }
+            var visible = shown.OfType<Element> ().Where (IsShown).ToList ();
+            return visible.FirstOrDefault (e => Texts (e).Any (t => t.Value == target))
+                ?? visible.FirstOrDefault (e => Texts (e).Any (t => t.Value.Contains (target, StringComparison.OrdinalIgnoreCase)))
+                ?? throw new CommandException ($"no element with text \"{target}\" on the page shown");
+        }
+
+        static bool IsShown (Element element)
+        {
+            for (var e = element; e != null; e = e.Parent)
+                if (e is VisualElement { IsVisible: false })
+                    return false;
+            return true;
+        }
+
+        [Command ("tap <text or index>")]
+        static void Tap (Host host, string args)
+        {
+            var target = host.Find (args);
+            if (target is Element element && !IsShown (element))
+                throw new CommandException ("that element is hidden");
+            // As on the screen, the touch goes to the element or the nearest one around it that takes it.
+            for (var e = target as Element; e != null; e = e.Parent) {
+                if (e is VisualElement { IsEnabled: false })
+                    throw new CommandException ($"{e.GetType ().Name} is disabled");
+                if (TapOn (e))
+                    return;
+            }
+            throw new CommandException ("nothing there takes a tap");
+        }
+
+        static bool TapOn (Element e)
+        {
+            switch (e) {
+            case IButtonController button:
+                button.SendClicked ();
+                return true;
+            case SKCanvasView canvas when canvas.EnableTouchEvents:
+                var center = new SKPoint ((float) canvas.Width / 2, (float) canvas.Height / 2);
+                canvas.SendTouch (new SKTouchEventArgs (1, SKTouchAction.Pressed, center, true));
+                canvas.SendTouch (new SKTouchEventArgs (1, SKTouchAction.Released, center, false));
+                return true;
+            case Switch toggle:
+                toggle.IsToggled = !toggle.IsToggled;
+                return true;
+            case CheckBox check:
+                check.IsChecked = !check.IsChecked;
+                return true;
+            case InputView input:
+                input.Focus ();
+                return true;
+            case MenuItem item:
+                ((IMenuItemController) item).Activate ();
+                return true;
+            case Cell cell when cell.Parent is Xamarin.Forms.ListView list:
+                TapRow (list, cell);
+                return true;
+            case View view when view.Parent is SelectableItemsView items && items.SelectionMode != SelectionMode.None && view.BindingContext != null:
+                items.SelectedItem = view.BindingContext;
+                return true;
+            }
+            var taps = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer> ().ToList ();
+            taps?.ForEach (t => t.SendTapped ((View) e));
+            return taps?.Count > 0;
+        }
+
+        static void TapRow (Xamarin.Forms.ListView list, Cell cell)
+        {
+            ITemplatedItemsList<Cell> cells = list.TemplatedItems;
+            if (!list.IsGroupingEnabled) {
+                list.NotifyRowTapped (0, cells.IndexOf (cell), cell);
+                return;
+            }
+            for (var g = 0; g < cells.Count; g++) {
+                var index = cells.GetGroup (g).IndexOf (cell);
+                if (index >= 0) {
+                    list.NotifyRowTapped (g, index, cell);
+                    return;
+                }
+            }
+        }
+
+        [Command ("type <index> <text>")]
+        static void Type (Host host, string args)
+        {
+            var parts = args.Split (' ', 2);
+            var target = host.Find (parts[0]) as Element;
+            // The text goes to the field at the index, or the first one inside it.
+            var input = new [] { target }.Concat (target?.Descendants () ?? Enumerable.Empty<Element> ()).OfType<InputView> ().FirstOrDefault ()
+                ?? throw new CommandException ("no text field there");
+            if (!input.IsEnabled || !IsShown (input))
+                throw new CommandException ("that field is hidden or disabled");
+            input.Focus ();
+            ((IElementController) input).SetValueFromRenderer (InputView.TextProperty, parts.Length > 1 ? parts[1] : "");
+        }
+
+        [Command ("back")]
+        static void Back (Host host, string args) => host.Front?.OnBackPressed ();
+    }
+}
