@@ -162,8 +162,12 @@ namespace Drataza
                 CallId = Guid.NewGuid().ToString("N"),
                 FromAddress = dir == CallDir.Outgoing ? local : remote,
                 ToAddress = dir == CallDir.Outgoing ? remote : local,
+                // What the log says if the call ends unanswered; Success once it is answered.
+                Status = dir == CallDir.Incoming ? CallStatus.Missed : CallStatus.Aborted,
             };
         }
+
+        private DateTime? _connectedAt;
 
         public CallDir Dir { get; }
         public CallState State { get; private set; } = CallState.Idle;
@@ -176,6 +180,8 @@ namespace Drataza
 
         internal void ChangeState(CallState state, string message)
         {
+            if (state == CallState.Connected) _connectedAt = DateTime.UtcNow;
+            if (state == CallState.End && _connectedAt != null) CallLog.Duration = (int)(DateTime.UtcNow - _connectedAt.Value).TotalSeconds;
             State = state;
             _core.RaiseCallState(this, state, message);
         }
@@ -185,6 +191,7 @@ namespace Drataza
             Params = callParams ?? Params;
             CallLog.Status = CallStatus.Success;
             ChangeState(CallState.Connected, "Connected");
+            ChangeState(CallState.StreamsRunning, "Streams running");
         }
 
         public void AcceptEarlyMediaWithParams(CallParams callParams)
@@ -203,11 +210,30 @@ namespace Drataza
             ChangeState(CallState.End, reason.ToString());
         }
 
+        /// <summary>The local side hangs up: an incoming call not answered yet counts as declined.</summary>
         public void Terminate()
         {
             if (State == CallState.End || State == CallState.Released) return;
-            if (CallLog.Status != CallStatus.Success) CallLog.Status = Dir == CallDir.Incoming ? CallStatus.Missed : CallStatus.Aborted;
+            if (CallLog.Status != CallStatus.Success) CallLog.Status = Dir == CallDir.Incoming ? CallStatus.Declined : CallStatus.Aborted;
             ChangeState(CallState.End, "Call terminated");
+        }
+
+        /// <summary>The remote side answers an outgoing call that rings.</summary>
+        internal bool RemoteAnswer()
+        {
+            if (Dir != CallDir.Outgoing || State != CallState.OutgoingRinging) return false;
+            CallLog.Status = CallStatus.Success;
+            ChangeState(CallState.Connected, "Connected");
+            ChangeState(CallState.StreamsRunning, "Streams running");
+            return true;
+        }
+
+        /// <summary>The remote side hangs up: an incoming call not answered yet is missed, an outgoing one declined.</summary>
+        internal void RemoteHangUp()
+        {
+            if (State == CallState.End || State == CallState.Released) return;
+            if (CallLog.Status != CallStatus.Success) CallLog.Status = Dir == CallDir.Incoming ? CallStatus.Missed : CallStatus.Declined;
+            ChangeState(CallState.End, "Call terminated by remote");
         }
     }
 
@@ -236,11 +262,12 @@ namespace Drataza
 
         public ChatMessage CreateMessage(string text) => new ChatMessage { Text = text, FromAddress = LocalAddress, ToAddress = PeerAddress };
 
-        /// <summary>There is no network: a sent message stays in progress in the room's history.</summary>
+        /// <summary>The message goes out on the SIP network (SipNetwork.MessageSent) and is kept in the room's history.</summary>
         public void SendChatMessage(ChatMessage message)
         {
-            message.State = ChatMessageState.InProgress;
+            message.State = ChatMessageState.Delivered;
             History.Add(message);
+            SipNetwork.Send(message);
         }
 
         public override string ToString() => PeerAddress?.AsString();

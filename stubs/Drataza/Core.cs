@@ -96,6 +96,7 @@ namespace Drataza
         {
             _listener = listener;
             Config = new Config(configPath, factoryConfigPath);
+            SipNetwork.Attach(this);
             Post(() => _listener?.OnGlobalStateChanged?.Invoke(this, GlobalState.On, "Ready"));
         }
 
@@ -161,7 +162,33 @@ namespace Drataza
             var call = new Call(this, CallDir.Outgoing, local, addr, callParams);
             _calls.Add(call);
             call.ChangeState(CallState.OutgoingInit, "Starting outgoing call");
+            call.ChangeState(CallState.OutgoingProgress, "Outgoing call in progress");
+            call.ChangeState(CallState.OutgoingRinging, "Remote ringing");
             return call;
+        }
+
+        /// <summary>An INVITE from the network: rings as a new incoming call, or is refused as busy past MaxCalls.</summary>
+        internal Call ReceiveCall(Address from)
+        {
+            var local = DefaultProxyConfig.IdentityAddress;
+            var call = new Call(this, CallDir.Incoming, local, from, new CallParams { VideoEnabled = true });
+            if (_calls.Count >= MaxCalls)
+            {
+                call.CallLog.Status = CallStatus.Missed;
+                return null;
+            }
+            _calls.Add(call);
+            call.ChangeState(CallState.IncomingReceived, "Incoming call");
+            return call;
+        }
+
+        /// <summary>A MESSAGE from the network: kept in its chat room and handed to the listener.</summary>
+        internal void ReceiveMessage(Address from, string text)
+        {
+            var room = GetChatRoom(from, DefaultProxyConfig.IdentityAddress);
+            var message = new ChatMessage { FromAddress = from, ToAddress = room.LocalAddress, Text = text, State = ChatMessageState.Delivered };
+            room.History.Add(message);
+            Post(() => _listener?.OnMessageReceived?.Invoke(this, room, message));
         }
 
         public void TerminateAllCalls()
@@ -206,8 +233,8 @@ namespace Drataza
         }
 
         /// <summary>
-        /// There is no registrar here: every enabled config goes to Progress, and to Failed when
-        /// no auth info matches its identity.
+        /// Every enabled config goes to Progress, then to Ok when its auth info is an account the
+        /// registrar knows (SipNetwork.Registrar), else to Failed.
         /// </summary>
         public void RefreshRegisters()
         {
@@ -218,12 +245,11 @@ namespace Drataza
                 {
                     c.State = RegistrationState.Progress;
                     _listener?.OnRegistrationStateChanged?.Invoke(this, c, RegistrationState.Progress, "Refresh registration");
-                    if (c.FindAuthInfo() == null)
-                    {
-                        c.State = RegistrationState.Failed;
-                        c.Error = Reason.Unauthorized;
-                        _listener?.OnRegistrationStateChanged?.Invoke(this, c, RegistrationState.Failed, "Unauthorized");
-                    }
+                    var auth = c.FindAuthInfo();
+                    var ok = auth != null && SipNetwork.Registrar.Accepts(auth.Username, auth.Password, c.Domain);
+                    c.State = ok ? RegistrationState.Ok : RegistrationState.Failed;
+                    c.Error = ok ? Reason.None : Reason.Unauthorized;
+                    _listener?.OnRegistrationStateChanged?.Invoke(this, c, c.State, ok ? "Registration successful" : "Unauthorized");
                 });
             }
         }

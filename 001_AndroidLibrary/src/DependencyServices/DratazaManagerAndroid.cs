@@ -5,16 +5,13 @@ using Drataza.Android;
 namespace AndroidLibrary.DependencyServices
 {
     /// <summary>
-    /// The shared code's access point to the app's one video/SIP engine (DratazaEngine.Instance).
+    /// The shared code's access point to the app's one video/SIP engine (DratazaEngine.Instance) and
+    /// its messenger to the video gateway.
     /// </summary>
     public class DratazaManagerAndroid : IDratazaManager
     {
         public IDratazaEngine GetDratazaEngine() => DratazaEngine.Instance;
 
-        /// <summary>
-        /// No messenger to the video gateway exists on the Android side yet: null, which the callers
-        /// that check it take as "nothing to send".
-        /// </summary>
-        public IDratazaMessenger GetDratazaMessenger() => null;
+        public IDratazaMessenger GetDratazaMessenger() => DratazaMessenger.Instance;
     }
 }

@@ -233,13 +233,14 @@ namespace AndroidLibrary.Services
                         ByMeLibUtils.IsInCall = true;
                         break;
 
-                    // A remote transfer is only flagged here. The following ConnectedReceived uses
-                    // the flag to retarget the call and relabel open screens.
+                    // A remote transfer is only flagged here. The remote's update of the call that
+                    // follows (UpdatedByRemote) uses the flag to retarget the call and relabel
+                    // open screens.
                     case CallStatePCL.Transferring:
                         this._callTransferedByRemote = true;
                         break;
 
-                    case CallStatePCL.ConnectedReceived:
+                    case CallStatePCL.UpdatedByRemote:
                         if (!this._callTransferedByRemote)
                         {
                             break;

@@ -2,8 +2,8 @@ namespace Comm.SIP
 {
     /// <summary>
     /// State of a call as the SIP engine reports it. CallArgs casts the engine's state number to
-    /// this type, so each value carries the engine's number for that state; ConnectedReceived and
-    /// ReleasedByRemote come after the engine's own states.
+    /// this type, so each value carries the engine's number for that state; ReleasedByRemote comes
+    /// after the engine's own states.
     /// </summary>
     public enum CallStatePCL
     {
@@ -14,9 +14,9 @@ namespace Comm.SIP
         Transferring = 12,
         Error = 13,
         End = 14,
+        UpdatedByRemote = 16,
         IncomingEarlyMedia = 17,
         Released = 19,
-        ConnectedReceived = 22,
         ReleasedByRemote = 23
     }
 }
