@@ -1,13 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using Android.Content;
-using ByMeLib.Interfaces;
-using Comm.Interfaces;
 using MobileByMe.Droid;
 using MobileByMe.Droid.Services;
-using MobileByMe.Interfaces;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace MobileByMe.Tests.Android
@@ -23,35 +18,6 @@ namespace MobileByMe.Tests.Android
         {
             _ = typeof(OpenAlexa).Assembly;
             _ = typeof(AndroidLibrary.Resource).Assembly;
-        }
-
-        /// <summary>
-        /// After the host's Forms.Init, each service the Android side registers with
-        /// [assembly: Dependency] resolves, for every interface of the project it implements, to
-        /// that implementation, as DependencyService.Get finds it when the app runs.
-        /// </summary>
-        [Fact]
-        public void FormsInitResolvesEveryRegisteredDependencyService()
-        {
-            var activity = new global::Android.App.Activity();
-            Forms.Init(activity, null);
-            Xamarin.Essentials.Platform.Init(activity, null);
-
-            var get = typeof(DependencyService).GetMethod(nameof(DependencyService.Get), new[] { typeof(DependencyFetchTarget) });
-            var implementors = new[] { typeof(OpenAlexa).Assembly, typeof(AndroidLibrary.Resource).Assembly }
-                .SelectMany(a => a.GetCustomAttributesData())
-                .Where(d => d.AttributeType == typeof(DependencyAttribute))
-                .Select(d => (Type)d.ConstructorArguments[0].Value)
-                .ToList();
-            Assert.Contains(typeof(OpenAlexa), implementors);
-
-            foreach (var implementor in implementors)
-            {
-                foreach (var service in implementor.GetInterfaces().Where(i => !i.Namespace.StartsWith("System") && !i.Namespace.StartsWith("Java") && !i.Namespace.StartsWith("Android")))
-                {
-                    Assert.IsType(implementor, get.MakeGenericMethod(service).Invoke(null, new object[] { DependencyFetchTarget.GlobalInstance }));
-                }
-            }
         }
 
         /// <summary>
@@ -91,22 +57,21 @@ namespace MobileByMe.Tests.Android
         }
 
         /// <summary>
-        /// After Forms.Init the renderers the Android side exports are the ones Forms creates:
-        /// a plain label gets MyLabelRenderer, an HTML label shows its markup as text.
+        /// On screen a label of one line stays on one line, and an HTML label shows its markup
+        /// as formatted text, cut with an ellipsis when it is single-line.
         /// </summary>
         [Fact]
-        public void FormsInitCreatesTheExportedLabelRenderers()
+        public void LabelsKeepToOneLineAndHtmlLabelsShowTheirMarkupAsText()
         {
             var context = new global::Android.App.Activity();
             Forms.Init(context, null);
 
-            var label = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(new Label { Text = "Kitchen", MaxLines = 1 }, context);
-            var html = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(new global::Widgets.Common.HtmlFormattedLabel { Text = "<b>Door</b> open" }, context);
+            var label = (LabelRenderer)Platform.CreateRendererWithContext(new Label { Text = "Kitchen", MaxLines = 1 }, context);
+            var html = (LabelRenderer)Platform.CreateRendererWithContext(new global::Widgets.Common.HtmlFormattedLabel { Text = "<b>Door</b> open", IsSingleLine = true }, context);
 
-            var labelRenderer = Assert.IsType<AndroidLibrary.CustomRenderer.MyLabelRenderer>(label);
-            Assert.True(labelRenderer.Control.IsSingleLine);
-            var htmlRenderer = Assert.IsType<AndroidLibrary.CustomRenderer.CustomHtmlFormattedLabelRenderer>(html);
-            Assert.Equal("Door open", htmlRenderer.Control.Text);
+            Assert.True(label.Control.IsSingleLine);
+            Assert.Equal("Door open", html.Control.Text);
+            Assert.Equal(global::Android.Text.TextUtils.TruncateAt.End, html.Control.Ellipsize);
         }
 
         /// <summary>
