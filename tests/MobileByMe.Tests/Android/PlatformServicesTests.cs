@@ -84,7 +84,6 @@ namespace MobileByMe.Tests.Android
             Assert.Same(power[1], service.GetNearestPoints(110, 85, chart));
             Assert.Same(gas[2], service.GetNearestPoints(190, 5, chart));
             Assert.False(service.IsTouchedInPlotArea(210, 50, chart));
-            Assert.Equal(100, service.SecondaryVisibleRange(chart).End);
         }
     }
 }

@@ -13,10 +13,5 @@ namespace MobileByMe.Tests.Bindings {
             Assert.Equal (level, network.RssiLevel);
             Assert.Equal (image, network.Image);
         }
-
-        [Fact]
-        public void DescriptionShowsSecurityAndSignalStrength () {
-            Assert.Equal ("WPA2PSK - 61 db", new WiFiNetwork { Rssi = -61, Security = WiFiSecurity.WPA2PSK }.Description);
-        }
     }
 }

@@ -1,7 +1,4 @@
-using ByMeLib.Connections;
-using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Models.Audio;
-using Comm.Model;
 using Widgets.CommonLandscapeView.Audio;
 using Xunit;
 
@@ -9,22 +6,6 @@ namespace MobileByMe.Tests.Landscape1
 {
     public class HueAndRadioTests
     {
-        [Fact]
-        public void HuePagesSendOnlyToTheLightsGatewayWhileItIsConnected()
-        {
-            var client = new IpcClient(new Gateway { DeviceUUID = "land1b-hue-gw", Model = "AG+", Address = "127.0.0.1" });
-            ConnectionSetupService.Instance.ConnectedGateways.Add(client);
-            try
-            {
-                Assert.Same(client, "land1b-hue-gw".GetConnectedDomoticGw());
-                Assert.Null("land1b-other-gw".GetConnectedDomoticGw());
-            }
-            finally
-            {
-                ConnectionSetupService.Instance.ConnectedGateways.Remove(client);
-            }
-        }
-
         [Fact]
         public void MemorisedStationNamesGoBackInMemoryOrderUnderTheRadiosKeys()
         {

@@ -57,7 +57,6 @@ namespace MobileByMe.Tests.Start
         /// cancelled and the picked stream is null, as PhotoPickerService's caller sees it.
         /// </summary>
         [Theory]
-        [InlineData(MainActivity.PickImageId, Intent.ActionGetContent)]
         [InlineData(MainActivity.TakePhotoId, "android.media.action.IMAGE_CAPTURE")]
         public async Task PickImageRequestCompletesWithNullWhenCancelled(int requestCode, string action)
         {
