@@ -202,8 +202,10 @@ namespace Realms
             return Convert.ToInt64(a) == Convert.ToInt64(b);
         }
 
-        /// <summary>The stored values of an object, lists copied, so a later read can tell what changed.</summary>
-        public object[] Values(RealmObjectBase obj)
+        /// <summary>The stored values of an object, lists copied and linked objects taken by their own values (as Realm
+        /// reports a change of a linked object, up to four levels, as a change of the object linking it), so a later read
+        /// can tell what changed.</summary>
+        public object[] Values(RealmObjectBase obj, int depth = 0)
         {
             if (!obj.IsValid)
                 return Array.Empty<object>();
@@ -213,7 +215,7 @@ namespace Realms
                 try
                 {
                     var v = Stored[i].GetValue(obj);
-                    values[i] = v is IEnumerable e && !(v is string) ? e.Cast<object>().ToArray() : v;
+                    values[i] = v is IEnumerable e && !(v is string) ? e.Cast<object>().Select(x => Linked(x, depth)).ToArray() : Linked(v, depth);
                 }
                 catch (TargetInvocationException)
                 {
@@ -223,21 +225,10 @@ namespace Realms
             return values;
         }
 
-        public static bool SameValues(object[] a, object[] b)
-        {
-            if (a.Length != b.Length)
-                return false;
-            for (var i = 0; i < a.Length; i++)
-            {
-                if (a[i] is object[] la && b[i] is object[] lb)
-                {
-                    if (!la.SequenceEqual(lb))
-                        return false;
-                }
-                else if (!Equals(a[i], b[i]))
-                    return false;
-            }
-            return true;
-        }
+        private static object Linked(object v, int depth) => v is RealmObjectBase o && depth < 4 ? Get(o.GetType()).Values(o, depth + 1) : v;
+
+        public static bool SameValues(object[] a, object[] b) => a.Length == b.Length && a.Zip(b, Same).All(same => same);
+
+        private static bool Same(object a, object b) => a is object[] la && b is object[] lb ? SameValues(la, lb) : Equals(a, b);
     }
 }
