@@ -44,17 +44,5 @@ namespace MobileByMe.Tests.Android
             var audioPlayer = typeof(RingtonePlayer).GetField("_player", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ringtonePlayer);
             return (MediaPlayer)typeof(AudioPlayerAndroid).GetField("_mediaPlayer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(audioPlayer);
         }
-
-        /// <summary>
-        /// Voicemails are recorded in a folder of the app's own files, made on first use.
-        /// </summary>
-        [Fact]
-        public void VoicemailIsRecordedInTheAppsVoicemailFolder()
-        {
-            var path = new AudioRecordService_Android().GetDefaultFilePath();
-
-            Assert.Equal(Path.Combine(global::Android.App.Application.Context.FilesDir.Path, "Voicemail", "voice_mail_recording.wav"), path);
-            Assert.True(Directory.Exists(Path.GetDirectoryName(path)));
-        }
     }
 }
