@@ -1,11 +1,12 @@
 namespace Comm.SIP
 {
     /// <summary>
-    /// How a call ended, as stored in the call log.
+    /// How a call ended, as stored in the call log: the engine's numbers (missed is 2, as the
+    /// missed-call query reads it).
     /// </summary>
     public enum CallStatusPCL
     {
-        Unknown,
+        Unknown = -1,
         Success,
         Aborted,
         Missed,
