@@ -1,5 +1,4 @@
 using ByMeLib;
-using Widgets.CommonLandscapeView.SceneryWizardLandscape;
 using Xamarin.Forms;
 
 namespace Widgets
@@ -10,9 +9,9 @@ namespace Widgets
         {
             InitializeComponent();
 
-            // The wizard is wrapped in a NavigationPage so later pages can be pushed onto its
-            // navigation stack.
-            MainPage = new NavigationPage(new SceneryWizard(null, false));
+            // The home is wrapped in a NavigationPage so the pages its behaviours open can be pushed
+            // onto its navigation stack.
+            MainPage = new NavigationPage(new MainView());
         }
         protected override void OnStart()
         {

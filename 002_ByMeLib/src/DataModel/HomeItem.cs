@@ -5,8 +5,9 @@ namespace ByMeLib.DataModel
 {
     /// <summary>
     /// An entry of the home screen: a menu (Gestisci, Esplora, Personalizza), the home itself or
-    /// an app shortcut. HomeCategory holds the item's category number; app shortcuts also carry
-    /// the app's package.
+    /// an app shortcut. ItemCategory holds the item's category number, HomeCategory the home list
+    /// it is shown in (the menus in Main, the others under their own number); app shortcuts also
+    /// carry the app's package.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class HomeItem : RealmObject, ISystemFunction
@@ -15,6 +16,8 @@ namespace ByMeLib.DataModel
         public string Uid { get; set; }
 
         public int HomeCategory { get; set; }
+
+        public int ItemCategory { get; set; }
 
         public string Title { get; set; }
 
@@ -25,16 +28,18 @@ namespace ByMeLib.DataModel
 
         public HomeItem(Constants.ItemsCategory category, string title = null, string packageName = null)
         {
-            HomeCategory = (int)category;
+            ItemCategory = (int)category;
+            HomeCategory = category.IsOneOfMainCategories() && !category.IsHome() ? (int)Constants.Category.Main : ItemCategory;
             Title = title;
             PackageName = packageName;
-            Uid = packageName == null ? HomeCategory.ToString() : HomeCategory + "|" + packageName;
+            Uid = packageName == null ? ItemCategory.ToString() : ItemCategory + "|" + packageName;
         }
 
         public HomeItem(HomeItem item)
         {
             Uid = item.Uid;
             HomeCategory = item.HomeCategory;
+            ItemCategory = item.ItemCategory;
             Title = item.Title;
             PackageName = item.PackageName;
         }
@@ -42,7 +47,7 @@ namespace ByMeLib.DataModel
         [Ignored]
         public bool PopForwardLevel => false;
 
-        public Constants.ItemsCategory Category => (Constants.ItemsCategory)HomeCategory;
+        public Constants.ItemsCategory Category => (Constants.ItemsCategory)ItemCategory;
 
         public string Id => Uid;
 

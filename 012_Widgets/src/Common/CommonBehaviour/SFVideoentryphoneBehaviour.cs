@@ -24,8 +24,10 @@ using Color = Xamarin.Forms.Color;
 
 namespace Widgets.Common.CommonBehaviour
 {
-    public class SFVideoentryphoneBehaviour : ICallBehavior, IDratazaListener
+    public class SFVideoentryphoneBehaviour : ICallBehavior, IBehavior, IDratazaListener
     {
+        public event EventHandler RemoveElementEvent;
+        public event EventHandler AddElementEvent;
         private string _sipIdToHandle;
         bool _callHasBeenTransferedByRemote;
 
