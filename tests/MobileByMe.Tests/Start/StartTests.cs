@@ -43,12 +43,13 @@ namespace MobileByMe.Tests.Start
         public StartTests(StartedApp app) { this.app = app; }
 
         [Fact]
-        public void StartShowsTheSceneryWizardAndSetsTheActivity()
+        public void StartShowsTheHomeAndSetsTheActivity()
         {
             var page = app.FirstPage;
 
             Assert.NotNull(page);
-            Assert.StartsWith("=== page shown: NavigationPage [SceneryWizard] SceneryWizard ===", page);
+            Assert.StartsWith("=== page shown: NavigationPage [MainView] MainView ===", page);
+            Assert.Contains("Title: \"Sample Home\"", page);
             Assert.NotNull(MainActivity.Instance);
         }
 
