@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
+using Comm.Backend;
+using Comm.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xamarin.Auth;
@@ -47,9 +50,35 @@ namespace ByMeLib.Services
         }
 
         /// <summary>
-        /// Renewing the token takes the sign-in service, which is not part of this build, so no
-        /// new token is obtained and the caller signs the user out.
+        /// Renews the access token at the sign-in's token endpoint with the account's refresh
+        /// token and stores the answer in the account. False when there is no account or the
+        /// endpoint refuses or cannot be reached.
         /// </summary>
-        public static Task<bool> RequestAccessTokenAsync() => Task.FromResult(false);
+        public static async Task<bool> RequestAccessTokenAsync()
+        {
+            var account = GetAccount();
+            if (account == null || !account.Properties.TryGetValue("refresh_token", out var refreshToken))
+                return false;
+            try
+            {
+                using var client = new HttpClient();
+                using var response = await client.PostAsync(Endpoint.TokenUrl, new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    ["grant_type"] = "refresh_token",
+                    ["refresh_token"] = refreshToken
+                })).ConfigureAwait(false);
+                if (!response.IsSuccessStatusCode)
+                    return false;
+                foreach (var property in JObject.Parse(await response.Content.ReadAsStringAsync().ConfigureAwait(false)).Properties())
+                    account.Properties[property.Name] = property.Value.ToString();
+                Preferences.Set(AccountKey, JsonConvert.SerializeObject(account.Properties));
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Utils.TraceException(ex, false);
+                return false;
+            }
+        }
     }
 }

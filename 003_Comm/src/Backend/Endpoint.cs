@@ -19,6 +19,9 @@ namespace Comm.Backend
 
         public static string PingUrl() => BaseUrl + "/ping";
 
+        /// <summary>The sign-in's OAuth2 token endpoint.</summary>
+        public static string TokenUrl => BaseUrl + "/oauth2/token";
+
         public static string SendHistoricalData(string plantUid, string serialNumber) =>
             $"{BaseUrl}/plants/{plantUid}/devices/{serialNumber}/historicaldata";
 

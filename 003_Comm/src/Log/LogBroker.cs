@@ -5,7 +5,7 @@ namespace Comm.Log
     /// <summary>
     /// The app's one log: every part writes its traces here. A line is written with its time and
     /// level (unless preText is false) to the error stream. logMqtt marks the lines meant for the
-    /// cloud log too; this build's MQTT client publishes nothing, so they stay here.
+    /// cloud log too: MqttClient publishes them while the cloud log is on.
     /// </summary>
     public sealed class LogBroker
     {
@@ -49,6 +49,9 @@ namespace Comm.Log
                 else
                     Console.Error.Write(line);
             }
+
+            if (logMqtt && Mqtt.MqttClient.AppCloudLogEnabled)
+                Mqtt.MqttClient.PublishAppLog(Mqtt.Topics.DataTopic, line);
         }
     }
 }

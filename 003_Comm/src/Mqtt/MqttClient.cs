@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -11,6 +15,8 @@ using Comm.IPConnector;
 using Comm.Model;
 using Comm.Mqtt;
 using Comm.Interfaces;
+using MQTTnet;
+using MQTTnet.Protocol;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -35,6 +41,10 @@ namespace Comm.Mqtt
         private static IDisposable _timerCheckMqttClientHealthy;
 
         private static bool _isDisposing;
+
+        private static IMqttClient _mqttClient;
+
+        private static readonly SemaphoreSlim _mqttClientLock = new SemaphoreSlim(1, 1);
 
         private const int DefaultHwLogSeconds = 60; //In Seconds
         private const int DefaultMqttCheckSeconds = 60; //In Seconds
@@ -103,9 +113,56 @@ namespace Comm.Mqtt
         /// </summary>
         private static bool _appCloudLogEnabled;
 
+        internal static bool AppCloudLogEnabled => _appCloudLogEnabled;
+
+        /// <summary>
+        /// Applies the saved cloud log config and publishes it, which connects to the broker; the
+        /// cloud's newer configs arrive on LogConfigTopic.
+        /// </summary>
         public static async Task Start()
         {
-            
+            await Task.Run(() => SetCloudLogEnable()).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// The connected client, connecting it first when needed: the cloud's broker over its
+        /// websocket (wss://server/mqtt), its certificate checked as WebSocketConnection checks the
+        /// cloud's; on connect it subscribes to the cloud log config. Null when it cannot connect.
+        /// </summary>
+        private static async Task<IMqttClient> GetConnectedClientAsync()
+        {
+            await _mqttClientLock.WaitAsync().ConfigureAwait(false);
+            try
+            {
+                if (_mqttClient?.IsConnected == true) return _mqttClient;
+                _mqttClient?.Dispose();
+                _mqttClient = new MqttClientFactory().CreateMqttClient();
+                var options = new MqttClientOptionsBuilder()
+                    .WithWebSocketServer(o => o.WithUri($"wss://{BrokerHostName}/mqtt"))
+                    .WithTlsOptions(o => o.WithCertificateValidationHandler(e => e.SslPolicyErrors == SslPolicyErrors.None ||
+                        e.Chain.ChainElements.Any(x => x.Certificate.Issuer == Utils.CaCertificate?.Issuer && x.Certificate.Subject == Utils.CaCertificate?.Subject)))
+                    .Build();
+                _mqttClient.ApplicationMessageReceivedAsync += e =>
+                {
+                    if (e.ApplicationMessage.Topic == Topics.LogConfigTopic)
+                        Task.Run(() => SetCloudLogEnable(e.ApplicationMessage.ConvertPayloadToString()));
+                    return Task.CompletedTask;
+                };
+                using (var cts = new CancellationTokenSource(TimeSpan.FromSeconds(10)))
+                    await _mqttClient.ConnectAsync(options, cts.Token).ConfigureAwait(false);
+                await _mqttClient.SubscribeAsync(Topics.LogConfigTopic, MqttQualityOfServiceLevel.AtLeastOnce).ConfigureAwait(false);
+                LogBroker.Instance.TraceDebug($"MQTT: connected to {BrokerHostName}", logMqtt: false);
+                return _mqttClient;
+            }
+            catch (Exception e)
+            {
+                LogBroker.Instance.TraceDebug($"MQTT: cannot connect to {BrokerHostName}: {e.Message}", logMqtt: false);
+                return null;
+            }
+            finally
+            {
+                _mqttClientLock.Release();
+            }
         }
 
         /// <summary>
@@ -212,7 +269,17 @@ namespace Comm.Mqtt
 
         public static async Task Publish(string topic, string message, bool isQoSLeast = false, bool retain = false)
         {
-            
+            var client = await GetConnectedClientAsync().ConfigureAwait(false);
+            if (client == null) return;
+            try
+            {
+                await client.PublishStringAsync(topic, message,
+                    isQoSLeast ? MqttQualityOfServiceLevel.AtLeastOnce : MqttQualityOfServiceLevel.AtMostOnce, retain).ConfigureAwait(false);
+            }
+            catch (Exception e)
+            {
+                e.TraceException(false);
+            }
         }
 
         /// <summary>
@@ -312,6 +379,8 @@ namespace Comm.Mqtt
 
         public static void DisposeMqttClient(bool restarting = false)
         {
+            _mqttClient?.Dispose();
+            _mqttClient = null;
         }
         #endregion
     }

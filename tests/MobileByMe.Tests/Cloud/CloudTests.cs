@@ -1,0 +1,160 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reactive.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using ByMeLib.ApplicationManagement.Fdroid;
+using ByMeLib.Services;
+using CloudStandIn;
+using Comm.Backend;
+using Comm.Common;
+using Comm.Connectivity;
+using Comm.Log;
+using Comm.Mqtt;
+using MobileByMe.Tests.Start;
+using Newtonsoft.Json;
+using Widgets.ByMeListWidget.ByMeRowWidget.FDroidRow;
+using Widgets.CommonLandscapeView.Energy;
+using Xamarin.Essentials;
+using Xunit;
+
+namespace MobileByMe.Tests.Cloud
+{
+    /// <summary>
+    /// The cloud stand-in on the BYME_CLOUD_SERVER port picked for this test run; its CA goes where
+    /// test.runsettings makes the device trust it.
+    /// </summary>
+    public sealed class RunningCloud : IDisposable
+    {
+        public const string CaDir = "/tmp/mobilebyme-tests-ca";
+
+        [ModuleInitializer]
+        internal static void PickCloudPort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Environment.SetEnvironmentVariable("BYME_CLOUD_SERVER", "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            listener.Stop();
+        }
+
+        public RunningCloud()
+        {
+            Cloud = CloudStandIn.Cloud.Start(Endpoint.Server, "user", "password", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cloud-tests-" + Environment.ProcessId),
+                null, CaDir, TimeSpan.FromMinutes(5), System.IO.Path.Combine(AppContext.BaseDirectory, "repo"));
+            Cloud.Log = _ => { };
+            // The device's trust store is read again when its folder changes (within seconds).
+            for (var end = DateTime.UtcNow.AddSeconds(15); !ConnectivityMonitor.CheckServerIsReachable(Endpoint.CheckConnectivityUrl).Wait() && DateTime.UtcNow < end;)
+                System.Threading.Thread.Sleep(500);
+        }
+
+        public CloudStandIn.Cloud Cloud { get; }
+
+        public void Dispose() => Cloud.Dispose();
+    }
+
+    [Collection("Start")]
+    public class CloudTests : IClassFixture<RunningCloud>
+    {
+        readonly CloudStandIn.Cloud cloud;
+
+        public CloudTests(StartedApp app, RunningCloud running)
+        {
+            Assert.NotNull(app.FirstPage);
+            cloud = running.Cloud;
+        }
+
+        static async Task<bool> Until(Func<bool> condition, int seconds = 10)
+        {
+            for (var end = DateTime.UtcNow.AddSeconds(seconds); DateTime.UtcNow < end; await Task.Delay(200))
+                if (condition()) return true;
+            return condition();
+        }
+
+        [Fact]
+        public async Task WithCloudLogOnLogLinesReachTheBroker()
+        {
+            try
+            {
+                await MqttClient.Start();
+                Assert.True(await Until(() => cloud.Published.Any(m => m.Topic == Topics.LogConfigTopicSend)));
+
+                cloud.SetCloudLog(true);
+
+                Assert.True(await Until(() =>
+                {
+                    LogBroker.Instance.TraceInfo("cloud log check");
+                    return cloud.Published.Any(m => m.Topic == Topics.DataTopic && m.Payload.Contains("cloud log check"));
+                }));
+            }
+            finally
+            {
+                cloud.SetCloudLog(false);
+                await Until(() => Preferences.Get("CloudLogConfigKey", "").Contains("\"enableCloudLog\":false"));
+                MqttClient.DisposeMqttClient();
+                Preferences.Remove("CloudLogConfigKey");
+            }
+        }
+
+        [Fact]
+        public async Task AnExpiredTokenIsRefreshedOnceAndTheExportArrives()
+        {
+            Preferences.Set("oauth2_account", JsonConvert.SerializeObject(cloud.SignIn(TimeSpan.FromMinutes(-1))));
+            Preferences.Set("PersistentPlantUid", "plant-1");
+            var logouts = 0;
+            EventHandler loggedOut = (s, e) => logouts++;
+            Utils.Logout += loggedOut;
+            try
+            {
+                EnergyUtils.CreateExportDataTappedCommand().Execute(null);
+
+                Assert.True(await Until(() => cloud.HistoricalData.Any(h => h.Plant == "plant-1")));
+                Assert.False(OAuth2Helpers.IsTokenExpired(OAuth2Helpers.GetAccount().Properties["access_token"]));
+                Assert.Equal(0, logouts);
+            }
+            finally
+            {
+                Utils.Logout -= loggedOut;
+                Preferences.Remove("oauth2_account");
+                Preferences.Remove("PersistentPlantUid");
+            }
+        }
+
+        [Fact]
+        public async Task ARefusedRenewalLogsOut()
+        {
+            Preferences.Set("oauth2_account", JsonConvert.SerializeObject(cloud.SignIn(TimeSpan.FromMinutes(-1))));
+            cloud.Revoke();
+            var logouts = 0;
+            EventHandler loggedOut = (s, e) => logouts++;
+            Utils.Logout += loggedOut;
+            try
+            {
+                var response = await new HttpServices().PostAsync("", Endpoint.SendHistoricalData("plant-2", "serial"));
+
+                Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
+                Assert.Equal(1, logouts);
+                Assert.DoesNotContain(cloud.HistoricalData, h => h.Plant == "plant-2");
+            }
+            finally
+            {
+                Utils.Logout -= loggedOut;
+                Preferences.Remove("oauth2_account");
+            }
+        }
+
+        [Fact]
+        public async Task TheFdroidRowsListTheRepositoryPackages()
+        {
+            var apps = await FDroid.GetListFromRemoteRepoAsync();
+
+            var rows = apps.Select(a => new AppRowModel(a)).ToList();
+            Assert.Equal(new[] { "com.example.notes", "org.example.radio" }, apps.Select(a => a.AppPackageName));
+            Assert.Equal("com.example.notes_2.apk", apps[0].GetSuggestedVersion().ApkName);
+            Assert.All(rows, r => Assert.True(r.IsToUpdate));
+            Assert.Contains("1.1", rows[0].DescriptionHtml);
+        }
+    }
+}
