@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
+using ByMeLib.Resx;
 using ByMeLib.SFUtils;
+using Widgets;
 using Widgets.ByMeListWidget.ByMeRowWidget.AlarmRow;
 using Widgets.Common;
+using Widgets.CommonLandscapeView.Sensors;
 using Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails;
 using Widgets.IconWidget;
 using Widgets.IconWidget.ViewModels;
@@ -16,7 +19,7 @@ using static ByMeLib.Constants;
 namespace MobileByMe.Tests.Landscape2
 {
     /// <summary>
-    /// Rules of the system function detail pages: the sensor set point page's data and the on/off
+    /// Rules of the system function detail pages: the sensor set point page and the on/off
     /// tile of the light details.
     /// </summary>
     public class SystemFunctionDetailTests
@@ -29,22 +32,30 @@ namespace MobileByMe.Tests.Landscape2
             return sf;
         }
 
+        /// <summary>
+        /// A sensor's set point page opens on the sensor's alarm set point, tells whether the
+        /// alarm fires above or below it, and lets the value go no higher than the sensor's own
+        /// maximum where it reports one.
+        /// </summary>
         [Fact]
-        public void ASensorsSetPointPageReadsItsSetPointDirectionAndUnitFromTheStates()
+        public void ASensorsSetPointPageShowsItsSetPointDirectionAndLimit()
         {
-            var sensor = new SensorData(Sf("land2b-sensor", "SF_Sensor", "SS_Sensor_Temperature",
+            Forms.Init(new global::Android.App.Activity(), null);
+            var temperature = new SetPointPage(new SensorData(Sf("land2b-sensor", "SF_Sensor", "SS_Sensor_Temperature",
                 ("SFE_State_SensorTemperature", "19.5"), ("SFE_State_TemperatureSetpoint", "21.5"),
-                ("SFE_State_ThresholdSwitchDirection", "Greater than"), ("SFE_State_UnitOfMeasure", "°C")));
+                ("SFE_State_ThresholdSwitchDirection", "Greater than"), ("SFE_State_UnitOfMeasure", "°C"))));
 
-            Assert.Equal(21.5, sensor.SetPoint);
-            Assert.Equal("Greater than", sensor.SetPointThresholdDirection);
-            Assert.Equal("°C", sensor.MeasureUnit);
-            Assert.Null(sensor.MaxValueSetPoint);
+            var selector = temperature.FindByName<ValueSelector>("ValueSelector");
+            Assert.Equal(21.5, selector.Value);
+            Assert.Equal(999.9, selector.UpperBound);
+            Assert.Equal(AppResources.GreaterThan, temperature.FindByName<Label>("DescriptionLabel").FormattedText.Spans[1].Text);
 
-            var limited = new SensorData(Sf("land2b-sensor-max", "SF_Sensor", "SS_Sensor_Generic",
-                ("SFE_State_GenericSetpoint", "3"), ("SFE_State_GenericSetpointMax", "120.5")));
-            Assert.Equal(3, limited.SetPoint);
-            Assert.Equal(120.5, limited.MaxValueSetPoint);
+            var limited = new SetPointPage(new SensorData(Sf("land2b-sensor-max", "SF_Sensor", "SS_Sensor_Generic",
+                ("SFE_State_GenericSetpoint", "3"), ("SFE_State_GenericSetpointMax", "120.5"))));
+            selector = limited.FindByName<ValueSelector>("ValueSelector");
+            Assert.Equal(3, selector.Value);
+            Assert.Equal(120.5, selector.UpperBound);
+            Assert.Equal(AppResources.LowerThan, limited.FindByName<Label>("DescriptionLabel").FormattedText.Spans[1].Text);
         }
 
         [Fact]
