@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Essentials' Connectivity: the network interfaces of the machine the host
-// runs on, and their changes.
+// runs on, and their changes. The host stands for a phone, so a wired link is reported as the
+// phone's Wi-Fi.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,10 +17,9 @@ namespace Xamarin.Essentials {
             NetworkInterface.GetAllNetworkInterfaces ()
                 .Where (n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                 .Select (n => n.NetworkInterfaceType switch {
-                    NetworkInterfaceType.Wireless80211 => ConnectionProfile.WiFi,
                     NetworkInterfaceType.Ppp or NetworkInterfaceType.Wwanpp or NetworkInterfaceType.Wwanpp2 => ConnectionProfile.Cellular,
                     NetworkInterfaceType.Unknown => ConnectionProfile.Unknown,
-                    _ => ConnectionProfile.Ethernet,
+                    _ => ConnectionProfile.WiFi,
                 })
                 .Distinct ()
                 .ToList ();

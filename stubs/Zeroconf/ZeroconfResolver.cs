@@ -54,29 +54,59 @@ namespace Zeroconf
                 var records = new List<ResourceRecord>();
                 var reported = new HashSet<DomainName>();
                 var gate = new object();
-                var mdns = new MulticastService();
-
-                mdns.AnswerReceived += (sender, e) =>
+                void OnAnswer(Message message, IPAddress sender)
                 {
                     lock (gate)
                     {
-                        records.AddRange(e.Message.Answers);
-                        records.AddRange(e.Message.AdditionalRecords);
+                        records.AddRange(message.Answers);
+                        records.AddRange(message.AdditionalRecords);
                         foreach (var instance in records.OfType<PTRRecord>()
                                      .Where(p => p.Name == serviceName).Select(p => p.DomainName).Distinct().ToList())
                         {
                             if (reported.Contains(instance)) continue;
-                            var host = Build(instance, protocol, records, e.RemoteEndPoint?.Address);
+                            var host = Build(instance, protocol, records, sender);
                             if (host == null) continue;
                             reported.Add(instance);
                             observer.OnNext(host);
                         }
                     }
-                };
+                }
 
+                var timer = Observable.Timer(scanTime).Subscribe(_ => observer.OnCompleted());
+                // ZEROCONF_RESPONDER (host:port on this machine) is asked by unicast instead:
+                // multicast does not reach 127.0.0.1.
+                if (IPEndPoint.TryParse(Environment.GetEnvironmentVariable("ZEROCONF_RESPONDER") ?? string.Empty, out var responder))
+                {
+                    var udp = new System.Net.Sockets.UdpClient(responder.AddressFamily);
+                    var query = new Message();
+                    query.Questions.Add(new Question { Name = serviceName, Type = DnsType.PTR });
+                    var bytes = query.ToByteArray();
+                    udp.Send(bytes, bytes.Length, responder);
+                    Task.Run(async () =>
+                    {
+                        try
+                        {
+                            while (true)
+                            {
+                                var received = await udp.ReceiveAsync();
+                                var answer = new Message();
+                                answer.Read(received.Buffer, 0, received.Buffer.Length);
+                                OnAnswer(answer, received.RemoteEndPoint.Address);
+                            }
+                        }
+                        catch (Exception) { }
+                    });
+                    return () =>
+                    {
+                        timer.Dispose();
+                        udp.Dispose();
+                    };
+                }
+
+                var mdns = new MulticastService();
+                mdns.AnswerReceived += (sender, e) => OnAnswer(e.Message, e.RemoteEndPoint?.Address);
                 mdns.Start();
                 mdns.SendQuery(serviceName, type: DnsType.PTR);
-                var timer = Observable.Timer(scanTime).Subscribe(_ => observer.OnCompleted());
 
                 return () =>
                 {

@@ -169,8 +169,8 @@ namespace ByMeLib.Connections
                 password = Mocks.DebugPassword;
             }
 
-            bool isAG = Duid.IsAG();
-            bool isIoT = Duid.IsIoT();
+            bool isAG = Model.IsAG();
+            bool isIoT = Model.IsIoT();
 
             return await
                        IPConnectorBroker.DoAttach(
@@ -203,8 +203,8 @@ namespace ByMeLib.Connections
             string currentUsername = currentUser.Username;
             string currentUuid = currentUser.Uuid;
             string currentClientType = Clients.CLIENT_APP;
-            bool isAG = Duid.IsAG();
-            bool isIoT = Duid.IsIoT();
+            bool isAG = Model.IsAG();
+            bool isIoT = Model.IsIoT();
 
             return await
                        IPConnectorBroker.DoAttach(

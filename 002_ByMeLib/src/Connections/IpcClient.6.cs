@@ -88,7 +88,7 @@ namespace ByMeLib.Connections
 
         private IObservable<AmbientDiscoveryResponse> StartAmbientDiscovery((string, string) res)
         {
-            return AmbientDiscovery(EndPointType);
+            return Observable.Create<AmbientDiscoveryResponse>(observer => AmbientDiscovery(observer, EndPointType));
         }
 
         private (string, string) DuidWithoutToken((string, string) res)
@@ -146,7 +146,7 @@ namespace ByMeLib.Connections
             // hash different from the stored one; a null new hash alone never forces it.
             var sendAll = deleteSfs || (newPlantHash != null && !newPlantHash.Equals(PlantHash));
 
-            var sfDiscoveryResponse = await SfDiscovery(EndPointType, IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.SYSTEMPROTOCOL], sendAll);
+            var sfDiscoveryResponse = await Observable.Create<SFDiscoveryResponse>(observer => SfDiscovery(observer, EndPointType, IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.SYSTEMPROTOCOL], sendAll));
 
             // The completion event is raised even when discovery failed, carrying the error text
             // and flag so listeners can tell the two apart.
@@ -172,7 +172,7 @@ namespace ByMeLib.Connections
             //since we have changed SysFunctions archive, we need to download system functions again
             foreach (var category in permissionCategories.Except(ExcludedCategories))
             {
-                var sfDiscoveryResponse = await SfDiscovery(EndPointType, category, sendAll);
+                var sfDiscoveryResponse = await Observable.Create<SFDiscoveryResponse>(observer => SfDiscovery(observer, EndPointType, category, sendAll));
 
                 if (DiscoveryHasSystemFunctions(sfDiscoveryResponse))
                     //register system functions

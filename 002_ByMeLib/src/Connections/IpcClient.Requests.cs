@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Comm.IPConnector;
@@ -42,8 +43,24 @@ namespace ByMeLib.Connections
 
         private static bool Predicate(OnResponseArgs args, string msgId) => args?.Response?.Msgid == msgId;
 
-        private void CompleteTask(bool success) =>
-            LogBroker.Instance.TraceDebug($"IpcClient {Duid}: request ended, success = {success}");
+        /// <summary>
+        /// Ends the connection attempt: a connected gateway moves from the connecting to the
+        /// connected list and gets its keep-alive, change-status and expire receivers; a failed one
+        /// only leaves the connecting list, so the watchdog tries it again.
+        /// </summary>
+        private void CompleteTask(bool success)
+        {
+            LogBroker.Instance.TraceDebug($"IpcClient {Duid}: connection ended, success = {success}");
+            if (success && ConnectionSetupService.Instance.AddToConnectedGateway(this))
+            {
+                var storage = ConnectionSetupService.Instance.ExpireReasonStorage;
+                storage.Where(expire => expire.deviceUUid == Duid).ToList().ForEach(expire => storage.Remove(expire));
+                SendKeepAlive();
+                RegisterChangeStatusReceiver();
+                RegisterExpireStatusReceiver();
+            }
+            ConnectionSetupService.Instance.RemoveFromConnectingGateway(Duid);
+        }
 
         /// <summary>Keep-alive tick: a keep-alive that cannot be sent is reported as a websocket error.</summary>
         private async Task KeepAliveFail()

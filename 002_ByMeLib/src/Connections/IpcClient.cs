@@ -138,9 +138,51 @@ namespace ByMeLib.Connections
                                    // been obtained.
                                    StartResyncTimer();
                                    Connection?.SendConnectMessage(Duid, disambId: response.Id);
+                                   _ = ConnectFromSession(reason);
                                }
 
-                           }, e => { }, () => { LogBroker.Instance.TraceDebug("Session Websocket completed"); });
+                           }, e => { IpcError(e); CompleteTask(false); }, () =>
+                           {
+                               LogBroker.Instance.TraceDebug("Session Websocket completed");
+                               // No session reply (or an error one): the attempt is over.
+                               if (Token == null) { Disconnect(); CompleteTask(false); }
+                           });
+        }
+
+        /// <summary>
+        /// The connection sequence on the socket the session opened: attach, language dictionary,
+        /// rooms, then the functions of each category the attach grants into the store, each
+        /// registered; then the gateway is connected (CompleteTask) until its socket goes down.
+        /// </summary>
+        private async Task ConnectFromSession(int reason)
+        {
+            try
+            {
+                var attachResponse = await Request<AttachResponse>(() => ExecAttach()).FirstAsync();
+                if (attachResponse.IsError())
+                    throw new ByMeIpcErrorException($"Attach error, MsgId: {attachResponse.Msgid}, Error: {attachResponse.Error}", attachResponse.Error);
+                SaveAttachStatus(attachResponse);
+                EndPointType = GetGatewayType();
+                var gatewayResult = attachResponse.Result[0];
+                var newPlantHash = gatewayResult.Serverinfo?.Hash;
+                var deleteSfs = reason == 3 || reason == 4 || reason == 7 || reason == 8 || reason == 9 || reason == 10;
+                var res = await DownloadAndLoadLangDictionary((Duid, Token), Token, gatewayResult.Sfcategory, deleteSfs, gatewayResult.Serverinfo?.DictionaryHash, newPlantHash);
+                await StartAmbientDiscovery(res);
+                await GetSystemFunctionsForAllCategories(Token, deleteSfs, newPlantHash, gatewayResult.Sfcategory, attachResponse);
+                SetPlantHash(newPlantHash);
+                await ManagedDisconnectFromAsync(Connection, () =>
+                {
+                    ConnectionSetupService.Instance.RemoveFromConnectedGateway(Duid);
+                    return Task.CompletedTask;
+                });
+                CompleteTask(true);
+            }
+            catch (Exception e)
+            {
+                IpcError(e);
+                Disconnect();
+                CompleteTask(false);
+            }
         }
 
 		public void IpcOnDemandConnect(Swordfish.NET.Collections.ConcurrentObservableCollection<IpcClient> connectedGateways, Swordfish.NET.Collections.ConcurrentObservableCollection<IpcClient> connectingGateways, string password, Action<SFDiscoveryResponse> subAction)
@@ -417,7 +459,7 @@ namespace ByMeLib.Connections
 		{
 			// When any VGIP hooks are registered, the English dictionary is requested. FirstAsync
 			// throws if the request times out and completes empty.
-			await RetrieveLangDictionary(enDefaultLang: _hooks.Any()).FirstAsync();
+			await DoRetrieveLangDictionary(enDefaultLang: _hooks.Any()).FirstAsync();
 
 			// EndPointType is set only after the dictionary request has returned a value.
 			EndPointType = gatewayType;
@@ -659,6 +701,8 @@ namespace ByMeLib.Connections
 
 				var url = Gateway?.WssEndpoint;
 				var ws = new WebSocketConnection(url, true, Model, Duid, false);
+				// The socket the session opens is the one the client goes on with.
+				Connection = ws;
 
 				// If no matching response arrives within the 10 second timeout, the Catch turns
 				// the TimeoutException into an empty, completed sequence instead of an error. A
@@ -701,14 +745,11 @@ namespace ByMeLib.Connections
 				};
 				ws.ConnectionError += (sender, arg) =>
 				{
-					// The argument is read through dynamic, so it must expose ErrorType at
-					// runtime. Otherwise a RuntimeBinderException is thrown inside the event
-					// handler.
-					observer.OnError(new Exception("Root nav - " + ((dynamic)arg).ErrorType.ToString()));
+					observer.OnError(new ByMeWebsocketException("Root nav - websocket error, Url: " + url));
 				};
 				ws.ConnectionDestroyed += (sender, arg) =>
 				{
-					observer.OnError(new Exception("Rood Nav - " + ((dynamic)arg).ErrorType.ToString()));
+					observer.OnError(new ByMeWebsocketException("Rood Nav - websocket closed, Url: " + url));
 				};
 				ws.Open();
 				return d;

@@ -3,6 +3,8 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using ByMeLib.Connections;
+using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using MobileByMe.Interfaces;
 using Widgets;
@@ -40,6 +42,14 @@ namespace MobileByMe.Droid
             Forms.Init(this, savedInstanceState);
             LoadApplication(new App());
             DependencyService.Get<IPlatformsHelper>().SetMainActivity(this);
+
+            // What the sign-in keeps: the signed-in user and the chosen plant with its gateways.
+            var user = Xamarin.Essentials.Preferences.Get("user", null);
+            if (user != null)
+                ByMeLib.UserManager.UserManager.Instance.CurrentUser = Newtonsoft.Json.JsonConvert.DeserializeObject<ByMeLib.DataModel.User>(user);
+            DataManager.Instance.GetMainPlant()?.Gateways?.ForEach(gateway => DataManager.AddGwxConnectionModel(gateway));
+            ConnectionSetupService.Instance.MobileEntryPoint();
+            WatchDogGateway.Instance.Start();
         }
 
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent intent)
