@@ -163,7 +163,7 @@ namespace GatewayStandIn
                     result = new JArray();
                 }
             }
-            Log($"{function} {request["msgid"]} from {request["source"]}: {(error == 0 ? "ok" : "error " + error)}");
+            Log($"{function} {request["msgid"]}: {(error == 0 ? "ok" : "error " + error)}");
             if (result == null)
                 return;
             client.Push(new JObject

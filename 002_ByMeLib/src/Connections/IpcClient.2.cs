@@ -39,19 +39,9 @@ namespace ByMeLib.Connections
             // one empty RegisterResponse, so a chain waiting on this observable is not left
             // hanging.
             return listRegisterArgs.Count > 0
-                ? Observable.Create<RegisterResponse>(observer =>
-                {
-                    // Each RegisterArgs is sent as its own request; responses are only logged and
-                    // never forwarded to the observer, so subscribers get no items through this
-                    // branch.
-                    var subscriptions = listRegisterArgs
-                                        .Select(registerArgs => Send(registerArgs).Subscribe(LogResponse<RegisterResponse>))
-                                        .ToList();
-
-                    // Disposing the returned subscription disposes every per-function send at
-                    // once.
-                    return new System.Reactive.Disposables.CompositeDisposable(subscriptions);
-                })
+                // Each RegisterArgs is sent as its own request; each reply is logged and handed on,
+                // and the observable completes once every function has its reply.
+                ? listRegisterArgs.Select(registerArgs => Send(registerArgs).Do(LogResponse<RegisterResponse>)).Merge()
                 : Observable.Return(new RegisterResponse());
         }
 
