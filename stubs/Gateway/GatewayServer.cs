@@ -1,15 +1,19 @@
 // Stand-in for the home gateway, a server that commands the plant's devices: a websocket server on
 // 127.0.0.1 (path /ws, sub-protocol ipconnector-protocol) answering the IPConnector requests over a
-// plant read from a JSON file (plant.json beside it). Every reply is computed from the request and
-// the plant's current state; a changed state is pushed to the attached clients as changestatus.
-// Its DNS-SD record (the service the app browses, with the TXT keys it reads) is answered by
-// unicast on UDP 127.0.0.1 at the same port number, since multicast does not reach 127.0.0.1.
+// plant read from a JSON file (plant.json beside it, with the plant.*.json beside that merged in).
+// Every reply is computed from the request and the plant's current state; a changed state is
+// pushed to the attached clients as changestatus. Its DNS-SD record (the service the app browses,
+// with the TXT keys it reads) is answered by unicast on UDP 127.0.0.1 at the same port number,
+// since multicast does not reach 127.0.0.1.
+// A request is answered by the method marked [Request("function")], a command by the rule marked
+// [Command("SFE_Cmd_...")] (else it sets its SFE_State_...); other files of this partial class add theirs.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
@@ -21,7 +25,7 @@ using WebSocketSharp.Server;
 
 namespace GatewayStandIn
 {
-    public sealed class GatewayServer : IDisposable
+    public sealed partial class GatewayServer : IDisposable
     {
         public const string ServiceType = "_melveto-devctrl._tcp.local";
 
@@ -35,7 +39,8 @@ namespace GatewayStandIn
         private readonly JObject _plant;
         private readonly object _gate = new object();
         private readonly List<Client> _clients = new List<Client>();
-        private readonly Dictionary<string, Func<Client, JObject, JArray>> _handlers;
+        private readonly Dictionary<string, Func<Client, JObject, JArray>> _handlers = new Dictionary<string, Func<Client, JObject, JArray>>();
+        private readonly Dictionary<string, Func<JObject, JObject, string, IEnumerable<JObject>>> _rules = new Dictionary<string, Func<JObject, JObject, string, IEnumerable<JObject>>>();
         private readonly WebSocketServer _server;
         private readonly UdpClient _dnsSd;
         private long _msgId = 1000;
@@ -48,31 +53,29 @@ namespace GatewayStandIn
         {
             _plant = plant;
             Port = port;
-            // One handler per request function; a reply is sent for each non-null result.
-            _handlers = new Dictionary<string, Func<Client, JObject, JArray>>
+            // One handler per request function (a reply is sent for each non-null result), one rule per command.
+            foreach (var method in typeof(GatewayServer).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
             {
-                ["session"] = Session,
-                ["connect"] = (client, request) => null,
-                ["attach"] = Attach,
-                ["retrievelangdictionary"] = RetrieveLangDictionary,
-                ["ambientdiscovery"] = AmbientDiscovery,
-                ["sfdiscovery"] = SfDiscovery,
-                ["register"] = (client, request) => Register(client, request, true),
-                ["unregister"] = (client, request) => Register(client, request, false),
-                ["getstatus"] = GetStatus,
-                ["doaction"] = DoAction,
-                ["createscene"] = CreateScene,
-                ["modifyscene"] = ModifyScene,
-                ["deletescene"] = DeleteScene,
-                ["keepalive"] = (client, request) => new JArray(),
-                ["detach"] = Detach,
-            };
+                foreach (var request in method.GetCustomAttributes<RequestAttribute>())
+                    _handlers[request.Function] = method.CreateDelegate<Func<Client, JObject, JArray>>(this);
+                foreach (var command in method.GetCustomAttributes<CommandAttribute>())
+                    _rules[command.Sfetype] = method.CreateDelegate<Func<JObject, JObject, string, IEnumerable<JObject>>>(this);
+            }
             _server = new WebSocketServer(IPAddress.Loopback, port, false);
+            _server.Log.Output = (data, file) => Log("websocket: " + data.Message.Split('\n')[0]);
             _server.AddWebSocketService("/ws", () => new Client(this));
             _dnsSd = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
         }
 
-        public static GatewayServer FromFile(string path, int port) => new GatewayServer(JObject.Parse(File.ReadAllText(path)), port);
+        /// <summary>The plant of the file, with the plant.*.json files beside it merged in (their lists appended).</summary>
+        public static GatewayServer FromFile(string path, int port)
+        {
+            var plant = JObject.Parse(File.ReadAllText(path));
+            var folder = Path.GetDirectoryName(Path.GetFullPath(path));
+            foreach (var part in Directory.GetFiles(folder, "plant.*.json").Where(f => Path.GetFullPath(f) != Path.GetFullPath(path)).OrderBy(f => f))
+                plant.Merge(JObject.Parse(File.ReadAllText(part)), new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Concat });
+            return new GatewayServer(plant, port);
+        }
 
         public void Start()
         {
@@ -180,6 +183,7 @@ namespace GatewayStandIn
 
         #region Requests
 
+        [Request("session")]
         private JArray Session(Client client, JObject request)
         {
             client.SessionToken = NewToken();
@@ -192,6 +196,7 @@ namespace GatewayStandIn
             });
         }
 
+        [Request("attach")]
         private JArray Attach(Client client, JObject request)
         {
             if (client.SessionToken == null)
@@ -219,6 +224,7 @@ namespace GatewayStandIn
             return new JArray(result);
         }
 
+        [Request("retrievelangdictionary")]
         private JArray RetrieveLangDictionary(Client client, JObject request)
         {
             var lang = (string)request["args"][0]["lang"];
@@ -226,6 +232,7 @@ namespace GatewayStandIn
             return new JArray(new JObject { ["lang"] = lang, ["hash"] = Hash(dictionary), ["dictionary"] = dictionary.DeepClone() });
         }
 
+        [Request("ambientdiscovery")]
         private JArray AmbientDiscovery(Client client, JObject request) =>
             new JArray(_plant["ambients"].Select(a => new JObject
             {
@@ -237,6 +244,7 @@ namespace GatewayStandIn
             }));
 
         /// <summary>The functions of the category asked, grouped by room (only the rooms asked, when some are).</summary>
+        [Request("sfdiscovery")]
         private JArray SfDiscovery(Client client, JObject request)
         {
             var category = (string)request["args"][0]["sfcategory"];
@@ -261,6 +269,18 @@ namespace GatewayStandIn
                 }));
         }
 
+        [Request("connect")]
+        private JArray Connect(Client client, JObject request) => null;
+
+        [Request("keepalive")]
+        private JArray KeepAlive(Client client, JObject request) => new JArray();
+
+        [Request("register")]
+        private JArray Register(Client client, JObject request) => Register(client, request, true);
+
+        [Request("unregister")]
+        private JArray Unregister(Client client, JObject request) => Register(client, request, false);
+
         private JArray Register(Client client, JObject request, bool register)
         {
             foreach (var item in request["args"])
@@ -276,6 +296,7 @@ namespace GatewayStandIn
             return new JArray();
         }
 
+        [Request("getstatus")]
         private JArray GetStatus(Client client, JObject request) =>
             new JArray(request["args"].Select(item =>
             {
@@ -292,6 +313,7 @@ namespace GatewayStandIn
         /// A command sets the state it commands (SFE_Cmd_X sets SFE_State_X, or the element itself
         /// when there is no such state), and the change is pushed to the attached clients.
         /// </summary>
+        [Request("doaction")]
         private JArray DoAction(Client client, JObject request)
         {
             foreach (var action in request["args"])
@@ -301,14 +323,19 @@ namespace GatewayStandIn
                 var command = Element(idsf, sfetype) ?? throw new Refused(ErrData);
                 if ((bool?)command["enable"] == false)
                     throw new Refused(ErrPermissionDenied);
-                var state = Element(idsf, sfetype.Replace("SFE_Cmd_", "SFE_State_")) ?? command;
-                state["value"] = (string)action["value"];
-                Log($"sf {idsf}: {state["sfetype"]} = {state["value"]}");
-                ChangeStatus(idsf, state);
+                var changed = _rules.TryGetValue(sfetype, out var rule)
+                    ? rule(Function(idsf), command, (string)action["value"])
+                    : new[] { SetElement(Element(idsf, sfetype.Replace("SFE_Cmd_", "SFE_State_")) ?? command, (string)action["value"]) };
+                foreach (var state in changed)
+                {
+                    Log($"sf {idsf}: {state["sfetype"]} = {state["value"]}");
+                    ChangeStatus(idsf, state);
+                }
             }
             return new JArray();
         }
 
+        [Request("createscene")]
         private JArray CreateScene(Client client, JObject request)
         {
             var args = request["args"][0];
@@ -329,6 +356,7 @@ namespace GatewayStandIn
             });
         }
 
+        [Request("modifyscene")]
         private JArray ModifyScene(Client client, JObject request)
         {
             var args = request["args"][0];
@@ -342,6 +370,7 @@ namespace GatewayStandIn
             return new JArray();
         }
 
+        [Request("deletescene")]
         private JArray DeleteScene(Client client, JObject request)
         {
             var scene = Function((int)request["args"][0]["idsf"]);
@@ -352,6 +381,7 @@ namespace GatewayStandIn
             return new JArray();
         }
 
+        [Request("detach")]
         private JArray Detach(Client client, JObject request)
         {
             client.Token = null;
@@ -369,6 +399,12 @@ namespace GatewayStandIn
                 new JObject { ["sfetype"] = "SFE_State_SFList", ["value"] = (args["sflist"] ?? new JArray()).ToString(Formatting.None), ["enable"] = true },
                 new JObject { ["sfetype"] = "SFE_State_ActivatorList", ["value"] = (args["activatorlist"] ?? new JArray()).ToString(Formatting.None), ["enable"] = true },
                 new JObject { ["sfetype"] = "SFE_State_Locked", ["value"] = "false", ["enable"] = true });
+        }
+
+        private static JObject SetElement(JObject element, string value)
+        {
+            element["value"] = value;
+            return element;
         }
 
         private JObject Function(int idsf) => _plant["functions"].Cast<JObject>().FirstOrDefault(f => (int)f["idsf"] == idsf);
@@ -444,6 +480,21 @@ namespace GatewayStandIn
                 var bytes = answer.ToByteArray();
                 await _dnsSd.SendAsync(bytes, bytes.Length, received.RemoteEndPoint);
             }
+        }
+
+        [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+        private sealed class RequestAttribute : Attribute
+        {
+            public string Function { get; }
+            public RequestAttribute(string function) => Function = function;
+        }
+
+        /// <summary>A command's rule: (function, command element, value) gives the elements it changed.</summary>
+        [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+        private sealed class CommandAttribute : Attribute
+        {
+            public string Sfetype { get; }
+            public CommandAttribute(string sfetype) => Sfetype = sfetype;
         }
 
         private sealed class Refused : Exception

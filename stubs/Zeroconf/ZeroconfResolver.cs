@@ -73,15 +73,17 @@ namespace Zeroconf
                 }
 
                 var timer = Observable.Timer(scanTime).Subscribe(_ => observer.OnCompleted());
-                // ZEROCONF_RESPONDER (host:port on this machine) is asked by unicast instead:
-                // multicast does not reach 127.0.0.1.
-                if (IPEndPoint.TryParse(Environment.GetEnvironmentVariable("ZEROCONF_RESPONDER") ?? string.Empty, out var responder))
+                // The responders ZEROCONF_RESPONDER names (host:port on this machine, comma-separated)
+                // are asked by unicast instead: multicast does not reach 127.0.0.1.
+                var responders = (Environment.GetEnvironmentVariable("ZEROCONF_RESPONDER") ?? string.Empty)
+                    .Split(',', StringSplitOptions.RemoveEmptyEntries).Select(IPEndPoint.Parse).ToList();
+                if (responders.Count > 0)
                 {
-                    var udp = new System.Net.Sockets.UdpClient(responder.AddressFamily);
+                    var udp = new System.Net.Sockets.UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
                     var query = new Message();
                     query.Questions.Add(new Question { Name = serviceName, Type = DnsType.PTR });
                     var bytes = query.ToByteArray();
-                    udp.Send(bytes, bytes.Length, responder);
+                    responders.ForEach(responder => udp.Send(bytes, bytes.Length, responder));
                     Task.Run(async () =>
                     {
                         try
