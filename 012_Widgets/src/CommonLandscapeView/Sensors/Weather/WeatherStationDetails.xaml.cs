@@ -124,7 +124,7 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
 
         protected void ScaleBackLabelLumTextStart(Label label)
         {
-            // A left-side value longer than 5 characters gets a wider span (5 columns on MTS4, 3
+            // A left-side value longer than 5 characters gets a wider span (5 columns on a phone, 3
             // elsewhere) and is start-aligned. Shorter values return to the narrower centred
             // layout.
             if (ViewModel.LumValueLeftSide.Length > 5)
@@ -262,7 +262,7 @@ namespace Widgets.CommonLandscapeView.Sensors.Weather
 
         private Rectangle SetPartialLine()
         {
-            // There is no MTS4 case here, so MTS4 falls to the default PartialLine4.
+            // There is no phone (mobile) case here, so the phone falls to the default PartialLine4.
             switch (UIMeasure.DeviceType)
             {
                 case DeviceType.mts7:
