@@ -40,7 +40,7 @@ namespace Widgets.Common.CommonBehaviour
         /// model is not an IPlantObject.
         /// </summary>
         public bool CanDoAction(EventArgsItemClicked args) =>
-            new[] { ItemsCategory.SfVideoCallElement, ItemsCategory.SfPorterCallElement }.Contains(
+            new[] { ItemsCategory.VideoentryphoneIntercom, ItemsCategory.Porter }.Contains(
                 ((IPlantObject)args.ClickedItem.Model).Category);
 
         public static bool IsActive { get; set; }
@@ -101,9 +101,9 @@ namespace Widgets.Common.CommonBehaviour
             // back to intercom.
             _category = sFVideoentryphone?.Category switch
             {
-                ItemsCategory.SfVideoCallElement => OutgoingCategory.OutgoingCallIntercom,
-                ItemsCategory.SfPlateCallElement => OutgoingCategory.OutgoingCallPlate,
-                ItemsCategory.SfPorterCallElement => OutgoingCategory.OutgoingCallPorter,
+                ItemsCategory.VideoentryphoneIntercom => OutgoingCategory.OutgoingCallIntercom,
+                ItemsCategory.Plate => OutgoingCategory.OutgoingCallPlate,
+                ItemsCategory.Porter => OutgoingCategory.OutgoingCallPorter,
                 _ => OutgoingCategory.OutgoingCallIntercom,
             };
             _sfVideoentryphonePage?.SetCategory(_category);
