@@ -21,7 +21,8 @@ namespace AndroidLibrary
         private readonly AudioPlayerAndroid _player = new AudioPlayerAndroid();
 
         /// <summary>
-        /// A caller with no ringtone setting does not ring. ignoreTimeout rings until TryStop.
+        /// A caller with no ringtone setting does not ring. ignoreTimeout rings until TryStop; a
+        /// push notification's ring stops after the push's own timeout, else the setting's applies.
         /// </summary>
         public void TryRing(string sipId = "", bool ignoreTimeout = false, bool isPushNotification = false)
         {
@@ -36,7 +37,10 @@ namespace AndroidLibrary
                 }
 
                 LogBroker.Instance.TraceDebug($"RINGTONE: ring {settings.CallRingtonesPath} for {sipId}, push = {isPushNotification}");
-                _player.PlayRingtones(settings.CallRingtonesPath, ignoreTimeout ? 0 : settings.TimeoutSec, true);
+                var timeout = ignoreTimeout ? Constants.NoTimeout
+                    : isPushNotification ? Constants.DefaultRingTimeoutFromPushNotification
+                    : settings.TimeoutSec;
+                _player.PlayRingtones(settings.CallRingtonesPath, timeout, true);
             }
             catch (Exception ex)
             {

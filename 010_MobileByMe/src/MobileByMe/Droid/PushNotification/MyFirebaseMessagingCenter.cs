@@ -270,7 +270,7 @@ namespace MobileByMe.Droid.PushNotification
                     ByMeLibUtils.IsStartedFromPushNotification = true;
                     LogBroker.Instance.TraceDebug("Sip push notification title: " + displayValue);
                     AndroidUtils.ShowFullScreenNotification(BaseContext, displayValue, AppResources.VideoCallNotificationDescription, "call", 2);
-                    AndroidLibrary.RingtonePlayer.Instance.TryRing(caller);
+                    AndroidLibrary.RingtonePlayer.Instance.TryRing(caller, isPushNotification: true);
                 }
                 else
                 {
