@@ -43,6 +43,7 @@ namespace AndroidHost {
                 print ("commands: " + string.Join (", ", commands.Values.Select (c => c.Command.Usage).OrderBy (u => u)));
                 return;
             }
+            var before = prints;
             using var done = new ManualResetEventSlim ();
             Looper.MainLooper.Post (() => {
                 try {
@@ -59,7 +60,10 @@ namespace AndroidHost {
             // What the command set going on the main thread runs before the page is printed.
             using var printedNow = new ManualResetEventSlim ();
             Looper.MainLooper.Post (() => {
-                print (printed = DescribeShown ());
+                // Unless the change was printed already while the command ran.
+                var page = DescribeShown ();
+                if (page != printed || prints == before)
+                    print (printed = page);
                 printedNow.Set ();
             }, SettleMillis);
             printedNow.Wait ();
@@ -75,16 +79,19 @@ namespace AndroidHost {
                     throw new CommandException ($"no element [{index}] on the page shown");
                 return shown[index];
             }
-            var visible = shown.OfType<Element> ().Where (IsShown).ToList ();
+            var visible = shown.Where (IsShown).ToList ();
             return visible.FirstOrDefault (e => Texts (e).Any (t => t.Value == target))
                 ?? visible.FirstOrDefault (e => Texts (e).Any (t => t.Value.Contains (target, StringComparison.OrdinalIgnoreCase)))
                 ?? throw new CommandException ($"no element with text \"{target}\" on the page shown");
         }
 
-        static bool IsShown (Element element)
+        static bool IsShown (object shown)
         {
-            for (var e = element; e != null; e = e.Parent)
+            for (var e = shown as Element; e != null; e = e.Parent)
                 if (e is VisualElement { IsVisible: false })
+                    return false;
+            for (var v = shown as Android.Views.View; v != null; v = v.Parent)
+                if (v.Visibility != Android.Views.ViewStates.Visible)
                     return false;
             return true;
         }
@@ -93,8 +100,21 @@ namespace AndroidHost {
         static void Tap (Host host, string args)
         {
             var target = host.Find (args);
-            if (target is Element element && !IsShown (element))
+            if (!IsShown (target))
                 throw new CommandException ("that element is hidden");
+            switch (target) {
+            case Posted posted:
+                // A tapped notification fires its intent, and goes when it cancels itself.
+                (posted.Notification.ContentIntent ?? posted.Notification.FullScreenIntent)?.Send ();
+                if (posted.Notification.AutoCancel)
+                    posted.Manager.Cancel (posted.Id);
+                return;
+            case Android.Views.View view:
+                for (var v = view; v != null; v = v.Parent)
+                    if (v.PerformClick ())
+                        return;
+                throw new CommandException ("nothing there takes a tap");
+            }
             // As on the screen, the touch goes to the element or the nearest one around it that takes it.
             for (var e = target as Element; e != null; e = e.Parent) {
                 if (e is VisualElement { IsEnabled: false })

@@ -1,7 +1,8 @@
-// Stand-in for Android itself: loads the app head, creates its [Application] class and its
-// [Activity(MainLauncher = true)] activity, runs their lifecycle on one main thread (the main
-// Looper, to which Xamarin.Forms' main-thread dispatch posts), and prints the page the app shows
-// each time MainPage or its navigation stack changes.
+// Stand-in for Android itself: loads the app head, reads what its manifest would declare (the
+// receivers, services and activities its classes are marked as), creates its [Application] class and
+// its [Activity(MainLauncher = true)] activity, and then, on one main thread (the main Looper, to which
+// Xamarin.Forms' main-thread dispatch posts), starts the activities intents name, finishes them, and
+// prints what the activity in front shows each time it changes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +11,8 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using Android.App;
+using Android.Content;
+using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Xamarin.Forms;
@@ -20,9 +23,13 @@ namespace AndroidHost {
         readonly Assembly head;
         readonly Action<string> print;
         readonly ManualResetEventSlim stopped = new ManualResetEventSlim ();
-        Activity activity;
+        readonly List<Activity> activities = new List<Activity> ();
+        Application app;
+        Type[] appTypes;
+        Xamarin.Forms.Application watched;
         bool printPending;
         string printed;
+        int prints;
         List<object> shown = new List<object> ();
         int exitCode;
 
@@ -41,13 +48,15 @@ namespace AndroidHost {
         }
 
         /// <summary>The activity in front, which the user's input reaches.</summary>
-        public Activity Front => activity;
+        public Activity Front => activities.LastOrDefault ();
 
         public void Stop () => Looper.MainLooper.Post (() => {
-            if (activity != null && !activity.IsFinishing)
-                activity.PerformPause ();
-            activity?.PerformStop ();
-            activity?.PerformDestroy ();
+            Front?.PerformPause ();
+            for (var i = activities.Count - 1; i >= 0; i--) {
+                activities[i].PerformStop ();
+                activities[i].PerformDestroy ();
+            }
+            activities.Clear ();
             stopped.Set ();
         }, 0);
 
@@ -70,22 +79,132 @@ namespace AndroidHost {
 
         void Start ()
         {
-            var types = head.GetTypes ();
-            var appType = types.FirstOrDefault (t => typeof (Application).IsAssignableFrom (t) && t.IsDefined (typeof (ApplicationAttribute)));
-            var app = appType == null ? new Application ()
+            // The app's package: the head and the libraries beside it, whose manifests Android merges.
+            appTypes = new [] { head }.Concat (head.GetReferencedAssemblies ().Select (Assembly.Load))
+                .Where (a => System.IO.Path.GetDirectoryName (a.Location) == System.IO.Path.GetDirectoryName (head.Location))
+                .SelectMany (TypesOf).ToArray ();
+            foreach (var type in appTypes.Where (t => t.IsDefined (typeof (BroadcastReceiverAttribute))))
+                Context.DeclareReceiver (type, type.GetCustomAttributes<IntentFilterAttribute> ().SelectMany (f => f.Actions).ToArray ());
+            // Google's services give the app a push token; here the host makes one up.
+            Firebase.Iid.FirebaseInstanceId.Instance.Token ??= "host-" + Guid.NewGuid ().ToString ("N");
+
+            var appType = appTypes.FirstOrDefault (t => typeof (Application).IsAssignableFrom (t) && t.IsDefined (typeof (ApplicationAttribute)));
+            app = appType == null ? new Application ()
                 : (Application) Activator.CreateInstance (appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             Application.Context = app;
+            Context.ActivityStarter = (from, intent) => {
+                var type = Resolve (intent);
+                if (type == null)
+                    print ($"[android] nothing here handles {intent.Action} {intent.Data}");
+                else
+                    Looper.MainLooper.Post (() => Show (type, intent), 0);
+            };
+            Activity.Finished = activity => Looper.MainLooper.Post (() => Finish (activity), 0);
+            Activity.ResultRequested = Request;
+            NotificationManager.Changed += PrintSoon;
             app.OnCreate ();
 
-            var activityType = types.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
-            Activity.MainLauncherType = activityType;
-            activity = (Activity) Activator.CreateInstance (activityType);
-            activity.Attach (app);
-            activity.PerformCreate (null);
-            activity.PerformStart ();
-            activity.PerformResume ();
+            Activity.MainLauncherType = appTypes.Single (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
+            Show (Activity.MainLauncherType, new Intent (app, Activity.MainLauncherType).AddCategory (Intent.CategoryLauncher));
+            print ("[android] push token: " + Firebase.Iid.FirebaseInstanceId.Instance.Token);
+            // The token is there: the app hears of it as Google's services tell it.
+            app.StartService (new Intent (Firebase.Iid.FirebaseInstanceId.TokenRefreshAction) { ComponentType = Service (Firebase.Iid.FirebaseInstanceId.TokenRefreshAction) });
+        }
 
+        static IEnumerable<Type> TypesOf (Assembly assembly)
+        {
+            try {
+                return assembly.GetTypes ();
+            } catch (ReflectionTypeLoadException e) {
+                return e.Types.Where (t => t != null);
+            }
+        }
+
+        /// <summary>The app's service that declares this action, as the manifest's intent filters say.</summary>
+        public Type Service (string action) => appTypes.FirstOrDefault (t => typeof (Service).IsAssignableFrom (t)
+            && t.GetCustomAttributes<IntentFilterAttribute> ().Any (f => f.Actions.Contains (action)));
+
+        // The activity an intent names, or else the one whose intent filter takes its action and data scheme.
+        Type Resolve (Intent intent)
+        {
+            if (intent.ComponentType != null)
+                return typeof (Activity).IsAssignableFrom (intent.ComponentType) ? intent.ComponentType : null;
+            return appTypes.FirstOrDefault (t => typeof (Activity).IsAssignableFrom (t) && t.GetCustomAttributes<IntentFilterAttribute> ().Any (f =>
+                f.Actions.Contains (intent.Action) && (f.DataSchemes == null || f.DataSchemes.Contains (intent.Data?.Scheme))));
+        }
+
+        // Starts an activity as Android's task does: an instance already there is brought to the
+        // front (given the intent) when the intent's flags or the activity's launch mode ask for
+        // it; else a new one is created and run up to resumed, over the one in front.
+        void Show (Type type, Intent intent)
+        {
+            var front = Front;
+            var existing = activities.LastOrDefault (a => a.GetType () == type && !a.IsFinishing);
+            var mode = type.GetCustomAttribute<ActivityAttribute> ()?.LaunchMode ?? LaunchMode.Multiple;
+            var clear = (intent.Flags & ActivityFlags.ClearTop) != 0 || mode == LaunchMode.SingleTask || mode == LaunchMode.SingleInstance;
+            if (existing != null && (clear || (intent.Flags & ActivityFlags.ReorderToFront) != 0
+                || (existing == front && ((intent.Flags & ActivityFlags.SingleTop) != 0 || mode == LaunchMode.SingleTop)))) {
+                if (existing != front) {
+                    var above = activities.Skip (activities.IndexOf (existing) + 1).ToList ();
+                    front.PerformPause ();
+                    activities.Remove (existing);
+                    activities.Add (existing);
+                    existing.PerformNewIntent (intent);
+                    existing.PerformStart ();
+                    existing.PerformResume ();
+                    if (clear)
+                        above.ForEach (a => a.Finish ());
+                    else
+                        front.PerformStop ();
+                } else
+                    existing.PerformNewIntent (intent);
+                print ($"[android] {type.Name} brought to the front");
+            } else {
+                front?.PerformPause ();
+                var activity = (Activity) Activator.CreateInstance (type);
+                activity.Attach (app);
+                activity.Intent = intent;
+                activities.Add (activity);
+                activity.PerformCreate (null);
+                activity.PerformStart ();
+                activity.PerformResume ();
+                front?.PerformStop ();
+                if (front != null)
+                    print ($"[android] {type.Name} started");
+            }
+            WatchForms ();
+            PrintSoon ();
+        }
+
+        // A finished activity is paused, stopped and destroyed; the one under it comes back to the front.
+        void Finish (Activity activity)
+        {
+            if (!activities.Contains (activity))
+                return;
+            var wasFront = activity == Front;
+            if (wasFront)
+                activity.PerformPause ();
+            activities.Remove (activity);
+            if (wasFront && Front != null) {
+                Front.PerformStart ();
+                Front.PerformResume ();
+            }
+            activity.PerformStop ();
+            activity.PerformDestroy ();
+            print ($"[android] {activity.GetType ().Name} finished");
+            if (activities.Count == 0)
+                print ("[android] the app's last activity finished: the app is in the background");
+            WatchForms ();
+            PrintSoon ();
+        }
+
+        // Prints again whenever the Forms app in front changes its page or navigation stack.
+        void WatchForms ()
+        {
             var forms = Xamarin.Forms.Application.Current;
+            if (forms == null || forms == watched)
+                return;
+            watched = forms;
             forms.PropertyChanged += (s, e) => { if (e.PropertyName == nameof (forms.MainPage)) PrintSoon (); };
             forms.ModalPushed += (s, e) => PrintSoon ();
             forms.ModalPopped += (s, e) => PrintSoon ();
@@ -94,7 +213,6 @@ namespace AndroidHost {
                     Watch (nav);
             };
             Watch (forms.MainPage as NavigationPage);
-            PrintSoon ();
         }
 
         void Watch (NavigationPage nav)
@@ -116,18 +234,74 @@ namespace AndroidHost {
             new Handler (Looper.MainLooper).Post (() => {
                 printPending = false;
                 var page = DescribeShown ();
-                if (page != printed)
+                if (page != printed) {
                     print (printed = page);
+                    prints++;
+                }
             });
         }
 
-        // What the screen shows now: the Forms page, its elements numbered as `tap` and `type` take them.
+        // What the screen shows now: the Forms page, or the views of an activity that is not a Forms
+        // one, and the notifications posted, each numbered as `tap` and `type` take them.
         string DescribeShown ()
         {
             var targets = new List<object> ();
-            var text = Describe (Xamarin.Forms.Application.Current, targets);
+            var front = Front;
+            var text = front is Xamarin.Forms.Platform.Android.FormsAppCompatActivity ? Describe (Xamarin.Forms.Application.Current, targets)
+                : front == null ? "=== no activity shown ===\n"
+                : DescribeActivity (front, targets);
             shown = targets;
-            return text;
+            return text + DescribeNotifications (targets);
+        }
+
+        static string DescribeActivity (Activity activity, List<object> targets)
+        {
+            var text = new StringBuilder ().Append ("=== activity shown: ").Append (activity.GetType ().Name).AppendLine (" ===");
+            var ids = TypesOf (activity.GetType ().Assembly).FirstOrDefault (t => t.Name == "Id" && t.DeclaringType?.Name == "Resource")?.GetFields ();
+            void View (Android.Views.View view, int depth)
+            {
+                text.Append (' ', depth * 2).Append ('[').Append (targets.Count).Append ("] ").Append (view.GetType ().Name.Split ('`')[0]);
+                targets.Add (view);
+                var id = ids?.FirstOrDefault (f => f.IsLiteral && f.GetValue (null) is int i && i == view.Id && i != 0);
+                if (id != null)
+                    text.Append (" @").Append (id.Name);
+                foreach (var (name, value) in Texts (view))
+                    text.Append (' ').Append (name).Append (": \"").Append (value.Replace ("\n", "\\n")).Append ('"');
+                if (view.Visibility != Android.Views.ViewStates.Visible)
+                    text.Append (" (hidden)");
+                text.AppendLine ();
+                // A native view that holds a Forms view (a container the Android side makes) shows it.
+                if (view.GetType ().GetProperty ("View")?.GetValue (view) is Element element)
+                    Describe (element, depth + 1, text, targets);
+                for (var i = 0; view is Android.Views.ViewGroup group && i < group.ChildCount; i++)
+                    View (group.GetChildAt (i), depth + 1);
+            }
+            foreach (var view in activity.Views.Where (v => v.Parent == null))
+                View (view, 0);
+            return text.ToString ();
+        }
+
+        /// <summary>A notification in the status bar, as printed.</summary>
+        internal sealed record Posted (NotificationManager Manager, int Id, Notification Notification);
+
+        string DescribeNotifications (List<object> targets)
+        {
+            var manager = (NotificationManager) app?.GetSystemService (Context.NotificationService);
+            List<KeyValuePair<int, Notification>> posted;
+            lock (manager?.Posted ?? new object ())
+                posted = manager?.Posted.Where (p => !p.Value.Ongoing).OrderBy (p => p.Key).ToList ();
+            if (posted == null || posted.Count == 0)
+                return "";
+            var text = new StringBuilder ("--- notifications ---\n");
+            foreach (var (id, notification) in posted) {
+                var target = new Posted (manager, id, notification);
+                text.Append ('[').Append (targets.Count).Append ("] Notification ").Append (id);
+                targets.Add (target);
+                foreach (var (name, value) in Texts (target))
+                    text.Append (' ').Append (name).Append (": \"").Append (value.Replace ("\n", "\\n")).Append ('"');
+                text.AppendLine ();
+            }
+            return text.ToString ();
         }
 
         public static string Describe (Xamarin.Forms.Application app) => Describe (app, new List<object> ());
@@ -172,13 +346,25 @@ namespace AndroidHost {
                 Describe (child, depth + 1, text, targets);
         }
 
-        internal static IEnumerable<(string Name, string Value)> Texts (Element element)
+        internal static IEnumerable<(string Name, string Value)> Texts (object shown)
         {
-            foreach (var name in TextProperties)
-                if (element.GetType ().GetProperty (name)?.GetValue (element) is string value && value.Length > 0)
-                    yield return (name, value);
-            if (element is Label { FormattedText: { } formatted })
-                yield return ("Text", string.Concat (formatted.Spans.Select (s => s.Text)));
+            switch (shown) {
+            case Android.Widget.TextView view when !string.IsNullOrEmpty (view.Text):
+                yield return ("Text", view.Text);
+                break;
+            case Posted posted:
+                foreach (var (name, value) in new [] { ("Title", posted.Notification.Title), ("Text", posted.Notification.Text) })
+                    if (!string.IsNullOrEmpty (value))
+                        yield return (name, value);
+                break;
+            case Element element:
+                foreach (var name in TextProperties)
+                    if (element.GetType ().GetProperty (name)?.GetValue (element) is string value && value.Length > 0)
+                        yield return (name, value);
+                if (element is Label { FormattedText: { } formatted })
+                    yield return ("Text", string.Concat (formatted.Spans.Select (s => s.Text)));
+                break;
+            }
         }
 
         // The elements shown inside an element: its logical children, a list's cells and the views

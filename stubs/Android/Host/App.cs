@@ -28,11 +28,14 @@ namespace Android.App {
         public Activity (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
         protected virtual void OnActivityResult (int requestCode, Result resultCode, Intent data) { }
 
-        // No other activity is installed on this host: a started activity gives back Canceled, as
-        // Android does when nothing handles the intent the user was offered.
+        // No other activity is installed on this host: the host stands for the one the user is
+        // offered (a picker, the camera) and gives back what the user picks; without a host, Canceled.
         public virtual void StartActivityForResult (Intent intent, int requestCode)
         {
-            Looper.MainLooper.Post (() => OnActivityResult (requestCode, Result.Canceled, null), 0);
+            if (ResultRequested != null)
+                ResultRequested (this, intent, requestCode);
+            else
+                Looper.MainLooper.Post (() => OnActivityResult (requestCode, Result.Canceled, null), 0);
         }
     }
 }

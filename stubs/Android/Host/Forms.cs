@@ -30,7 +30,8 @@ namespace Xamarin.Forms {
                 return;
             Device.PlatformServices = new AndroidPlatformServices (LoadAppAssemblies ());
             Device.Info = new AndroidDeviceInfo ();
-            Device.SetIdiom (Math.Min (AndroidDeviceInfo.Screen.Width, AndroidDeviceInfo.Screen.Height) >= 600 ? TargetIdiom.Tablet : TargetIdiom.Phone);
+            var screen = Device.Info.ScaledScreenSize;
+            Device.SetIdiom (Math.Min (screen.Width, screen.Height) >= 600 ? TargetIdiom.Tablet : TargetIdiom.Phone);
             Device.SetFlowDirection (FlowDirection.LeftToRight);
             DependencyService.Register<ISystemResourcesProvider, ResourcesProvider> ();
             Registrar.RegisterAll (new [] { typeof (ExportRendererAttribute) });
@@ -52,13 +53,13 @@ namespace Xamarin.Forms {
         }
     }
 
+    // The host's screen (Android.Views.Display): its pixels, and its size in dp at its density.
     sealed class AndroidDeviceInfo : DeviceInfo {
-        // A landscape tablet screen, 1920x1200 pixels at density 1.5.
-        internal static readonly Size Screen = new Size (1280, 800);
-        public AndroidDeviceInfo () { CurrentOrientation = DeviceOrientation.Landscape; }
-        public override Size PixelScreenSize => new Size (Screen.Width * ScalingFactor, Screen.Height * ScalingFactor);
-        public override Size ScaledScreenSize => Screen;
-        public override double ScalingFactor => 1.5;
+        static (int Width, int Height, int Dpi) Screen => global::Android.Views.Display.Screen;
+        public AndroidDeviceInfo () { CurrentOrientation = Screen.Width > Screen.Height ? DeviceOrientation.Landscape : DeviceOrientation.Portrait; }
+        public override Size PixelScreenSize => new Size (Screen.Width, Screen.Height);
+        public override Size ScaledScreenSize => new Size (Screen.Width / ScalingFactor, Screen.Height / ScalingFactor);
+        public override double ScalingFactor => Screen.Dpi / 160.0;
     }
 
     sealed class ResourcesProvider : ISystemResourcesProvider {

@@ -84,12 +84,15 @@ namespace Xamarin.Forms.Platform.Android {
             page.SendAppearing ();
         }
 
-        // A renderer for every element: the element is platform-enabled, and a navigation page shows
-        // its current page as the Android navigation renderer does.
-        static void Enable (Element element, bool deep)
+        // A renderer for every element: the element is platform-enabled and gets the renderer
+        // exported for its type (or a plain one), and a navigation page shows its current page as
+        // the Android navigation renderer does.
+        void Enable (Element element, bool deep)
         {
             if (element is VisualElement visual && !visual.IsPlatformEnabled) {
                 visual.IsPlatformEnabled = true;
+                if (Platform.GetRenderer (visual) == null)
+                    Platform.SetRenderer (visual, Platform.CreateRendererWithContext (visual, this));
                 if (visual is NavigationPage nav) {
                     nav.PropertyChanging += (s, e) => {
                         if (e.PropertyName == nameof (NavigationPage.CurrentPage))

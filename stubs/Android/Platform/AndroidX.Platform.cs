@@ -46,8 +46,17 @@ namespace AndroidX.Core.Content
 {
     public partial class FileProvider : Java.Lang.Object
     {
+        private static readonly Dictionary<string, string> Files = new Dictionary<string, string>();
+
+        /// <summary>A content Uri for the file, which the provider maps back to it for whoever is handed the Uri.</summary>
         public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
-            => Android.Net.Uri.Parse($"content://{authority}/{Uri.EscapeDataString(file.Name)}");
+        {
+            var uri = $"content://{authority}/{Uri.EscapeDataString(file.Name)}";
+            lock (Files) Files[uri] = file.AbsolutePath;
+            return Android.Net.Uri.Parse(uri);
+        }
+
+        internal static string FileOf(Android.Net.Uri uri) { lock (Files) return Files.TryGetValue(uri.ToString(), out var path) ? path : null; }
     }
 }
 
@@ -131,15 +140,23 @@ namespace Com.Airbnb.Lottie
 
 namespace Firebase.Iid
 {
-    /// <summary>No Google services here: there is no token until one is given.</summary>
+    /// <summary>No Google services here: the token is the one the host made up (none without a host).</summary>
     public partial class FirebaseInstanceId : Java.Lang.Object
     {
+        public const string TokenRefreshAction = "com.google.firebase.INSTANCE_ID_EVENT";
         public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
         public string Token { get; set; }
     }
 
+    /// <summary>Started with the token-refresh action, it hands the refresh to OnTokenRefresh.</summary>
     public abstract partial class FirebaseInstanceIdService : Service
     {
+        public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
+        {
+            if (intent?.Action == FirebaseInstanceId.TokenRefreshAction) OnTokenRefresh();
+            return StartCommandResult.NotSticky;
+        }
+
         public virtual void OnTokenRefresh() { }
         public override Android.OS.IBinder OnBind(Intent intent) => null;
     }
@@ -154,8 +171,21 @@ namespace Firebase.Messaging
         public override string ToString() => string.Join(", ", Data);
     }
 
+    /// <summary>Started with the messaging action, it hands the message (the intent's extras) to OnMessageReceived.</summary>
     public abstract partial class FirebaseMessagingService : Service
     {
+        public const string MessagingAction = "com.google.firebase.MESSAGING_EVENT";
+
+        public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
+        {
+            if (intent?.Action != MessagingAction) return StartCommandResult.NotSticky;
+            var data = new Dictionary<string, string>();
+            foreach (var key in intent.Extras?.Keys ?? (ICollection<string>)Array.Empty<string>())
+                data[key] = intent.GetStringExtra(key);
+            OnMessageReceived(new RemoteMessage(data));
+            return StartCommandResult.NotSticky;
+        }
+
         public virtual void OnMessageReceived(RemoteMessage message) { }
         public override Android.OS.IBinder OnBind(Intent intent) => null;
     }

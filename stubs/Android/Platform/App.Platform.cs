@@ -34,7 +34,12 @@ namespace Android.App
         public bool TurnScreenOn { get; private set; }
 
         public virtual void OnBackPressed() => Finish();
-        public virtual void Finish() => IsFinishing = true;
+        public virtual void Finish()
+        {
+            if (IsFinishing) return;
+            IsFinishing = true;
+            Finished?.Invoke(this);
+        }
         public virtual void FinishAffinity() => Finish();
         public virtual bool MoveTaskToBack(bool nonRoot) { IsTaskInBack = true; return true; }
         public virtual void SetShowWhenLocked(bool showWhenLocked) => ShowWhenLocked = showWhenLocked;
@@ -43,7 +48,7 @@ namespace Android.App
 
         public virtual bool StartActivityIfNeeded(Intent intent, int requestCode)
         {
-            if (intent?.ComponentType != null && intent.ComponentType.IsInstanceOfType(this))
+            if (!IsFinishing && intent?.ComponentType != null && intent.ComponentType.IsInstanceOfType(this))
             {
                 IsTaskInBack = false;
                 return true;
@@ -51,6 +56,9 @@ namespace Android.App
             StartActivity(intent);
             return true;
         }
+
+        /// <summary>The views the activity's layout gave it, in the order it looked them up.</summary>
+        internal IEnumerable<View> Views => _views.Values;
 
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => new Android.Graphics.Drawables.Drawable(id);
 
@@ -197,8 +205,11 @@ namespace Android.App
             lock (Channels) if (!Channels.ContainsKey(channel.Id)) Channels[channel.Id] = channel;
         }
 
-        public void Notify(int id, Notification notification) { lock (Posted) Posted[id] = notification; }
-        public void Cancel(int id) { lock (Posted) Posted.Remove(id); }
+        /// <summary>Raised when a notification is posted or cancelled (the host shows the status bar).</summary>
+        internal static event Action Changed;
+
+        public void Notify(int id, Notification notification) { lock (Posted) Posted[id] = notification; Changed?.Invoke(); }
+        public void Cancel(int id) { lock (Posted) Posted.Remove(id); Changed?.Invoke(); }
     }
 
     public partial class ActivityManager : Java.Lang.Object

@@ -71,12 +71,27 @@ namespace Android.Content
 
         public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(set, attrs);
 
-        /// <summary>Delivers the broadcast to every registered receiver whose filter matches its action.</summary>
+        /// <summary>
+        /// Delivers the broadcast to every registered receiver whose filter matches its action, and
+        /// to a new instance of each receiver the app declares ([BroadcastReceiver] with a matching
+        /// [IntentFilter]), as Android makes one for each broadcast.
+        /// </summary>
         public virtual void SendBroadcast(Intent intent)
         {
             List<BroadcastReceiver> targets;
-            lock (Receivers) targets = Receivers.Where(r => r.Filter.HasAction(intent.Action)).Select(r => r.Receiver).ToList();
+            lock (Receivers)
+                targets = Receivers.Where(r => r.Filter.HasAction(intent.Action)).Select(r => r.Receiver)
+                    .Concat(DeclaredReceivers.Where(r => r.Actions.Contains(intent.Action)).Select(r => (BroadcastReceiver)Activator.CreateInstance(r.Type)))
+                    .ToList();
             foreach (var receiver in targets) receiver.OnReceive(this, intent);
+        }
+
+        private static readonly List<(Type Type, string[] Actions)> DeclaredReceivers = new List<(Type, string[])>();
+
+        /// <summary>What the app's manifest declares: the host registers each receiver class with its actions.</summary>
+        internal static void DeclareReceiver(Type type, string[] actions)
+        {
+            lock (Receivers) DeclaredReceivers.Add((type, actions));
         }
 
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
@@ -91,26 +106,29 @@ namespace Android.Content
         }
 
         /// <summary>
-        /// Creates the service the intent names on first use (OnCreate), then hands it the intent
-        /// through OnStartCommand, as Android does.
+        /// As Android does, on the main thread after the caller's turn: creates the service the
+        /// intent names on first use (OnCreate), then hands it the intent through OnStartCommand.
         /// </summary>
         public virtual ComponentName StartService(Intent service)
         {
             var type = service?.ComponentType;
             if (type == null || !typeof(Android.App.Service).IsAssignableFrom(type)) return null;
-            Android.App.Service instance;
-            bool created = false;
-            lock (RunningServices)
+            Looper.MainLooper.Post(() =>
             {
-                if (!RunningServices.TryGetValue(type, out instance))
+                Android.App.Service instance;
+                bool created = false;
+                lock (RunningServices)
                 {
-                    instance = (Android.App.Service)Activator.CreateInstance(type);
-                    RunningServices[type] = instance;
-                    created = true;
+                    if (!RunningServices.TryGetValue(type, out instance))
+                    {
+                        instance = (Android.App.Service)Activator.CreateInstance(type);
+                        RunningServices[type] = instance;
+                        created = true;
+                    }
                 }
-            }
-            if (created) instance.OnCreate();
-            instance.OnStartCommand(service, 0, 1);
+                if (created) instance.OnCreate();
+                instance.OnStartCommand(service, 0, 1);
+            }, 0);
             return new ComponentName(PackageName, type.FullName);
         }
 

@@ -98,6 +98,7 @@ namespace Android.OS
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
         public bool ContainsKey(string key) => _values.ContainsKey(key);
+        internal ICollection<string> Keys => _values.Keys;
         internal void PutValue(string key, object value) => _values[key] = value;
         internal object GetValue(string key) => _values.TryGetValue(key, out var v) ? v : null;
     }

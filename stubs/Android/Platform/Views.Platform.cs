@@ -45,7 +45,8 @@ namespace Android.Views
 
     /// <summary>
     /// The host's screen: its size and density come from ANDROID_SCREEN ("width x height @ dpi"),
-    /// 1280x800 at 160 dpi by default; the app area leaves out a 48 dp navigation bar.
+    /// by default a phone held upright, 1080x1920 at 480 dpi (360x640 dp); the app area leaves out
+    /// a 48 dp navigation bar.
     /// </summary>
     public partial class Display : Java.Lang.Object
     {
@@ -60,7 +61,7 @@ namespace Android.Views
                     if (parts.Length == 3 && int.TryParse(parts[0], out var w) && int.TryParse(parts[1], out var h) && int.TryParse(parts[2], out var d))
                         return (w, h, d);
                 }
-                return (1280, 800, 160);
+                return (1080, 1920, 480);
             }
         }
 

@@ -3,13 +3,17 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using AndroidLibrary.Services;
+using ByMeLib;
 using ByMeLib.Connections;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
+using ByMeLib.Interfaces;
 using MobileByMe.Interfaces;
 using Widgets;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using static ByMeLib.Constants;
 
 namespace MobileByMe.Droid
 {
@@ -40,6 +44,7 @@ namespace MobileByMe.Droid
             ByMeLibUtils.IsAppNotCrashed = true;
             Xamarin.Essentials.Platform.Init(this, savedInstanceState);
             Forms.Init(this, savedInstanceState);
+            SetUIMeasure();
             LoadApplication(new App());
             DependencyService.Get<IPlatformsHelper>().SetMainActivity(this);
 
@@ -50,6 +55,54 @@ namespace MobileByMe.Droid
             DataManager.Instance.GetMainPlant()?.Gateways?.ForEach(gateway => DataManager.AddGwxConnectionModel(gateway));
             ConnectionSetupService.Instance.MobileEntryPoint();
             WatchDogGateway.Instance.Start();
+            VideoCallService.TryStart(this, UIMeasure.DeviceType != DeviceType.mobile);
+            DependencyService.Get<IPushNotification>().Subscribe();
+        }
+
+        /// <summary>
+        /// The layout measures the pages read, from this display (a phone: sizes in dp, grown with
+        /// the width from 360 dp). List rows: left button, texts over both rows, three right buttons.
+        /// </summary>
+        private void SetUIMeasure()
+        {
+            var metrics = Resources.DisplayMetrics;
+            double width = metrics.WidthPixels / metrics.Density, height = metrics.HeightPixels / metrics.Density, scale = width / 360;
+            UIMeasure.DeviceType = DeviceType.mobile;
+            UIMeasure.DeviceWidth = width;
+            UIMeasure.DeviceHeight = height;
+            UIMeasure.ScaleValue = scale;
+            UIMeasure.MicroFontSize_Default = 10 * scale;
+            UIMeasure.SmallFontSize_Default = 12 * scale;
+            UIMeasure.MediumFontSize_Default = 14 * scale;
+            UIMeasure.LargeFontSize_Default = 17 * scale;
+            UIMeasure.BigFontSize_Default = 22 * scale;
+            UIMeasure.UltraFontSize_Default = 32 * scale;
+            UIMeasure.HeaderHeight = UIMeasure.FooterHeight = UIMeasure.ListRowsHeight = 56 * scale;
+            UIMeasure.HorizontalMarginGrid = (float)(8 * scale);
+            UIMeasure.PortraitHeaderGap = UIMeasure.IconTitleTopMargin = 8 * scale;
+            UIMeasure.ButtonDimension = UIMeasure.ByMeButton.ButtonHeight = 40 * scale;
+            UIMeasure.FooterCellWidth = width / 5;
+            UIMeasure.DynamicCellWidth = UIMeasure.DynamicCellHeight = (width - 4 * UIMeasure.HorizontalMarginGrid) / 3;
+            UIMeasure.DynamicCellThirdWidth = UIMeasure.DynamicCellWidth / 3;
+            UIMeasure.DynamicWidgetCellHeightPortrait = UIMeasure.DynamicCellHeight;
+            UIMeasure.Partial1 = UIMeasure.Partial2 = UIMeasure.Partial4 = UIMeasure.Partial5 = new Rectangle(0, 0, 1, 1);
+            UIMeasure.SendProgrammingSpinner.Width = UIMeasure.SendProgrammingSpinner.Height = width / 3;
+            UIMeasure.AmbientViewMeasures.NumberOfSquareWidth = 4;
+            UIMeasure.AmbientViewMeasures.NumberOfSquareHeight = 6;
+            UIMeasure.AmbientViewMeasures.HorizontalMarginGrid = UIMeasure.AmbientViewMeasures.TopMarginGrid = UIMeasure.AmbientViewMeasures.BottomMarginGrid = 8 * scale;
+            UIMeasure.VideoCallMeasures.LeftPanelDimension = UIMeasure.VideoCallMeasures.SecondLeftPanelDimension = UIMeasure.VideoCallMeasures.RightPanelDimension = new Rectangle(0, 0, 1, 1);
+            UIMeasure.ByMeList.FirstRowHeight = UIMeasure.ListRowsHeight;
+            UIMeasure.ByMeList.SecondRowHeight = 1;
+            UIMeasure.ByMeList.FirstColumnWidth = UIMeasure.ListRowsHeight;
+            UIMeasure.ByMeList.SecondColumnWidth = GridLength.Star;
+            UIMeasure.ByMeList.ThirdColumnWidth = UIMeasure.ByMeList.FourthColumnWidth = UIMeasure.ByMeList.FifthColumnWidth = GridLength.Auto;
+            UIMeasure.ByMeList.SixthColumnWidth = 0;
+            UIMeasure.ByMeList.TextsSpan = 2;
+            UIMeasure.ByMeList.BorderSpan = 5;
+            (UIMeasure.ByMeList.ThirdRightButtonPosition, UIMeasure.ByMeList.SecondRightButtonPosition, UIMeasure.ByMeList.RightButtonPosition) = (2, 3, 4);
+            UIMeasure.ByMeList.LeftButtonsScale = UIMeasure.ByMeList.RightButtonsScale = UIMeasure.ButtonDimension;
+            UIMeasure.ByMeList.RightTextScale = 2 * UIMeasure.ButtonDimension;
+            UIMeasure.ByMeList.TitleFontSize = UIMeasure.MediumFontSize_Default;
         }
 
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent intent)
