@@ -115,18 +115,47 @@ namespace AndroidHost {
                         return;
                 throw new CommandException ("nothing there takes a tap");
             }
-            // As on the screen, the touch goes to the element or the nearest one around it that takes it.
-            for (var e = target as Element; e != null; e = e.Parent) {
-                if (e is VisualElement { IsEnabled: false })
-                    throw new CommandException ($"{e.GetType ().Name} is disabled");
-                if (TapOn (e))
+            // As on the screen, the touch at the element's centre goes to the topmost element there
+            // that takes it: inside the element, else the element, else the nearest one around it.
+            var element = (Element) target;
+            if (element is VisualElement { IsEnabled: false })
+                throw new CommandException ($"{element.GetType ().Name} is disabled");
+            var bounds = element is VisualElement visual ? Bounds (visual) : default;
+            if (TapAt (element, bounds.Center, true))
+                return;
+            for (var e = element.Parent; e != null && e is not VisualElement { IsEnabled: false }; e = e.Parent)
+                if (e is not VisualElement { InputTransparent: true } && TapOn (e))
                     return;
-            }
             throw new CommandException ("nothing there takes a tap");
         }
 
+        static bool TapAt (Element e, Point point, bool target = false)
+        {
+            if (e is VisualElement v && (!v.IsVisible || !v.IsEnabled || (!target && !Bounds (v).Contains (point))))
+                return false;
+            foreach (var child in Children (e).Reverse ())
+                if (TapAt (child, point))
+                    return true;
+            return e is not VisualElement { InputTransparent: true } && TapOn (e);
+        }
+
+        // Where the element is on the screen.
+        static Rectangle Bounds (VisualElement element)
+        {
+            var bounds = element.Bounds;
+            for (var p = element.Parent as VisualElement; p != null; p = p.Parent as VisualElement) {
+                var scroll = p as ScrollView;
+                bounds = bounds.Offset (p.X + p.TranslationX - (scroll?.ScrollX ?? 0), p.Y + p.TranslationY - (scroll?.ScrollY ?? 0));
+            }
+            return bounds;
+        }
+
+        // A touch on the native view the element's renderer made, when the app listens there (its
+        // innermost view first); else what Forms does for the element's own kind.
         static bool TapOn (Element e)
         {
+            if (e is VisualElement visual && Xamarin.Forms.Platform.Android.Platform.GetRenderer (visual)?.View is { } native && Touch (native))
+                return true;
             switch (e) {
             case IButtonController button:
                 button.SendClicked ();
@@ -158,6 +187,19 @@ namespace AndroidHost {
             var taps = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer> ().ToList ();
             taps?.ForEach (t => t.SendTapped ((View) e));
             return taps?.Count > 0;
+        }
+
+        static bool Touch (Android.Views.View view)
+        {
+            for (var i = 0; view is Android.Views.ViewGroup group && i < group.ChildCount; i++)
+                if (Touch (group.GetChildAt (i)))
+                    return true;
+            if (!view.TakesTouch)
+                return false;
+            float x = view.Width / 2f, y = view.Height / 2f;
+            view.DispatchTouchEvent (new Android.Views.MotionEvent (Android.Views.MotionEventActions.Down, x, y));
+            view.DispatchTouchEvent (new Android.Views.MotionEvent (Android.Views.MotionEventActions.Up, x, y));
+            return true;
         }
 
         static void TapRow (Xamarin.Forms.ListView list, Cell cell)

@@ -211,7 +211,9 @@ namespace AndroidHost {
             forms.DescendantAdded += (s, e) => {
                 if (e.Element is NavigationPage nav)
                     Watch (nav);
+                PrintSoon ();
             };
+            forms.DescendantRemoved += (s, e) => PrintSoon ();
             Watch (forms.MainPage as NavigationPage);
         }
 
@@ -224,21 +226,21 @@ namespace AndroidHost {
             nav.PoppedToRoot += (s, e) => PrintSoon ();
         }
 
-        // Prints once the main thread has run what the change set going; a page printed already
-        // is not printed again.
+        // Prints once the main thread has run what the change set going (changes within 100 ms
+        // print once); a page printed already is not printed again.
         void PrintSoon ()
         {
             if (printPending)
                 return;
             printPending = true;
-            new Handler (Looper.MainLooper).Post (() => {
+            Looper.MainLooper.Post (() => {
                 printPending = false;
                 var page = DescribeShown ();
                 if (page != printed) {
                     print (printed = page);
                     prints++;
                 }
-            });
+            }, 100);
         }
 
         // What the screen shows now: the Forms page, or the views of an activity that is not a Forms
@@ -363,6 +365,10 @@ namespace AndroidHost {
                         yield return (name, value);
                 if (element is Label { FormattedText: { } formatted })
                     yield return ("Text", string.Concat (formatted.Spans.Select (s => s.Text)));
+                // A view that paints its view model's text (a tile) shows that text.
+                if (element.GetType ().GetProperty ("ViewModel")?.GetValue (element) is { } model
+                    && model.GetType ().GetProperty ("Text")?.GetValue (model) is string painted && painted.Length > 0)
+                    yield return ("Text", painted);
                 break;
             }
         }

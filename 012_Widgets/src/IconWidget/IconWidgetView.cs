@@ -1452,7 +1452,7 @@ namespace Widgets.IconWidget
                     }
                     break;
                 default:
-                    if (text != string.Empty)
+                    if (!string.IsNullOrEmpty(text))
                     {
                         // Reduce the font until the title fits inside the padded width
                         float textWidth = paint.MeasureTextShaped(text);

@@ -212,6 +212,9 @@ namespace Android.Views
         }
 
         public bool PerformClick() { Click?.Invoke(this, EventArgs.Empty); return Click != null; }
+
+        /// <summary>Whether the app listens to this view's touches or clicks (the host's tap reaches it then).</summary>
+        internal bool TakesTouch => _touchListener != null || Touch != null || Click != null;
         public bool PerformLongClick() { var a = new LongClickEventArgs(true); LongClick?.Invoke(this, a); return a.Handled; }
 
         public bool DispatchDragEvent(DragEvent e)

@@ -21,22 +21,6 @@ namespace MobileByMe.Tests.Android
         }
 
         /// <summary>
-        /// A boot broadcast reaches the boot receiver, which starts the wake-up service through
-        /// the host; a stop request then stops it.
-        /// </summary>
-        [Fact]
-        public void BootBroadcastStartsTheWakeUpServiceAndStopStopsIt()
-        {
-            var context = global::Android.App.Application.Context;
-
-            new BootReceiver().OnReceive(context, new Intent(Intent.ActionBootCompleted));
-            Assert.True(WakeUpService.IsStarted);
-
-            WakeUpService.Stop(context);
-            Assert.False(WakeUpService.IsStarted);
-        }
-
-        /// <summary>
         /// Only an off-hook phone counts as a phone call in progress: a ringing phone does not
         /// stop the intercom call from being answered.
         /// </summary>

@@ -4,14 +4,19 @@ using Android.Content;
 using Android.Telephony;
 using Comm.SIP;
 using Drataza.Android;
-using MobileByMe.Droid;
+using MobileByMe.Tests.Start;
 using Xunit;
 
 namespace MobileByMe.Tests.Android
 {
     /// <summary>Both tests drive the one engine, so they run one after the other.</summary>
+    [Collection("Start")]
     public class PhoneCallTests
     {
+        readonly StartedApp app;
+
+        public PhoneCallTests(StartedApp app) { this.app = app; }
+
         sealed class Listener : IDratazaListener
         {
             public readonly TaskCompletionSource<CallArgs> Ended = new TaskCompletionSource<CallArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -21,21 +26,26 @@ namespace MobileByMe.Tests.Android
         }
 
         /// <summary>
-        /// A phone call going off-hook ends the intercom calls the video/SIP engine holds.
+        /// A phone call going off-hook ends the intercom calls the video/SIP engine holds; back to
+        /// idle, the next call is left alone.
         /// </summary>
         [Fact]
         public void OffHookPhoneCallTerminatesTheIntercomCalls()
         {
             var engine = DratazaEngine.Instance;
             engine.Init(null, false);
+            var phoneState = $"broadcast android.intent.action.PHONE_STATE {TelephonyManager.ExtraState}=";
+            app.Run(phoneState + TelephonyManager.ExtraStateIdle);
             Assert.NotNull(engine.CallSip("sip:door@localhost"));
             Assert.Equal(1, engine.CallsNb());
 
-            var intent = new Intent("android.intent.action.PHONE_STATE");
-            intent.PutExtra(TelephonyManager.ExtraState, TelephonyManager.ExtraStateOffhook);
-            new PhoneCallReceiver().OnReceive(global::Android.App.Application.Context, intent);
-
+            app.Run(phoneState + TelephonyManager.ExtraStateOffhook);
             Assert.Equal(0, engine.CallsNb());
+
+            app.Run(phoneState + TelephonyManager.ExtraStateIdle);
+            Assert.NotNull(engine.CallSip("sip:door@localhost"));
+            Assert.Equal(1, engine.CallsNb());
+            engine.TerminateAllCalls();
         }
 
         /// <summary>
