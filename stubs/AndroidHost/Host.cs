@@ -169,7 +169,7 @@ namespace AndroidHost {
                 activity.PerformStart ();
                 activity.PerformResume ();
                 front?.PerformStop ();
-                if (front != null)
+                if (!intent.Categories.Contains (Intent.CategoryLauncher))
                     print ($"[android] {type.Name} started");
             }
             WatchForms ();

@@ -71,27 +71,53 @@ namespace AndroidX.AppCompat.App
     public partial class AppCompatActivity : Activity
     {
         public ActionBar SupportActionBar { get; } = new ActionBar();
-        public AndroidX.Fragment.App.FragmentManager SupportFragmentManager { get; } = new AndroidX.Fragment.App.FragmentManager();
+        private AndroidX.Fragment.App.FragmentManager _fragments;
+        public AndroidX.Fragment.App.FragmentManager SupportFragmentManager => _fragments ??= new AndroidX.Fragment.App.FragmentManager(this);
     }
 }
 
 namespace AndroidX.Fragment.App
 {
-    public partial class Fragment : Java.Lang.Object { }
+    /// <summary>A fragment shows the view it creates in its activity's container while it is added.</summary>
+    public partial class Fragment : Java.Lang.Object
+    {
+        public Activity Activity { get; internal set; }
+        internal Android.Views.View View { get; set; }
+        public virtual Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState) => null;
+    }
 
     public partial class FragmentManager : Java.Lang.Object
     {
+        private readonly Activity _activity;
+        internal FragmentManager(Activity activity) { _activity = activity; }
         public List<(int ContainerId, Fragment Fragment)> Added { get; } = new List<(int, Fragment)>();
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+
+        internal void Add(int containerId, Fragment fragment)
+        {
+            var container = _activity.FindViewById<Android.Views.ViewGroup>(containerId);
+            fragment.Activity = _activity;
+            fragment.View = fragment.OnCreateView(new Android.Views.LayoutInflater(), container, null);
+            if (fragment.View != null) container.AddView(fragment.View);
+            Added.Add((containerId, fragment));
+        }
+
+        internal void Remove(Fragment fragment)
+        {
+            (fragment.View?.Parent)?.RemoveView(fragment.View);
+            Added.RemoveAll(a => a.Fragment == fragment);
+        }
     }
 
+    /// <summary>Adds and removes the fragments when committed, in the order asked.</summary>
     public partial class FragmentTransaction : Java.Lang.Object
     {
         private readonly FragmentManager _manager;
-        private readonly List<(int, Fragment)> _pending = new List<(int, Fragment)>();
+        private readonly List<Action> _pending = new List<Action>();
         internal FragmentTransaction(FragmentManager manager) { _manager = manager; }
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) { _pending.Add((containerViewId, fragment)); return this; }
-        public int Commit() { _manager.Added.AddRange(_pending); return _manager.Added.Count; }
+        public FragmentTransaction Add(int containerViewId, Fragment fragment) { _pending.Add(() => _manager.Add(containerViewId, fragment)); return this; }
+        public FragmentTransaction Remove(Fragment fragment) { _pending.Add(() => _manager.Remove(fragment)); return this; }
+        public int Commit() { _pending.ForEach(a => a()); return _manager.Added.Count; }
     }
 }
 

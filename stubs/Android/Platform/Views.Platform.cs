@@ -123,6 +123,8 @@ namespace Android.Views
         public ViewPropertyAnimator SetInterpolator(Android.Animation.ITimeInterpolator interpolator) => this;
     }
 
+    public partial class LayoutInflater : Java.Lang.Object { }
+
     public partial class View : Java.Lang.Object
     {
         private IOnTouchListener _touchListener;

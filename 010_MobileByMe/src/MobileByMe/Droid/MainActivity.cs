@@ -57,6 +57,7 @@ namespace MobileByMe.Droid
             WatchDogGateway.Instance.Start();
             VideoCallService.TryStart(this, UIMeasure.DeviceType != DeviceType.mobile);
             DependencyService.Get<IPushNotification>().Subscribe();
+            _ = global::Comm.Mqtt.MqttClient.Start();
         }
 
         /// <summary>
