@@ -1,30 +1,66 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using ByMeLib.Connections;
-using Comm.Common;
+using ByMeLib.Database;
+using ByMeLib.DataModel;
+using ByMeLib.Models;
 using Comm.IPConnector;
 using Comm.Model;
+using GatewayStandIn;
 using MobileByMe.Tests.Comm;
-using Xamarin.Forms;
+using Xamarin.Essentials;
 using Xunit;
+using static ByMeLib.Constants;
 
 namespace MobileByMe.Tests.ByMeLib
 {
     /// <summary>
-    /// The real IpcClient against a gateway stand-in on 127.0.0.1.
+    /// The connection job: the start's ConnectionSetupService finds the plant's gateway (the
+    /// stand-in, in this process on a free port) and IpcClient connects to it; then its error paths.
     /// </summary>
     [Collection("IPConnectorBroker")] // the broker is one instance: its event tests run one at a time
     public class IpcClientTests : IDisposable
     {
+        private const string Duid = "ag-lago-01";
+        private readonly GatewayServer _gateway;
+        private readonly List<string> _gatewayLog = new List<string>();
+        private readonly string _plant = Preferences.Get("PersistentPlantUid", string.Empty);
+
         public IpcClientTests()
         {
             TestGateway.EnsureFormsPlatform();
-            Info.DeviceSerial = Mocks.DeviceSerial;
-            DependencyService.Register<ICerts, WebSocketRoundTests.TestCerts>();
+            // The watchdog of an app started earlier in this run would connect the gateway on its own.
+            if (global::MobileByMe.Droid.MainActivity.Instance != null)
+                WatchDogGateway.Instance.StopWatchDog();
+            var port = TestGateway.FreePort();
+            _gateway = GatewayServer.FromFile(Path.Combine(AppContext.BaseDirectory, "plant.json"), port);
+            _gateway.Log = line => { lock (_gatewayLog) _gatewayLog.Add(line); };
+            _gateway.Start();
+            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", $"127.0.0.1:{port}");
+            Preferences.Set("IS_SECURE", false);
+            Preferences.Set("PersistentPlantUid", "plant-lago");
+            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new User { Uuid = "u-mario", Username = "mario" };
         }
 
-        /// <summary>The app's own certificates are back for the tests after this one.</summary>
-        public void Dispose() => DependencyService.Register<ICerts, AndroidLibrary.DependencyServices.CertsAndroid>();
+        public void Dispose()
+        {
+            ConnectionSetupService.Instance.CloseConnections(true);
+            RealmAsyncServiceProvider.Instance.DeleteAllSfFromGateway(Duid).Wait();
+            using (var realm = ByMeRealmProvider.GetRealm())
+                realm.Write(() =>
+                {
+                    DataManager.Instance.DeleteServerInWriteTransaction(Duid, realm);
+                    DataManager.Instance.UpdateAggregatorsCountInWriteTransaction(realm);
+                });
+            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
+            Preferences.Set("PersistentPlantUid", _plant);
+            Preferences.Remove("IS_SECURE");
+            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", null);
+            _gateway.Dispose();
+        }
 
         private static async Task<bool> Within(Func<bool> condition, int millis = 15000)
         {
@@ -33,25 +69,116 @@ namespace MobileByMe.Tests.ByMeLib
             return condition();
         }
 
-        [Fact]
-        public async Task ConnectOpensASessionAndTakesItsToken()
+        private static bool Connected => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid);
+
+        private static bool Connecting => ConnectionSetupService.Instance.ConnectingGateway.Any(g => g.Duid == Duid);
+
+        /// <summary>What the sign-in keeps for the plant's gateway: its model and the user's password on it.</summary>
+        private static void SignedInGateway(string password) =>
+            DataManager.AddGwxConnectionModel(new GwxConnectionModel { DeviceUUID = Duid, Model = "AG+", PlantUid = "plant-lago", Password = password });
+
+        private static string StoredState(int idsf, string sfetype)
         {
-            var port = TestGateway.FreePort();
-            var server = TestGateway.Start(port, TestGateway.SelfSigned(Utils.CaCertificate.Subject),
-                request => (string)request["function"] == RequestTypes.RQ_SESSION ? TestGateway.SessionReply(request, "c2Vzc2lvbg==") : null);
-            var client = new IpcClient(new Gateway { DeviceUUID = "gw-session", Model = "AG+", Address = "127.0.0.1", Port = port });
+            using var realm = ByMeRealmProvider.GetRealm();
+            return Queries.GetAllSfData(realm).ToList().FirstOrDefault(sf => sf.UuidGateway == Duid && sf.Idsf == idsf)?
+                .States.FirstOrDefault(s => s.Sfetype == sfetype)?.Value;
+        }
+
+        private int GatewayLines(string start)
+        {
+            lock (_gatewayLog)
+                return _gatewayLog.Count(line => line.StartsWith(start));
+        }
+
+        [Fact]
+        public async Task TheStartConnectsToThePlantsGatewayFillsTheStoreAndFollowsItsChanges()
+        {
+            SignedInGateway("lago-pw");
+
+            ConnectionSetupService.Instance.MobileEntryPoint();
+
+            Assert.True(await Within(() => Connected));
+            Assert.False(Connecting);
+            using (var realm = ByMeRealmProvider.GetRealm())
+            {
+                Assert.Equal(new[] { "Bedside light", "Ceiling light", "Kitchen light", "Sofa lamp" },
+                    Queries.GetAggregatorChildrenForSceneryCategory(realm, ItemsCategory.AggregatoreLuci).ToList().Select(sf => sf.Name).OrderBy(n => n));
+                Assert.Equal(2, Queries.GetAggregatorChildrenForSceneryCategory(realm, ItemsCategory.AggregatoreTapparelle).ToList().Count);
+            }
+
+            // A command reaches the gateway's state; a change at the plant reaches the store.
+            using (var realm = ByMeRealmProvider.GetRealm())
+            {
+                var command = Queries.GetAllSfData(realm).ToList().First(sf => sf.UuidGateway == Duid && sf.Idsf == 103).Commands.First(c => c.Sfetype == "SFE_Cmd_OnOff");
+                ConnectionSetupService.Instance.SendCommand("On", command, Duid);
+            }
+            Assert.True(await Within(() => (string)_gateway.State(103).First(e => (string)e["sfetype"] == "SFE_State_OnOff")["value"] == "On"));
+            _gateway.Set(101, "SFE_State_OnOff", "On");
+            Assert.True(await Within(() => StoredState(101, "SFE_State_OnOff") == "On"));
+        }
+
+        [Fact]
+        public async Task AWrongPasswordLeavesTheGatewayDisconnectedAndIsReported()
+        {
+            SignedInGateway("not-the-password");
+            var reported = new TaskCompletionSource<IpConnectorErrorArgs>();
+            EventHandler<IpConnectorErrorArgs> handler = (s, e) => reported.TrySetResult(e);
+            IpcClient.IpConnectorError += handler;
             try
             {
+                ConnectionSetupService.Instance.MobileEntryPoint();
+
+                var error = await reported.Task.WaitAsync(TimeSpan.FromSeconds(15));
+                Assert.Equal(Duid, error.Duid);
+                Assert.Equal(ErrorCodes.ERR_INVALID_PWD, error.Error);
+                Assert.True(await Within(() => !Connecting));
+                Assert.False(Connected);
+                Assert.Equal(0, GatewayLines("sfdiscovery"));
+            }
+            finally
+            {
+                IpcClient.IpConnectorError -= handler;
+            }
+        }
+
+        [Fact]
+        public async Task AnUnansweredAttachEndsTheAttempt()
+        {
+            // A gateway that answers the session and nothing after it.
+            var port = TestGateway.FreePort();
+            var server = TestGateway.Start(port, null,
+                request => (string)request["function"] == RequestTypes.RQ_SESSION ? TestGateway.SessionReply(request, "c2Vzc2lvbg==") : null);
+            var client = new IpcClient(new Gateway { DeviceUUID = Duid, Model = "AG+", Address = "127.0.0.1", Port = port });
+            SignedInGateway("lago-pw");
+            try
+            {
+                ConnectionSetupService.Instance.AddToConnectingGateway(client);
                 client.IpcConnect();
 
                 Assert.True(await Within(() => client.Token != null));
-                Assert.Equal("c2Vzc2lvbg==", client.Token);
+                Assert.True(await Within(() => !Connecting, 20000));
+                Assert.False(Connected);
+                Assert.False(client.Connection?.IsOpen == true);
             }
             finally
             {
                 client.Dispose();
                 server.Stop();
             }
+        }
+
+        [Fact]
+        public async Task AnExpiredAttachIsMadeAgainAfterTheTimeTheGatewayGives()
+        {
+            SignedInGateway("lago-pw");
+            ConnectionSetupService.Instance.MobileEntryPoint();
+            Assert.True(await Within(() => Connected));
+
+            _gateway.Expire(8, 1);
+
+            Assert.True(await Within(() => GatewayLines("attach") == 2));
+            Assert.True(await Within(() => Connected));
+            Assert.Equal(1, GatewayLines("expire answered"));
         }
     }
 }

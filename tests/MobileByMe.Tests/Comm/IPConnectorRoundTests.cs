@@ -26,40 +26,6 @@ namespace MobileByMe.Tests.Comm
         }
 
         [Fact]
-        public void SessionRequestAndItsReplyMakeARound()
-        {
-            var request = new RequestBuilder().Session(Gateway, true);
-            var sent = JObject.Parse(JsonKungFoo.SerializeRequest(request));
-
-            Assert.Equal("request", (string)sent["type"]);
-            Assert.Equal(RequestTypes.RQ_SESSION, (string)sent["function"]);
-            Assert.Equal(Mocks.DeviceSerial, (string)sent["source"]);
-            Assert.Equal(Gateway, (string)sent["target"]);
-            Assert.Equal(request.Msgid, (string)sent["msgid"]);
-            Assert.Equal(CommunicationModes.COMM_WEBSOCKET, (int)sent["args"][0]["communication"]["communicationmode"]);
-            Assert.Equal(1, (int)sent["args"][0]["communication"]["requireencryption"]);
-
-            // The gateway answers with the request's msgid.
-            var reply = Mocks.SessionResponse.Replace("\"msgid\":\"0\"", $"\"msgid\":\"{request.Msgid}\"");
-            var received = new List<OnResponseArgs>();
-            IPConnectorBroker.IPConnectorBroker_OnSessionResponse handler = (s, e) => received.Add(e);
-            IPConnectorBroker.Instance.OnSession += handler;
-            try
-            {
-                IPConnectorBroker.Instance.HandleResponse(Gateway, reply);
-            }
-            finally
-            {
-                IPConnectorBroker.Instance.OnSession -= handler;
-            }
-
-            var session = Assert.IsType<SessionResponse>(Assert.Single(received).Response);
-            Assert.Equal(request.Msgid, session.Msgid);
-            Assert.False(session.IsError());
-            Assert.Equal(1234, session.Result[0].Communication.Ipport);
-        }
-
-        [Fact]
         public void EachBuiltRequestTakesItsOwnMessageId()
         {
             var builder = new RequestBuilder();

@@ -46,9 +46,10 @@ namespace MobileByMe.Tests.Comm
 
         /// <summary>
         /// Opens a connection to a gateway stand-in (secure when it has a certificate), sends a
-        /// session request and returns the reply, or null when no connection or reply came.
+        /// session request and returns whether the socket opened (null: neither opened nor
+        /// refused in time), the request's id and the reply (null when none came).
         /// </summary>
-        private static async Task<(string msgId, SessionResponse reply)> Session(X509Certificate2 gatewayCertificate, int openWithinMillis = 15000)
+        private static async Task<(bool? opened, string msgId, SessionResponse reply)> Session(X509Certificate2 gatewayCertificate)
         {
             var port = TestGateway.FreePort();
             var server = TestGateway.Start(port, gatewayCertificate, request => TestGateway.SessionReply(request));
@@ -66,13 +67,15 @@ namespace MobileByMe.Tests.Comm
                 connection.IncomingMessage += (s, e) =>
                     IPConnectorBroker.Instance.HandleResponse(connection.Duid, ((WssIncomingMessageEventArgs)e).Message);
                 connection.Open();
-                if (await Task.WhenAny(opened.Task, Task.Delay(openWithinMillis)) != opened.Task || !opened.Task.Result)
-                    return (null, null);
+                if (await Task.WhenAny(opened.Task, Task.Delay(15000)) != opened.Task)
+                    return (null, null, null);
+                if (!opened.Task.Result)
+                    return (false, null, null);
 
                 var msgId = await IPConnectorBroker.DoSession(connection, "AA:BB:CC:DD:EE:FF", gatewayCertificate != null);
                 if (await Task.WhenAny(reply.Task, Task.Delay(15000)) != reply.Task)
-                    return (msgId, null);
-                return (msgId, reply.Task.Result);
+                    return (true, msgId, null);
+                return (true, msgId, reply.Task.Result);
             }
             finally
             {
@@ -86,8 +89,9 @@ namespace MobileByMe.Tests.Comm
         public async Task SessionIsAnsweredOverASecureWebsocket()
         {
             // A gateway certificate standing for the CA the app knows.
-            var (msgId, reply) = await Session(TestGateway.SelfSigned(Utils.CaCertificate.Subject));
+            var (opened, msgId, reply) = await Session(TestGateway.SelfSigned(Utils.CaCertificate.Subject));
 
+            Assert.True(opened);
             Assert.NotNull(reply);
             Assert.Equal(msgId, reply.Msgid);
             Assert.Equal(1234, reply.Result[0].Communication.Ipport);
@@ -96,19 +100,11 @@ namespace MobileByMe.Tests.Comm
         [Fact]
         public async Task GatewayWithACertificateOfAnotherIssuerIsRefused()
         {
-            var (msgId, reply) = await Session(TestGateway.SelfSigned("CN=Somebody Else"), 400);
+            var (opened, msgId, reply) = await Session(TestGateway.SelfSigned("CN=Somebody Else"));
 
-            Assert.Null(msgId);
+            // The socket was closed by the certificate check, not left waiting.
+            Assert.False(opened);
             Assert.Null(reply);
-        }
-
-        [Fact]
-        public async Task PlainWebsocketGatewayIsReached()
-        {
-            var (msgId, reply) = await Session(null);
-
-            Assert.NotNull(reply);
-            Assert.Equal(msgId, reply.Msgid);
         }
     }
 }
