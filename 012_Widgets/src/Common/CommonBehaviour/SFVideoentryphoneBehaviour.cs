@@ -40,8 +40,7 @@ namespace Widgets.Common.CommonBehaviour
         /// model is not an IPlantObject.
         /// </summary>
         public bool CanDoAction(EventArgsItemClicked args) =>
-            new[] { ItemsCategory.VideoentryphoneIntercom, ItemsCategory.Porter }.Contains(
-                ((IPlantObject)args.ClickedItem.Model).Category);
+            ((IPlantObject)args.ClickedItem.Model).Category is ItemsCategory.VideoentryphoneIntercom or ItemsCategory.Porter;
 
         public static bool IsActive { get; set; }
 
