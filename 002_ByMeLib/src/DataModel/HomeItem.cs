@@ -30,7 +30,7 @@ namespace ByMeLib.DataModel
         {
             ItemCategory = (int)category;
             HomeCategory = category.IsOneOfMainCategories() && !category.IsHome() ? (int)Constants.Category.Main : ItemCategory;
-            Title = title;
+            Title = title ?? category.ToString();
             PackageName = packageName;
             Uid = packageName == null ? ItemCategory.ToString() : ItemCategory + "|" + packageName;
         }

@@ -10,7 +10,7 @@ namespace Widgets.IconWidget.ViewModels
     {
         /// <summary>
         /// A video-entry device gets its camera-aware view model (it reads the part it is shown
-        /// in); functions, scenes, settings, home entries and commands get their own view models;
+        /// in); functions, scenes, settings, home entries, commands and aggregators get their own view models;
         /// any other model the plain one. Null gives null.
         /// </summary>
         public static IconWidgetViewModel FromISystemFunction(ISystemFunction model, NavigationStreamPart container = null)
@@ -31,6 +31,8 @@ namespace Widgets.IconWidget.ViewModels
                     return new HomeItemViewModel(home);
                 case CommandItemModel command:
                     return new CommandItemViewModel(command);
+                case AggregatorModel aggregator:
+                    return new AggregatorViewModel(aggregator);
                 default:
                     return new IconWidgetViewModel(model);
             }
