@@ -36,7 +36,7 @@ namespace Widgets.IconWidget.ViewModels
 
         protected static readonly SKColor _textLightGrayColor = UIHelper.TextLightGray.ToSKColor();
         public readonly bool DoNotUpdateTopTitle;
-        private string _topTitle = string.Empty;
+        private string _topTitle;
 
         private bool _isCamera;
         public bool IsCamera
