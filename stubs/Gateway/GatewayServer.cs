@@ -391,9 +391,10 @@ namespace GatewayStandIn
 
         #endregion
 
-        private static void SetScene(JObject scene, JToken args)
+        private void SetScene(JObject scene, JToken args)
         {
             scene["name"] = args["name"];
+            KeepSceneStates(scene, args["sflist"]);
             scene["elements"] = new JArray(
                 new JObject { ["sfetype"] = "SFE_Cmd_Execute", ["value"] = "", ["enable"] = true },
                 new JObject { ["sfetype"] = "SFE_State_SFList", ["value"] = (args["sflist"] ?? new JArray()).ToString(Formatting.None), ["enable"] = true },
