@@ -2778,7 +2778,6 @@ namespace ByMeLib
             AllClimaOff,
             AllClimaOn,
             AllLights,
-            Ambient,
             AmbientClimateAggregated,
             AmbientPowerMeter,
             AmbientSettings,

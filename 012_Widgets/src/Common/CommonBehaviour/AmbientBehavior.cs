@@ -31,7 +31,7 @@ namespace Widgets.Common.CommonBehaviour
 
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            return args.ClickedItem.Model.Category == ItemsCategory.Ambient;
+            return args.ClickedItem.Model.Category == ItemsCategory.Ambiente;
         }
 
         public async void DoAction(EventArgsItemClicked args)

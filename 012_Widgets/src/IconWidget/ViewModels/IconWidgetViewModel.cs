@@ -663,7 +663,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.SlatPos3:
                 case ItemsCategory.SlatPos100:
                 case ItemsCategory.Luci:
-                case ItemsCategory.Ambient:
+                case ItemsCategory.Ambiente:
                 case ItemsCategory.Generic:
                 case ItemsCategory.Multimedia:
                 case ItemsCategory.ScenarioWithB:
@@ -925,7 +925,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.Scenario:
                 case ItemsCategory.CimSettings:
                 case ItemsCategory.CimProgram:
-                case ItemsCategory.Ambient:
+                case ItemsCategory.Ambiente:
                 case ItemsCategory.Troubleshooting:
                 case ItemsCategory.Systems:
                 case ItemsCategory.Users:
@@ -1245,7 +1245,7 @@ namespace Widgets.IconWidget.ViewModels
                 case ItemsCategory.DoorOn:
                     return "SFE_apriporta";
 
-                case ItemsCategory.Ambient:
+                case ItemsCategory.Ambiente:
                 case ItemsCategory.AmbientTemperatureSensor:
                     var myAmbient = model as AmbientDataModel;
 
