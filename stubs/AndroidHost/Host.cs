@@ -365,10 +365,11 @@ namespace AndroidHost {
                         yield return (name, value);
                 if (element is Label { FormattedText: { } formatted })
                     yield return ("Text", string.Concat (formatted.Spans.Select (s => s.Text)));
-                // A view that paints its view model's text (a tile) shows that text.
-                if (element.GetType ().GetProperty ("ViewModel")?.GetValue (element) is { } model
-                    && model.GetType ().GetProperty ("Text")?.GetValue (model) is string painted && painted.Length > 0)
-                    yield return ("Text", painted);
+                // A view that paints its view model's title and text (a tile) shows them.
+                if (element.GetType ().GetProperty ("ViewModel")?.GetValue (element) is { } model)
+                    foreach (var name in new [] { "Title", "Text" })
+                        if (model.GetType ().GetProperty (name)?.GetValue (model) is string painted && painted.Length > 0)
+                            yield return (name, painted);
                 break;
             }
         }
