@@ -2916,7 +2916,6 @@ namespace ByMeLib
             OIWaterMeter,
             OpenDoor,
             Optionals,
-            Output,
             PickUpCall,
             PlantRegister,
             PowerNo,

@@ -17,7 +17,7 @@ namespace Widgets.Common.CommonBehaviour
         /// </summary>
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            return args.ClickedItem.Model.Category == ItemsCategory.Output;
+            return args.ClickedItem.Model.Category == ItemsCategory.OutputControl;
         }
 
         public void DoAction(EventArgsItemClicked args)
