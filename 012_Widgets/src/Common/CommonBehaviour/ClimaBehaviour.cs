@@ -20,7 +20,8 @@ namespace Widgets.Common.CommonBehaviour
         {
             var category = args.ClickedItem.Model.Category;
 
-               return category == ItemsCategory.ClimaControl ||
+               return category == ItemsCategory.ClimaControl || category == ItemsCategory.ClimaMitsubishi ||
+                      category == ItemsCategory.ClimaLG || category == ItemsCategory.ClimaDaikin ||
                       category == ItemsCategory.VideocallClima ||
                       category == ItemsCategory.TouchMenuClima ||
                       category == ItemsCategory.SelectorTouchMenuClima;
