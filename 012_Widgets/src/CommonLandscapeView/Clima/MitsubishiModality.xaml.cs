@@ -76,7 +76,7 @@ namespace Widgets.CommonLandscapeView.Clima
 
             switch (UIMeasure.DeviceType)
             {
-                case DeviceType.Default:
+                case DeviceType.mobile: case DeviceType.tablet4_3: case DeviceType.tablet16_9:
                     // On a 1000 wide by 800 high screen this gives 150 column spacing, about 70
                     // row spacing, and button cells of 135 by 60.
                     MainGrid.ColumnSpacing = UIMeasure.DeviceWidth * 0.15;
@@ -277,7 +277,7 @@ namespace Widgets.CommonLandscapeView.Clima
         /// </summary>
         private void FillGridWithButtons()
         {
-            if (UIMeasure.DeviceType == DeviceType.Default)
+            if (!UIMeasure.DeviceType.IsMts())
                 for (int child = 0; child < _acModesList.Count; ++child)
                 {
                     // Indexes 3 and 4 wrap to row 1, columns 0 and 1.
