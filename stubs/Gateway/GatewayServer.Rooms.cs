@@ -41,6 +41,18 @@ namespace GatewayStandIn
             return state == null ? new JObject[0] : new[] { SetElement(state, value) };
         }
 
+        /// <summary>A split unit's vane steps (Increase, Decrease) through the positions the unit has, in their order, and stops at the first and the last.</summary>
+        [Command("SFE_Cmd_Vane")]
+        private IEnumerable<JObject> VaneRule(JObject function, JObject command, string value)
+        {
+            var state = RoomsState(function, "SFE_State_Vane");
+            var positions = function["vanepositions"]?.Select(p => (string)p).ToList() ?? new List<string>();
+            if (state == null || positions.Count == 0)
+                return new JObject[0];
+            var index = positions.IndexOf((string)state["value"]) + (value == "Decrease" ? -1 : value == "Increase" ? 1 : 0);
+            return new[] { SetElement(state, positions[System.Math.Clamp(index, 0, positions.Count - 1)]) };
+        }
+
         /// <summary>A scene puts its functions back in the states they had when it was saved.</summary>
         [Command("SFE_Cmd_Execute")]
         private IEnumerable<JObject> ExecuteSceneRule(JObject function, JObject command, string value)
