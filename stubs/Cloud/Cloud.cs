@@ -47,6 +47,10 @@ namespace CloudStandIn {
         public string Url { get; private set; }
         public string CaPath { get; private set; }
         public Action<string> Log { get; set; } = Console.WriteLine;
+        /// <summary>Cancelled when the server stops (Stop, Ctrl+C, SIGTERM).</summary>
+        public CancellationToken Stopping => app.Lifetime.ApplicationStopping;
+
+        public void Stop () => app.StopAsync ().GetAwaiter ().GetResult ();
 
         Cloud (string user, string password, string dataDir, string gatewayUrl, TimeSpan tokenLifetime, string repoDir)
         {
@@ -60,10 +64,6 @@ namespace CloudStandIn {
             var cloud = new Cloud (user, password, dataDir, gatewayUrl, tokenLifetime, repoDir);
             var port = server.Contains (':') ? int.Parse (server.Substring (server.LastIndexOf (':') + 1)) : 443;
             var (ca, certificate) = MakeCertificates ();
-            Directory.CreateDirectory (dataDir);
-            cloud.CaPath = Path.Combine (caDir ?? dataDir, $"cloud-ca-{port}.crt");
-            Directory.CreateDirectory (Path.GetDirectoryName (cloud.CaPath));
-            File.WriteAllText (cloud.CaPath, ca.ExportCertificatePem ());
 
             var builder = WebApplication.CreateBuilder (new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.ClearProviders ();
@@ -88,6 +88,10 @@ namespace CloudStandIn {
                 ? Results.File (Path.Combine (repoDir, file), "application/vnd.android.package-archive", file) : Results.NotFound ());
             app.Map ("/ws/{duid}", cloud.Relay);
             app.StartAsync ().GetAwaiter ().GetResult ();
+            Directory.CreateDirectory (dataDir);
+            cloud.CaPath = Path.Combine (caDir ?? dataDir, $"cloud-ca-{port}.crt");
+            Directory.CreateDirectory (Path.GetDirectoryName (cloud.CaPath));
+            File.WriteAllText (cloud.CaPath, ca.ExportCertificatePem ());
             var address = app.Services.GetRequiredService<Microsoft.AspNetCore.Hosting.Server.IServer> ().Features.Get<IServerAddressesFeature> ().Addresses.First ();
             cloud.Url = "https://" + server.Substring (0, server.Contains (':') ? server.LastIndexOf (':') : server.Length) + ":" + new Uri (address).Port;
             return cloud;

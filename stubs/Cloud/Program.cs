@@ -23,19 +23,22 @@ namespace CloudStandIn {
             var account = Cloud.LeaveAccount (Environment.GetEnvironmentVariable ("ANDROID_DATA"), cloud.SignIn ());
             if (account != null)
                 Console.WriteLine ($"signed in: oauth2_account written to {account}");
-            string line;
-            while ((line = Console.ReadLine ()) != null && line.Trim () != "quit") {
-                switch (line.Trim ()) {
-                case "log on": Console.WriteLine (cloud.SetCloudLog (true)); break;
-                case "log off": Console.WriteLine (cloud.SetCloudLog (false)); break;
-                case "revoke": Console.WriteLine ($"refresh tokens revoked: {cloud.Revoke ()}"); break;
-                case "": break;
-                default: Console.WriteLine ("commands: log on | log off | revoke | quit"); break;
+            // Commands are read beside the server, which serves until quit, Ctrl+C or the end of the process.
+            new System.Threading.Thread (() => {
+                string line;
+                while ((line = Console.ReadLine ()) != null && line.Trim () != "quit") {
+                    switch (line.Trim ()) {
+                    case "log on": Console.WriteLine (cloud.SetCloudLog (true)); break;
+                    case "log off": Console.WriteLine (cloud.SetCloudLog (false)); break;
+                    case "revoke": Console.WriteLine ($"refresh tokens revoked: {cloud.Revoke ()}"); break;
+                    case "": break;
+                    default: Console.WriteLine ("commands: log on | log off | revoke | quit"); break;
+                    }
                 }
-            }
-            // With stdin closed (started in the background) it serves until stopped.
-            if (line == null)
-                System.Threading.Thread.Sleep (System.Threading.Timeout.Infinite);
+                if (line != null)
+                    cloud.Stop ();
+            }) { IsBackground = true }.Start ();
+            cloud.Stopping.WaitHandle.WaitOne ();
             return 0;
         }
     }
