@@ -37,6 +37,7 @@ namespace CloudStandIn {
         readonly byte[] tokenKey = RandomNumberGenerator.GetBytes (32);
         readonly ConcurrentDictionary<string, string> refreshTokens = new ConcurrentDictionary<string, string> ();
         readonly ConcurrentDictionary<string, int> logConfigVersions = new ConcurrentDictionary<string, int> ();
+        int sessions;
         WebApplication app;
         MqttServer broker;
 
@@ -261,8 +262,18 @@ namespace CloudStandIn {
                 context.Response.StatusCode = 502;
                 return;
             }
+            // The cloud holds the gateway's session: the app's socket goes on from the attach.
+            var session = $"cloud-session-{Interlocked.Increment (ref sessions)}";
+            await gateway.SendAsync (Encoding.UTF8.GetBytes (JsonSerializer.Serialize (new { type = "request", function = "session", source = "cloud", target = duid, msgid = session, args = Array.Empty<object> () })),
+                WebSocketMessageType.Text, true, context.RequestAborted);
+            var buffer = new byte[64 * 1024];
+            string reply;
+            do {
+                var received = await gateway.ReceiveAsync (buffer, context.RequestAborted);
+                reply = Encoding.UTF8.GetString (buffer, 0, received.Count);
+            } while (!reply.Contains (session));
             using var device = await context.WebSockets.AcceptWebSocketAsync (protocol);
-            Log ($"relay {duid}: app joined to {gatewayUrl}");
+            Log ($"relay {duid}: app joined to {gatewayUrl} ({(reply.Contains ("\"error\":0") ? "session open" : "session refused")})");
             await Task.WhenAny (Pump (device, gateway), Pump (gateway, device));
             Log ($"relay {duid}: closed");
         }

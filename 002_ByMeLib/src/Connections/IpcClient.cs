@@ -251,6 +251,27 @@ namespace ByMeLib.Connections
 
 		public async Task IpcConnectFromAttach(int reason = 0)
 		{
+			// A cloud gateway is reached through the cloud's websocket relay, which holds the
+			// gateway's session: its socket is opened here and the sequence goes on from the attach.
+			if (CloudGateway != null && Connection?.IsOpen != true)
+			{
+				var opened = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+				Connection = new WebSocketConnection(await GetUrl().ConfigureAwait(true), true, Model, Duid, false);
+				Connection.IncomingMessage += OnIncomingMessage;
+				Connection.ConnectionEstablished += (sender, arg) => opened.TrySetResult(true);
+				Connection.ConnectionError += (sender, arg) => opened.TrySetResult(false);
+				Connection.ConnectionDestroyed += (sender, arg) => opened.TrySetResult(false);
+				Connection.Open();
+				if (!await opened.Task.ConfigureAwait(true))
+				{
+					Disconnect();
+					CompleteTask(false);
+					return;
+				}
+				await ConnectFromSession(reason).ConfigureAwait(true);
+				if (!ConnectionSetupService.Instance.ConnectedGateways.Contains(this)) return;
+			}
+
             // Set up library for callback threads and library data getters threads separation
             ByMeLibLoginUtils.MainTaskId = Task.CurrentId;
 
