@@ -42,28 +42,82 @@ namespace MobileByMe.Tests.Cloud
 
         public RunningCloud()
         {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var gatewayPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Gateway = GatewayStandIn.GatewayServer.FromFile(System.IO.Path.Combine(AppContext.BaseDirectory, "plant.json"), gatewayPort);
+            Gateway.Log = _ => { };
+            Gateway.Start();
             Cloud = CloudStandIn.Cloud.Start(Endpoint.Server, "user", "password", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cloud-tests-" + Environment.ProcessId),
-                null, CaDir, TimeSpan.FromMinutes(5), System.IO.Path.Combine(AppContext.BaseDirectory, "repo"));
+                $"ws://127.0.0.1:{gatewayPort}/ws", CaDir, TimeSpan.FromMinutes(5), System.IO.Path.Combine(AppContext.BaseDirectory, "repo"));
             Cloud.Log = _ => { };
+            // The app's assets give the CA to the relay's socket.
+            System.IO.File.Copy(Cloud.CaPath, AssetCa, true);
             // The device's trust store is read again when its folder changes (within seconds).
             for (var end = DateTime.UtcNow.AddSeconds(15); !ConnectivityMonitor.CheckServerIsReachable(Endpoint.CheckConnectivityUrl).Wait() && DateTime.UtcNow < end;)
                 System.Threading.Thread.Sleep(500);
         }
 
+        static string AssetCa => System.IO.Path.Combine(global::Android.Content.Res.AssetManager.Root, "cloud-ca.crt");
+
         public CloudStandIn.Cloud Cloud { get; }
 
-        public void Dispose() => Cloud.Dispose();
+        public GatewayStandIn.GatewayServer Gateway { get; }
+
+        public void Dispose()
+        {
+            Cloud.Dispose();
+            Gateway.Dispose();
+            System.IO.File.Delete(AssetCa);
+        }
     }
 
     [Collection("Start")]
     public class CloudTests : IClassFixture<RunningCloud>
     {
         readonly CloudStandIn.Cloud cloud;
+        readonly GatewayStandIn.GatewayServer gateway;
 
         public CloudTests(StartedApp app, RunningCloud running)
         {
             Assert.NotNull(app.FirstPage);
             cloud = running.Cloud;
+            gateway = running.Gateway;
+        }
+
+        /// <summary>
+        /// The plant's gateway is not announced on the local network: the entry point's discovery
+        /// finds nothing and the app connects through the cloud's relay, down to the plant's functions.
+        /// </summary>
+        [Fact]
+        public async Task WithoutTheGatewayOnTheLocalNetworkTheAppConnectsThroughTheCloud()
+        {
+            var relayed = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            cloud.Log = relayed.Enqueue;
+            Preferences.Set("PersistentPlantUid", "plant-lago");
+            Preferences.Set("plants", "[{\"plantuid\":\"plant-lago\",\"plantname\":\"Casa al lago\",\"gateways\":[{\"DeviceUUID\":\"ag-lago-01\",\"Model\":\"AG+\",\"DisplayName\":\"AG+\",\"PlantUid\":\"plant-lago\",\"PlantName\":\"Casa al lago\",\"Password\":\"lago-pw\",\"Admin\":true}]}]");
+            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new global::ByMeLib.DataModel.User { Uuid = "u-mario", Username = "mario", UserType = "Administrator" };
+            global::ByMeLib.DataModel.DataManager.Instance.GetMainPlant().Gateways.ForEach(g => global::ByMeLib.DataModel.DataManager.AddGwxConnectionModel(g));
+            try
+            {
+                global::ByMeLib.Connections.ConnectionSetupService.Instance.MobileEntryPoint();
+
+                Assert.True(await Until(() => global::ByMeLib.Connections.ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == "ag-lago-01"), 40));
+                Assert.Contains(relayed, l => l.StartsWith("relay ag-lago-01: app joined") && l.Contains("session open"));
+                Assert.NotNull(global::ByMeLib.Connections.ConnectionSetupService.Instance.ConnectedGateways.First(g => g.Duid == "ag-lago-01").CloudGateway);
+                using var realm = global::ByMeLib.Database.ByMeRealmProvider.GetRealm();
+                Assert.NotEmpty(realm.All<global::ByMeLib.DataModel.SystemFunctionData>().Where(f => f.UuidGateway == "ag-lago-01"));
+            }
+            finally
+            {
+                cloud.Log = _ => { };
+                global::ByMeLib.Connections.ConnectionSetupService.Instance.CloseConnections(true);
+                global::ByMeLib.DataModel.DataManager.RemoveGwxConnectionModel("ag-lago-01");
+                global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
+                Preferences.Remove("plants");
+                Preferences.Remove("PersistentPlantUid");
+            }
         }
 
         static async Task<bool> Until(Func<bool> condition, int seconds = 10)
