@@ -255,23 +255,25 @@ namespace CloudStandIn {
             using var gateway = new ClientWebSocket ();
             if (protocol != null)
                 gateway.Options.AddSubProtocol (protocol);
+            // The cloud holds the gateway's session: the app's socket goes on from the attach.
+            var session = $"cloud-session-{Interlocked.Increment (ref sessions)}";
+            string reply;
             try {
                 await gateway.ConnectAsync (new Uri (gatewayUrl), context.RequestAborted);
+                await gateway.SendAsync (Encoding.UTF8.GetBytes (JsonSerializer.Serialize (new { type = "request", function = "session", source = "cloud", target = duid, msgid = session, args = Array.Empty<object> () })),
+                    WebSocketMessageType.Text, true, context.RequestAborted);
+                var buffer = new byte[64 * 1024];
+                do {
+                    var received = await gateway.ReceiveAsync (buffer, context.RequestAborted);
+                    if (received.MessageType == WebSocketMessageType.Close)
+                        throw new WebSocketException ("closed before the session's reply");
+                    reply = Encoding.UTF8.GetString (buffer, 0, received.Count);
+                } while (!reply.Contains (session));
             } catch (Exception e) {
                 Log ($"relay {duid}: gateway {gatewayUrl} unreachable: {e.Message}");
                 context.Response.StatusCode = 502;
                 return;
             }
-            // The cloud holds the gateway's session: the app's socket goes on from the attach.
-            var session = $"cloud-session-{Interlocked.Increment (ref sessions)}";
-            await gateway.SendAsync (Encoding.UTF8.GetBytes (JsonSerializer.Serialize (new { type = "request", function = "session", source = "cloud", target = duid, msgid = session, args = Array.Empty<object> () })),
-                WebSocketMessageType.Text, true, context.RequestAborted);
-            var buffer = new byte[64 * 1024];
-            string reply;
-            do {
-                var received = await gateway.ReceiveAsync (buffer, context.RequestAborted);
-                reply = Encoding.UTF8.GetString (buffer, 0, received.Count);
-            } while (!reply.Contains (session));
             using var device = await context.WebSockets.AcceptWebSocketAsync (protocol);
             Log ($"relay {duid}: app joined to {gatewayUrl} ({(reply.Contains ("\"error\":0") ? "session open" : "session refused")})");
             await Task.WhenAny (Pump (device, gateway), Pump (gateway, device));

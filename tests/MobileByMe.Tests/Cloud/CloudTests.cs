@@ -77,13 +77,11 @@ namespace MobileByMe.Tests.Cloud
     public class CloudTests : IClassFixture<RunningCloud>
     {
         readonly CloudStandIn.Cloud cloud;
-        readonly GatewayStandIn.GatewayServer gateway;
 
         public CloudTests(StartedApp app, RunningCloud running)
         {
             Assert.NotNull(app.FirstPage);
             cloud = running.Cloud;
-            gateway = running.Gateway;
         }
 
         /// <summary>
@@ -95,28 +93,34 @@ namespace MobileByMe.Tests.Cloud
         {
             var relayed = new System.Collections.Concurrent.ConcurrentQueue<string>();
             cloud.Log = relayed.Enqueue;
+            var connections = global::ByMeLib.Connections.ConnectionSetupService.Instance;
+            // The started app's watchdog would connect the gateway on its own.
+            global::ByMeLib.Connections.WatchDogGateway.Instance.StopWatchDog();
+            var plant = Preferences.Get("PersistentPlantUid", string.Empty);
             Preferences.Set("PersistentPlantUid", "plant-lago");
-            Preferences.Set("plants", "[{\"plantuid\":\"plant-lago\",\"plantname\":\"Casa al lago\",\"gateways\":[{\"DeviceUUID\":\"ag-lago-01\",\"Model\":\"AG+\",\"DisplayName\":\"AG+\",\"PlantUid\":\"plant-lago\",\"PlantName\":\"Casa al lago\",\"Password\":\"lago-pw\",\"Admin\":true}]}]");
             global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new global::ByMeLib.DataModel.User { Uuid = "u-mario", Username = "mario", UserType = "Administrator" };
-            global::ByMeLib.DataModel.DataManager.Instance.GetMainPlant().Gateways.ForEach(g => global::ByMeLib.DataModel.DataManager.AddGwxConnectionModel(g));
+            global::ByMeLib.DataModel.DataManager.AddGwxConnectionModel(new global::ByMeLib.Models.GwxConnectionModel { DeviceUUID = "ag-lago-01", Model = "AG+", PlantUid = "plant-lago", Password = "lago-pw" });
             try
             {
-                global::ByMeLib.Connections.ConnectionSetupService.Instance.MobileEntryPoint();
+                connections.MobileEntryPoint();
 
-                Assert.True(await Until(() => global::ByMeLib.Connections.ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == "ag-lago-01"), 40));
+                Assert.True(await Until(() => connections.ConnectedGateways.Any(g => g.Duid == "ag-lago-01"), 40), string.Join("\n", relayed));
+                Assert.NotNull(connections.ConnectedGateways.First(g => g.Duid == "ag-lago-01").CloudGateway);
                 Assert.Contains(relayed, l => l.StartsWith("relay ag-lago-01: app joined") && l.Contains("session open"));
-                Assert.NotNull(global::ByMeLib.Connections.ConnectionSetupService.Instance.ConnectedGateways.First(g => g.Duid == "ag-lago-01").CloudGateway);
                 using var realm = global::ByMeLib.Database.ByMeRealmProvider.GetRealm();
                 Assert.NotEmpty(realm.All<global::ByMeLib.DataModel.SystemFunctionData>().Where(f => f.UuidGateway == "ag-lago-01"));
             }
             finally
             {
                 cloud.Log = _ => { };
-                global::ByMeLib.Connections.ConnectionSetupService.Instance.CloseConnections(true);
+                connections.CloseConnections(true);
+                await Until(() => !connections.ConnectedGateways.Any(g => g.Duid == "ag-lago-01") && !connections.ConnectingGateway.Any(g => g.Duid == "ag-lago-01"));
+                global::ByMeLib.Database.RealmAsyncServiceProvider.Instance.DeleteAllSfFromGateway("ag-lago-01").Wait();
+                using (var realm = global::ByMeLib.Database.ByMeRealmProvider.GetRealm())
+                    realm.Write(() => global::ByMeLib.DataModel.DataManager.Instance.DeleteServerInWriteTransaction("ag-lago-01", realm));
                 global::ByMeLib.DataModel.DataManager.RemoveGwxConnectionModel("ag-lago-01");
                 global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
-                Preferences.Remove("plants");
-                Preferences.Remove("PersistentPlantUid");
+                Preferences.Set("PersistentPlantUid", plant);
             }
         }
 
