@@ -4,6 +4,7 @@ using Comm.Log;
 using Comm.SIP;
 using Comm.SIP.Utils;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AndroidLibrary.Services.SipMessagesManager))]
 namespace AndroidLibrary.Services
 {
     /// <summary>
@@ -13,7 +14,8 @@ namespace AndroidLibrary.Services
     /// </summary>
     public class SipMessagesManager : ISipMessageHandler
     {
-        public static SipMessagesManager Instance { get; } = new SipMessagesManager();
+        /// <summary>The one the shared code gets as its ISipMessageHandler.</summary>
+        public static SipMessagesManager Instance => (SipMessagesManager)Xamarin.Forms.DependencyService.Get<ISipMessageHandler>();
 
         private readonly List<IVideoGatewayMessageListener> _listeners = new List<IVideoGatewayMessageListener>();
 

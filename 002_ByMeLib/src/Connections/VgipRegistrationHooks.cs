@@ -264,11 +264,13 @@ namespace ByMeLib.Connections
         public void OnMessageDeliveryStatus(string messageId, bool success)
         { }
 
+        // The gateway's replies reach their listeners through the app's SIP message handler, which
+        // dispatches them (the hooks handle only the registration sequence).
         public void AddVideoGatewayMessageListener(IVideoGatewayMessageListener listener)
-        { }
+            => DependencyService.Get<ISipMessageHandler>()?.AddVideoGatewayMessageListener(listener);
 
         public void RemoveVideoGatewayMessageListener(IVideoGatewayMessageListener listener)
-        { }
+            => DependencyService.Get<ISipMessageHandler>()?.RemoveVideoGatewayMessageListener(listener);
         #endregion
 
         // Save SgaInitStatus as reply of GET(INIT_STATUS)
