@@ -164,12 +164,16 @@ namespace ByMeLib.Connections
                 SaveAttachStatus(attachResponse);
                 EndPointType = GetGatewayType();
                 var gatewayResult = attachResponse.Result[0];
+                SipData = gatewayResult.Sipdata;
                 var newPlantHash = gatewayResult.Serverinfo?.Hash;
                 var deleteSfs = reason == 3 || reason == 4 || reason == 7 || reason == 8 || reason == 9 || reason == 10;
                 var res = await DownloadAndLoadLangDictionary((Duid, Token), Token, gatewayResult.Sfcategory, deleteSfs, gatewayResult.Serverinfo?.DictionaryHash, newPlantHash);
                 await StartAmbientDiscovery(res);
                 await GetSystemFunctionsForAllCategories(Token, deleteSfs, newPlantHash, gatewayResult.Sfcategory, attachResponse);
                 SetPlantHash(newPlantHash);
+                // Only a video gateway's attach carries the SIP account the app registers.
+                if (Gateway.IsVideoGateway(EndPointType))
+                    SipRegister(Connection?.IsCloudConnection == true);
                 await ManagedDisconnectFromAsync(Connection, () =>
                 {
                     ConnectionSetupService.Instance.RemoveFromConnectedGateway(Duid);
