@@ -1,25 +1,126 @@
-using AndroidLibrary.Services;
-using ByMeLib.ExtensionsAndUtils;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ByMeLib.Connections;
+using ByMeLib.Database;
+using ByMeLib.DataModel;
+using ByMeLib.Models;
+using ByMeLib.Resx;
 using Comm.SIP;
+using Drataza.Android;
+using GatewayStandIn;
+using MobileByMe.Tests.Comm;
+using MobileByMe.Tests.Start;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace MobileByMe.Tests.Android
 {
-    public class VideoCallTests
+    /// <summary>
+    /// Video calls in the started app, with the entry-phone's video gateway in the plant (the stand-in
+    /// of stubs/Gateway/videogateway, in this process): its attach gives the SIP account the engine
+    /// registers with, and the host's call/answer/hangup play the far side.
+    /// </summary>
+    [Collection("Start")]
+    public partial class VideoCallTests : IDisposable
     {
+        const string Duid = "vgip-lago-01";
+        readonly StartedApp app;
+        readonly GatewayServer gateway;
+        readonly string plant = Preferences.Get("PersistentPlantUid", string.Empty);
+        readonly Listener listener = new Listener();
+
+        sealed class Listener : IDratazaListener
+        {
+            public readonly TaskCompletionSource<bool> Registered = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            public readonly List<CallArgs> Calls = new List<CallArgs>();
+            public void OnCall(CallArgs args) { lock (Calls) Calls.Add(args); }
+            public void OnError(ErrorTypes type) { }
+            public void OnRegistration(RegistrationStatePcl state, string message) { if (state.State == RegistrationStateValues.Ok) Registered.TrySetResult(true); }
+        }
+
+        public VideoCallTests(StartedApp app)
+        {
+            this.app = app;
+            app.Settle();
+            WatchDogGateway.Instance.StopWatchDog();
+            var file = Path.Combine(Repository(), "stubs", "Gateway", "videogateway", "plant.json");
+            Environment.SetEnvironmentVariable("DRATAZA_REGISTRAR", file);
+            var port = TestGateway.FreePort();
+            gateway = GatewayServer.FromFile(file, port);
+            gateway.Log = _ => { };
+            gateway.Start();
+            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", $"127.0.0.1:{port}");
+            Preferences.Set("IS_SECURE", false);
+            Preferences.Set("PersistentPlantUid", "plant-lago");
+            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new User { Uuid = "u-mario", Username = "mario" };
+            DratazaEngine.Instance.AddDratazaListener(listener);
+            DataManager.AddGwxConnectionModel(new GwxConnectionModel { DeviceUUID = Duid, Model = "VGIP", PlantUid = "plant-lago", Password = "lago-pw" });
+            ConnectionSetupService.Instance.MobileEntryPoint();
+            Assert.True(listener.Registered.Task.Wait(TimeSpan.FromSeconds(20)), "the attach's SIP account registers");
+        }
+
+        public void Dispose()
+        {
+            DratazaEngine.Instance.RemoveDratazaListener(listener);
+            DratazaEngine.Instance.TerminateAllCalls();
+            // The call screen goes, as the user would leave it, so the next tests see the app's page.
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() => global::AndroidLibrary.Activities.IngoingVideoCallActivity.InstanceToKill?.Finish());
+            app.Settle();
+            DratazaEngine.Instance.Unregister();
+            ConnectionSetupService.Instance.CloseConnections(true);
+            RealmAsyncServiceProvider.Instance.DeleteAllSfFromGateway(Duid).Wait();
+            using (var realm = ByMeRealmProvider.GetRealm())
+                realm.Write(() => DataManager.Instance.DeleteServerInWriteTransaction(Duid, realm));
+            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
+            Preferences.Set("PersistentPlantUid", plant);
+            Preferences.Remove("IS_SECURE");
+            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", null);
+            Environment.SetEnvironmentVariable("DRATAZA_REGISTRAR", null);
+            gateway.Dispose();
+        }
+
+        static string Repository()
+        {
+            var folder = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "MobileByMe.sln"))) folder = Path.GetDirectoryName(folder);
+            return folder;
+        }
+
+        static async Task<bool> Within(Func<bool> condition, int millis = 10000)
+        {
+            for (var waited = 0; !condition() && waited < millis; waited += 50)
+                await Task.Delay(50);
+            return condition();
+        }
+
+        bool Reached(CallStatePCL state) { lock (listener.Calls) return listener.Calls.Any(c => c.CallState == state); }
+
+        static CallHistoryItemModel History(string callId)
+        {
+            using var realm = ByMeRealmProvider.GetRealm();
+            return realm.GetCallHistory().ToList().FirstOrDefault(c => c.Id == callId);
+        }
+
         /// <summary>
-        /// An incoming intercom call that ends reaches the call service, which closes the call and
-        /// leaves the app no longer in a call.
+        /// A call from the plate that the far side hangs up before it is answered shows the call
+        /// screen, and is then kept as a missed call, which the messages list shows as such.
         /// </summary>
         [Fact]
-        public void AnEndedIncomingCallIsClosedByTheCallService()
+        public async Task AnUnansweredCallIsShownAndThenListedAsMissed()
         {
-            ByMeLibUtils.IsInCall = true;
-            var call = new CallPCL { CallId = "call-1", UsernameCaller = "55100", IsDirectionIncoming = true };
+            var shown = app.Run("call 60010");
+            Assert.True(await Within(() => Reached(CallStatePCL.IncomingEarlyMedia)));
+            var callId = DratazaEngine.Instance.GetLastCallArgs().LCall.CallId;
+            Assert.Contains("=== activity shown: IngoingVideoCall", shown + app.Run("hangup"));
 
-            new VideoCallService().OnCall(new CallArgs(call, (int)CallStatePCL.End, "Call terminated", false));
-
-            Assert.False(ByMeLibUtils.IsInCall);
+            Assert.True(await Within(() => History(callId) != null));
+            Assert.Equal((int)CallStatusPCL.Missed, History(callId).CallStatus);
+            var listed = new global::ByMeLib.MeessagesAndMissedCalls.Switchboard().GetMessages().Single(m => m.Id == callId);
+            Assert.Equal(global::ByMeLib.Constants.MessagesType.MissedCall, listed.MessageType);
+            Assert.Equal("Entrance plate", listed.FromName);
         }
     }
 }
