@@ -11,12 +11,13 @@ namespace MobileByMe.Tests.Landscape2
         public void ProgramLoadsFromItsAutomationAndAStopAsDurationIsBoundToOneDay()
         {
             var realm = ByMeRealmProvider.GetRealm();
+            SystemFunctionData program = null, automation = null;
             realm.Write(() =>
             {
-                var program = new SystemFunctionData { Uid = "land2-astro", Idsf = 9801, Sftype = "SF_AstroTimerLogicProgram", Name = "Garden lights" };
+                program = new SystemFunctionData { Uid = "land2-astro", Idsf = 9801, Sftype = "SF_AstroTimerLogicProgram", Name = "Garden lights" };
                 program.States.Add(new StateSFData { Uid = "land2-astro-id", Idsf = 9801, Sfetype = "SFE_State_ProgramId", Value = "77" });
                 realm.Add(program);
-                var automation = new SystemFunctionData { Uid = "land2-astro-automation", Idsf = 9802, Sftype = "SF_Automation", Sstype = "SS_Automation_TimerAstronomic" };
+                automation = new SystemFunctionData { Uid = "land2-astro-automation", Idsf = 9802, Sftype = "SF_Automation", Sstype = "SS_Automation_TimerAstronomic" };
                 automation.States.Add(new StateSFData { Uid = "land2-astro-automation-id", Idsf = 9802, Sfetype = "SFE_State_ProgramId", Value = "77" });
                 automation.States.Add(new StateSFData
                 {
@@ -26,6 +27,19 @@ namespace MobileByMe.Tests.Landscape2
                 realm.Add(automation);
             });
 
+            try
+            {
+                Check();
+            }
+            finally
+            {
+                // The store is shared with the tests after this one (and this program has no subtype).
+                realm.Write(() => { realm.Remove(program); realm.Remove(automation); });
+            }
+        }
+
+        private static void Check()
+        {
             var vm = new AstroTimerLogicProgramDetailsViewModel("land2-astro");
             Assert.Equal("Garden lights", vm.Title);
             Assert.Equal(AstroTimerPoint.Sunset, vm.StartOffsetType);
