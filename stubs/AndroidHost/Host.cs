@@ -306,8 +306,6 @@ namespace AndroidHost {
             return text.ToString ();
         }
 
-        public static string Describe (Xamarin.Forms.Application app) => Describe (app, new List<object> ());
-
         static string Describe (Xamarin.Forms.Application app, List<object> targets)
         {
             var text = new StringBuilder ();

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -9,6 +10,7 @@ using ByMeLib.Connections;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Interfaces;
+using ByMeLib.Resx;
 using MobileByMe.Interfaces;
 using Widgets;
 using Xamarin.Forms;
@@ -45,6 +47,9 @@ namespace MobileByMe.Droid
             Xamarin.Essentials.Platform.Init(this, savedInstanceState);
             Forms.Init(this, savedInstanceState);
             SetUIMeasure();
+            // The app speaks the device's language when it is one it offers.
+            var deviceInfo = new DeviceInfo();
+            deviceInfo.SetLanguage(Languages.AdmittedLanguages.FirstOrDefault(l => l.TwoLetterISOLanguageName == deviceInfo.GetPlatformSpecificLanguage()) ?? Languages.DefaultCulture);
             LoadApplication(new App());
             DependencyService.Get<IPlatformsHelper>().SetMainActivity(this);
 
