@@ -43,6 +43,16 @@ namespace MobileByMe.Tests.Start
             lock (printed) return string.Join("\n", printed.Skip(from));
         }
 
+        /// <summary>The newest page printed holding the text (waits up to 5 s for it), else null.</summary>
+        public string ShownWith(string text)
+        {
+            for (var waited = 0; waited < 5000; waited += 50, System.Threading.Thread.Sleep(50))
+                lock (printed)
+                    if (printed.LastOrDefault(p => p.StartsWith("===")) is string page && page.Contains(text))
+                        return page;
+            return null;
+        }
+
         /// <summary>Waits until the main thread has run what was posted to it.</summary>
         public void Settle()
         {
@@ -78,6 +88,54 @@ namespace MobileByMe.Tests.Start
             Assert.StartsWith("=== page shown: NavigationPage [MainView] MainView ===", page);
             Assert.Contains("Title: \"Sample Home\"", page);
             Assert.NotNull(MainActivity.Instance);
+        }
+
+        /// <summary>
+        /// From the home, Gestisci lists the plant's categories, the lights category its lights, and
+        /// a light's tap opens its page; back closes it and goes up the levels to the home.
+        /// </summary>
+        [Fact]
+        public void HomeTapsReachACategoryAndItsFunctionsPage()
+        {
+            var name = "Lamp " + Guid.NewGuid().ToString("N");
+            var realm = global::ByMeLib.Database.ByMeRealmProvider.GetRealm();
+            var light = new global::ByMeLib.DataModel.SystemFunctionData { Uid = name, Idsf = 7001, Sftype = "SF_Light", Sstype = "SS_Light_Switch", Name = name };
+            realm.Write(() => { realm.Add(light, true); global::ByMeLib.DataModel.DataManager.Instance.UpdateAggregatorsCountInWriteTransaction(realm); });
+            try
+            {
+                // Another class of this collection may have left a page open on the home.
+                new Handler(Looper.MainLooper).Post(() => Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync());
+                Assert.True(app.ShownWith("Text: \"Gestisci\"") != null, app.ShownWith("==="));
+                app.Run("tap " + Tile(app.ShownWith("Text: \"Gestisci\""), "Gestisci"));
+                var categories = app.ShownWith(global::ByMeLib.Resx.AppResources.LightAggregatorTitle);
+                Assert.Contains("TopBar Title: \"Gestisci\"", categories);
+
+                app.Run("tap " + Tile(categories, global::ByMeLib.Resx.AppResources.LightAggregatorTitle));
+                var lights = app.ShownWith(name);
+                Assert.Contains("TopBar Title: \"" + global::ByMeLib.Resx.AppResources.LightAggregatorTitle + "\"", lights);
+
+                app.Run("tap " + Tile(lights, name));
+                Assert.NotNull(app.ShownWith("[MainView > LightOnOff]"));
+
+                app.Run("back");
+                app.Run("back");
+                app.Run("back");
+                Assert.NotNull(app.ShownWith("TopBar Title: \"Sample Home\""));
+            }
+            finally
+            {
+                realm.Write(() => { realm.Remove(realm.Find<global::ByMeLib.DataModel.SystemFunctionData>(name)); global::ByMeLib.DataModel.DataManager.Instance.UpdateAggregatorsCountInWriteTransaction(realm); });
+            }
+        }
+
+        /// <summary>The index of the tile (IconWidgetView) whose title is the text, on the page printed.</summary>
+        static string Tile(string page, string title)
+        {
+            var lines = page.Split('\n');
+            var at = Array.FindIndex(lines, l => l.Contains("Text: \"" + title + "\""));
+            Assert.True(at >= 0, title + " not shown");
+            var tile = lines.Take(at).Last(l => l.Contains("] IconWidgetView"));
+            return tile.Trim().Substring(1, tile.Trim().IndexOf(']') - 1);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.NavigationManager;
 using Realms;
+using Widgets.CommonLandscapeView.SceneryWizardLandscape;
 using Xamarin.Forms;
 using static ByMeLib.Constants;
 
@@ -44,7 +45,10 @@ namespace Widgets.Common.CommonBehaviour
         /// <summary>
         /// The view a category or a setting shows in place of a list of functions.
         /// </summary>
-        public static IDictionary<ItemsCategory, Func<ContentView>> Views { get; } = new Dictionary<ItemsCategory, Func<ContentView>>();
+        public static IDictionary<ItemsCategory, Func<ContentView>> Views { get; } = new Dictionary<ItemsCategory, Func<ContentView>>
+        {
+            { ItemsCategory.SceneryOptions, () => new SceneryList() },
+        };
 
         public bool CanDoAction(EventArgsItemClicked args)
         {
