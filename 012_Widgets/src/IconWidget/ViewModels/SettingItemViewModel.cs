@@ -55,31 +55,31 @@ namespace Widgets.IconWidget.ViewModels
             switch (Category)
             {
                 case ItemsCategory.LocalSettings:
-                case ItemsCategory.NetworkSettings:
-                case ItemsCategory.InfoDeviceSettings:
-                case ItemsCategory.GeneralSettings:
-                case ItemsCategory.InstallerSettings:
-                case ItemsCategory.CameraSettings:
-                case ItemsCategory.AbilitazioniSettings:
-                case ItemsCategory.ManageWebViewSettings:
-                case ItemsCategory.ManageAppsSettings:
-                case ItemsCategory.NotificationSettings:
-                case ItemsCategory.DisplaySettings:
+                case ItemsCategory.NetOptions:
+                case ItemsCategory.InfoDevice:
+                case ItemsCategory.GeneralOptions:
+                case ItemsCategory.ChangeDefaultLauncher:
+                case ItemsCategory.CameraOptions:
+                case ItemsCategory.Abilitazioni:
+                case ItemsCategory.ManageWebView:
+                case ItemsCategory.ManageApps:
+                case ItemsCategory.NotificationOptions:
+                case ItemsCategory.Display:
                     return true;
-                case ItemsCategory.VideoEntryPhoneAgregatorSettings:
+                case ItemsCategory.VideoentryphoneOptions:
                     return this.CheckConnectedGws(GwsType.VG);
-                case ItemsCategory.ByAlarmSettings:
+                case ItemsCategory.AlarmOptions:
                     return this.CheckConnectedGws(GwsType.SELDATIX);
-                case ItemsCategory.HueBridgeGroupsConfigurations:
+                case ItemsCategory.LampadeHue:
                     // The lighting-groups tile needs both an AG or AG+ gateway and an associated
                     // bridge, and the Realm store is only read when such a gateway is present.
                     return CheckConnectedGws(GwsType.AG) ? IsPHueBridgeAssociated() : false;
-                case ItemsCategory.UsersAndPermissionsSettings:
+                case ItemsCategory.GestioneUtentiEPermessi:
                     // This checks the collection that was passed in, while every other case reads
                     // ConnectionSetupService directly; the two can differ if a caller passes
                     // another list.
                     return connectedGateways.Count > 0;
-                case ItemsCategory.Integrazioni:
+                case ItemsCategory.ThirdPartyIntegration:
                     // Enabled on an IoT plant even when no matching gateway is connected.
                     return (ByMeLibUtils.IsPlantIoT() || boolean);
                 default:
@@ -97,7 +97,7 @@ namespace Widgets.IconWidget.ViewModels
         {
             // Only the lighting-groups tile depends on bridge pairing, so only it subscribes to
             // bridge changes in Realm.
-            if (Model.Category == ItemsCategory.HueBridgeGroupsConfigurations)
+            if (Model.Category == ItemsCategory.LampadeHue)
             {
                // The subscription is stored when the task finishes, so Dispose may run before
                // _bridgeHueSub is set.
@@ -110,57 +110,57 @@ namespace Widgets.IconWidget.ViewModels
         {
             switch (Model.Category)
             {
-                case ItemsCategory.GroupConfiguration:
+                case ItemsCategory.SettingsProgrammiLogici:
                     return AppResources.LogicProgramTitle;
-                case ItemsCategory.UsersAndPermissionsSettings:
+                case ItemsCategory.GestioneUtentiEPermessi:
                     return AppResources.UsersAndPermissionsTitle;
-                case ItemsCategory.VideoEntryPhoneAgregatorSettings:
+                case ItemsCategory.VideoentryphoneOptions:
                     return AppResources.VideoEntryPhoneAgregatorTitle;
-                case ItemsCategory.NetworkSettings:
+                case ItemsCategory.NetOptions:
                     return AppResources.NetOptionsTitle;
-                case ItemsCategory.ManageWebViewSettings:
+                case ItemsCategory.ManageWebView:
                     return AppResources.ManageWebViewTitle;
-                case ItemsCategory.ManageAppsSettings:
+                case ItemsCategory.ManageApps:
                     return AppResources.ManageAppsTitle;
                 case ItemsCategory.LocalSettings:
                     return AppResources.LocalSettings;
-                case ItemsCategory.InfoDeviceSettings:
+                case ItemsCategory.InfoDevice:
                     return ByMeLibUtils.IsPlantIoT() ? AppResources.InfoPlantTitle : AppResources.InfoDeviceTitle;
-                case ItemsCategory.GeneralSettings:
+                case ItemsCategory.GeneralOptions:
                     return AppResources.GeneralOptionsTitle;
-                case ItemsCategory.InstallerSettings:
+                case ItemsCategory.ChangeDefaultLauncher:
                     return AppResources.ChangeDefaultLauncher;
-                case ItemsCategory.Scenery:
+                case ItemsCategory.SceneryOptions:
                     return AppResources.SceneryTitle;
-                case ItemsCategory.ByAlarmSettings:
+                case ItemsCategory.AlarmOptions:
                     return AppResources.ByAlarmOptionsTitle;
-                case ItemsCategory.CameraSettings:
+                case ItemsCategory.CameraOptions:
                     return AppResources.CameraOptionsTitle;
-                case ItemsCategory.ClimateSettings:
+                case ItemsCategory.ClimaOptions:
                     return AppResources.ClimaOptionsTitle;
-                case ItemsCategory.SensoriSettings:
+                case ItemsCategory.SensoriOptions:
                     return AppResources.SensoriOptionsTitle;
-                case ItemsCategory.EnergySettings:
+                case ItemsCategory.EnergyOptions:
                     return AppResources.EnergyOptionsTitle;
-                case ItemsCategory.AbilitazioniSettings:
+                case ItemsCategory.Abilitazioni:
                     return AppResources.AbilitazioniOptionsTitle;
-                case ItemsCategory.Integrazioni:
+                case ItemsCategory.ThirdPartyIntegration:
                     return AppResources.Integrazioni;
                 case ItemsCategory.PhilipsHue:
                     return AppResources.PhilipsHue;
-                case ItemsCategory.HueBridgeSettings:
+                case ItemsCategory.BridgeHue:
                     return AppResources.BridgeHue;
-                case ItemsCategory.HueBridgeGroupsConfigurations:
+                case ItemsCategory.LampadeHue:
                     return AppResources.LampadeHue;
-                case ItemsCategory.Irrigation:
+                case ItemsCategory.IrrigationOptions:
                     return AppResources.IrrigationTitle;
-                case ItemsCategory.AmbientSettings:
+                case ItemsCategory.AmbientOptions:
                     return AppResources.AmbientOptionsTitle;
-                case ItemsCategory.NotificationSettings:
+                case ItemsCategory.NotificationOptions:
                     return AppResources.NotificationOptionsTitle;
-                case ItemsCategory.HomekitSettings:
+                case ItemsCategory.HomeKit:
                     return AppResources.HomeKitIcon;
-                case ItemsCategory.DisplaySettings:
+                case ItemsCategory.Display:
                     return AppResources.Display;
                 default:
                     // Categories not listed here get an empty title.
