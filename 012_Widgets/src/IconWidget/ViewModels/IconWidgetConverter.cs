@@ -10,7 +10,7 @@ namespace Widgets.IconWidget.ViewModels
     {
         /// <summary>
         /// A video-entry device gets its camera-aware view model (it reads the part it is shown
-        /// in); functions, scenes, settings, home entries, commands and aggregators get their own view models;
+        /// in); functions, scenes, settings, home entries, commands, aggregators and rooms get their own view models;
         /// any other model the plain one. Null gives null.
         /// </summary>
         public static IconWidgetViewModel FromISystemFunction(ISystemFunction model, NavigationStreamPart container = null)
@@ -33,6 +33,8 @@ namespace Widgets.IconWidget.ViewModels
                     return new CommandItemViewModel(command);
                 case AggregatorModel aggregator:
                     return new AggregatorViewModel(aggregator);
+                case AmbientDataModel ambient:
+                    return new AmbientViewModel(ambient);
                 default:
                     return new IconWidgetViewModel(model);
             }
