@@ -103,8 +103,12 @@ namespace MobileByMe.Tests.Start
             realm.Write(() => { realm.Add(light, true); global::ByMeLib.DataModel.DataManager.Instance.UpdateAggregatorsCountInWriteTransaction(realm); });
             try
             {
-                // Another class of this collection may have left a page open on the home.
-                new Handler(Looper.MainLooper).Post(() => Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync());
+                // Another class of this collection may have left a page open on the home or emptied the store.
+                new Handler(Looper.MainLooper).Post(() =>
+                {
+                    Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync();
+                    global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                });
                 Assert.True(app.ShownWith("Text: \"Gestisci\"") != null, app.ShownWith("==="));
                 app.Run("tap " + Tile(app.ShownWith("Text: \"Gestisci\""), "Gestisci"));
                 var categories = app.ShownWith(global::ByMeLib.Resx.AppResources.LightAggregatorTitle);
