@@ -180,8 +180,7 @@ namespace Realms
         public IDisposable SubscribeForNotifications(NotificationCallbackDelegate<T> callback)
         {
             var subscription = new Subscription<T>(this, callback, SynchronizationContext.Current);
-            Realm.Store.Subscribe(subscription);
-            subscription.Deliver(null);
+            subscription.Start();
             return subscription;
         }
     }
@@ -206,7 +205,29 @@ namespace Realms
             _results = results;
             _callback = callback;
             _context = context;
-            Take(out _items, out _values);
+        }
+
+        /// <summary>The first delivery (no change set) shows the results as they are when it runs: its snapshot is
+        /// taken, and the subscription added, under the store's write lock, so no write falls between what it shows and
+        /// what the next change set is counted from.</summary>
+        public void Start()
+        {
+            void First()
+            {
+                lock (Realm.Store.WriteLock)
+                {
+                    if (_disposed)
+                        return;
+                    lock (this)
+                        Take(out _items, out _values);
+                    Realm.Store.Subscribe(this);
+                    _callback(_results, null, null);
+                }
+            }
+            if (_context != null)
+                _context.Post(_ => First(), null);
+            else
+                First();
         }
 
         public Realm Realm => _results.Realm;
