@@ -2786,7 +2786,6 @@ namespace ByMeLib
             Areas,
             AreeImageList,
             Astro,
-            Audio,
             Audios,
             BY_ALARM,
             ByAlarm,

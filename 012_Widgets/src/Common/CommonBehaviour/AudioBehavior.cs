@@ -20,7 +20,7 @@ namespace Widgets.Common.CommonBehaviour
         public event EventHandler AddElementEvent;
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            return args.ClickedItem.Model.Category == ItemsCategory.Audio;
+            return args.ClickedItem.Model.Category == ItemsCategory.Multimedia;
                 }
         public void DoAction(EventArgsItemClicked args)
         {
