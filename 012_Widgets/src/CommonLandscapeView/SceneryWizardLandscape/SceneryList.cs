@@ -581,6 +581,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
             if (res?.Error == 0)
             {
                 DataManager.DeleteFavourite(null, _sceneryToDelete.ToString(), ItemsCategory.Scenario);
+                DataManager.Instance.DeleteScenery(_sceneryToDelete);
                 DeleteResult(scenery.TryGetLocalizedName(), true);
             }
             else
