@@ -48,6 +48,7 @@ namespace Widgets.Common.CommonBehaviour
         public static IDictionary<ItemsCategory, Func<ContentView>> Views { get; } = new Dictionary<ItemsCategory, Func<ContentView>>
         {
             { ItemsCategory.SceneryOptions, () => new SceneryList() },
+            { ItemsCategory.AmbientOptions, () => new CommonLandscapeView.Ambient.AmbientList() },
         };
 
         public bool CanDoAction(EventArgsItemClicked args)
