@@ -154,7 +154,7 @@ namespace AndroidHost {
         // innermost view first); else what Forms does for the element's own kind.
         static bool TapOn (Element e)
         {
-            if (e is VisualElement visual && Xamarin.Forms.Platform.Android.Platform.GetRenderer (visual)?.View is { } native && Touch (native))
+            if (e is VisualElement visual && Renderer (visual)?.View is { } native && Touch (native))
                 return true;
             switch (e) {
             case IButtonController button:
@@ -187,6 +187,16 @@ namespace AndroidHost {
             var taps = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer> ().ToList ();
             taps?.ForEach (t => t.SendTapped ((View) e));
             return taps?.Count > 0;
+        }
+
+        // The element's renderer; a Forms view inside a native container (which renders only its
+        // root) gets its exported one as Android's would have made it.
+        static Xamarin.Forms.Platform.Android.IVisualElementRenderer Renderer (VisualElement visual)
+        {
+            var renderer = Xamarin.Forms.Platform.Android.Platform.GetRenderer (visual);
+            if (renderer == null)
+                Xamarin.Forms.Platform.Android.Platform.SetRenderer (visual, renderer = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext (visual, Android.App.Application.Context));
+            return renderer;
         }
 
         static bool Touch (Android.Views.View view)

@@ -27,7 +27,7 @@ namespace AndroidHost {
         Application app;
         Type[] appTypes;
         Xamarin.Forms.Application watched;
-        bool printPending;
+        bool printPending, describing;
         string printed;
         int prints;
         List<object> shown = new List<object> ();
@@ -100,6 +100,7 @@ namespace AndroidHost {
                     Looper.MainLooper.Post (() => Show (type, intent), 0);
             };
             Activity.Finished = activity => Looper.MainLooper.Post (() => Finish (activity), 0);
+            Activity.MovedToBack = activity => Looper.MainLooper.Post (() => ToBack (activity), 0);
             Activity.ResultRequested = Request;
             NotificationManager.Changed += PrintSoon;
             app.OnCreate ();
@@ -198,6 +199,22 @@ namespace AndroidHost {
             PrintSoon ();
         }
 
+        // An activity whose task goes to the back is stopped behind the others; the one it covered comes back.
+        void ToBack (Activity activity)
+        {
+            if (activity != Front || activities.Count < 2)
+                return;
+            activity.PerformPause ();
+            activities.Remove (activity);
+            activities.Insert (0, activity);
+            Front.PerformStart ();
+            Front.PerformResume ();
+            activity.PerformStop ();
+            print ($"[android] {activity.GetType ().Name} moved to the back");
+            WatchForms ();
+            PrintSoon ();
+        }
+
         // Prints again whenever the Forms app in front changes its page or navigation stack.
         void WatchForms ()
         {
@@ -230,7 +247,7 @@ namespace AndroidHost {
         // print once); a page printed already is not printed again.
         void PrintSoon ()
         {
-            if (printPending)
+            if (printPending || describing)
                 return;
             printPending = true;
             Looper.MainLooper.Post (() => {
@@ -246,6 +263,17 @@ namespace AndroidHost {
         // What the screen shows now: the Forms page, or the views of an activity that is not a Forms
         // one, and the notifications posted, each numbered as `tap` and `type` take them.
         string DescribeShown ()
+        {
+            // What describing makes (a collection's item views) is no change to print.
+            describing = true;
+            try {
+                return DescribeFront ();
+            } finally {
+                describing = false;
+            }
+        }
+
+        string DescribeFront ()
         {
             var targets = new List<object> ();
             var front = Front;
@@ -341,6 +369,8 @@ namespace AndroidHost {
                 text.Append (" (disabled)");
             if (element is Switch { IsToggled: true } || element is CheckBox { IsChecked: true })
                 text.Append (" (on)");
+            if (element.GetType ().GetProperty ("ViewModel")?.GetValue (element) is { } model && model.GetType ().GetProperty ("ActiveStatus")?.GetValue (model)?.ToString () == "Active")
+                text.Append (" (active)");
             text.AppendLine ();
             foreach (var child in Children (element))
                 Describe (child, depth + 1, text, targets);
@@ -399,24 +429,28 @@ namespace AndroidHost {
             });
         }
 
-        static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> realized = new ConditionalWeakTable<ItemsView, Dictionary<object, View>> ();
+        static readonly ConditionalWeakTable<ItemsView, List<View>> realized = new ConditionalWeakTable<ItemsView, List<View>> ();
 
-        // Each item of a collection gets the view its template makes, bound to the item.
+        // Each item of a collection gets the view its template makes, bound to the item (one view
+        // a position, as the renderer recycles them).
         static void Realize (ItemsView items)
         {
             var views = realized.GetOrCreateValue (items);
             var current = items.ItemsSource?.Cast<object> ().ToList () ?? new List<object> ();
-            foreach (var stale in views.Keys.Except (current).ToList ()) {
-                items.RemoveLogicalChild (views[stale]);
-                views.Remove (stale);
+            while (views.Count > current.Count) {
+                items.RemoveLogicalChild (views[^1]);
+                views.RemoveAt (views.Count - 1);
             }
-            foreach (var item in current) {
-                if (item == null || views.ContainsKey (item))
+            for (var i = 0; i < current.Count; i++) {
+                if (i < views.Count) {
+                    if (views[i].BindingContext != current[i])
+                        views[i].BindingContext = current[i];
                     continue;
-                var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate (item, items) : items.ItemTemplate;
-                var view = template?.CreateContent () as View ?? new Label { Text = item.ToString () };
-                view.BindingContext = item;
-                views[item] = view;
+                }
+                var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate (current[i], items) : items.ItemTemplate;
+                var view = template?.CreateContent () as View ?? new Label { Text = current[i]?.ToString () };
+                view.BindingContext = current[i];
+                views.Add (view);
                 items.AddLogicalChild (view);
             }
         }

@@ -18,7 +18,7 @@ namespace Android.App {
         internal void PerformActivityResult (int requestCode, Result resultCode, Intent data) => OnActivityResult (requestCode, resultCode, data);
 
         /// <summary>The host's part when an activity finishes, and when one asks another for a result.</summary>
-        internal static System.Action<Activity> Finished;
+        internal static System.Action<Activity> Finished, MovedToBack;
         internal static System.Action<Activity, Intent, int> ResultRequested;
     }
 }

@@ -41,7 +41,7 @@ namespace Android.App
             Finished?.Invoke(this);
         }
         public virtual void FinishAffinity() => Finish();
-        public virtual bool MoveTaskToBack(bool nonRoot) { IsTaskInBack = true; return true; }
+        public virtual bool MoveTaskToBack(bool nonRoot) { IsTaskInBack = true; MovedToBack?.Invoke(this); return true; }
         public virtual void SetShowWhenLocked(bool showWhenLocked) => ShowWhenLocked = showWhenLocked;
         public virtual void SetTurnScreenOn(bool turnScreenOn) => TurnScreenOn = turnScreenOn;
         public virtual void SetContentView(int layoutResID) => ContentViewId = layoutResID;
