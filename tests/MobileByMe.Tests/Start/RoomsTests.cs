@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using ByMeLib.Connections;
+using ByMeLib.Database;
+using ByMeLib.DataModel;
+using ByMeLib.Models;
+using GatewayStandIn;
+using MobileByMe.Tests.Comm;
+using Xamarin.Essentials;
+using Xunit;
+
+namespace MobileByMe.Tests.Start
+{
+    /// <summary>
+    /// The rooms and their functions in the started app, connected to the gateway stand-in (in this
+    /// process) with the shipped plant: taps go through the host as the user's do.
+    /// </summary>
+    [Collection("Start")]
+    public class RoomsTests : IDisposable
+    {
+        const string Duid = "ag-lago-01";
+        readonly StartedApp app;
+        readonly GatewayServer gateway;
+        readonly string plant = Preferences.Get("PersistentPlantUid", string.Empty);
+
+        public RoomsTests(StartedApp app)
+        {
+            this.app = app;
+            app.Settle();
+            WatchDogGateway.Instance.StopWatchDog();
+            var folder = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "MobileByMe.sln"))) folder = Path.GetDirectoryName(folder);
+            var port = TestGateway.FreePort();
+            gateway = GatewayServer.FromFile(Path.Combine(folder, "stubs", "Gateway", "plant.json"), port);
+            gateway.Log = _ => { };
+            gateway.Start();
+            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", $"127.0.0.1:{port}");
+            Preferences.Set("IS_SECURE", false);
+            Preferences.Set("PersistentPlantUid", "plant-lago");
+            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new User { Uuid = "u-mario", Username = "mario" };
+            DataManager.AddGwxConnectionModel(new GwxConnectionModel { DeviceUUID = Duid, Model = "AG+", PlantUid = "plant-lago", Password = "lago-pw" });
+            ConnectionSetupService.Instance.MobileEntryPoint();
+            for (var waited = 0; waited < 20000 && !ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid); waited += 50)
+                Thread.Sleep(50);
+        }
+
+        public void Dispose()
+        {
+            // Back to the home, as the next tests expect the app's first page.
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
+            {
+                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+            });
+            app.Settle();
+            ConnectionSetupService.Instance.CloseConnections(true);
+            RealmAsyncServiceProvider.Instance.DeleteAllSfFromGateway(Duid).Wait();
+            using (var realm = ByMeRealmProvider.GetRealm())
+                realm.Write(() => DataManager.Instance.DeleteServerInWriteTransaction(Duid, realm));
+            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
+            Preferences.Set("PersistentPlantUid", plant);
+            Preferences.Remove("IS_SECURE");
+            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", null);
+            gateway.Dispose();
+        }
+
+        string Value(int idsf, string sfetype) => (string)gateway.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
+
+        bool Within(Func<bool> condition)
+        {
+            for (var waited = 0; waited < 5000 && !condition(); waited += 50)
+                Thread.Sleep(50);
+            return condition();
+        }
+
+        [Fact]
+        public void ARoomShowsItsFunctionsAndASplitUnitOpensItsPage()
+        {
+            app.Run("tap Esplora");
+            Assert.NotNull(app.ShownWith("Title: \"Living room\""));
+            app.Run("tap Living room");
+            var room = app.ShownWith("Title: \"Living split\"");
+            Assert.NotNull(room);
+            Assert.Contains("Title: \"Reading corner\"", room);
+            Assert.Contains("Title: \"Living audio\"", room);
+
+            app.Run("tap Living split");
+            var split = app.ShownWith("[MainView > ClimaZonePage]");
+            Assert.NotNull(split);
+            Assert.Contains("Text: \"Cool\"", split);
+        }
+
+        [Fact]
+        public void AScenePutsItsFunctionsBackInTheStatesItKept()
+        {
+            app.Run("tap Esplora");
+            app.Run("tap Living room");
+            Assert.NotNull(app.ShownWith("Title: \"Reading corner\""));
+            app.Run("tap Reading corner");
+            Assert.NotNull(app.ShownWith("Title: \"Reading\""));
+
+            app.Run("tap Reading");
+            Assert.True(Within(() => Value(102, "SFE_State_Brightness") == "80"));
+            Assert.Equal("Off", Value(301, "SFE_State_OnOff"));
+        }
+    }
+}
