@@ -560,10 +560,10 @@ namespace ByMeLib.DataModel
 
                         string? serverModel = serverInfoArg?.Model;
                         Gateway.GatewayTypes gatewayType = Gateway.ParseGatewayType(serverModel);
-                        // For this gateway type the alarm aggregator is marked as having one item,
+                        // For an alarm gateway the alarm aggregator is marked as having one item,
                         // which also resets the notifications button on the device type checked
                         // below.
-                        if (gatewayType == Gateway.GatewayTypes.XW)
+                        if (gatewayType == Gateway.GatewayTypes.ByAlarm)
                         {
                             var aggregatorList = realm.GetAllAggregatorModel().ToList();
                             AggregatorModel? byAlarmAggregator =

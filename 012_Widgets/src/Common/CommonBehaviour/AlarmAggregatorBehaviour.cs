@@ -191,7 +191,7 @@ namespace Widgets.Common.CommonBehaviour
 
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            return args.ClickedItem.Model.Category == ItemsCategory.Anomalies;
+            return args.ClickedItem.Model.Category == ItemsCategory.AggregatoreAllarme;
         }
 
         public void DoAction(EventArgsItemClicked args)
@@ -306,11 +306,11 @@ namespace Widgets.Common.CommonBehaviour
             // OK stays disabled until the gateway answers; the error paths turn it back on.
             _pinWidget.OkEnabled = false;
             var ipc = ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g =>
-                Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.Gateway2
+                Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.ByAlarm
             );
             if (ipc != null)
             {
-                // Only a gateway of type Gateway2 can check the PIN; the reply comes later through
+                // Only an alarm gateway can check the PIN; the reply comes later through
                 // SfDiscoveryByAlarm and is matched by this message id.
                 var msgId = await ipc.ExecByAlarmDiscovery(e.Pin).ConfigureAwait(true);
                 _msgId = msgId;

@@ -27,7 +27,7 @@ namespace Widgets.Common.CommonBehaviour
 
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            return ((IPlantObject)args.ClickedItem.Model).Category == ItemsCategory.ALARM_ALL_AREA;
+            return ((IPlantObject)args.ClickedItem.Model).Category == ItemsCategory.AllAreas;
         }
 
         public void DoAction(EventArgsItemClicked args)

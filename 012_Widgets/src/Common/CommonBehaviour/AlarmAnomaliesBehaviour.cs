@@ -18,7 +18,7 @@ namespace Widgets.Common.CommonBehaviour
 
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            return ((IPlantObject)args.ClickedItem.Model).Category == ItemsCategory.ANOMALIES;
+            return ((IPlantObject)args.ClickedItem.Model).Category == ItemsCategory.AnomaliesAlarm;
         }
 
         public void DoAction(EventArgsItemClicked args)

@@ -162,7 +162,7 @@ namespace Widgets.Common.CommonBehaviour
             return alert;
         }
 
-        public bool CanDoAction(EventArgsItemClicked args) => args.ClickedItem.Model.Category == ItemsCategory.CameraByAlarm;
+        public bool CanDoAction(EventArgsItemClicked args) => args.ClickedItem.Model.Category == ItemsCategory.AlarmOptions;
 
         /// <summary>
         /// Entry from a grid item click. It is ignored while a PIN request is already open, the

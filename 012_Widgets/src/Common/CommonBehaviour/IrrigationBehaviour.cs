@@ -18,7 +18,7 @@ namespace Widgets.Common.CommonBehaviour
 
             // Only standalone irrigation tiles match, and of those DoAction opens a page only for
             // the multi-zone subtype.
-            return category == ItemsCategory.StandAloneIrrigation;
+            return category == ItemsCategory.Irrigator;
         }
 
         public void DoAction(EventArgsItemClicked args)

@@ -23,7 +23,7 @@ namespace Widgets.Common.CommonBehaviour
 
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            if (args.ClickedItem.Model.Category == ItemsCategory.MessageCenter)
+            if (args.ClickedItem.Model.Category == ItemsCategory.MessagesAndMissedCalls)
             {
                 return true;
             }
