@@ -1,5 +1,5 @@
 // Stand-in for the home gateway (see GatewayServer.cs): the command rules of the energy, weather,
-// irrigation and alarm functions (plant.energy.json, alarm-gateway.json), where a command changes
+// irrigation and alarm functions (plant.energy.json, alarmgateway/plant.json), where a command changes
 // other states than its own SFE_State_ twin, and the plant's event log (the plant's "log" list, to
 // which an arming adds its entry) that getlog reads.
 using System;
