@@ -65,7 +65,7 @@ namespace GatewayStandIn
             var args = request["args"][0];
             var accessCode = (string)request["params"]?.FirstOrDefault()?["accesscode"];
             if (accessCode != null && accessCode != (string)_plant["accesscode"])
-                throw new Refused(ErrPermissionDenied);
+                throw new Refused(ErrInvalidPwd);
             var levels = args["levels"]?.Select(l => (string)l).ToList();
             var categories = args["categories"]?.Select(c => (string)c).ToList();
             long from = (long?)args["from"] ?? 0, to = (long?)args["to"] ?? 0;

@@ -251,23 +251,18 @@ namespace GatewayStandIn
             var parameters = request["params"]?.FirstOrDefault();
             var rooms = parameters?["idambient"]?.Select(i => (int)i).ToList() ?? new List<int>();
             if (category == "Sai" && (string)parameters?["accesscode"] != (string)_plant["accesscode"])
-                throw new Refused(ErrPermissionDenied);
-            return new JArray(_plant["functions"]
-                .Where(f => (string)f["category"] == category && (rooms.Count == 0 || rooms.Contains((int?)f["idambient"] ?? -1)))
-                .GroupBy(f => (int?)f["idambient"])
-                .Select(room => new JObject
-                {
-                    ["idambient"] = room.Key,
-                    ["sf"] = new JArray(room.Select(f => new JObject
-                    {
-                        ["idsf"] = f["idsf"],
-                        ["sftype"] = f["sftype"],
-                        ["sstype"] = f["sstype"],
-                        ["name"] = f["name"],
-                        ["elements"] = f["elements"].DeepClone(),
-                    })),
-                }));
+                throw new Refused(ErrInvalidPwd);
+            var functions = _plant["functions"].Where(f => (string)f["category"] == category && (rooms.Count == 0 || rooms.Contains((int?)f["idambient"] ?? -1)));
+            // The alarm's functions, asked with the PIN, come as one list: the by-alarm discovery reads no rooms.
+            if (category == "Sai")
+                return new JArray(functions.Select(SfItem));
+            return new JArray(functions.GroupBy(f => (int?)f["idambient"]).Select(room => new JObject { ["idambient"] = room.Key, ["sf"] = new JArray(room.Select(SfItem)) }));
         }
+
+        private static JObject SfItem(JToken f) => new JObject
+        {
+            ["idsf"] = f["idsf"], ["sftype"] = f["sftype"], ["sstype"] = f["sstype"], ["name"] = f["name"], ["elements"] = f["elements"].DeepClone(),
+        };
 
         [Request("connect")]
         private JArray Connect(Client client, JObject request) => null;

@@ -37,8 +37,8 @@ namespace ByMeLib.DataModel
                 aggregator.ItemsCountForSubAggregators = 0; //Setting every aggregator sub aggregator count to 0
 
                 // The Energy category keeps its previous ItemsCount, since no case below
-                // recomputes it.
-                if (aggregator.AggregatorCategory != AggregatorCategory.Energy)
+                // recomputes it; so does the alarm's, which the alarm gateway's attach sets.
+                if (aggregator.AggregatorCategory != AggregatorCategory.Energy && aggregator.AggregatorCategory != (int)SfCategory.ById_ViewByAlarm)
                 {
                     aggregator.ItemsCount = 0; //Setting aggregator count to 0
                 }
