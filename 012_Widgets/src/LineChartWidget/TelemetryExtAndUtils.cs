@@ -159,6 +159,7 @@ namespace Widgets.LineChartWidget
 
                     return new ChartDataModel(dt, lastNotNullValue, period) { IsAnaNValue = isAnANValue };
                 })
+                .ToList()
                 .Concat(chartDataModelMidnights)
                 .OrderBy(cdm => cdm.Date)
                 .GroupBy(cdm => GetKeySelectorBasedOn(period, cdm.Date))
