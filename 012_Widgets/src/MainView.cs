@@ -37,7 +37,7 @@ namespace Widgets
                 new SceneryItemBehavior(), new IrrigationBehaviour(), new OutputControlBehavior(), new MessagesAndMissedCallsBehaviour(),
                 new SystemNotificationBehaviour(), new SFVideoentryphoneBehaviour(), new AlarmAggregatorBehaviour(), new AlarmAllAreasBehaviour(),
                 new AlarmAnomaliesBehaviour(), new AlarmAreasBehaviour(), new AlarmNotificationBehaviour(), new AlarmOptionsBehaviour(),
-                new ShuttersOpenAllBehavior(), new ShuttersCloseAllBehavior(), new ClimaAllOnBehavior(), new ClimaAllOffBeahvior(),
+                new EnergyBehaviour(), new LogicProgramBehaviour(), new ShuttersOpenAllBehavior(), new ShuttersCloseAllBehavior(), new ClimaAllOnBehavior(), new ClimaAllOffBeahvior(),
                 new CategoryBehavior()
             };
             _topBar.LeftButtonTappedCommand = new Command(() => OnBackButtonPressed());

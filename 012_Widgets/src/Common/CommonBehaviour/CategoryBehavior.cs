@@ -36,6 +36,7 @@ namespace Widgets.Common.CommonBehaviour
                 { ItemsCategory.AggregatorActuatorsVarious, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetVariousActuators() } },
                 { ItemsCategory.AggregatoriMultimedia, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetAudioZones() } },
                 { ItemsCategory.AggregatoreSensori, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetSensors() } },
+                { ItemsCategory.AggregatoreEnergia, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetElectricitySystemFunctions(), r => r.GetElectricityMeasureSystemFunctions(), r => Queries.GetLoads(r) } },
                 { ItemsCategory.AggregatoreIrrigazione, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetIrrigations() } },
                 { ItemsCategory.AggregatoriAccess, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetAccesses(), r => r.GetActuatorAccess(), r => r.GetActuatorAccessSip(), r => r.GetKeyButtons() } },
                 { ItemsCategory.AggregatorVideoEntryphone, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetVideoentryphoneIntercoms(), r => r.GetVideoentryphonePlates() } },
@@ -49,6 +50,9 @@ namespace Widgets.Common.CommonBehaviour
         {
             { ItemsCategory.SceneryOptions, () => new SceneryList() },
             { ItemsCategory.AmbientOptions, () => new CommonLandscapeView.Ambient.AmbientList() },
+            { ItemsCategory.AggregatoreSensori, () => new CommonLandscapeView.Sensors.SensorsList() },
+            { ItemsCategory.EnergyOptions, () => new CommonLandscapeView.Energy.PersonalizzaEnergy.EnergyOptionsList() },
+            { ItemsCategory.NotificationOptions, () => new CommonLandscapeView.OpzioniNotifiche.NotificationsList() },
         };
 
         public bool CanDoAction(EventArgsItemClicked args)
