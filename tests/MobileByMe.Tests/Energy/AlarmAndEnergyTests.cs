@@ -33,6 +33,8 @@ namespace MobileByMe.Tests.Energy
         public AlarmPinTests()
         {
             TestGateway.EnsureFormsPlatform();
+            if (global::MobileByMe.Droid.MainActivity.Instance != null)
+                WatchDogGateway.Instance.StopWatchDog();
             var port = TestGateway.FreePort();
             _gateway = GatewayServer.FromFile(Path.Combine(AppContext.BaseDirectory, "alarmgateway", "plant.json"), port);
             _gateway.Log = _ => { };
@@ -51,6 +53,7 @@ namespace MobileByMe.Tests.Energy
             RealmAsyncServiceProvider.Instance.DeleteAllSfFromGateway(Duid).Wait();
             using (var realm = ByMeRealmProvider.GetRealm())
                 realm.Write(() => DataManager.Instance.DeleteServerInWriteTransaction(Duid, realm));
+            DataManager.RemoveGwxConnectionModel(Duid);
             global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
             Preferences.Set("PersistentPlantUid", _plant);
             Preferences.Remove("IS_SECURE");
