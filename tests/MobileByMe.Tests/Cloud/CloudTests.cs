@@ -49,7 +49,7 @@ namespace MobileByMe.Tests.Cloud
             Gateway = GatewayStandIn.GatewayServer.FromFile(System.IO.Path.Combine(AppContext.BaseDirectory, "plant.json"), gatewayPort);
             Gateway.Log = _ => { };
             Gateway.Start();
-            Cloud = CloudStandIn.Cloud.Start(Endpoint.Server, "user", "password", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cloud-tests-" + Environment.ProcessId),
+            Cloud = CloudStandIn.Cloud.Start(Endpoint.Server, "user", "password", DataDir,
                 $"ws://127.0.0.1:{gatewayPort}/ws", CaDir, TimeSpan.FromMinutes(5), System.IO.Path.Combine(AppContext.BaseDirectory, "repo"));
             Cloud.Log = _ => { };
             // The app's assets give the CA to the relay's socket.
@@ -58,6 +58,8 @@ namespace MobileByMe.Tests.Cloud
             for (var end = DateTime.UtcNow.AddSeconds(15); !ConnectivityMonitor.CheckServerIsReachable(Endpoint.CheckConnectivityUrl).Wait() && DateTime.UtcNow < end;)
                 System.Threading.Thread.Sleep(500);
         }
+
+        static readonly string DataDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cloud-tests-" + Environment.ProcessId);
 
         static string AssetCa => System.IO.Path.Combine(global::Android.Content.Res.AssetManager.Root, "cloud-ca.crt");
 
@@ -70,6 +72,7 @@ namespace MobileByMe.Tests.Cloud
             Cloud.Dispose();
             Gateway.Dispose();
             System.IO.File.Delete(AssetCa);
+            System.IO.Directory.Delete(DataDir, true);
         }
     }
 
