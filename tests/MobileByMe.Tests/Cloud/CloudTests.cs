@@ -174,14 +174,24 @@ namespace MobileByMe.Tests.Cloud
                 Assert.True(await Until(() => cloud.HistoricalData.Any(h => h.Plant == "plant-1")));
                 Assert.False(OAuth2Helpers.IsTokenExpired(OAuth2Helpers.GetAccount().Properties["access_token"]));
                 Assert.Equal(0, logouts);
+                Assert.True(await Until(() => Shown() is ExportHistoricalData));
+                Assert.Equal(global::ByMeLib.Resx.AppResources.SuccessExportHistoricalDataTitle, ((ExportHistoricalData)Shown()).PopUpTitle);
             }
             finally
             {
+                if (Shown() is ExportHistoricalData popup)
+                {
+                    var closed = new TaskCompletionSource<bool>();
+                    MainThread.BeginInvokeOnMainThread(() => { Xamarin.Forms.Application.Current.MainPage.Navigation.RemovePage(popup); closed.SetResult(true); });
+                    await Task.WhenAny(closed.Task, Task.Delay(5000));
+                }
                 Utils.Logout -= loggedOut;
                 Preferences.Remove("oauth2_account");
                 Preferences.Remove("PersistentPlantUid");
             }
         }
+
+        static Xamarin.Forms.Page Shown() => Xamarin.Forms.Application.Current?.MainPage?.Navigation.NavigationStack.LastOrDefault();
 
         [Fact]
         public async Task ARefusedRenewalLogsOut()
