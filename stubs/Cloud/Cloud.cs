@@ -252,28 +252,40 @@ namespace CloudStandIn {
                 return;
             }
             var protocol = context.WebSockets.WebSocketRequestedProtocols.FirstOrDefault ();
-            using var gateway = new ClientWebSocket ();
-            if (protocol != null)
-                gateway.Options.AddSubProtocol (protocol);
-            // The cloud holds the gateway's session: the app's socket goes on from the attach.
-            var session = $"cloud-session-{Interlocked.Increment (ref sessions)}";
-            string reply;
-            try {
-                await gateway.ConnectAsync (new Uri (gatewayUrl), context.RequestAborted);
-                await gateway.SendAsync (Encoding.UTF8.GetBytes (JsonSerializer.Serialize (new { type = "request", function = "session", source = "cloud", target = duid, msgid = session, args = Array.Empty<object> () })),
-                    WebSocketMessageType.Text, true, context.RequestAborted);
-                var buffer = new byte[64 * 1024];
-                do {
-                    var received = await gateway.ReceiveAsync (buffer, context.RequestAborted);
-                    if (received.MessageType == WebSocketMessageType.Close)
-                        throw new WebSocketException ("closed before the session's reply");
-                    reply = Encoding.UTF8.GetString (buffer, 0, received.Count);
-                } while (!reply.Contains (session));
-            } catch (Exception e) {
-                Log ($"relay {duid}: gateway {gatewayUrl} unreachable: {e.Message}");
-                context.Response.StatusCode = 502;
-                return;
+            // The cloud holds the gateway's session: the app's socket goes on from the attach. A
+            // socket the gateway drops before the session's reply is opened again (three tries).
+            ClientWebSocket gateway = null;
+            string reply = null;
+            for (var attempt = 1; reply == null; attempt++) {
+                gateway?.Dispose ();
+                gateway = new ClientWebSocket ();
+                if (protocol != null)
+                    gateway.Options.AddSubProtocol (protocol);
+                var session = $"cloud-session-{Interlocked.Increment (ref sessions)}";
+                try {
+                    await gateway.ConnectAsync (new Uri (gatewayUrl), context.RequestAborted);
+                    await gateway.SendAsync (Encoding.UTF8.GetBytes (JsonSerializer.Serialize (new { type = "request", function = "session", source = "cloud", target = duid, msgid = session, args = Array.Empty<object> () })),
+                        WebSocketMessageType.Text, true, context.RequestAborted);
+                    var buffer = new byte[64 * 1024];
+                    string received;
+                    do {
+                        var frame = await gateway.ReceiveAsync (buffer, context.RequestAborted);
+                        if (frame.MessageType == WebSocketMessageType.Close)
+                            throw new WebSocketException ("closed before the session's reply");
+                        received = Encoding.UTF8.GetString (buffer, 0, frame.Count);
+                    } while (!received.Contains (session));
+                    reply = received;
+                } catch (Exception e) when (attempt < 3) {
+                    Log ($"relay {duid}: gateway {gatewayUrl} dropped the socket ({e.Message}), again");
+                    await Task.Delay (200);
+                } catch (Exception e) {
+                    Log ($"relay {duid}: gateway {gatewayUrl} unreachable: {e.Message}");
+                    gateway.Dispose ();
+                    context.Response.StatusCode = 502;
+                    return;
+                }
             }
+            using var _ = gateway;
             using var device = await context.WebSockets.AcceptWebSocketAsync (protocol);
             Log ($"relay {duid}: app joined to {gatewayUrl} ({(reply.Contains ("\"error\":0") ? "session open" : "session refused")})");
             await Task.WhenAny (Pump (device, gateway), Pump (gateway, device));

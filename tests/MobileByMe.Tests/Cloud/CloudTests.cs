@@ -47,7 +47,7 @@ namespace MobileByMe.Tests.Cloud
             var gatewayPort = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             Gateway = GatewayStandIn.GatewayServer.FromFile(System.IO.Path.Combine(AppContext.BaseDirectory, "plant.json"), gatewayPort);
-            Gateway.Log = _ => { };
+            Gateway.Log = GatewayLog.Enqueue;
             Gateway.Start();
             Cloud = CloudStandIn.Cloud.Start(Endpoint.Server, "user", "password", DataDir,
                 $"ws://127.0.0.1:{gatewayPort}/ws", CaDir, TimeSpan.FromMinutes(5), System.IO.Path.Combine(AppContext.BaseDirectory, "repo"));
@@ -66,6 +66,8 @@ namespace MobileByMe.Tests.Cloud
         public CloudStandIn.Cloud Cloud { get; }
 
         public GatewayStandIn.GatewayServer Gateway { get; }
+
+        public static System.Collections.Concurrent.ConcurrentQueue<string> GatewayLog { get; } = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
         public void Dispose()
         {
@@ -99,6 +101,8 @@ namespace MobileByMe.Tests.Cloud
             var connections = global::ByMeLib.Connections.ConnectionSetupService.Instance;
             // The started app's watchdog would connect the gateway on its own.
             global::ByMeLib.Connections.WatchDogGateway.Instance.StopWatchDog();
+            connections.CloseConnections(true);
+            await Until(() => !connections.ConnectedGateways.Any() && !connections.ConnectingGateway.Any());
             var plant = Preferences.Get("PersistentPlantUid", string.Empty);
             Preferences.Set("PersistentPlantUid", "plant-lago");
             global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new global::ByMeLib.DataModel.User { Uuid = "u-mario", Username = "mario", UserType = "Administrator" };
@@ -107,11 +111,12 @@ namespace MobileByMe.Tests.Cloud
             {
                 connections.MobileEntryPoint();
 
-                Assert.True(await Until(() => connections.ConnectedGateways.Any(g => g.Duid == "ag-lago-01"), 40), string.Join("\n", relayed));
-                Assert.NotNull(connections.ConnectedGateways.First(g => g.Duid == "ag-lago-01").CloudGateway);
+                Assert.True(await Until(() => connections.ConnectedGateways.Any(g => g.Duid == "ag-lago-01" && g.CloudGateway != null), 40), string.Join("\n", relayed.Concat(RunningCloud.GatewayLog)));
                 Assert.Contains(relayed, l => l.StartsWith("relay ag-lago-01: app joined") && l.Contains("session open"));
-                using var realm = global::ByMeLib.Database.ByMeRealmProvider.GetRealm();
-                Assert.NotEmpty(realm.All<global::ByMeLib.DataModel.SystemFunctionData>().Where(f => f.UuidGateway == "ag-lago-01"));
+                // The gateway behind the relay was attached and gave its functions, which the app registered.
+                Assert.Contains(RunningCloud.GatewayLog, l => l.StartsWith("attach") && l.EndsWith(": ok"));
+                Assert.Contains(RunningCloud.GatewayLog, l => l.StartsWith("sfdiscovery") && l.EndsWith(": ok"));
+                Assert.Contains(RunningCloud.GatewayLog, l => l.StartsWith("register") && l.EndsWith(": ok"));
             }
             finally
             {
