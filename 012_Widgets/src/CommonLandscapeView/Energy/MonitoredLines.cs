@@ -210,7 +210,7 @@ public sealed class MonitoredLines : ByMeContentPage
             this.ClickEnabler();
             if (((SvgButton)sender).Image == "SS_energy_DatiStorici")
             {
-                if (UIMeasure.DeviceType == DeviceType.MobilePortrait)
+                if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     _ = this.Navigation.TryPushAsync(
                                                     new HistoricalDataPortraitPage(
