@@ -24,7 +24,7 @@ namespace MobileByMe.Tests.Android
     /// registers with, and the host's call/answer/hangup play the far side.
     /// </summary>
     [Collection("Start")]
-    public partial class VideoCallTests : IDisposable
+    public class VideoCallTests : IDisposable
     {
         const string Duid = "vgip-lago-01";
         readonly StartedApp app;
@@ -98,6 +98,10 @@ namespace MobileByMe.Tests.Android
 
         bool Reached(CallStatePCL state) { lock (listener.Calls) return listener.Calls.Any(c => c.CallState == state); }
 
+        /// <summary>Taps a call-screen button by its title's label, as printed on the screen shown.</summary>
+        void Tap(string shown, string title) =>
+            app.Run("tap " + System.Text.RegularExpressions.Regex.Match(shown, $@"\[(\d+)\] Label Text: ""{title}""").Groups[1].Value);
+
         static CallHistoryItemModel History(string callId)
         {
             using var realm = ByMeRealmProvider.GetRealm();
@@ -121,6 +125,53 @@ namespace MobileByMe.Tests.Android
             var listed = new global::ByMeLib.MeessagesAndMissedCalls.Switchboard().GetMessages().Single(m => m.Id == callId);
             Assert.Equal(global::ByMeLib.Constants.MessagesType.MissedCall, listed.MessageType);
             Assert.Equal("Entrance plate", listed.FromName);
+        }
+
+        /// <summary>
+        /// A call from the entry-phone's plate shows the call screen; answering connects it, hanging
+        /// up ends it, and it is kept in the call history as an answered incoming call.
+        /// </summary>
+        [Fact]
+        public async Task AnIncomingCallIsShownAnsweredHungUpAndKeptInTheHistory()
+        {
+            var shown = app.Run("call 60010");
+            Assert.True(await Within(() => Reached(CallStatePCL.IncomingEarlyMedia)));
+            var callId = DratazaEngine.Instance.GetLastCallArgs().LCall.CallId;
+            Assert.Contains("=== activity shown: IngoingVideoCall", shown);
+            Tap(shown, AppResources.AcceptCallCommandTitle);
+
+            Assert.True(await Within(() => DratazaEngine.Instance.IsCallRunning(callId)));
+            Tap(shown, AppResources.CloseCallCommandTitle);
+
+            Assert.True(await Within(() => History(callId) != null));
+            var kept = History(callId);
+            Assert.True(kept.Incoming);
+            Assert.Equal((int)CallStatusPCL.Success, kept.CallStatus);
+        }
+
+        /// <summary>
+        /// During a call from the plate, the door opener sends the plate's door lock its message
+        /// body at the lock's SIP address.
+        /// </summary>
+        [Fact]
+        public async Task TheDoorOpenerSendsTheLockItsMessage()
+        {
+            var sent = new List<string>();
+            Action<Drataza.ChatMessage> record = m => { lock (sent) sent.Add($"{m.ToAddress} {m.Text}"); };
+            Drataza.SipNetwork.MessageSent += record;
+            try
+            {
+                var shown = app.Run("call 60010");
+                Assert.True(await Within(() => Reached(CallStatePCL.IncomingEarlyMedia)));
+                Tap(shown, AppResources.AcceptCallCommandTitle);
+                Tap(shown, AppResources.DoorOpenerCommandTitle);
+
+                Assert.True(await Within(() => { lock (sent) return sent.Contains("sip:60020@lago.local OPEN_DOOR"); }));
+            }
+            finally
+            {
+                Drataza.SipNetwork.MessageSent -= record;
+            }
         }
     }
 }
