@@ -145,6 +145,19 @@ namespace Widgets.ScrollingGridWidget
             Rebuild();
         }
 
+        /// <summary>
+        /// Where the layout leaves its height open, it asks for VisibleRows rows of tiles, not for its content's height:
+        /// the rows take their height from the grid's own, so measuring by the content grew both without end.
+        /// </summary>
+        protected override SizeRequest OnMeasure(double widthConstraint, double heightConstraint)
+        {
+            var request = base.OnMeasure(widthConstraint, heightConstraint);
+            if (!double.IsInfinity(heightConstraint) || VisibleRows <= 0)
+                return request;
+            var height = VisibleRows * Constants.UIMeasure.DynamicCellHeight + Padding.VerticalThickness;
+            return new SizeRequest(new Size(request.Request.Width, height), new Size(request.Minimum.Width, height));
+        }
+
         int Columns()
         {
             var cell = Constants.UIMeasure.DynamicCellWidth;
