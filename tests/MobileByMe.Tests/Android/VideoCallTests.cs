@@ -28,8 +28,7 @@ namespace MobileByMe.Tests.Android
     {
         const string Duid = "vgip-lago-01";
         readonly StartedApp app;
-        readonly GatewayServer gateway;
-        readonly string plant = Preferences.Get("PersistentPlantUid", string.Empty);
+        readonly ConnectedGateway connected;
         readonly Listener listener = new Listener();
 
         sealed class Listener : IDratazaListener
@@ -46,19 +45,11 @@ namespace MobileByMe.Tests.Android
             this.app = app;
             app.Settle();
             WatchDogGateway.Instance.StopWatchDog();
-            var file = Path.Combine(Repository(), "stubs", "Gateway", "videogateway", "plant.json");
+            var file = Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "videogateway", "plant.json");
             Environment.SetEnvironmentVariable("DRATAZA_REGISTRAR", file);
-            var port = TestGateway.FreePort();
-            gateway = GatewayServer.FromFile(file, port);
-            gateway.Log = _ => { };
-            gateway.Start();
-            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", $"127.0.0.1:{port}");
-            Preferences.Set("IS_SECURE", false);
-            Preferences.Set("PersistentPlantUid", "plant-lago");
-            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new User { Uuid = "u-mario", Username = "mario" };
+            connected = new ConnectedGateway(file, Duid);
             DratazaEngine.Instance.AddDratazaListener(listener);
-            DataManager.AddGwxConnectionModel(new GwxConnectionModel { DeviceUUID = Duid, Model = "VGIP", PlantUid = "plant-lago", Password = "lago-pw" });
-            ConnectionSetupService.Instance.MobileEntryPoint();
+            connected.Connect("VGIP");
             Assert.True(listener.Registered.Task.Wait(TimeSpan.FromSeconds(20)), "the attach's SIP account registers");
         }
 
@@ -70,23 +61,8 @@ namespace MobileByMe.Tests.Android
             new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() => global::AndroidLibrary.Activities.IngoingVideoCallActivity.InstanceToKill?.Finish());
             app.Settle();
             DratazaEngine.Instance.Unregister();
-            ConnectionSetupService.Instance.CloseConnections(true);
-            RealmAsyncServiceProvider.Instance.DeleteAllSfFromGateway(Duid).Wait();
-            using (var realm = ByMeRealmProvider.GetRealm())
-                realm.Write(() => DataManager.Instance.DeleteServerInWriteTransaction(Duid, realm));
-            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
-            Preferences.Set("PersistentPlantUid", plant);
-            Preferences.Remove("IS_SECURE");
-            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", null);
+            connected.Dispose();
             Environment.SetEnvironmentVariable("DRATAZA_REGISTRAR", null);
-            gateway.Dispose();
-        }
-
-        static string Repository()
-        {
-            var folder = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(folder, "MobileByMe.sln"))) folder = Path.GetDirectoryName(folder);
-            return folder;
         }
 
         static async Task<bool> Within(Func<bool> condition, int millis = 10000)

@@ -25,9 +25,8 @@ namespace MobileByMe.Tests.ByMeLib
     public class IpcClientTests : IDisposable
     {
         private const string Duid = "ag-lago-01";
-        private readonly GatewayServer _gateway;
+        private readonly ConnectedGateway _connected;
         private readonly List<string> _gatewayLog = new List<string>();
-        private readonly string _plant = Preferences.Get("PersistentPlantUid", string.Empty);
 
         public IpcClientTests()
         {
@@ -35,31 +34,14 @@ namespace MobileByMe.Tests.ByMeLib
             // The watchdog of an app started earlier in this run would connect the gateway on its own.
             if (global::MobileByMe.Droid.MainActivity.Instance != null)
                 WatchDogGateway.Instance.StopWatchDog();
-            var port = TestGateway.FreePort();
-            _gateway = GatewayServer.FromFile(Path.Combine(AppContext.BaseDirectory, "plant.json"), port);
-            _gateway.Log = line => { lock (_gatewayLog) _gatewayLog.Add(line); };
-            _gateway.Start();
-            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", $"127.0.0.1:{port}");
-            Preferences.Set("IS_SECURE", false);
-            Preferences.Set("PersistentPlantUid", "plant-lago");
-            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new User { Uuid = "u-mario", Username = "mario" };
+            _connected = new ConnectedGateway(Path.Combine(AppContext.BaseDirectory, "plant.json"), Duid, line => { lock (_gatewayLog) _gatewayLog.Add(line); });
         }
 
         public void Dispose()
         {
-            ConnectionSetupService.Instance.CloseConnections(true);
-            RealmAsyncServiceProvider.Instance.DeleteAllSfFromGateway(Duid).Wait();
+            _connected.Dispose();
             using (var realm = ByMeRealmProvider.GetRealm())
-                realm.Write(() =>
-                {
-                    DataManager.Instance.DeleteServerInWriteTransaction(Duid, realm);
-                    DataManager.Instance.UpdateAggregatorsCountInWriteTransaction(realm);
-                });
-            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
-            Preferences.Set("PersistentPlantUid", _plant);
-            Preferences.Remove("IS_SECURE");
-            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", null);
-            _gateway.Dispose();
+                realm.Write(() => DataManager.Instance.UpdateAggregatorsCountInWriteTransaction(realm));
         }
 
         private static async Task<bool> Within(Func<bool> condition, int millis = 15000)
@@ -112,8 +94,8 @@ namespace MobileByMe.Tests.ByMeLib
                 var command = Queries.GetAllSfData(realm).ToList().First(sf => sf.UuidGateway == Duid && sf.Idsf == 103).Commands.First(c => c.Sfetype == "SFE_Cmd_OnOff");
                 ConnectionSetupService.Instance.SendCommand("On", command, Duid);
             }
-            Assert.True(await Within(() => (string)_gateway.State(103).First(e => (string)e["sfetype"] == "SFE_State_OnOff")["value"] == "On"));
-            _gateway.Set(101, "SFE_State_OnOff", "On");
+            Assert.True(await Within(() => (string)_connected.Server.State(103).First(e => (string)e["sfetype"] == "SFE_State_OnOff")["value"] == "On"));
+            _connected.Server.Set(101, "SFE_State_OnOff", "On");
             Assert.True(await Within(() => StoredState(101, "SFE_State_OnOff") == "On"));
         }
 
@@ -174,7 +156,7 @@ namespace MobileByMe.Tests.ByMeLib
             ConnectionSetupService.Instance.MobileEntryPoint();
             Assert.True(await Within(() => Connected));
 
-            _gateway.Expire(8, 1);
+            _connected.Server.Expire(8, 1);
 
             Assert.True(await Within(() => GatewayLines("attach") == 2));
             Assert.True(await Within(() => Connected));

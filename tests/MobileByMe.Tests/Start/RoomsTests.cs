@@ -22,26 +22,15 @@ namespace MobileByMe.Tests.Start
     {
         const string Duid = "ag-lago-01";
         readonly StartedApp app;
-        readonly GatewayServer gateway;
-        readonly string plant = Preferences.Get("PersistentPlantUid", string.Empty);
+        readonly ConnectedGateway connected;
 
         public RoomsTests(StartedApp app)
         {
             this.app = app;
             app.Settle();
             WatchDogGateway.Instance.StopWatchDog();
-            var folder = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(folder, "MobileByMe.sln"))) folder = Path.GetDirectoryName(folder);
-            var port = TestGateway.FreePort();
-            gateway = GatewayServer.FromFile(Path.Combine(folder, "stubs", "Gateway", "plant.json"), port);
-            gateway.Log = _ => { };
-            gateway.Start();
-            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", $"127.0.0.1:{port}");
-            Preferences.Set("IS_SECURE", false);
-            Preferences.Set("PersistentPlantUid", "plant-lago");
-            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new User { Uuid = "u-mario", Username = "mario" };
-            DataManager.AddGwxConnectionModel(new GwxConnectionModel { DeviceUUID = Duid, Model = "AG+", PlantUid = "plant-lago", Password = "lago-pw" });
-            ConnectionSetupService.Instance.MobileEntryPoint();
+            connected = new ConnectedGateway(Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "plant.json"), Duid);
+            connected.Connect("AG+");
             for (var waited = 0; waited < 20000 && !ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid); waited += 50)
                 Thread.Sleep(50);
         }
@@ -55,18 +44,10 @@ namespace MobileByMe.Tests.Start
                 global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
             });
             app.Settle();
-            ConnectionSetupService.Instance.CloseConnections(true);
-            RealmAsyncServiceProvider.Instance.DeleteAllSfFromGateway(Duid).Wait();
-            using (var realm = ByMeRealmProvider.GetRealm())
-                realm.Write(() => DataManager.Instance.DeleteServerInWriteTransaction(Duid, realm));
-            global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
-            Preferences.Set("PersistentPlantUid", plant);
-            Preferences.Remove("IS_SECURE");
-            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", null);
-            gateway.Dispose();
+            connected.Dispose();
         }
 
-        string Value(int idsf, string sfetype) => (string)gateway.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
+        string Value(int idsf, string sfetype) => (string)connected.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
 
         bool Within(Func<bool> condition)
         {
