@@ -114,7 +114,7 @@ namespace Widgets.Common.CommonBehaviour
             // during a call are ignored.
             if (!DratazaManager.GetDratazaEngine().IsInCall())
             {
-                var eventArgs = new EventArgsItemClicked((IconWidgetViewModel)obj);
+                var eventArgs = new EventArgsItemClicked(((Widgets.IconWidget.IconWidgetView)obj).ViewModel);
 
                 _sfVideoEntryphone = eventArgs.ClickedItem.Model as SfDataVideoEntryphone;
 
