@@ -149,5 +149,37 @@ namespace MobileByMe.Tests.Android
                 Drataza.SipNetwork.MessageSent -= record;
             }
         }
+    
+
+        /// <summary>
+        /// The intercom's tile opens its call page (OutgoingCall, with its LibVLC); the call key calls
+        /// the intercom, the far side answers, and the page's close key hangs up.
+        /// </summary>
+        [Fact]
+        public async Task TheIntercomIsCalledFromItsPageAndHungUp()
+        {
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() =>
+            {
+                using var realm = ByMeRealmProvider.GetRealm();
+                new global::Widgets.Common.CommonBehaviour.SFVideoentryphoneBehaviour().DoAction(new global::Widgets.Common.EventArgsItemClicked(
+                    new global::Widgets.IconWidget.ViewModels.IconWidgetViewModel(realm.GetVideoentryphoneIntercoms().First())));
+            });
+            try
+            {
+                var shown = app.ShownWith("[MainView > OutgoingCall]");
+                Assert.NotNull(shown);
+                Tap(shown, AppResources.CallKey);
+                Assert.True(await Within(() => DratazaEngine.Instance.IsInCall()));
+                app.Run("answer");
+                Assert.True(await Within(() => Reached(CallStatePCL.Connected)));
+                Tap(app.ShownWith(AppResources.CloseCallCommandTitle), AppResources.CloseCallCommandTitle);
+                Assert.True(await Within(() => Reached(CallStatePCL.End)));
+            }
+            finally
+            {
+                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() => Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync());
+                app.Settle();
+            }
+        }
     }
 }
