@@ -85,8 +85,7 @@ namespace CloudStandIn {
             app.MapPost ("/oauth2/token", cloud.Token);
             app.MapPost ("/plants/{plant}/devices/{device}/historicaldata", cloud.ReceiveHistoricalData);
             app.MapGet ("/fdroid/repo/index.xml", cloud.FdroidIndex);
-            app.MapGet ("/fdroid/repo/{file}", (string file) => file.EndsWith (".apk") && File.Exists (Path.Combine (repoDir, file))
-                ? Results.File (Path.Combine (repoDir, file), "application/vnd.android.package-archive", file) : Results.NotFound ());
+            app.MapGet ("/fdroid/repo/{file}", cloud.FdroidPackage);
             app.Map ("/ws/{duid}", cloud.Relay);
             app.StartAsync ().GetAwaiter ().GetResult ();
             Directory.CreateDirectory (dataDir);
@@ -219,8 +218,8 @@ namespace CloudStandIn {
 
         /// <summary>
         /// The repository index made from the folder of packages: each `id_versioncode.apk` is one
-        /// package of application `id`; its text lines `name=` and `version=` stand for the label and
-        /// version name the APK's manifest holds.
+        /// package of application `id`; its text lines (`package=`, `versioncode=`, `version=`, `name=`)
+        /// stand for what the APK's manifest holds (the index reads the version name and the label).
         /// </summary>
         IResult FdroidIndex ()
         {
@@ -240,6 +239,18 @@ namespace CloudStandIn {
                         new XElement ("added", File.GetLastWriteTimeUtc (p.Path).ToString ("yyyy-MM-dd")))))));
             Log ($"fdroid index: {index.Elements ("application").Count ()} applications");
             return Results.Text (new XDocument (index).ToString (), "application/xml");
+        }
+
+        /// <summary>A package of the repository, as the app downloads it to install it.</summary>
+        IResult FdroidPackage (string file)
+        {
+            var path = Path.Combine (repoDir, Path.GetFileName (file));
+            if (!file.EndsWith (".apk") || !File.Exists (path)) {
+                Log ($"fdroid: {file} not found");
+                return Results.NotFound ();
+            }
+            Log ($"fdroid: {file} downloaded");
+            return Results.File (path, "application/vnd.android.package-archive", file);
         }
 
         #region Relay
