@@ -53,6 +53,7 @@ namespace Widgets.Common.CommonBehaviour
             { ItemsCategory.AggregatoreSensori, () => new CommonLandscapeView.Sensors.SensorsList() },
             { ItemsCategory.EnergyOptions, () => new CommonLandscapeView.Energy.PersonalizzaEnergy.EnergyOptionsList() },
             { ItemsCategory.NotificationOptions, () => new CommonLandscapeView.OpzioniNotifiche.NotificationsList() },
+            { ItemsCategory.ManageApps, () => new CommonLandscapeView.ManageApps.ManageAppsList() },
         };
 
         public bool CanDoAction(EventArgsItemClicked args)
