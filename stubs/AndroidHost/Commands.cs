@@ -44,19 +44,36 @@ namespace AndroidHost {
                 return;
             }
             var before = prints;
-            using var done = new ManualResetEventSlim ();
-            Looper.MainLooper.Post (() => {
-                try {
-                    command.Method.Invoke (null, new object [] { this, parts.Length > 1 ? parts[1].Trim () : "" });
-                } catch (TargetInvocationException e) when (e.InnerException is CommandException) {
-                    print (e.InnerException.Message);
-                } catch (TargetInvocationException e) {
-                    Crash (e.InnerException);
-                } finally {
-                    done.Set ();
-                }
-            }, 0);
-            done.Wait ();
+            // A command that takes time (a finger moving) yields its steps, each with the
+            // milliseconds the main thread runs on before the next.
+            IEnumerator<int> steps = null;
+            var started = false;
+            var delay = 0;
+            do {
+                using var done = new ManualResetEventSlim ();
+                Looper.MainLooper.Post (() => {
+                    try {
+                        if (!started) {
+                            started = true;
+                            steps = (command.Method.Invoke (null, new object [] { this, parts.Length > 1 ? parts[1].Trim () : "" }) as IEnumerable<int>)?.GetEnumerator ();
+                        }
+                        if (steps?.MoveNext () == true)
+                            delay = steps.Current;
+                        else
+                            steps = null;
+                    } catch (Exception e) {
+                        steps = null;
+                        var thrown = e is TargetInvocationException ? e.InnerException : e;
+                        if (thrown is CommandException)
+                            print (thrown.Message);
+                        else
+                            Crash (thrown);
+                    } finally {
+                        done.Set ();
+                    }
+                }, delay);
+                done.Wait ();
+            } while (steps != null);
             // What the command set going on the main thread runs before the page is printed.
             using var printedNow = new ManualResetEventSlim ();
             Looper.MainLooper.Post (() => {
@@ -118,31 +135,42 @@ namespace AndroidHost {
             // As on the screen, the touch at the element's centre goes to the topmost element there
             // that takes it: inside the element, else the element, else the nearest one around it.
             var element = (Element) target;
+            if (TouchedAt (element, Centre (element), TapOn) == null)
+                throw new CommandException ("nothing there takes a tap");
+        }
+
+        /// <summary>
+        /// The element a touch at that point (the element's own, or inside it) goes to: the topmost
+        /// one there that takes it, inside the element, else the element, else the nearest one
+        /// around it; null if none.
+        /// </summary>
+        static Element TouchedAt (Element element, Point point, Func<Element, bool> takes)
+        {
             if (element is VisualElement { IsEnabled: false })
                 throw new CommandException ($"{element.GetType ().Name} is disabled");
-            var bounds = element is VisualElement visual ? Bounds (visual) : default;
-            if (TapAt (element, bounds.Center, true))
-                return;
-            for (var e = element.Parent; e != null && e is not VisualElement { IsEnabled: false }; e = e.Parent)
-                if (e is not VisualElement { InputTransparent: true } && TapOn (e))
-                    return;
-            throw new CommandException ("nothing there takes a tap");
+            var touched = At (element, point, takes, true);
+            for (var e = element.Parent; touched == null && e != null && e is not VisualElement { IsEnabled: false }; e = e.Parent)
+                if (e is not VisualElement { InputTransparent: true } && takes (e))
+                    touched = e;
+            return touched;
         }
 
-        static bool TapAt (Element e, Point point, bool target = false)
+        static Element At (Element e, Point point, Func<Element, bool> takes, bool target = false, bool anyInput = false)
         {
             if (e is VisualElement v && (!v.IsVisible || !v.IsEnabled || (!target && !Bounds (v).Contains (point))))
-                return false;
+                return null;
             foreach (var child in Children (e).Reverse ())
-                if (TapAt (child, point))
-                    return true;
-            return e is not VisualElement { InputTransparent: true } && TapOn (e);
+                if (At (child, point, takes, false, anyInput) is { } inside)
+                    return inside;
+            return (anyInput || e is not VisualElement { InputTransparent: true }) && takes (e) ? e : null;
         }
 
-        // Where the element is on the screen.
+        static Point Centre (Element element) => element is VisualElement visual ? Bounds (visual).Center : default;
+
+        // Where the element is on the screen (moved by its own and its parents' translation).
         static Rectangle Bounds (VisualElement element)
         {
-            var bounds = element.Bounds;
+            var bounds = element.Bounds.Offset (element.TranslationX, element.TranslationY);
             for (var p = element.Parent as VisualElement; p != null; p = p.Parent as VisualElement) {
                 var scroll = p as ScrollView;
                 bounds = bounds.Offset (p.X + p.TranslationX - (scroll?.ScrollX ?? 0), p.Y + p.TranslationY - (scroll?.ScrollY ?? 0));
@@ -161,7 +189,7 @@ namespace AndroidHost {
                 button.SendClicked ();
                 return true;
             case SKCanvasView canvas when canvas.EnableTouchEvents:
-                var center = new SKPoint ((float) canvas.Width / 2, (float) canvas.Height / 2);
+                var center = CanvasPoint (canvas, new Point (canvas.Width / 2, canvas.Height / 2));
                 canvas.SendTouch (new SKTouchEventArgs (1, SKTouchAction.Pressed, center, true));
                 canvas.SendTouch (new SKTouchEventArgs (1, SKTouchAction.Released, center, false));
                 return true;
@@ -187,6 +215,13 @@ namespace AndroidHost {
             var taps = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer> ().ToList ();
             taps?.ForEach (t => t.SendTapped ((View) e));
             return taps?.Count > 0;
+        }
+
+        // A point of the canvas view (in its units) on its surface, in pixels unless it ignores their scale.
+        static SKPoint CanvasPoint (SKCanvasView canvas, Point point)
+        {
+            var scale = canvas.IgnorePixelScaling ? 1 : Math.Max (1, Device.Info.ScalingFactor);
+            return new SKPoint ((float) (point.X * scale), (float) (point.Y * scale));
         }
 
         // The element's renderer; a Forms view inside a native container (which renders only its

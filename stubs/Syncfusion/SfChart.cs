@@ -7,6 +7,9 @@ using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 
+// The host hands the chart's behaviours the touches its platform view would.
+[assembly: InternalsVisibleTo("AndroidHost")]
+
 namespace Syncfusion.SfChart.XForms
 {
     public enum ChartCoordinateUnit { Pixel, Axis }

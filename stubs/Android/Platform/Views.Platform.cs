@@ -175,12 +175,12 @@ namespace Android.Views
 
         public bool StartDrag(ClipData data, DragShadowBuilder shadowBuilder, Java.Lang.Object myLocalState, int flags)
         {
-            DragInProgress = (data, myLocalState);
+            Dragging = (data, myLocalState);
             return true;
         }
 
-        /// <summary>The clip and local state of the drag this view started last.</summary>
-        public (ClipData Data, Java.Lang.Object LocalState)? DragInProgress { get; private set; }
+        /// <summary>The clip and local state of the drag started and not yet ended (the host runs it).</summary>
+        internal static (ClipData Data, Java.Lang.Object LocalState)? Dragging { get; set; }
 
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
@@ -216,7 +216,11 @@ namespace Android.Views
         public bool PerformClick() { Click?.Invoke(this, EventArgs.Empty); return Click != null; }
 
         /// <summary>Whether the app listens to this view's touches or clicks (the host's tap reaches it then).</summary>
-        internal bool TakesTouch => _touchListener != null || Touch != null || Click != null;
+        internal bool TakesTouch => TakesTouches || Click != null;
+        /// <summary>Whether the app follows this view's touches as they move (a stroke, not only a click).</summary>
+        internal bool TakesTouches => _touchListener != null || Touch != null;
+        internal bool TakesLongClick => LongClick != null;
+        internal bool TakesDrag => Drag != null;
         public bool PerformLongClick() { var a = new LongClickEventArgs(true); LongClick?.Invoke(this, a); return a.Handled; }
 
         public bool DispatchDragEvent(DragEvent e)
