@@ -24,7 +24,8 @@ namespace Widgets.Common.CommonBehaviour
         public event EventHandler AddElementEvent;
 
         /// <summary>
-        /// The functions a category lists: the ones DataManager counts for its aggregator.
+        /// The functions a category lists: the ones DataManager counts for its aggregator; the rows a
+        /// setting groups (general options, integrations, Philips Hue).
         /// </summary>
         public static IDictionary<ItemsCategory, Expression<Func<Realm, IQueryable<RealmObject>>>[]> Functions { get; } =
             new Dictionary<ItemsCategory, Expression<Func<Realm, IQueryable<RealmObject>>>[]>
@@ -41,6 +42,9 @@ namespace Widgets.Common.CommonBehaviour
                 { ItemsCategory.AggregatoriAccess, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetAccesses(), r => r.GetActuatorAccess(), r => r.GetActuatorAccessSip(), r => r.GetKeyButtons() } },
                 { ItemsCategory.AggregatorVideoEntryphone, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetVideoentryphoneIntercoms(), r => r.GetVideoentryphonePlates() } },
                 { ItemsCategory.CamerasAggregator, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetVideoentryphoneCamera(), r => r.GetVideoentryphoneDigitalCamera(), r => r.GetVideoentryphonePlates() } },
+                { ItemsCategory.GeneralOptions, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => Queries.GetGeneralOptions(r, UIMeasure.DeviceType.IsMts()) } },
+                { ItemsCategory.ThirdPartyIntegration, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => Queries.GetThirdPartyIntegration(r) } },
+                { ItemsCategory.PhilipsHue, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => Queries.GetPhilipsHue(r) } },
             };
 
         /// <summary>

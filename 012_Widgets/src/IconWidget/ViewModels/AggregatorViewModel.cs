@@ -51,6 +51,8 @@ namespace Widgets.IconWidget.ViewModels
                     return AppResources.LogicProgramTitle;
                 case ItemsCategory.AggregatoreEnergia:
                     return AppResources.EnergyAggregatorTitle;
+                case ItemsCategory.AggregatorVideoEntryphone:
+                    return AppResources.VideoEntryPhoneAgregatorTitle;
                 default:
                     return string.Empty;
             }
