@@ -152,18 +152,18 @@ namespace MobileByMe.Tests.Android
     
 
         /// <summary>
-        /// The intercom's tile opens its call page (OutgoingCall, with its LibVLC); the call key calls
-        /// the intercom, the far side answers, and the page's close key hangs up.
+        /// From the home, Gestisci's entry-phone tile (by its title) lists the intercom, whose tile
+        /// opens its call page (OutgoingCall, with its LibVLC); the call key calls the intercom, the
+        /// far side answers, and the page's close key hangs up.
         /// </summary>
         [Fact]
         public async Task TheIntercomIsCalledFromItsPageAndHungUp()
         {
-            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() =>
-            {
-                using var realm = ByMeRealmProvider.GetRealm();
-                new global::Widgets.Common.CommonBehaviour.SFVideoentryphoneBehaviour().DoAction(new global::Widgets.Common.EventArgsItemClicked(
-                    new global::Widgets.IconWidget.ViewModels.IconWidgetViewModel(realm.GetVideoentryphoneIntercoms().First())));
-            });
+            app.Run("tap Gestisci");
+            Assert.NotNull(app.ShownWith("Title: \"" + AppResources.VideoEntryPhoneAgregatorTitle + "\""));
+            app.Run("tap " + AppResources.VideoEntryPhoneAgregatorTitle);
+            Assert.NotNull(app.ShownWith("Title: \"Kitchen intercom\""));
+            app.Run("tap Kitchen intercom");
             try
             {
                 var shown = app.ShownWith("[MainView > OutgoingCall]");
@@ -179,6 +179,8 @@ namespace MobileByMe.Tests.Android
             {
                 new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() => Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync());
                 app.Settle();
+                app.Run("back");
+                app.Run("back");
             }
         }
     }
