@@ -1,5 +1,5 @@
-// Stand-in for the home gateway (see GatewayServer.cs): the command rules of the shutters, scenes and
-// climate units (plant.rooms.json), where a command changes other states than its own SFE_State_ twin
+// Stand-in for the home gateway (see GatewayServer.cs): the command rules of the shutters, scenes,
+// climate units and FM radio (plant.rooms.json), where a command changes other states than its own SFE_State_ twin
 // or not to the value sent.
 using System.Collections.Generic;
 using System.Linq;
@@ -51,6 +51,16 @@ namespace GatewayStandIn
                 return new JObject[0];
             var index = positions.IndexOf((string)state["value"]) + (value == "Decrease" ? -1 : value == "Increase" ? 1 : 0);
             return new[] { SetElement(state, positions[System.Math.Clamp(index, 0, positions.Count - 1)]) };
+        }
+
+        /// <summary>The radio tunes to the memorised frequency ("memfrequencies") at the position a select gives.</summary>
+        [Command("SFE_Cmd_MemFrequencyControl")]
+        private IEnumerable<JObject> MemFrequencyRule(JObject function, JObject command, string value)
+        {
+            var control = JObject.Parse(value);
+            var frequency = (string)function["memfrequencies"]?.ElementAtOrDefault((int)control["position"]);
+            var state = RoomsState(function, "SFE_State_FMFrequency");
+            return (string)control["action"] != "select" || frequency == null || state == null ? new JObject[0] : new[] { SetElement(state, frequency) };
         }
 
         /// <summary>A scene puts its functions back in the states they had when it was saved.</summary>

@@ -31,8 +31,8 @@ namespace Widgets.Common.CommonBehaviour
             new Dictionary<ItemsCategory, Expression<Func<Realm, IQueryable<RealmObject>>>[]>
             {
                 { ItemsCategory.AggregatoreLuci, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetLights() } },
-                { ItemsCategory.AggregatoreTapparelle, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetShutters() } },
-                { ItemsCategory.AggregatoreClima, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetClimas() } },
+                { ItemsCategory.AggregatoreTapparelle, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetShutters(), r => Queries.GetCommandsBySFType(r, "SF_Shutter") } },
+                { ItemsCategory.AggregatoreClima, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetClimas(), r => Queries.GetCommandsBySFType(r, "SF_Clima") } },
                 { ItemsCategory.AggregatoreProgrammiLogici, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetMainLps() } },
                 { ItemsCategory.AggregatorActuatorsVarious, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetVariousActuators() } },
                 { ItemsCategory.AggregatoriMultimedia, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetAudioZones() } },

@@ -27,7 +27,7 @@ namespace Widgets.Common.CommonBehaviour
         {
             // Casts the model to IPlantObject, so a model that does not implement it throws here
             // rather than returning false.
-            return ((IPlantObject)args.ClickedItem.Model).Category == ItemsCategory.AllClimaOff;
+            return ((IPlantObject)args.ClickedItem.Model).Category == ItemsCategory.ClimaAllOff;
         }
 
         public async void DoAction(EventArgsItemClicked args)

@@ -26,7 +26,7 @@ namespace Widgets.Common.CommonBehaviour
         public bool CanDoAction(EventArgsItemClicked args)
         {
             // Casts the model to IPlantObject, so a model that does not implement it throws here.
-            return ((IPlantObject)args.ClickedItem.Model).Category == ItemsCategory.AllClimaOn;
+            return ((IPlantObject)args.ClickedItem.Model).Category == ItemsCategory.ClimaAllOn;
         }
 
         public async void DoAction(EventArgsItemClicked args)

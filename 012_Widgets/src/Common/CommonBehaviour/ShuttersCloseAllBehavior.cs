@@ -24,7 +24,7 @@ namespace Widgets.Common.CommonBehaviour
 
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            return ((IPlantObject)args.ClickedItem.Model).Category == Constants.ItemsCategory.ShuttersCloseAll;
+            return ((IPlantObject)args.ClickedItem.Model).Category == Constants.ItemsCategory.CloseAllShutters;
         }
 
         public void DoAction(EventArgsItemClicked args)

@@ -24,7 +24,7 @@ namespace Widgets.Common.CommonBehaviour
 
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            return ((IPlantObject)args.ClickedItem.Model).Category == Constants.ItemsCategory.ShuttersOpenAll;
+            return ((IPlantObject)args.ClickedItem.Model).Category == Constants.ItemsCategory.OpenAllShutters;
         }
 
         public void DoAction(EventArgsItemClicked args)

@@ -207,7 +207,7 @@ namespace Widgets.CommonLandscapeView.Clima
                             // The command is sent only when the value differs from the last set
                             // point read from the gateway. Either way the flag is cleared, so
                             // later gateway updates move the slider again.
-                            if (_currTempSetPoint != _temperatureSlider.Value)
+                            if (_currTempSetPoint != Math.Round(_temperatureSlider.GetShowedValue(), 1))
                             {
                                 LogBroker.Instance.TraceDebug("[ClimaZonePage] [TemperatureSlider] SendCommand", newLine: true, preText: false);
                                 TemperatureSlider_Changed();

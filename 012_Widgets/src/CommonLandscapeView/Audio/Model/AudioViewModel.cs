@@ -127,8 +127,8 @@ namespace Widgets.CommonLandscapeView.Audio.Model
                 Math.Round(e.Value).ToString(CultureInfo.InvariantCulture));
 
         /// <summary>
-        /// Finds the source whose SFE_State_SourceId is sourceId and shows its panel; radio and
-        /// unknown sources have none.
+        /// Finds the source whose SFE_State_SourceId is sourceId and shows its panel; unknown
+        /// sources have none.
         /// </summary>
         public void SourcePage_SourceSelected(object sender, string sourceId)
         {
@@ -140,9 +140,17 @@ namespace Widgets.CommonLandscapeView.Audio.Model
             {
                 "SS_Audio_RCA" => new RCAAudioControl(_currentSource.Uid),
                 "SS_Audio_Bluetooth" => new BluetoothAudioControl(_currentSource.Uid),
-                "SS_Audio_DockingStation" => new DockingStationAudioControl(_currentSource.Uid),
+                "SS_Audio_DockingStation" => new DockingStationAudioControl(_currentSource.Uid) { ChooseButtonClicked = (s, e) => SelectMusicEventHandler?.Invoke(s, e) },
+                "SS_Audio_RadioFM" => Radio(_currentSource.Uid),
                 _ => null
             };
+        }
+
+        private RadioAudioControl Radio(string uid)
+        {
+            var radio = new RadioAudioControl(uid);
+            radio.ModifyRadio += (s, index) => ModifyRadioEventHandler?.Invoke(s, index);
+            return radio;
         }
 
         public new void SetSize(double width, double height)

@@ -48,7 +48,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
             _slider.ValueChanging = (s, e) => _isMovingByMe = true;
             _slider.ValueChanged = (s, e) => Send(ShutterCommand.Cmd_Shutter, _slider.Value);
 
-            _slat = new SlatPositionWidget { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
+            _slat = new SlatPositionWidget { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, MaxStepValue = 100 };
             _slat.SetBinding(WidthRequestProperty, nameof(SlatPositionModel.SlatWidth));
             _slat.SetBinding(HeightRequestProperty, nameof(SlatPositionModel.SlatHeight));
             _slat.ValueChanging = (s, e) => _isMovingByMe = true;
@@ -106,7 +106,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.ShutterDetails
             if (TryState(item, ShutterState.State_Shutter, out var position))
                 _slider.SetValuePassive(position);
             if (TryState(item, ShutterState.State_Slat, out var angle))
-                _slat.SetValue(angle);
+                _slat.SetValuePassive(angle);
         }
 
         private static bool TryState(SystemFunctionData item, string sfeType, out double value)
