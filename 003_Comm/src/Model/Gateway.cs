@@ -77,7 +77,7 @@ namespace Comm.Model
             PlantSeldatix = ByAlarm,
             VG2F = VideoGateway2F,
             VGIP = VideoGatewayIP,
-            // Types the app's parts name; ParseGatewayType gives none of them.
+            // Types the app's parts name; ParseGatewayType gives them for a model of that name (HUB, KNX...).
             BUS = IoT + 1, BYMEBTICINO, ByMeBox, Controller2, Delos3, DomusTek, EV, GATEWAY10,
             GWF, GWY, Gateway2, HUB, Hac3Km, Hac3Rb, Ii8Delos, Ii8Epic,
             KNX_BRIDGE, Knx, MCM, MCM2, MCM3, MobileVideoGatewayM4, MobileVideoGatewayS, MyHomeServer1,
@@ -386,8 +386,10 @@ namespace Comm.Model
                 return GatewayTypes.NoTypeOfGateway;
             }
             var gwModel = modelName.ToUpperInvariant();
-            // Unknown models leave the default value, which is NoTypeOfGateway.
-            _gwModelMap.TryGetValue(gwModel, out var value);
+            // A model outside the map is the type of its name (HUB, KNX, PHILIPS...); any other
+            // leaves the default value, which is NoTypeOfGateway.
+            if (!_gwModelMap.TryGetValue(gwModel, out var value))
+                Enum.TryParse(Enum.GetNames(typeof(GatewayTypes)).FirstOrDefault(n => n.ToUpperInvariant() == gwModel), out value);
             return value;
         }
 

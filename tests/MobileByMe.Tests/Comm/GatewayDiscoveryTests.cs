@@ -64,6 +64,15 @@ namespace MobileByMe.Tests.Comm
         }
 
         [Fact]
+        public void AModelNamedAfterAGatewayTypeParsesAsThatType()
+        {
+            Assert.Equal(Gateway.GatewayTypes.HUB, Gateway.ParseGatewayType("HUB"));
+            Assert.Equal(Gateway.GatewayTypes.Knx, Gateway.ParseGatewayType("KNX"));
+            Assert.Equal(Gateway.GatewayTypes.Philips, Gateway.ParseGatewayType("Philips"));
+            Assert.Equal(Gateway.GatewayTypes.NoTypeOfGateway, Gateway.ParseGatewayType("Toaster"));
+        }
+
+        [Fact]
         public void UnreadableAnnouncementsGiveNoGateway()
         {
             Assert.Equal(0, Gateway.Parse(Announce(new Dictionary<string, string> { ["communicationmode"] = "tcp" }), ServiceName).CommunicationMode);
