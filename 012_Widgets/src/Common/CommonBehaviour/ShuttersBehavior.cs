@@ -15,12 +15,13 @@ namespace Widgets.Common.CommonBehaviour
     {
         public bool IsScenario { get; set; }
         /// <summary>
-        /// Claims a click only when the model's Category is Tapparelle. The model must implement
-        /// IPlantObject or the cast throws.
+        /// Claims a click only when the model's Category is Tapparelle or KnxDevice (a bus device,
+        /// whose panel it opens). The model must implement IPlantObject or the cast throws.
         /// </summary>
         public bool CanDoAction(EventArgsItemClicked args)
         {
-            if (((IPlantObject)args.ClickedItem.Model).Category == Constants.ItemsCategory.Tapparelle)
+            var category = ((IPlantObject)args.ClickedItem.Model).Category;
+            if (category == Constants.ItemsCategory.Tapparelle || category == Constants.ItemsCategory.KnxDevice)
             {
                 return true;
             }
@@ -34,6 +35,12 @@ namespace Widgets.Common.CommonBehaviour
         {
             var iconWidget = args.ClickedItem;
             var subCategory = ((IPlantObject)iconWidget.Model).SubCategory;
+            var model = iconWidget.Model as SystemFunctionData;
+            if (model != null && model.IsKnxDevice)
+            {
+                Application.Current.MainPage.Navigation.TryPushAsync(new CommonLandscapeView.KNX.KnxManagementPanel(model.Uid));
+                return;
+            }
             // Shutters and curtains share one page class, and the bool passed to the constructor
             // tells them apart. A SubCategory that matches none of the four branches opens no
             // page.
@@ -42,10 +49,6 @@ namespace Widgets.Common.CommonBehaviour
                 var plantId = ((IPlantObject)iconWidget.Model).Id;
 
                 var shutterPositionDetails = new CommonLandscapeView.SystemFunctionDetails.ShutterDetails.ShutterPositionDetails(plantId, IsScenario, "SS_Curtain_Position".Equals(subCategory));
-
-                var model = iconWidget.Model as SystemFunctionData;
-                if (model != null && model.IsKnxDevice)
-                    Application.Current.MainPage.Navigation.TryPushAsync(new CommonLandscapeView.KNX.KnxManagementPanel(model.Uid));
 
                 // In scenario mode the page's Accept and Close buttons are forwarded as this
                 // behaviour's AddElementEvent and RemoveElementEvent.
