@@ -13,12 +13,14 @@ namespace MobileByMe.Tests
     /// <summary>
     /// The gateway stand-in of a plant file on a free port, with the app set to find it as its start
     /// does (the zeroconf answer, an unsecured plant "plant-lago", the user); Dispose closes the
-    /// connections, drops what the gateway left in the store and puts the settings back.
+    /// connections, drops what the gateway left in the store and puts the settings back. Several can
+    /// serve one test (each one's zeroconf answer is added to the ones before; dispose in reverse).
     /// </summary>
     public sealed class ConnectedGateway : IDisposable
     {
         readonly string duid;
         readonly string plant = Preferences.Get("PersistentPlantUid", string.Empty);
+        readonly string responders = Environment.GetEnvironmentVariable("ZEROCONF_RESPONDER");
 
         public GatewayServer Server { get; }
 
@@ -29,7 +31,7 @@ namespace MobileByMe.Tests
             Server = GatewayServer.FromFile(file, port);
             Server.Log = log ?? (_ => { });
             Server.Start();
-            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", $"127.0.0.1:{port}");
+            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", (responders == null ? "" : responders + ",") + $"127.0.0.1:{port}");
             Preferences.Set("IS_SECURE", false);
             Preferences.Set("PersistentPlantUid", "plant-lago");
             global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = new User { Uuid = "u-mario", Username = "mario" };
@@ -59,7 +61,7 @@ namespace MobileByMe.Tests
             global::ByMeLib.UserManager.UserManager.Instance.CurrentUser = null;
             Preferences.Set("PersistentPlantUid", plant);
             Preferences.Remove("IS_SECURE");
-            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", null);
+            Environment.SetEnvironmentVariable("ZEROCONF_RESPONDER", responders);
             Server.Dispose();
         }
     }

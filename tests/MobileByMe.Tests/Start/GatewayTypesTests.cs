@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using ByMeLib.Connections;
+using Xunit;
+
+namespace MobileByMe.Tests.Start
+{
+    /// <summary>
+    /// The pages that send only through a connected gateway of their type, in the started app with
+    /// the AG, the KNX gateway and the hub stand-ins of stubs/Gateway (in this process).
+    /// </summary>
+    [Collection("Start")]
+    public class GatewayTypesTests : IDisposable
+    {
+        readonly StartedApp app;
+        readonly ConnectedGateway ag, knx, hub;
+
+        public GatewayTypesTests(StartedApp app)
+        {
+            this.app = app;
+            app.Settle();
+            WatchDogGateway.Instance.StopWatchDog();
+            var folder = Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway");
+            ag = new ConnectedGateway(Path.Combine(folder, "plant.json"), "ag-lago-01");
+            knx = new ConnectedGateway(Path.Combine(folder, "knxgateway", "plant.json"), "knx-lago-01");
+            hub = new ConnectedGateway(Path.Combine(folder, "hubgateway", "plant.json"), "hub-lago-01");
+            ag.Connect("AG+");
+            knx.Connect("KNX");
+            hub.Connect("HUB");
+            Assert.True(Within(() => ConnectionSetupService.Instance.ConnectedGateways.Count(g => g.Duid.EndsWith("-lago-01")) == 3, 20000));
+        }
+
+        public void Dispose()
+        {
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
+            {
+                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+            });
+            app.Settle();
+            hub.Dispose();
+            knx.Dispose();
+            ag.Dispose();
+        }
+
+        static bool Within(Func<bool> condition, int millis = 5000)
+        {
+            for (var waited = 0; waited < millis && !condition(); waited += 50)
+                Thread.Sleep(50);
+            return condition();
+        }
+
+        static string Value(ConnectedGateway gateway, int idsf, string sfetype) =>
+            (string)gateway.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
+
+        static string Index(string page, string element) => Regex.Match(page, $@"\[(\d+)\] {element}").Groups[1].Value;
+
+        /// <summary>
+        /// A room's bus panel opens its page; its set point's keypad refuses a value outside the
+        /// device's range and sends one within it, which the gateway then shows.
+        /// </summary>
+        [Fact]
+        public void ABusPanelSendsASetPointOnlyWithinItsRange()
+        {
+            app.Run("tap Esplora");
+            app.Run("tap Living room");
+            Assert.NotNull(app.ShownWith("Title: \"Bus panel\""));
+            app.Run("tap Bus panel");
+            var panel = app.ShownWith("[MainView > KnxManagementPanel]");
+            Assert.NotNull(panel);
+            app.Run("tap " + Index(panel, "CircularButton"));
+            var keypad = app.ShownWith("NumValueKeyboard");
+            Assert.NotNull(keypad);
+            void Type(params string[] keys) { foreach (var key in keys) app.Run("tap " + Index(keypad, $"NumberButton Text: \"{key}\"")); }
+
+            Type("C", "4", "5", "OK");
+            Assert.NotNull(app.ShownWith("5 ÷ 30"));
+            Type("C", "C", "2", "2", "OK");
+            Assert.True(Within(() => Value(ag, 371, "SFE_Synoptic_Setpoint").Contains("\"value\":\"22\"")));
+        }
+
+        /// <summary>A dynamic dimmer's slider sends its values through the hub, which takes them.</summary>
+        [Fact]
+        public void ADynamicDimmersSliderIsSentThroughTheHub()
+        {
+            app.Run("tap Esplora");
+            app.Run("tap Living room");
+            Assert.NotNull(app.ShownWith("Title: \"Hue lamp\""));
+            app.Run("tap Hue lamp");
+            var page = app.ShownWith("[MainView > DynamicDimmerPortrait]");
+            Assert.NotNull(page);
+            app.Run("tap " + Regex.Matches(page, @"ColorSliderPicker\s+\[(\d+)\] ByMeSkCanvasView")[1].Groups[1].Value);
+            Assert.True(Within(() => Value(hub, 701, "SFE_State_Brightness") != "70"));
+        }
+    }
+}
