@@ -1,7 +1,8 @@
 // Stand-in for the user's finger moving on the screen, delivered as Android and Xamarin.Forms do:
 // a drag and drop (a long press that starts the app's drag, then Android's drag events to the views
 // listening for them), and a stroke (a finger put down, moved and lifted) to what follows one there:
-// a native view's touch listener, a touch-enabled canvas, a pan gesture, a chart's behaviours.
+// a native view's touch listener, a touch-enabled canvas, a pan gesture, a chart's behaviours, a
+// carousel (which takes over a stroke along it from its items).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -102,29 +103,52 @@ namespace AndroidHost {
         // A finger put down at the first point, moved through the others and lifted at the last: the
         // whole stroke goes to what takes it where it starts (in the element, else the element, else
         // around it), as Android's touch target keeps it.
+        // A carousel around it takes the stroke over once the finger has moved past the touch slop
+        // along it (its items get a cancel), as a scrolling RecyclerView intercepts it.
         static IEnumerable<int> Stroke (Element element, Point[] points)
         {
             Action<MotionEventActions, Point> deliver = null;
             var target = TouchedAt (element, points[0], e => (deliver = Stroker (e)) != null)
                 ?? throw new CommandException ("nothing there follows a finger");
+            var carousel = target is CarouselView ? null : Ancestors (target).OfType<CarouselView> ().FirstOrDefault (c => c.IsSwipeEnabled);
             deliver (MotionEventActions.Down, points[0]);
             for (var i = 1; i < points.Length; i++)
                 for (var step = 1; step <= MovesBetweenPoints; step++) {
                     yield return MoveMillis;
                     var (a, b) = (points[i - 1], points[i]);
-                    deliver (MotionEventActions.Move, new Point (a.X + (b.X - a.X) * step / MovesBetweenPoints, a.Y + (b.Y - a.Y) * step / MovesBetweenPoints));
+                    var at = new Point (a.X + (b.X - a.X) * step / MovesBetweenPoints, a.Y + (b.Y - a.Y) * step / MovesBetweenPoints);
+                    if (carousel != null && Along (carousel, points[0], at) is var moved && Math.Abs (moved) > TouchSlop) {
+                        deliver (MotionEventActions.Cancel, at);
+                        deliver = Stroker (carousel);
+                        deliver (MotionEventActions.Down, points[0]);
+                        carousel = null;
+                    }
+                    deliver (MotionEventActions.Move, at);
                 }
             yield return MoveMillis;
             deliver (MotionEventActions.Up, points[^1]);
         }
 
+        const double TouchSlop = 8;
+
+        static IEnumerable<Element> Ancestors (Element e)
+        {
+            for (var p = e.Parent; p != null; p = p.Parent)
+                yield return p;
+        }
+
+        // How far the finger moved along the carousel's orientation.
+        static double Along (CarouselView carousel, Point from, Point to)
+            => carousel.ItemsLayout?.Orientation == ItemsLayoutOrientation.Vertical ? to.Y - from.Y : to.X - from.X;
+
         // How an element follows a finger, if it does: its renderer's native view listening to
-        // touches, a touch-enabled canvas, a chart (its behaviours), a pan gesture.
+        // touches, a touch-enabled canvas, a chart (its behaviours), a carousel, a pan gesture.
         static Action<MotionEventActions, Point> Stroker (Element e)
         {
             if (e is not VisualElement visual)
                 return null;
             Point Local (Point p) => new Point (p.X - Bounds (visual).X, p.Y - Bounds (visual).Y);
+            var (down, up) = (MotionEventActions.Down, MotionEventActions.Up);
             if (NativeViews (e).FirstOrDefault (v => v.TakesTouches) is { } native) {
                 var density = Android.App.Application.Context.Resources.DisplayMetrics.Density;
                 return (action, p) => native.DispatchTouchEvent (new MotionEvent (action, (float) (Local (p).X * density), (float) (Local (p).Y * density)));
@@ -132,31 +156,43 @@ namespace AndroidHost {
             switch (e) {
             case SKCanvasView canvas when canvas.EnableTouchEvents:
                 return (action, p) => canvas.SendTouch (new SKTouchEventArgs (1,
-                    action == MotionEventActions.Down ? SKTouchAction.Pressed : action == MotionEventActions.Move ? SKTouchAction.Moved : SKTouchAction.Released,
-                    CanvasPoint (canvas, Local (p)), action != MotionEventActions.Up));
+                    action == down ? SKTouchAction.Pressed : action == MotionEventActions.Move ? SKTouchAction.Moved : action == up ? SKTouchAction.Released : SKTouchAction.Cancelled,
+                    CanvasPoint (canvas, Local (p)), action != up));
             case SfChart chart when chart.ChartBehaviors.Count > 0:
                 return (action, p) => {
                     var (x, y) = ((float) Local (p).X, (float) Local (p).Y);
                     foreach (var behavior in chart.ChartBehaviors.ToList ())
-                        if (action == MotionEventActions.Down)
+                        if (action == down)
                             behavior.OnTouchDown (x, y);
                         else if (action == MotionEventActions.Move)
                             behavior.OnTouchMove (x, y);
-                        else
+                        else if (action == up)
                             behavior.OnTouchUp (x, y);
+                };
+            case CarouselView carousel when carousel.IsSwipeEnabled:
+                // It moves one item on when the finger lifts, the way it went (its snapping scroll).
+                var from = default (Point);
+                return (action, p) => {
+                    if (action == down)
+                        from = p;
+                    var count = carousel.ItemsSource?.Cast<object> ().Count () ?? 0;
+                    if (action == up && Along (carousel, from, p) is var moved && Math.Abs (moved) > TouchSlop && count > 0)
+                        ((IElementController) carousel).SetValueFromRenderer (CarouselView.PositionProperty, Math.Clamp (carousel.Position + (moved < 0 ? 1 : -1), 0, count - 1));
                 };
             case View view when view.GestureRecognizers.OfType<PanGestureRecognizer> ().ToList () is { Count: > 0 } pans:
                 var start = default (Point);
                 return (action, p) => {
-                    if (action == MotionEventActions.Down)
+                    if (action == down)
                         start = p;
                     foreach (IPanGestureController pan in pans)
-                        if (action == MotionEventActions.Down)
+                        if (action == down)
                             pan.SendPanStarted (view, 1);
                         else if (action == MotionEventActions.Move)
                             pan.SendPan (view, p.X - start.X, p.Y - start.Y, 1);
-                        else
+                        else if (action == up)
                             pan.SendPanCompleted (view, 1);
+                        else
+                            pan.SendPanCanceled (view, 1);
                 };
             }
             return null;

@@ -432,7 +432,7 @@ namespace AndroidHost {
         static readonly ConditionalWeakTable<ItemsView, List<View>> realized = new ConditionalWeakTable<ItemsView, List<View>> ();
 
         // Each item of a collection gets the view its template makes, bound to the item (one view
-        // a position, as the renderer recycles them).
+        // a position, as the renderer recycles them), laid out where the renderer puts it.
         static void Realize (ItemsView items)
         {
             var views = realized.GetOrCreateValue (items);
@@ -452,6 +452,40 @@ namespace AndroidHost {
                 view.BindingContext = current[i];
                 views.Add (view);
                 items.AddLogicalChild (view);
+            }
+            Arrange (items, views);
+        }
+
+        // A carousel's items take its size (less its peek insets), the current one in view and the
+        // others beside it along its orientation; a list's items follow one another, a row of its span
+        // at a time, each its measured size along the list.
+        static void Arrange (ItemsView items, List<View> views)
+        {
+            var layout = (items as CarouselView)?.ItemsLayout ?? (items as StructuredItemsView)?.ItemsLayout as ItemsLayout;
+            var vertical = layout?.Orientation == ItemsLayoutOrientation.Vertical;
+            if (items.Width <= 0 || items.Height <= 0)
+                return;
+            if (items is CarouselView carousel) {
+                var (peek, spacing) = (carousel.PeekAreaInsets, (layout as LinearItemsLayout)?.ItemSpacing ?? 0);
+                double width = items.Width - (vertical ? 0 : peek.HorizontalThickness), height = items.Height - (vertical ? peek.VerticalThickness : 0);
+                for (var i = 0; i < views.Count; i++) {
+                    var offset = i - carousel.Position;
+                    views[i].Layout (vertical ? new Rectangle (0, peek.Top + offset * (height + spacing), width, height)
+                        : new Rectangle (peek.Left + offset * (width + spacing), 0, width, height));
+                }
+                return;
+            }
+            var span = (layout as GridItemsLayout)?.Span ?? 1;
+            var gap = layout is GridItemsLayout grid ? (vertical ? grid.VerticalItemSpacing : grid.HorizontalItemSpacing) : (layout as LinearItemsLayout)?.ItemSpacing ?? 0;
+            var across = (vertical ? items.Width : items.Height) / span;
+            double along = 0;
+            for (var row = 0; row < views.Count; row += span) {
+                var cells = views.Skip (row).Take (span).ToList ();
+                var size = cells.Max (v => vertical ? v.Measure (across, double.PositiveInfinity, MeasureFlags.IncludeMargins).Request.Height
+                    : v.Measure (double.PositiveInfinity, across, MeasureFlags.IncludeMargins).Request.Width);
+                for (var c = 0; c < cells.Count; c++)
+                    cells[c].Layout (vertical ? new Rectangle (c * across, along, across, size) : new Rectangle (along, c * across, size, across));
+                along += size + gap;
             }
         }
     }
