@@ -50,14 +50,15 @@ namespace MobileByMe.Droid
             // The app speaks the device's language when it is one it offers.
             var deviceInfo = new DeviceInfo();
             deviceInfo.SetLanguage(Languages.AdmittedLanguages.FirstOrDefault(l => l.TwoLetterISOLanguageName == deviceInfo.GetPlatformSpecificLanguage()) ?? Languages.DefaultCulture);
-            LoadApplication(new App());
-            DependencyService.Get<IPlatformsHelper>().SetMainActivity(this);
-
-            // What the sign-in keeps: the signed-in user and the chosen plant with its gateways.
+            // What the sign-in keeps: the signed-in user and the chosen plant with its gateways, there before the
+            // home is built (its behaviours read the plant's gateway models when created).
             var user = Xamarin.Essentials.Preferences.Get("user", null);
             if (user != null)
                 ByMeLib.UserManager.UserManager.Instance.CurrentUser = Newtonsoft.Json.JsonConvert.DeserializeObject<ByMeLib.DataModel.User>(user);
             DataManager.Instance.GetMainPlant()?.Gateways?.ForEach(gateway => DataManager.AddGwxConnectionModel(gateway));
+            LoadApplication(new App());
+            DependencyService.Get<IPlatformsHelper>().SetMainActivity(this);
+
             ConnectionSetupService.Instance.MobileEntryPoint();
             WatchDogGateway.Instance.Start();
             VideoCallService.TryStart(this, UIMeasure.DeviceType != DeviceType.mobile);
