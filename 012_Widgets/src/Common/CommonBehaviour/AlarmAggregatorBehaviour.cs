@@ -183,7 +183,7 @@ namespace Widgets.Common.CommonBehaviour
             ConnectionSetupService.Instance.UnregisterToAllSystemFunctionsByAlarm();
             DataManager.Instance.AccessCodeByAlarm = string.Empty;
             LogBroker.Instance.TraceDebug("Pin code canceled");
-            NavigationStreamFactory.Navigation.Invalidate(ItemsCategory.Anomalies);
+            NavigationStreamFactory.Navigation.Invalidate(ItemsCategory.AggregatoreAllarme);
             BottomNavigationBar.IsAlarmNotificationButtonAvailable = true;
             Dispose();
         }
@@ -224,7 +224,7 @@ namespace Widgets.Common.CommonBehaviour
             if (error != null || changes == null)
                 return;
             
-            NavigationStreamFactory.Navigation.Refresh(ItemsCategory.Anomalies);
+            NavigationStreamFactory.Navigation.Refresh(ItemsCategory.AggregatoreAllarme);
         }
 
         private void ShowPinRequest()

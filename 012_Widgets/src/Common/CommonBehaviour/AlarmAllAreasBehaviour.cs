@@ -106,11 +106,11 @@ namespace Widgets.Common.CommonBehaviour
                     sfFromUuid.Commands?.FirstOrDefault(s => "SFE_Cmd_DisAll".Equals(s.Sfetype))?.Enable ?? false;
             }
 
-            // INACTIVE, MEMORY and ALERT lead to the disarm-side pages. Every other state leads to
+            // Armed (with or without alarm memory) and alarmed lead to the disarm-side pages; disarmed ones to
             // area management.
             switch (activeStatus)
             {
-                case ItemsState.NotActive:
+                case ItemsState.Active:
                 case ItemsState.AlarmMemory:
                 case ItemsState.Alarm:
                     if (displayArmButton)

@@ -270,7 +270,7 @@ namespace Widgets.Common.CommonBehaviour
             IPConnectorBroker.Instance.OnSfDiscoveryByAlarm -= SfDiscoveryByAlarm;
             IPConnectorBroker.Instance.OnSfDiscoveryByAlarm += SfDiscoveryByAlarm;
 
-            IpcClient client = ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.Tlk);
+            IpcClient client = ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.ByAlarm);
 
             if (client != null)
             {

@@ -11,6 +11,10 @@ namespace Widgets.IconWidget.ViewModels
     {
         public CommandItemViewModel(CommandItemModel model) : base(model)
         {
+            // The alarm anomalies command is listed only while a device of the alarm plant reports an
+            // anomaly (Queries.GetAnomaliesAlarmCommand), so its tile shows that alarm.
+            if (model?.Category == ByMeLib.Constants.ItemsCategory.AnomaliesAlarm)
+                ActiveStatus = ByMeLib.Constants.ItemsState.Alarm;
         }
     }
 }
