@@ -17,10 +17,10 @@ namespace GatewayStandIn
         private IEnumerable<JObject> LoadTimedRule(JObject function, JObject command, string value) =>
             Changed(function, "SFE_State_Load", value);
 
-        /// <summary>The partial count of a pulse counter starts again from zero.</summary>
+        /// <summary>The partial count of a pulse counter starts again from the number sent (the edited count), else from zero.</summary>
         [Command("SFE_Cmd_PartialCounterReset")]
         private IEnumerable<JObject> PartialCounterResetRule(JObject function, JObject command, string value) =>
-            Changed(function, "SFE_State_PartialCounter", "0");
+            Changed(function, "SFE_State_PartialCounter", long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var count) ? count.ToString(CultureInfo.InvariantCulture) : "0");
 
         /// <summary>The weather station's absolute extremes start again from the current readings.</summary>
         [Command("SFE_Cmd_AbsoluteReset")]

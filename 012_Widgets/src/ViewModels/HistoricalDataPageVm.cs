@@ -168,7 +168,7 @@ namespace Widgets.ViewModels
             //Selezioniamo il gateway corretto
             var ipcClient = energyCategory == EnergyCategory.Thermostat
                 ? ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => Gateway.IsThermostat(g.Model) && g.Duid == gatewayUid)
-                : ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.BYMEBTICINO);
+                : ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.Domotica);
 
             var realm = ByMeRealmProvider.GetRealm();
             var queryResult = GetQueryByEnergyCategory(realm, energyCategory, gatewayUid, idSf);

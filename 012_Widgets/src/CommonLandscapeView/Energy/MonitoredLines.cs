@@ -185,7 +185,7 @@ public sealed class MonitoredLines : ByMeContentPage
                               MainColorMobile      = this._viewModel.MainColor
                       };
         EnergyUtils.AddExportDataIcon(this._topBar);
-        if (UIMeasure.DeviceType == DeviceType.MobilePortrait)
+        if (UIMeasure.DeviceType == DeviceType.mobile)
         {
             AbsoluteLayout.SetLayoutBounds(
                                            this._topBar,
@@ -210,6 +210,7 @@ public sealed class MonitoredLines : ByMeContentPage
             this.ClickEnabler();
             if (((SvgButton)sender).Image == "SS_energy_DatiStorici")
             {
+                HistoricalDataPageVm.PreloadTelemetryData(EnergyCategory.Electricity);
                 if (UIMeasure.DeviceType == DeviceType.mobile)
                 {
                     _ = this.Navigation.TryPushAsync(
@@ -430,7 +431,7 @@ public sealed class MonitoredLines : ByMeContentPage
 
         switch (UIMeasure.DeviceType)
         {
-            case DeviceType.MobilePortrait:
+            case DeviceType.mobile:
                 this._bottomLeftIcon.TrySetLayoutBoundsInAbsoluteLayoutAsPercentage(
                                                                                     width,
                                                                                     height,

@@ -140,7 +140,7 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
             };
             _topBar.SetBinding(TopBar.TopBar.VisibilityMaskProperty, nameof(ModificaContaimpulsiViewModel.TopBarVisibilityMask));
             _topBar.SetBinding(TopBar.TopBar.TitleProperty, nameof(ModificaContaimpulsiViewModel.Title));
-            _absoluteLayout.Children.Add(_topBar, new Rectangle(0, 0, 1, UIMeasure.DeviceType == DeviceType.MobilePortrait ? 0.16 : 0.122), AbsoluteLayoutFlags.All);
+            _absoluteLayout.Children.Add(_topBar, new Rectangle(0, 0, 1, UIMeasure.DeviceType == DeviceType.mobile ? 0.16 : 0.122), AbsoluteLayoutFlags.All);
         }
 
         private void CloseButton_Clicked(object sender, EventArgsButtonClicked e) => _closeCommand.Execute(null);

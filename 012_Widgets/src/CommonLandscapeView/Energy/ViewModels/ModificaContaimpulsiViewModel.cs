@@ -154,7 +154,7 @@ public sealed class ModificaContaimpulsiViewModel : BaseViewModel, IDisposable
         var actionArgs = new List<ActionArgs>();
         var gateway =
             ConnectionSetupService.Instance.ConnectedGateways
-                .FirstOrDefault(g => Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.GATEWAY10);
+                .FirstOrDefault(g => Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.Domotica);
 
         _modifiedCounters.ForEach(counter =>
         {
