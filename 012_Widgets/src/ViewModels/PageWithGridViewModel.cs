@@ -119,8 +119,8 @@ namespace Widgets.ViewModels {
                     firstColumnWidthPercentage = 14.8;
                     secondColumnWidthPercentage = firstColumnWidthPercentage * 1.5;
                     break;
-                case DeviceType.Android:
-                    // The description layout gives the title less weight (13 vs 17) and each image
+                case DeviceType.mobile:
+                    // An Android phone (the start sets mobile). The description layout gives the title less weight (13 vs 17) and each image
                     // row more (27.6 vs 24.7).
                     spacerRowHeightPercentageHeight = _isDescription ? 13.0 : 17.0;
                     spacerRowHeightPercentageWidth = 10.0;

@@ -1,6 +1,8 @@
 using System;
 using static ByMeLib.Constants;
 using ByMeLib.ExtensionsAndUtils;
+using ByMeLib.NavigationManager;
+using Widgets.CommonLandscapeView.LogicPrograms.Personalizza.EditPrograms.WeeklyProgramming;
 using Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails;
 using Widgets.IconWidget.ViewModels;
 using Xamarin.Forms;
@@ -28,6 +30,12 @@ namespace Widgets.Common.CommonBehaviour
             if ("SS_Irrigation_MultiZones".Equals(item.Model.SubCategory))
             {
                 var uid = item.Model.Uid;
+                // In Personalizza (the irrigation setting) an irrigation opens its weekly programming.
+                if (NavigationManager.Instance.GetMainCategory() == ItemsCategory.Personalizza)
+                {
+                    Application.Current.MainPage.Navigation.TryPushAsync(new IrrigationProgramming(uid));
+                    return;
+                }
 
                 var irrigatorDetails = new IrrigationDetails(uid, IsScenario);
                 if (IsScenario)
