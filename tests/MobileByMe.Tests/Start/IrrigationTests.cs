@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using ByMeLib.Connections;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace MobileByMe.Tests.Start
+{
+    /// <summary>
+    /// The irrigation pages in the started app, connected to the gateway stand-in (in this process)
+    /// with the shipped plant (plant.irrigation.json's Vegetable garden and its program).
+    /// </summary>
+    [Collection("Start")]
+    public class IrrigationTests : IDisposable
+    {
+        const int Garden = 821, Program = 822;
+        readonly StartedApp app;
+        readonly ConnectedGateway connected;
+
+        public IrrigationTests(StartedApp app)
+        {
+            this.app = app;
+            app.Settle();
+            WatchDogGateway.Instance.StopWatchDog();
+            connected = new ConnectedGateway(Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "plant.json"), "ag-lago-01");
+            connected.Connect("AG+");
+            Assert.True(Within(() => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == "ag-lago-01"), 20000));
+        }
+
+        public void Dispose()
+        {
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
+            {
+                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+            });
+            app.Settle();
+            connected.Dispose();
+        }
+
+        static bool Within(Func<bool> condition, int millis = 5000)
+        {
+            for (var waited = 0; waited < millis && !condition(); waited += 50)
+                Thread.Sleep(50);
+            return condition();
+        }
+
+        string Value(int idsf, string sfetype) => (string)connected.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
+
+        /// <summary>The index of the first element printed after the text that matches.</summary>
+        static string After(string page, string text, string element) =>
+            Regex.Match(page, $@"{Regex.Escape(text)}[\s\S]*?\[(\d+)\] {element}").Groups[1].Value;
+
+        /// <summary>The top bar's right (confirm) button: its last button before the scroll bar.</summary>
+        static string Confirm(string page) =>
+            Regex.Matches(page.Substring(0, page.IndexOf("TopScrollbar", StringComparison.Ordinal)), @"\[(\d+)\] SvgButton").Last().Groups[1].Value;
+
+        /// <summary>
+        /// Personalizza's irrigation setting lists the irrigations; one opens its weekly programming,
+        /// a day its starts and outputs: an output's duration and the first start moved on are sent
+        /// with the programme, and the day shows them again from the gateway's state.
+        /// </summary>
+        [Fact]
+        public void AWeekDaysProgrammeIsSentAndReadBack()
+        {
+            app.Run("tap Personalizza");
+            app.Run("tap Irrigation title");
+            app.Run("tap Vegetable garden");
+            Assert.NotNull(app.ShownWith("ProgrammingGauge Title: \"Sat\""));
+            app.Run("tap Sat");
+            var day = app.ShownWith("Label Text: \"00:50\"");
+            Assert.NotNull(day);
+
+            app.Run("tap " + After(day, "Label Text: \"00:50\"", "CircularButton"));
+            app.Run("tap Irrigation output 2");
+            var duration = app.ShownWith("Label Text: \"10 ");
+            Assert.NotNull(duration);
+            app.Run("tap " + After(duration, "Label Text: \"10 ", "CircularButton"));
+            app.Run("tap " + After(duration, "CloseButton", "AcceptButton"));
+            var outputs = app.ShownWith("IrrigationOutputsConfig] IrrigationOutputsConfig");
+            app.Run("tap " + Confirm(outputs));
+            day = app.ShownWith("Label Text: \"00:55\"");
+            Assert.NotNull(day);
+            app.Run("tap " + After(day, "Label Text: \"07:00\"", "CircularButton"));
+            app.Run("tap " + After(day, "CloseButton", "AcceptButton"));
+            var week = app.ShownWith("IrrigationProgramming] IrrigationProgramming");
+            app.Run("tap " + Confirm(week));
+
+            Assert.True(Within(() => Value(Garden, "SFE_State_ProgramSettings")?.Contains("07:05") == true));
+            var sent = JObject.Parse(Value(Garden, "SFE_State_ProgramSettings"));
+            Assert.Equal(new[] { 20, 15, 15, 5 }, sent["OutputsActivationPeriod"].Select(p => (int)p));
+            Assert.Equal("07:05", (string)sent["ChronoProgram"].First(d => (string)d["day"] == "sat")["Start1"]["Time"]);
+            Assert.Equal("07:00", (string)sent["ChronoProgram"].First(d => (string)d["day"] == "fri")["Start1"]["Time"]);
+
+            app.Run("tap Vegetable garden");
+            Assert.NotNull(app.ShownWith("IrrigationProgramming] IrrigationProgramming"));
+            app.Run("tap Sat");
+            day = app.ShownWith("Label Text: \"07:05\"");
+            Assert.NotNull(day);
+            Assert.Contains("Label Text: \"00:55\"", day);
+        }
+
+        /// <summary>
+        /// Gestisci's irrigation opens its details: start waters the first zone, skip goes on to
+        /// the next, and pausing its program leaves start and skip disabled.
+        /// </summary>
+        [Fact]
+        public void TheDetailsStartSkipAndPauseTheWatering()
+        {
+            app.Run("tap Gestisci");
+            app.Run("tap Irrigation title");
+            app.Run("tap Vegetable garden");
+            Assert.NotNull(app.ShownWith("Title: \"Skip zone title\" (disabled)"));
+
+            app.Run("tap Immediate start title");
+            Assert.NotNull(app.ShownWith("Label Text: \"1 Of 4\""));
+            app.Run("tap Skip zone title");
+            Assert.NotNull(app.ShownWith("Label Text: \"2 Of 4\""));
+            Assert.Equal("2", Value(Garden, "SFE_State_ActiveZone"));
+
+            app.Run("tap Audio pause title");
+            Assert.True(Within(() => Value(Program, "SFE_State_Program") == "Stopped"));
+            Assert.NotNull(app.ShownWith("Title: \"Immediate stop title\" (disabled)"));
+            app.Run("tap Skip zone title");
+            Assert.Equal("2", Value(Garden, "SFE_State_ActiveZone"));
+        }
+    }
+}
