@@ -93,6 +93,8 @@ namespace AndroidHost {
                 : (Application) Activator.CreateInstance (appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             Application.Context = app;
             Context.ActivityStarter = (from, intent) => {
+                if (SystemActivity (intent))
+                    return;
                 var type = Resolve (intent);
                 if (type == null)
                     print ($"[android] nothing here handles {intent.Action} {intent.Data}");

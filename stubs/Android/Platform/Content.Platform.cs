@@ -1,9 +1,10 @@
 // Stand-in for the Android host (Mono.Android): package manager, assets, resources and the Android
-// resource ids the project calls. The package is the app itself; assets are files under the
-// host's assets folder (ANDROID_ASSETS, else <data>/assets).
+// resource ids the project calls. The packages are the app itself and the placeholder APKs installed
+// under <data>/app; assets are files under the host's assets folder (ANDROID_ASSETS, else <data>/assets).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Android.Content;
 
 namespace Android.Content.PM
@@ -11,21 +12,30 @@ namespace Android.Content.PM
     public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
     public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1 }
 
+    public enum PackageInfoFlags { }
+    [Flags] public enum ApplicationInfoFlags { System = 1 }
+
     public partial class PackageInfo : Java.Lang.Object
     {
         public string PackageName { get; set; }
         public string VersionName { get; set; }
         public int VersionCode { get; set; }
+        public ApplicationInfo ApplicationInfo { get; set; }
     }
 
     public partial class ApplicationInfo : Java.Lang.Object
     {
         public int LabelRes { get; set; }
         public Java.Lang.ICharSequence NonLocalizedLabel { get; set; }
+        public ApplicationInfoFlags Flags { get; set; }
         public string LoadLabel(PackageManager pm) => NonLocalizedLabel?.ToString();
     }
 
-    /// <summary>Knows one installed package, the app's own (com.melveto.view, version from ANDROID_VERSION_NAME/CODE).</summary>
+    /// <summary>
+    /// The packages installed: the app's own (com.melveto.view, version from ANDROID_VERSION_NAME/CODE)
+    /// and those in the app folder under ANDROID_DATA, as Android keeps them in /data/app: each a
+    /// placeholder APK, a text file of manifest lines (package=, versioncode=, version=, name=).
+    /// </summary>
     public partial class PackageManager : Java.Lang.Object
     {
         internal static readonly PackageManager Instance = new PackageManager();
@@ -33,22 +43,70 @@ namespace Android.Content.PM
 
         internal ApplicationInfo AppInfo { get; } = new ApplicationInfo { NonLocalizedLabel = new Java.Lang.String("MobileByMe") };
 
-        public PackageInfo GetPackageInfo(string packageName, int flags)
+        private static string Folder => Path.Combine(HostPaths.Root, "app");
+
+        private PackageInfo Own() => new PackageInfo
         {
-            if (packageName != OwnPackage) throw new NameNotFoundException(packageName);
+            PackageName = OwnPackage,
+            VersionName = System.Environment.GetEnvironmentVariable("ANDROID_VERSION_NAME") ?? "1.0",
+            VersionCode = int.TryParse(System.Environment.GetEnvironmentVariable("ANDROID_VERSION_CODE"), out var code) ? code : 1,
+            ApplicationInfo = AppInfo,
+        };
+
+        /// <summary>The package a placeholder APK holds, or null when it names none.</summary>
+        private static PackageInfo Read(string apk)
+        {
+            var manifest = new Dictionary<string, string>();
+            foreach (var line in File.Exists(apk) ? File.ReadAllLines(apk) : Array.Empty<string>())
+                if (line.IndexOf('=') is var i && i > 0) manifest[line.Substring(0, i).Trim()] = line.Substring(i + 1).Trim();
+            if (!manifest.TryGetValue("package", out var name) || name.Length == 0) return null;
             return new PackageInfo
             {
-                PackageName = packageName,
-                VersionName = System.Environment.GetEnvironmentVariable("ANDROID_VERSION_NAME") ?? "1.0",
-                VersionCode = int.TryParse(System.Environment.GetEnvironmentVariable("ANDROID_VERSION_CODE"), out var code) ? code : 1,
+                PackageName = name,
+                VersionName = manifest.TryGetValue("version", out var version) ? version : null,
+                VersionCode = manifest.TryGetValue("versioncode", out var code) && int.TryParse(code, out var c) ? c : 0,
+                ApplicationInfo = new ApplicationInfo { NonLocalizedLabel = new Java.Lang.String(manifest.TryGetValue("name", out var label) ? label : name) },
             };
         }
 
-        /// <summary>Only the app's own package can be launched here.</summary>
+        private static IEnumerable<PackageInfo> Others() => Directory.Exists(Folder)
+            ? Directory.GetFiles(Folder, "*.apk").OrderBy(f => f).Select(Read).Where(p => p != null && p.PackageName != OwnPackage)
+            : Enumerable.Empty<PackageInfo>();
+
+        public IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => Others().Prepend(Own()).ToList();
+
+        public PackageInfo GetPackageInfo(string packageName, int flags)
+            => packageName == OwnPackage ? Own() : Others().FirstOrDefault(p => p.PackageName == packageName) ?? throw new NameNotFoundException(packageName);
+
+        /// <summary>The app's own launcher activity, or another installed app's (which the host starts).</summary>
         public Intent GetLaunchIntentForPackage(string packageName)
         {
-            if (packageName != OwnPackage || Android.App.Activity.MainLauncherType == null) return null;
+            if (packageName != OwnPackage)
+                return Others().Any(p => p.PackageName == packageName) ? new Intent(Intent.ActionMain) { Package = packageName }.AddCategory(Intent.CategoryLauncher) : null;
+            if (Android.App.Activity.MainLauncherType == null) return null;
             return new Intent(Android.App.Application.Context, Android.App.Activity.MainLauncherType).AddCategory(Intent.CategoryLauncher);
+        }
+
+        /// <summary>The package installer's work: the APK's package is installed (over an older or equal version), or why not.</summary>
+        internal (PackageInfo Installed, string Error) Install(string apk)
+        {
+            var package = Read(apk);
+            if (package == null) return (null, File.Exists(apk) ? "no package in it" : "no such file");
+            if (package.PackageName == OwnPackage) return (null, "the app itself is not replaced here");
+            var installed = Others().FirstOrDefault(p => p.PackageName == package.PackageName);
+            if (installed != null && installed.VersionCode > package.VersionCode) return (null, $"version {installed.VersionCode} is installed, newer than {package.VersionCode}");
+            Uninstall(package.PackageName);
+            Directory.CreateDirectory(Folder);
+            File.Copy(apk, Path.Combine(Folder, package.PackageName + ".apk"));
+            return (package, null);
+        }
+
+        /// <summary>Removes the package's APK; false when it is not installed.</summary>
+        internal bool Uninstall(string packageName)
+        {
+            var files = Directory.Exists(Folder) ? Directory.GetFiles(Folder, "*.apk").Where(f => Read(f)?.PackageName == packageName).ToList() : new List<string>();
+            files.ForEach(File.Delete);
+            return files.Count > 0 && packageName != OwnPackage;
         }
 
         public partial class NameNotFoundException : Android.Util.AndroidException

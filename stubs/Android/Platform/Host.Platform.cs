@@ -72,7 +72,7 @@ namespace Android.Content
         public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(set, attrs);
 
         /// <summary>
-        /// Delivers the broadcast to every registered receiver whose filter matches its action, and
+        /// Delivers the broadcast to every registered receiver whose filter matches it, and
         /// to a new instance of each receiver the app declares ([BroadcastReceiver] with a matching
         /// [IntentFilter]), as Android makes one for each broadcast.
         /// </summary>
@@ -80,7 +80,7 @@ namespace Android.Content
         {
             List<BroadcastReceiver> targets;
             lock (Receivers)
-                targets = Receivers.Where(r => r.Filter.HasAction(intent.Action)).Select(r => r.Receiver)
+                targets = Receivers.Where(r => r.Filter.Matches(intent)).Select(r => r.Receiver)
                     .Concat(DeclaredReceivers.Where(r => r.Actions.Contains(intent.Action)).Select(r => (BroadcastReceiver)Activator.CreateInstance(r.Type)))
                     .ToList();
             foreach (var receiver in targets) receiver.OnReceive(this, intent);

@@ -9,12 +9,17 @@ namespace Android.Content
     public enum ActivityFlags
     {
         NewTask = 0x10000000, ClearTop = 0x04000000, ReorderToFront = 0x00020000,
-        NewDocument = 0x00080000, LaunchedFromHistory = 0x00100000, SingleTop = 0x20000000
+        NewDocument = 0x00080000, LaunchedFromHistory = 0x00100000, SingleTop = 0x20000000,
+        GrantReadUriPermission = 0x1
     }
 
     public partial class Intent : Java.Lang.Object
     {
         public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionMain = "android.intent.action.MAIN";
+        public const string ActionDelete = "android.intent.action.DELETE";
+        public const string ActionPackageAdded = "android.intent.action.PACKAGE_ADDED";
+        public const string ActionPackageRemoved = "android.intent.action.PACKAGE_REMOVED";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionLocaleChanged = "android.intent.action.LOCALE_CHANGED";
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
@@ -36,6 +41,8 @@ namespace Android.Content
 
         /// <summary>The managed class the intent names (its component), when it names one.</summary>
         public System.Type ComponentType { get; set; }
+        /// <summary>The other app's package a launch intent names.</summary>
+        internal string Package { get; set; }
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
         public string Type { get; private set; }
@@ -45,6 +52,7 @@ namespace Android.Content
 
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetType(string type) { Type = type; return this; }
+        public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent AddCategory(string category) { _categories.Add(category); return this; }
@@ -76,10 +84,15 @@ namespace Android.Content
     public partial class IntentFilter : Java.Lang.Object
     {
         private readonly List<string> _actions = new List<string>();
+        private readonly List<string> _schemes = new List<string>();
         public IntentFilter() { }
         public IntentFilter(string action) { _actions.Add(action); }
         public void AddAction(string action) => _actions.Add(action);
+        public void AddDataScheme(string scheme) => _schemes.Add(scheme);
         public bool HasAction(string action) => _actions.Contains(action);
+
+        /// <summary>As Android matches: the action, and the data's scheme among the filter's (a filter with none takes only intents without data).</summary>
+        internal bool Matches(Intent intent) => HasAction(intent.Action) && (_schemes.Count == 0 ? intent.Data == null : _schemes.Contains(intent.Data?.Scheme));
     }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -29,11 +29,6 @@ namespace Android.Content
         public const string ActionMediaRemoved = "android.intent.action.MEDIA_REMOVED";
         public const string ActionMediaBadRemoval = "android.intent.action.MEDIA_BAD_REMOVAL";
     }
-
-    public partial class IntentFilter
-    {
-        public void AddDataScheme(string scheme) { }
-    }
 }
 
 namespace Android.OS

@@ -204,6 +204,7 @@ namespace Android.Net
         private Uri(string text) { _text = text; }
         public static Uri Parse(string uriString) => new Uri(uriString);
         public string Scheme => _text.Contains(":") ? _text.Substring(0, _text.IndexOf(':')) : null;
+        public string SchemeSpecificPart => _text.Substring(_text.IndexOf(':') + 1);
         public override string ToString() => _text;
     }
 }
