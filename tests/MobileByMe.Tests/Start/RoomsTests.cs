@@ -6,6 +6,7 @@ using ByMeLib.Connections;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.Models;
+using ByMeLib.Resx;
 using GatewayStandIn;
 using MobileByMe.Tests.Comm;
 using Xamarin.Essentials;
@@ -85,6 +86,23 @@ namespace MobileByMe.Tests.Start
             app.Run("tap Reading");
             Assert.True(Within(() => Value(102, "SFE_State_Brightness") == "80"));
             Assert.Equal("Off", Value(301, "SFE_State_OnOff"));
+        }
+
+        /// <summary>
+        /// With the plant's one AG, Personalizza's integrations setting lists Philips Hue, which
+        /// lists its bridge and lamps settings.
+        /// </summary>
+        [Fact]
+        public void TheIntegrationsSettingListsPhilipsHueAndItsSettings()
+        {
+            app.Run("tap Personalizza");
+            Assert.NotNull(app.ShownWith("Title: \"" + AppResources.Integrazioni + "\""));
+            app.Run("tap " + AppResources.Integrazioni);
+            Assert.NotNull(app.ShownWith("Title: \"" + AppResources.PhilipsHue + "\""));
+            app.Run("tap " + AppResources.PhilipsHue);
+            var hue = app.ShownWith("Title: \"" + AppResources.BridgeHue + "\"");
+            Assert.NotNull(hue);
+            Assert.Contains("Title: \"" + AppResources.LampadeHue + "\"", hue);
         }
     }
 }
