@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using ByMeLib.ApplicationManagement.Fdroid;
 using ByMeLib.Services;
 using CloudStandIn;
 using Comm.Backend;
@@ -16,7 +15,9 @@ using Comm.Log;
 using Comm.Mqtt;
 using MobileByMe.Tests.Start;
 using Newtonsoft.Json;
-using Widgets.ByMeListWidget.ByMeRowWidget.FDroidRow;
+using EventArgsItemClicked = Widgets.Common.EventArgsItemClicked;
+using Widgets.Common.CommonBehaviour;
+using Widgets.IconWidget.ViewModels;
 using Widgets.CommonLandscapeView.Energy;
 using Xamarin.Essentials;
 using Xunit;
@@ -82,9 +83,11 @@ namespace MobileByMe.Tests.Cloud
     public class CloudTests : IClassFixture<RunningCloud>
     {
         readonly CloudStandIn.Cloud cloud;
+        readonly StartedApp app;
 
         public CloudTests(StartedApp app, RunningCloud running)
         {
+            this.app = app;
             Assert.NotNull(app.FirstPage);
             cloud = running.Cloud;
         }
@@ -221,16 +224,53 @@ namespace MobileByMe.Tests.Cloud
             }
         }
 
+        /// <summary>
+        /// The ManageApps setting (offered on MTS panels) lists the repository's apps with the version the device
+        /// has; the update key downloads the suggested package and hands it to Android's installer, after which the
+        /// row shows the new version, and a tap on the row launches the app.
+        /// </summary>
         [Fact]
-        public async Task TheFdroidRowsListTheRepositoryPackages()
+        public void TheManageAppsSettingUpdatesAndLaunchesTheRepositoryApps()
         {
-            var apps = await FDroid.GetListFromRemoteRepoAsync();
+            var installed = System.IO.Path.Combine(global::Android.Content.HostPaths.Root, "app", "com.example.notes.apk");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(installed));
+            System.IO.File.Copy(System.IO.Path.Combine(AppContext.BaseDirectory, "repo", "com.example.notes_1.apk"), installed, true);
+            try
+            {
+                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() =>
+                {
+                    using var realm = global::ByMeLib.Database.ByMeRealmProvider.GetRealm();
+                    var setting = realm.All<global::ByMeLib.DataModel.SettingItemModel>().ToList()
+                        .First(s => s.SettingCategory == (int)global::ByMeLib.Constants.ItemsCategory.ManageApps);
+                    new CategoryBehavior().DoAction(new EventArgsItemClicked(new SettingItemViewModel(setting)));
+                });
+                var list = app.ShownWith("Radio:");
+                Assert.NotNull(list);
+                Assert.Contains("Notes:</font> <font color='#FFC006'>1.0<", list);
+                Assert.Contains("update available: \u202A1.1", list);
 
-            var rows = apps.Select(a => new AppRowModel(a)).ToList();
-            Assert.Equal(new[] { "com.example.notes", "org.example.radio" }, apps.Select(a => a.AppPackageName));
-            Assert.Equal("com.example.notes_2.apk", apps[0].GetSuggestedVersion().ApkName);
-            Assert.All(rows, r => Assert.True(r.IsToUpdate));
-            Assert.Contains("1.1", rows[0].DescriptionHtml);
+                var printed = app.Run("tap " + Index(list, "Notes:", "CircularButton"));
+                Assert.NotNull(app.ShownWith("Notes:</font> <font color='#FFC006'>1.1<"));
+                Assert.Contains("[android] package installer: com.example.notes 1.1 (2) installed", printed);
+
+                Assert.Contains("[android] launched com.example.notes", app.Run("tap " + Index(list, "Notes:", "AppRow", before: true)));
+            }
+            finally
+            {
+                System.IO.File.Delete(installed);
+                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() => global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset());
+                app.Settle();
+            }
+        }
+
+        // The printed index of the element of that kind (shown and enabled) nearest after (or before) the line holding the text.
+        static string Index(string page, string text, string kind, bool before = false)
+        {
+            var lines = page.Split('\n');
+            var at = Array.FindIndex(lines, l => l.Contains(text));
+            var pattern = new System.Text.RegularExpressions.Regex(@"^\s*\[(\d+)\] " + kind + "$");
+            var found = (before ? lines.Take(at).Reverse() : lines.Skip(at)).First(l => pattern.IsMatch(l));
+            return pattern.Match(found).Groups[1].Value;
         }
     }
 }
