@@ -40,6 +40,8 @@ namespace Widgets
                 new EnergyBehaviour(), new LogicProgramBehaviour(), new ShuttersOpenAllBehavior(), new ShuttersCloseAllBehavior(), new ClimaAllOnBehavior(), new ClimaAllOffBeahvior(),
                 new CategoryBehavior()
             };
+            foreach (ByMeLib.Constants.ItemsCategory category in Enum.GetValues(typeof(ByMeLib.Constants.ItemsCategory)))
+                Common.Utils.HandlerMap[category] = new Common.BehaviorHandler(_behaviors);
             _topBar.LeftButtonTappedCommand = new Command(() => OnBackButtonPressed());
             _topBar.SVGLeftImage = "SS_home_back";
             _left.ItemTappedCommand = new Command<IconWidgetView>(view => OnTap(view?.ViewModel));
