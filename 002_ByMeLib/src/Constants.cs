@@ -2866,7 +2866,6 @@ namespace ByMeLib
             Guarda,
             Heating,
             HeatingAlternative,
-            HomeFavourites,
             HomePageLogin,
             IconLoading,
             InstallationsRegister,

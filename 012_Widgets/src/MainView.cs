@@ -26,6 +26,8 @@ namespace Widgets
         readonly ContentView _right = new ContentView();
         readonly List<IBehavior> _behaviors;
         readonly IDisposable _headSubscription;
+        readonly DragAndDropElements.CurtainDropZone _dropZone = new DragAndDropElements.CurtainDropZone { IsDropZone = true, BackgroundColor = Color.Black };
+        readonly FavouritesDragDropHandler _favourites;
 
         public MainView()
         {
@@ -57,7 +59,18 @@ namespace Widgets
             layout.Children.Add(_topBar, 0, 2, 0, 1);
             layout.Children.Add(_left, 0, 1);
             layout.Children.Add(_right, 1, 1);
-            Content = layout;
+            // The favourites' drop zone waits above the page, as on the call page: a tile dragged
+            // onto it is added to the favourites (removed from them in the home).
+            var page = new AbsoluteLayout();
+            AbsoluteLayout.SetLayoutBounds(layout, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(layout, AbsoluteLayoutFlags.All);
+            AbsoluteLayout.SetLayoutBounds(_dropZone, new Rectangle(0.5, -0.145, 1, 0.125));
+            AbsoluteLayout.SetLayoutFlags(_dropZone, AbsoluteLayoutFlags.All);
+            page.Children.Add(layout);
+            page.Children.Add(_dropZone);
+            Content = page;
+            _favourites = new FavouritesDragDropHandler(_dropZone, _grid, this, new ViewModels.BaseViewModel());
+            _favourites.SetupInteractions();
 
             NavigationManager.Instance.Reset();
             _headSubscription = NavigationManager.Instance.HeadBehavior.Subscribe(token => Device.BeginInvokeOnMainThread(() => Show(token)));
@@ -98,6 +111,7 @@ namespace Widgets
         public override void Dispose()
         {
             _headSubscription.TryDispose();
+            _favourites.Dispose();
             _left.TryDispose();
             _grid.TryDispose();
         }

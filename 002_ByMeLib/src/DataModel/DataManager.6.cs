@@ -391,10 +391,8 @@ namespace ByMeLib.DataModel
             List<FavouriteModel> ff = realm.GetFavouritesFor(parentUid).ToList();
             try
             {
-                // Max() throws on an empty list, and ToList never returns null, so ?? 0 does not
-                // cover a parent with no favourites. That case ends in the catch and nothing is
-                // added.
-                int order = ff?.Select(x => x.OrderView).ToList().Max() ?? 0;
+                // A parent with no favourites yet starts the order at 1.
+                int order = ff.Select(x => (int?)x.OrderView).Max() ?? 0;
                 order += 1;
                 fav = new FavouriteModel
                 {

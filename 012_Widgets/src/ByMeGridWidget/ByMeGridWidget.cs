@@ -17,7 +17,7 @@ namespace Widgets.ByMeGridWidget
     /// tiles of NoSfItemSource. In a scenery selection the stream marks the functions already
     /// picked (SelectedElements).
     /// </summary>
-    public class ByMeGridWidget : ContentView, IDisposable
+    public class ByMeGridWidget : ContentView, IDisposable, DragAndDropElements.IDraggableGrid
     {
         readonly bool _isScenario;
         readonly bool _hasFixedItems;
@@ -147,6 +147,11 @@ namespace Widgets.ByMeGridWidget
         }
 
         void OnTileTapped(object sender, EventArgsIconWidgetTapped e) => SelectedItem?.Invoke(this, e);
+
+        /// <summary>A drop on the drop zone leaves the tiles as they are: the stream they come from follows the store.</summary>
+        public void DroppedInDropZone()
+        {
+        }
 
         void OnStartDrag(object sender, EventArgs e) => StartDrag?.Invoke(sender, e);
 

@@ -95,7 +95,7 @@ namespace Widgets.Common
                 DataManager.DeleteFavourite(_IdSFParent, e.Id, e.ItemsCategory.Value);
                 // Invalidates the home favourites stream so the home grid reloads without the
                 // deleted item.
-                Widgets.ByMeGridWidget.NavigationStreamFactory.Navigation.Invalidate(ItemsCategory.HomeFavourites);
+                Widgets.ByMeGridWidget.NavigationStreamFactory.Navigation.Invalidate(ItemsCategory.HomeLogin);
                 ByMeLib.NavigationManager.NavigationManager.Instance.GoHome();
             }
             else if (Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.LastOrDefault()?.GetType() == typeof(OutgoingCall))

@@ -574,6 +574,7 @@ namespace Widgets.IconWidget.ViewModels
 
             SetDefaultTopTitlePadding();
             Update(model);
+            SetCanBeAddedToFavourites();
         }
 
         void OnConnectedGatewaysChanged(object sender, NotifyCollectionChangedEventArgs e)
