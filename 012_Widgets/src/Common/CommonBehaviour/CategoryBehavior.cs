@@ -55,6 +55,7 @@ namespace Widgets.Common.CommonBehaviour
         {
             { ItemsCategory.SceneryOptions, () => new SceneryList() },
             { ItemsCategory.AmbientOptions, () => new CommonLandscapeView.Ambient.AmbientList() },
+            { ItemsCategory.ClimaOptions, () => new CommonLandscapeView.Clima.Personalizza.ClimaOptionsList() },
             { ItemsCategory.AggregatoreSensori, () => new CommonLandscapeView.Sensors.SensorsList() },
             { ItemsCategory.EnergyOptions, () => new CommonLandscapeView.Energy.PersonalizzaEnergy.EnergyOptionsList() },
             { ItemsCategory.NotificationOptions, () => new CommonLandscapeView.OpzioniNotifiche.NotificationsList() },
