@@ -63,8 +63,9 @@ namespace Lottie.Forms
         protected override void OnParentSet()
         {
             base.OnParentSet();
+            // An auto-played animation starts once the page holding it is made, as it does when shown.
             if (Parent != null && AutoPlay && !IsPlaying)
-                Play();
+                Device.BeginInvokeOnMainThread(() => { if (!IsPlaying) Play(); });
         }
     }
 }

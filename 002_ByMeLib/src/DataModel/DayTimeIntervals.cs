@@ -15,7 +15,8 @@ namespace ByMeLib.DataModel
     }
 
     /// <summary>
-    /// A time span of a day, from Start to End as "HH:mm" text, with the colour it is drawn in.
+    /// A time span of a day, from Start to End as "HH:mm" text, with the colour it is drawn in (shown
+    /// unless disabled).
     /// </summary>
     public class TimeInterval
     {
@@ -23,7 +24,7 @@ namespace ByMeLib.DataModel
 
         public string End { get; set; }
 
-        public bool Enabled { get; set; }
+        public bool Enabled { get; set; } = true;
 
         public SKColor Color { get; set; }
     }
