@@ -60,6 +60,7 @@ namespace Widgets.Common.CommonBehaviour
             { ItemsCategory.EnergyOptions, () => new CommonLandscapeView.Energy.PersonalizzaEnergy.EnergyOptionsList() },
             { ItemsCategory.NotificationOptions, () => new CommonLandscapeView.OpzioniNotifiche.NotificationsList() },
             { ItemsCategory.ManageApps, () => new CommonLandscapeView.ManageApps.ManageAppsList() },
+            { ItemsCategory.VideoentryphoneOptions, () => new CommonLandscapeView.VideoentryphoneOptions.VideoentryphoneOptionsList() },
         };
 
         public bool CanDoAction(EventArgsItemClicked args)
