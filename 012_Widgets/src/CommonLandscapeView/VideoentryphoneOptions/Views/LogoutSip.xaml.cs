@@ -156,7 +156,6 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
                     _messageId = ConnectionSetupService.Instance.SendCommand(json, command, function?.GatewayUid, null, true);
                     realm.TryDispose();
                 }
-                Dispose();
             });
         }
 
