@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ByMeLib.Connections;
 using ByMeLib.Database;
@@ -150,6 +151,42 @@ namespace MobileByMe.Tests.Android
             }
         }
     
+
+        /// <summary>
+        /// Personalizza's entry-phone options row lists the options pages; the device registration
+        /// page (LoginSip) offers no confirm while the name is empty, and the name confirmed reaches
+        /// the gateway's SIP associations.
+        /// </summary>
+        [Fact]
+        public void TheEntryPhoneOptionsRegisterThisDeviceOnTheGateway()
+        {
+            try
+            {
+                app.Run("tap Personalizza");
+                var list = app.Run("tap " + AppResources.VideoEntryPhoneAgregatorTitle);
+                var button = Regex.Match(list, $@"Text: ""{AppResources.SipRegister}""[\s\S]*?\[(\d+)\] CircularButton$", RegexOptions.Multiline).Groups[1].Value;
+                app.Run("tap " + button);
+                var page = app.ShownWith("[MainView > LoginSip]");
+                Assert.NotNull(page);
+                var confirm = new Regex(@"\[(\d+)\] SvgButton$", RegexOptions.Multiline);
+                Assert.DoesNotMatch(confirm, page);
+
+                page = app.Run("type " + Regex.Match(page, @"\[(\d+)\] CustomEntry").Groups[1].Value + " Anna phone");
+                app.Run("tap " + confirm.Match(page).Groups[1].Value);
+                Assert.True(Within(() => (string)connected.Server.State(505).First(e => (string)e["sfetype"] == "SFE_State_SipAssociations")["value"] == "[{\"name\":\"Anna phone\"}]").Result);
+                Assert.NotNull(app.ShownWith(AppResources.RegisteredDevice));
+                app.Run("tap SS_home_close");
+            }
+            finally
+            {
+                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                    global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                });
+                app.Settle();
+            }
+        }
 
         /// <summary>
         /// From the home, Gestisci's entry-phone tile (by its title) lists the intercom, whose tile
