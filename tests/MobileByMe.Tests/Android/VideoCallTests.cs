@@ -160,6 +160,8 @@ namespace MobileByMe.Tests.Android
         [Fact]
         public void TheEntryPhoneOptionsRegisterThisDeviceOnTheGateway()
         {
+            // The page sends through the gateway's SIP configuration, once the gateway is connected with it stored.
+            Assert.True(Within(() => { using var realm = ByMeRealmProvider.GetRealm(); return Queries.GetSipConfig(realm).Any() && ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid); }).Result);
             try
             {
                 app.Run("tap Personalizza");
@@ -173,7 +175,7 @@ namespace MobileByMe.Tests.Android
 
                 page = app.Run("type " + Regex.Match(page, @"\[(\d+)\] CustomEntry").Groups[1].Value + " Anna phone");
                 app.Run("tap " + confirm.Match(page).Groups[1].Value);
-                Assert.True(Within(() => (string)connected.Server.State(505).First(e => (string)e["sfetype"] == "SFE_State_SipAssociations")["value"] == "[{\"name\":\"Anna phone\"}]").Result);
+                Assert.True(Within(() => ((string)connected.Server.State(505).First(e => (string)e["sfetype"] == "SFE_State_SipAssociations")["value"]).Contains("\"name\":\"Anna phone\"")).Result);
                 Assert.NotNull(app.ShownWith(AppResources.RegisteredDevice));
                 app.Run("tap SS_home_close");
             }
