@@ -185,6 +185,8 @@ namespace MobileByMe.Tests.Android
                 {
                     await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
                     global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                    // Personalizza's list is kept with the settings of this plant (the video gateway only).
+                    global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
                 });
                 app.Settle();
             }
