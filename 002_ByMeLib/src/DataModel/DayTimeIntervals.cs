@@ -1,17 +1,25 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using ByMeLib.Enum;
 using SkiaSharp;
 
 namespace ByMeLib.DataModel
 {
     /// <summary>
-    /// One day of a weekly programming: the day and its time intervals, in order.
+    /// One day of a weekly programming: the day and its time intervals, in order. Two are equal when
+    /// their day and intervals are (the programming pages compare a day with the one they loaded).
     /// </summary>
     public class DayTimeIntervals
     {
         public DayOfTheWeek Day { get; set; }
 
         public List<TimeInterval> Intervals { get; set; } = new List<TimeInterval>();
+
+        public override bool Equals(object obj) =>
+            obj is DayTimeIntervals other && Day == other.Day && (Intervals ?? new List<TimeInterval>()).SequenceEqual(other.Intervals ?? new List<TimeInterval>());
+
+        public override int GetHashCode() => HashCode.Combine(Day, Intervals?.Count ?? 0);
     }
 
     /// <summary>
@@ -27,5 +35,10 @@ namespace ByMeLib.DataModel
         public bool Enabled { get; set; } = true;
 
         public SKColor Color { get; set; }
+
+        public override bool Equals(object obj) =>
+            obj is TimeInterval other && Start == other.Start && End == other.End && Enabled == other.Enabled && Color == other.Color;
+
+        public override int GetHashCode() => HashCode.Combine(Start, End, Enabled, Color);
     }
 }
