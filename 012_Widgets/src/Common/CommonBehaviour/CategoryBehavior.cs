@@ -40,6 +40,7 @@ namespace Widgets.Common.CommonBehaviour
                 { ItemsCategory.AggregatoreEnergia, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetElectricitySystemFunctions(), r => r.GetElectricityMeasureSystemFunctions(), r => Queries.GetLoads(r) } },
                 { ItemsCategory.AggregatoreIrrigazione, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetIrrigations() } },
                 { ItemsCategory.IrrigationOptions, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetIrrigations() } },
+                { ItemsCategory.SettingsProgrammiLogici, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetMainLps() } },
                 { ItemsCategory.AggregatoriAccess, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetAccesses(), r => r.GetActuatorAccess(), r => r.GetActuatorAccessSip(), r => r.GetKeyButtons() } },
                 { ItemsCategory.AggregatorVideoEntryphone, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetVideoentryphoneIntercoms(), r => r.GetVideoentryphonePlates() } },
                 { ItemsCategory.CamerasAggregator, new Expression<Func<Realm, IQueryable<RealmObject>>>[] { r => r.GetVideoentryphoneCamera(), r => r.GetVideoentryphoneDigitalCamera(), r => r.GetVideoentryphonePlates() } },
