@@ -10,22 +10,24 @@ using Xunit;
 namespace MobileByMe.Tests.Start
 {
     /// <summary>
-    /// The irrigation pages in the started app, connected to the gateway stand-in (in this process)
-    /// with the shipped plant (plant.irrigation.json's Vegetable garden and its program).
+    /// The irrigation and logic-program pages in the started app, connected to the gateway stand-in
+    /// (in this process) with the shipped plant (plant.irrigation.json's Vegetable garden and its
+    /// program, plant.energy.json's greenhouse programs).
     /// </summary>
     [Collection("Start")]
-    public class IrrigationTests : IDisposable
+    public class IrrigationAndProgramsTests : IDisposable
     {
-        const int Garden = 821, Program = 822;
+        const int Garden = 821, Program = 822, Weekly = 812, Cycle = 813;
         readonly StartedApp app;
         readonly ConnectedGateway connected;
+        readonly System.Collections.Concurrent.ConcurrentQueue<string> requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
-        public IrrigationTests(StartedApp app)
+        public IrrigationAndProgramsTests(StartedApp app)
         {
             this.app = app;
             app.Settle();
             WatchDogGateway.Instance.StopWatchDog();
-            connected = new ConnectedGateway(Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "plant.json"), "ag-lago-01");
+            connected = new ConnectedGateway(Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "plant.json"), "ag-lago-01", requests.Enqueue);
             connected.Connect("AG+");
             Assert.True(Within(() => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == "ag-lago-01"), 20000));
         }
@@ -126,6 +128,61 @@ namespace MobileByMe.Tests.Start
             Assert.NotNull(app.ShownWith("Title: \"Immediate stop title\" (disabled)"));
             app.Run("tap Skip zone title");
             Assert.Equal("2", Value(Garden, "SFE_State_ActiveZone"));
+        }
+
+        /// <summary>
+        /// A main logic program's details list its programs: the weekly one opens its week, a day
+        /// its editor, where an interval touched on the gauge and set on is sent with the week;
+        /// the cyclical one opens its picker, whose on time moved on is sent.
+        /// </summary>
+        [Fact]
+        public void AWeeklyAndACyclicalProgramAreEditedAndSent()
+        {
+            app.Run("tap Gestisci");
+            app.Run("tap Logic program title");
+            app.Run("tap Greenhouse program");
+            Assert.NotNull(app.ShownWith("LogicProgramDetails] LogicProgramDetails"));
+            app.Run("tap Greenhouse weekly");
+            Assert.NotNull(app.ShownWith("ProgrammingGauge Title: \"Wed\""));
+            app.Run("tap Wed");
+            var day = app.ShownWith("EditDailyLpProgramming] EditDailyLpProgramming");
+            Assert.NotNull(day);
+            app.Run("touch " + After(day, "EditDailyLpProgramming", "ProgrammingGauge") + " 0.97,0.5");
+            Assert.NotNull(app.ShownWith("Label Text: \"06:00\""));
+            app.Run("tap " + Regex.Match(day, @"\[(\d+)\] CircularButton\s+\[\d+\] Label Text: ""Set on""").Groups[1].Value);
+            app.Run("tap " + Confirm(day));
+            var week = app.ShownWith("LogicProgramProgramming] LogicProgramProgramming");
+            app.Run("tap " + Confirm(week));
+
+            Assert.True(Within(() => Value(Weekly, "SFE_State_WeekProgram")?.Contains("06:00") == true));
+            var days = JObject.Parse(Value(Weekly, "SFE_State_WeekProgram"))["days"];
+            Assert.Equal("06:00", (string)days.First(d => (string)d["day"] == "wednesday")["intervals"][0]["start"]);
+            Assert.Equal("07:00", (string)days.First(d => (string)d["day"] == "thursday")["intervals"][0]["start"]);
+
+            app.Run("tap Greenhouse program");
+            app.Run("tap Greenhouse cycle");
+            var cycle = app.ShownWith("CyclicTempPicker] CyclicTempPicker");
+            Assert.NotNull(cycle);
+            app.Run("tap " + After(cycle, "Label Text: \"10\"", "CircularButton"));
+            app.Run("tap " + After(cycle, "CloseButton", "AcceptButton"));
+            Assert.True(Within(() => Value(Cycle, "SFE_State_CyclicalProgram") == "{\"start\":\"00:11\",\"end\":\"00:20\"}"));
+        }
+
+        /// <summary>A week confirmed as it was sends nothing to the gateway.</summary>
+        [Fact]
+        public void AnUnchangedWeekIsNotSent()
+        {
+            app.Run("tap Gestisci");
+            app.Run("tap Logic program title");
+            app.Run("tap Greenhouse program");
+            app.Run("tap Greenhouse weekly");
+            var week = app.ShownWith("LogicProgramProgramming] LogicProgramProgramming");
+            Assert.NotNull(week);
+            app.Run("tap " + Confirm(week));
+            Assert.NotNull(app.ShownWith("[MainView] MainView"));
+            app.Settle();
+            Thread.Sleep(500);
+            Assert.DoesNotContain(requests, r => r.StartsWith("doaction"));
         }
     }
 }
