@@ -182,7 +182,7 @@ namespace MobileByMe.Tests.Start
             Assert.NotNull(app.ShownWith("[MainView] MainView"));
             app.Settle();
             Thread.Sleep(500);
-            Assert.DoesNotContain(requests, r => r.StartsWith("doaction"));
+            Assert.DoesNotContain(requests, r => r.StartsWith($"sf {Weekly}:"));
         }
     }
 }
