@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using ByMeLib.Connections;
+using ByMeLib.ExtensionsAndUtils;
+using MobileByMe.Tests.Start;
+using Widgets.ByMeGridWidget;
+using Xunit;
+using static ByMeLib.Constants;
+
+namespace MobileByMe.Tests.Energy
+{
+    /// <summary>
+    /// The energy and alarm pages in the started app, reached from the home through the host's input,
+    /// with the AG (plant.json and the plant.*.json beside it) and the alarm gateway stand-ins.
+    /// </summary>
+    [Collection("Start")]
+    public class EnergyAndAlarmPagesTests : IDisposable
+    {
+        readonly StartedApp app;
+        readonly List<ConnectedGateway> gateways = new List<ConnectedGateway>();
+        readonly List<string> agLog = new List<string>();
+        static readonly string Folder = Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway");
+
+        public EnergyAndAlarmPagesTests(StartedApp app)
+        {
+            this.app = app;
+            app.Settle();
+            WatchDogGateway.Instance.StopWatchDog();
+            // The alarm's pages are left without their exit question (as while logging out of the
+            // alarm gateway), also when a page closes itself after the test.
+            ByMeLibUtils.ShouldLogoutFromSeldatix = true;
+        }
+
+        public void Dispose()
+        {
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
+            {
+                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+            });
+            app.Settle();
+            ByMeLibUtils.ShouldLogoutFromSeldatix = false;
+            // The alarm's list goes with its gateway, as when the alarm is left.
+            NavigationStreamFactory.Navigation.Invalidate(ItemsCategory.AggregatoreAllarme);
+            global::ByMeLib.DataModel.DataManager.Instance.AccessCodeByAlarm = string.Empty;
+            for (var i = gateways.Count - 1; i >= 0; i--)
+                gateways[i].Dispose();
+        }
+
+        ConnectedGateway Connect(string file, string duid, string model)
+        {
+            var gateway = new ConnectedGateway(file, duid, line => { lock (agLog) agLog.Add(line); });
+            gateways.Add(gateway);
+            gateway.Connect(model);
+            Assert.True(Within(() => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == duid), 20000));
+            return gateway;
+        }
+
+        ConnectedGateway Alarm() => Connect(Path.Combine(Folder, "alarmgateway", "plant.json"), "seldatix-lago-01", "SELDATIX2");
+
+        ConnectedGateway Ag(string file = null) => Connect(file ?? Path.Combine(Folder, "plant.json"), "ag-lago-01", "AG+");
+
+        static bool Within(Func<bool> condition, int millis = 5000)
+        {
+            for (var waited = 0; waited < millis && !condition(); waited += 50)
+                Thread.Sleep(50);
+            return condition();
+        }
+
+        static string Value(ConnectedGateway gateway, int idsf, string sfetype) =>
+            (string)gateway.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
+
+        static string Index(string page, string element) => Regex.Match(page, $@"\[(\d+)\] {element}").Groups[1].Value;
+
+        /// <summary>The untitled tiles of the shown grid (the alarm's tile, the anomalies command).</summary>
+        static List<string> UntitledTiles(string page) =>
+            Regex.Matches(page.Substring(page.IndexOf("ScrollingGrid", StringComparison.Ordinal)), @"\[(\d+)\] IconWidgetView\n").Select(m => m.Groups[1].Value).ToList();
+
+        /// <summary>Gestisci, the alarm's tile, its PIN: the alarm's areas are shown.</summary>
+        string OpenAlarm()
+        {
+            app.Run("tap Gestisci");
+            // The alarm's tile is the untitled one that asks the PIN (other groups' tiles may have no title either).
+            foreach (var tile in UntitledTiles(app.ShownWith("ScrollingGrid")))
+            {
+                if (app.Run("tap " + tile).Contains("[MainView > ByAlarmPinKeyboard]"))
+                    break;
+                app.Run("back");
+            }
+            EnterPin("1234");
+            var areas = app.ShownWith("Title: \"Ground floor\"");
+            Assert.NotNull(areas);
+            return areas;
+        }
+
+        void EnterPin(string pin)
+        {
+            var keypad = app.ShownWith("[MainView > ByAlarmPinKeyboard]");
+            Assert.NotNull(keypad);
+            foreach (var key in new[] { "C", "C", "C", "C" }.Concat(pin.Select(c => c.ToString())).Append("OK"))
+                app.Run("tap " + Index(keypad, $"NumberButton Text: \"{key}\""));
+        }
+
+        /// <summary>A disarmed area's page arms it in a mode it offers; an armed area's page disarms it.</summary>
+        [Fact]
+        public void AreaPagesArmADisarmedAreaAndDisarmAnArmedOne()
+        {
+            var alarm = Alarm();
+            OpenAlarm();
+
+            app.Run("tap Ground floor");
+            Assert.NotNull(app.ShownWith("[MainView > ManageAreasDetail]"));
+            app.Run("tap Event area tot");
+            Assert.True(Within(() => Value(alarm, 602, "SFE_State_Insert") == "Tot"));
+
+            Assert.NotNull(app.ShownWith("Title: \"First floor\""));
+            app.Run("tap First floor");
+            Assert.NotNull(app.ShownWith("[MainView > DisableAreasDetail]"));
+            app.Run("tap Disable");
+            Assert.True(Within(() => Value(alarm, 603, "SFE_State_Insert") == "Dis"));
+            // The disarmed popup closes itself and its page after a few seconds.
+            Assert.True(Within(() => app.ShownWith("NavigationPage [MainView] MainView ===") != null, 15000));
+        }
+
+        /// <summary>A device's tamper at the alarm plant lists the anomalies command, whose page shows it.</summary>
+        [Fact]
+        public void AnAnomalyOfTheAlarmPlantOpensTheAnomaliesPage()
+        {
+            var alarm = Alarm();
+            alarm.Server.Set(621, "SFE_State_DeviceTamper", "Alarm");
+            var areas = OpenAlarm();
+
+            app.Run("tap " + UntitledTiles(areas).Last());
+            var anomalies = app.ShownWith("[MainView > AnomaliesDetail]");
+            Assert.NotNull(anomalies);
+            Assert.Contains("Tamper keyboard 1", anomalies);
+        }
+
+        /// <summary>
+        /// The energy options list the pulse counters' page: an emptied count can't be confirmed, an
+        /// edited one is sent to the AG, which takes it.
+        /// </summary>
+        [Fact]
+        public void TheEnergyOptionsSendAnEditedPulseCount()
+        {
+            var ag = Ag();
+            app.Run("tap Personalizza");
+            app.Run("tap Energy options title");
+            var options = app.ShownWith("Energy fifth setting title");
+            Assert.NotNull(options);
+            var counters = options.Substring(options.IndexOf("Energy fifth setting title", StringComparison.Ordinal));
+            app.Run("tap " + Index(counters, "CircularButton\n"));
+            var page = app.ShownWith("[MainView > ModificaContaimpulsi]");
+            Assert.NotNull(page);
+            var entry = Index(page, "Entry Text: \"37\"");
+
+            app.Run($"type {entry} ");
+            Assert.NotNull(app.ShownWith("SvgButton Image: \"SS_home_confirm\" (hidden)"));
+            app.Run($"type {entry} 120");
+            app.Run("tap " + Index(app.ShownWith("SvgButton Image: \"SS_home_confirm\"\n"), "SvgButton Image: \"SS_home_confirm\""));
+            Assert.True(Within(() => Value(ag, 504, "SFE_State_PartialCounter") == "120"));
+        }
+
+        /// <summary>
+        /// A monitored line's history icon opens the portrait history (its telemetry asked of the AG);
+        /// a swipe moves the day shown, and none goes past the newest sample's day.
+        /// </summary>
+        [Fact]
+        public void TheHistoryMovesItsDayBySwipe()
+        {
+            Ag();
+            app.Run("tap Gestisci");
+            app.Run("tap Energy aggregator title");
+            app.Run("tap Kitchen line");
+            Assert.NotNull(app.ShownWith("[MainView > MonitoredLines]"));
+            app.Run("tap SS_energy_DatiStorici");
+            var history = app.ShownWith("Text: \"12 December 2025\"");
+            Assert.NotNull(history);
+            Assert.Contains("[MainView > MonitoredLines > HistoricalDataPortraitPage]", history);
+            Assert.True(Within(() => { lock (agLog) return agLog.Any(l => l.StartsWith("getstatus")); }));
+
+            var chart = Index(history, "ByMeLineChart");
+            app.Run($"swipe {chart} right");
+            Assert.NotNull(app.ShownWith("Text: \"11 December 2025\""));
+            app.Run($"swipe {chart} left");
+            app.Run($"swipe {chart} left");
+            Assert.NotNull(app.ShownWith("Text: \"12 December 2025\""));
+        }
+
+        /// <summary>The grid withdrawal page of a load control with production lists the loads the control switched off.</summary>
+        [Fact]
+        public void TheWithdrawalPageListsTheLoadsSwitchedOff()
+        {
+            Ag();
+            app.Run("tap Gestisci");
+            app.Run("tap Energy aggregator title");
+            app.Run("tap Load control");
+            var page = app.ShownWith("[MainView > PortraitPrelievoPage]");
+            Assert.NotNull(page);
+            Assert.Contains("Title: \"Washing machine\"", page);
+        }
+
+        /// <summary>
+        /// The consumption page of a load control without production shows each measured line and
+        /// follows its reading (its chart lays its legends out and the page goes on answering).
+        /// </summary>
+        [Fact]
+        public void TheConsumptionPageFollowsTheLines()
+        {
+            var folder = Directory.CreateTempSubdirectory("energy-plant").FullName;
+            try
+            {
+                foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
+                    File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)),
+                        File.ReadAllText(file).Replace("\"SS_Energy_LoadControl1PProduction\", \"name\": \"Load control\"", "\"SS_Energy_LoadControl1P\", \"name\": \"Load control\""));
+                var ag = Ag(Path.Combine(folder, "plant.json"));
+                app.Run("tap Gestisci");
+                app.Run("tap Energy aggregator title");
+                app.Run("tap Load control");
+                var page = app.ShownWith("[MainView > PortraitConsumoPage]");
+                Assert.NotNull(page);
+                Assert.Contains("Text: \"KITCHEN LINE\"", page);
+                Assert.Contains("Text: \"0.85\"", page);
+
+                ag.Server.Set(502, "SFE_State_GlobalActivePowerConsumption", "1500");
+                Thread.Sleep(2500);
+                Assert.True(Task.Run(() => app.Run("tap " + Index(page, "Label Text: \"Consumo title page\""))).Wait(TimeSpan.FromSeconds(30)));
+                Assert.NotNull(app.ShownWith("Text: \"1.5\""));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
