@@ -62,6 +62,8 @@ namespace Widgets.Common.CommonBehaviour
             { ItemsCategory.NotificationOptions, () => new CommonLandscapeView.OpzioniNotifiche.NotificationsList() },
             { ItemsCategory.ManageApps, () => new CommonLandscapeView.ManageApps.ManageAppsList() },
             { ItemsCategory.VideoentryphoneOptions, () => new CommonLandscapeView.VideoentryphoneOptions.VideoentryphoneOptionsList() },
+            { ItemsCategory.BridgeHue, () => new CommonLandscapeView.Integrations.PhilipsHue.BridgeHueList() },
+            { ItemsCategory.LampadeHue, () => new CommonLandscapeView.Integrations.PhilipsHue.LampadeHueList() },
         };
 
         public bool CanDoAction(EventArgsItemClicked args)

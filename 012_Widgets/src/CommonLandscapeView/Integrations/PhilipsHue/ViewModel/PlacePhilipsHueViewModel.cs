@@ -11,7 +11,7 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
 {
     /// <summary>
     /// The rooms a Hue lighting application can be placed in (the root, id 0, is not one), and the
-    /// room chosen.
+    /// room chosen; its top bar shows as the other Hue pages' do.
     /// </summary>
     public class PlacePhilipsHueViewModel : BaseViewModel, IDisposable
     {
@@ -21,6 +21,8 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
 
         public PlacePhilipsHueViewModel()
         {
+            // The bar of the other Hue pages: close, and the confirm a chosen room brings.
+            TopBarVisibilityMask = "100" + (ByMeLib.Constants.UIMeasure.DeviceType != default(ByMeLib.DeviceType) ? "0" : "1") + "1";
             var realm = ByMeRealmProvider.GetRealm();
             // The view models are built while the realm is open.
             Ambients = Queries.GetAmbients(realm)
