@@ -46,7 +46,7 @@ namespace GatewayStandIn
                 apps.Add(new JObject
                 {
                     ["applicationId"] = id.ToString(), ["applicationName"] = Arg(args, "name"), ["applicationNameId"] = "",
-                    ["applicationType"] = Arg(args, "apptype"), ["environmentId"] = Arg(args, "idambient"),
+                    ["applicationType"] = Arg(args, "apptype"), ["environmentId"] = (string)Arg(args, "idambient"),
                 });
             }).Concat(HueList(lights, "SFE_State_CurrentLights", "lights", l => HueLight(l, (JObject)Arg(args, "devicedata"))["applicationId"] = id.ToString())))
                 ChangeStatus((int)lights["idsf"], state);
