@@ -10,7 +10,6 @@ using ByMeLib.ExtensionsAndUtils;
 using MobileByMe.Tests.Start;
 using Widgets.ByMeGridWidget;
 using Xunit;
-using static ByMeLib.Constants;
 
 namespace MobileByMe.Tests.Energy
 {
@@ -42,11 +41,11 @@ namespace MobileByMe.Tests.Energy
             {
                 await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
                 global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                // The lists built with these gateways (Personalizza's settings, the alarm's) go with them.
+                NavigationStreamFactory.InvalidateAllNavigationStreams();
             });
             app.Settle();
             ByMeLibUtils.ShouldLogoutFromSeldatix = false;
-            // The alarm's list goes with its gateway, as when the alarm is left.
-            NavigationStreamFactory.Navigation.Invalidate(ItemsCategory.AggregatoreAllarme);
             global::ByMeLib.DataModel.DataManager.Instance.AccessCodeByAlarm = string.Empty;
             for (var i = gateways.Count - 1; i >= 0; i--)
                 gateways[i].Dispose();
@@ -139,6 +138,20 @@ namespace MobileByMe.Tests.Energy
             var anomalies = app.ShownWith("[MainView > AnomaliesDetail]");
             Assert.NotNull(anomalies);
             Assert.Contains("Tamper keyboard 1", anomalies);
+        }
+
+        /// <summary>The alarm options refuse a wrong PIN and show the alarm's settings for the right one.</summary>
+        [Fact]
+        public void TheAlarmOptionsAskTheAlarmPin()
+        {
+            Alarm();
+            app.Run("tap Personalizza");
+            app.Run("tap By alarm options title");
+            EnterPin("9999");
+            Assert.NotNull(app.ShownWith("Text: \"By alarm pin error\""));
+
+            EnterPin("1234");
+            Assert.NotNull(app.ShownWith("PersonalizzaByAlarm"));
         }
 
         /// <summary>
