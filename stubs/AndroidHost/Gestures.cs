@@ -60,6 +60,8 @@ namespace AndroidHost {
                 }
                 Over (end);
                 yield return HoverMillis;
+                if (overView == null)
+                    host.print ($"nothing at {to.GetType ().Name} takes the drop");
                 overView?.DispatchDragEvent (DragEventAt (DragAction.Drop, over, end, clip, local));
             } finally {
                 AView.Dragging = null;
