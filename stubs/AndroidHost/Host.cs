@@ -79,6 +79,9 @@ namespace AndroidHost {
 
         void Start ()
         {
+            // The app's own storage is its home, as on Android (.NET's documents folder is the Documents folder there).
+            System.Environment.SetEnvironmentVariable ("HOME", Android.Content.HostPaths.Root);
+            System.IO.Directory.CreateDirectory (System.IO.Path.Combine (Android.Content.HostPaths.Root, "Documents"));
             // The app's package: the head and the libraries beside it, whose manifests Android merges.
             appTypes = new [] { head }.Concat (head.GetReferencedAssemblies ().Select (Assembly.Load))
                 .Where (a => System.IO.Path.GetDirectoryName (a.Location) == System.IO.Path.GetDirectoryName (head.Location))
