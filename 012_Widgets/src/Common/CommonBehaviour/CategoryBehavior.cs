@@ -81,11 +81,18 @@ namespace Widgets.Common.CommonBehaviour
             Expression<Func<Realm, IQueryable<RealmObject>>> categories = r => Queries.GetAggregators(r);
             Expression<Func<Realm, IQueryable<RealmObject>>> settings = r => r.GetPersonalizzaSettings(UIMeasure.DeviceType.IsMts());
 
+            // A setting opened from a setting's own list (integrations > Philips Hue > bridge) shows
+            // that list beside it; one beside it (on the left) keeps the left list.
+            var head = NavigationManager.Instance.Stack.LastOrDefault();
+            IEnumerable<Expression<Func<Realm, IQueryable<RealmObject>>>> left = new[] { item.Model is SettingItemModel ? settings : categories };
+            if (item.Model is SettingItemModel && head?.SelectedItem is SettingItemModel)
+                left = NavigationManager.TokensAreOnSameLevel(head, new NavigationToken(item.Model, null, null, null)) ? head.LeftItems : head.RightItems ?? head.LeftItems;
+
             NavigationToken token;
             if (category == ItemsCategory.Gestisci || category == ItemsCategory.Personalizza)
                 token = new NavigationToken(item.Model, item.Title, new[] { homeItems }, new[] { category == ItemsCategory.Gestisci ? categories : settings });
             else
-                token = new NavigationToken(item.Model, item.Title, new[] { item.Model is SettingItemModel ? settings : categories },
+                token = new NavigationToken(item.Model, item.Title, left,
                     Functions.TryGetValue(category, out var functions) ? functions : null,
                     Views.TryGetValue(category, out var view) ? view : null);
             NavigationManager.Instance.Push(token);
