@@ -24,13 +24,14 @@ namespace MobileByMe.Tests.Start
         const string Duid = "ag-lago-01";
         readonly StartedApp app;
         readonly ConnectedGateway connected;
+        readonly System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
 
         public RoomsTests(StartedApp app)
         {
             this.app = app;
             app.Settle();
             WatchDogGateway.Instance.StopWatchDog();
-            connected = new ConnectedGateway(Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "plant.json"), Duid);
+            connected = new ConnectedGateway(Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "plant.json"), Duid, line => { lock (log) log.Add(line); });
             connected.Connect("AG+");
             for (var waited = 0; waited < 20000 && !ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid); waited += 50)
                 Thread.Sleep(50);
@@ -103,6 +104,165 @@ namespace MobileByMe.Tests.Start
             var hue = app.ShownWith("Title: \"" + AppResources.BridgeHue + "\"");
             Assert.NotNull(hue);
             Assert.Contains("Title: \"" + AppResources.LampadeHue + "\"", hue);
+        }
+
+        /// <summary>The index the page prints before the first element matching the pattern.</summary>
+        static string Index(string page, string pattern) =>
+            System.Text.RegularExpressions.Regex.Match(page ?? "", @"\[(\d+)\] " + pattern, System.Text.RegularExpressions.RegexOptions.Multiline).Groups[1].Value;
+
+        [Fact]
+        public void TheShutterCategorysCommandClosesEveryShutter()
+        {
+            app.Run("tap Gestisci");
+            app.Run("tap " + AppResources.ShutterAggregatorTitle);
+            var category = app.ShownWith("Title: \"Bedroom shutter\"");
+            // Its commands follow its shutters, untitled: open all, then close all.
+            var commands = System.Text.RegularExpressions.Regex.Matches(category, @"\[(\d+)\] IconWidgetView$", System.Text.RegularExpressions.RegexOptions.Multiline);
+            Assert.Equal(2, commands.Count);
+
+            app.Run("tap " + commands[1].Groups[1].Value);
+            Assert.True(Within(() => Value(111, "SFE_State_Shutter") == "100"));
+            Assert.Equal("Moving", Value(112, "SFE_State_ShutterWithoutPosition"));
+        }
+
+        [Fact]
+        public void TheRadiosMemorisedStationTunesItAndItsNamesAreEdited()
+        {
+            app.Run("tap Gestisci");
+            app.Run("tap " + AppResources.AggregatorTitleMultimedia);
+            Assert.NotNull(app.ShownWith("Title: \"Living audio\""));
+            app.Run("tap Living audio");
+            Assert.NotNull(app.ShownWith("Text: \"Jazz FM\""));
+
+            app.Run("tap Jazz FM");
+            Assert.True(Within(() => Value(361, "SFE_State_FMFrequency") == "104.7"));
+            app.Run("tap SS_vistamb_Edit");
+            var edit = app.ShownWith("EditMemorizedFrequencyPagePortrait");
+            Assert.Contains("Entry Text: \"Radio One\"", edit);
+        }
+
+        [Fact]
+        public void ARoomsPictureShowsTheChosenFunctionsWhichOpenTheirPages()
+        {
+            var picture = Path.Combine(Path.GetTempPath(), $"room-{Guid.NewGuid():N}.png");
+            using (var bitmap = new SkiaSharp.SKBitmap(64, 48))
+            using (var file = File.Create(picture))
+                bitmap.Encode(file, SkiaSharp.SKEncodedImageFormat.Png, 90);
+            try
+            {
+                app.Run("tap Personalizza");
+                app.Run("tap " + AppResources.AmbientOptionsTitle);
+                Assert.NotNull(app.ShownWith("Text: \"Living room\""));
+                app.Run("tap Living room");
+                Assert.NotNull(app.ShownWith("[MainView > AmbientDetails]"));
+                app.Run("tap " + AppResources.CreateAmbientViewIconTitle);
+                app.Run("pick " + picture);
+                Assert.NotNull(app.ShownWith("AmbientViewWidget"));
+                app.Run("tap SS_home_forward");
+                var elements = app.ShownWith("ChooseElementsPage");
+                app.Run("tap " + Index(elements, "Switch"));
+                app.Run("tap " + Index(elements, "AcceptButton"));
+
+                app.Run("back");
+                app.Run("back");
+                app.Run("tap Esplora");
+                app.Run("tap Living room");
+                Assert.NotNull(app.ShownWith("[MainView > AmbientViewWidget]"));
+                app.Run("tap Ceiling light");
+                Assert.NotNull(app.ShownWith("[MainView > AmbientViewWidget > LightOnOff]"));
+            }
+            finally
+            {
+                File.Delete(picture);
+                using var realm = ByMeRealmProvider.GetRealm();
+                realm.Write(() => realm.RemoveAll<AmbientViewDataModel>());
+            }
+        }
+
+        [Fact]
+        public void ATileDraggedOntoTheDropZoneIsAFavouriteOfTheHomeUntilDraggedThereAgain()
+        {
+            app.Run("tap Esplora");
+            app.Run("tap Living room");
+            var room = app.ShownWith("Title: \"Ceiling light\"");
+            app.Run($"drag \"Ceiling light\" {Index(room, "CurtainDropZone")}");
+            Assert.NotNull(app.ShownWith("SelectFavouriteDestination"));
+            app.Run("tap " + AppResources.HomeText);
+            var home = app.ShownWith("Title: \"Ceiling light\"");
+            Assert.Contains("Title: \"Gestisci\"", home);
+
+            app.Run($"drag \"Ceiling light\" {Index(home, "CurtainDropZone")}");
+            Assert.True(Within(() => !(app.ShownWith("Gestisci") ?? "").Contains("Ceiling light")));
+        }
+
+        [Fact]
+        public void AZonesWeeklyProgrammingEditedIsSentWhole()
+        {
+            app.Run("tap Personalizza");
+            app.Run("tap " + AppResources.ClimaOptionsTitle);
+            Assert.NotNull(app.ShownWith("Button Text: \"Bedroom zone\""));
+            app.Run("tap Bedroom zone");
+            var week = app.ShownWith("[MainView > ClimaProgramming]");
+            app.Run("tap " + Index(week, "ProgrammingGauge"));
+            var day = app.ShownWith("EditClimaDailyProgrammingPortraitPage");
+            // An hour from midnight, at the warmest of the three set points.
+            app.Run($"touch {Index(day, "ProgrammingGauge")} 0.5,0.12");
+            app.Run($"tap {Index(day, "CircularButton Text: \"21")}");
+            app.Run("tap SS_home_confirm");
+            Assert.NotNull(app.ShownWith("[MainView > ClimaProgramming]"));
+            app.Run("tap SS_home_confirm");
+
+            Assert.True(Within(() => Value(351, "SFE_State_HeatProgramWeekly")?.StartsWith("[[2,2,2,0,") == true));
+            Assert.Equal(7, Value(351, "SFE_State_HeatProgramWeekly").Split("],[").Length);
+        }
+
+        [Fact]
+        public void AnEditedSceneNeedsANameAndIsSavedUnderTheNewOne()
+        {
+            app.Run("tap Personalizza");
+            app.Run("tap " + AppResources.SceneryTitle);
+            var scenes = app.ShownWith("Text: \"Good night\"");
+            // The first of the row's shown buttons after its name: edit.
+            var edit = System.Text.RegularExpressions.Regex.Match(scenes, @"Good night""[\s\S]*?\[(\d+)\] CircularButton$", System.Text.RegularExpressions.RegexOptions.Multiline).Groups[1].Value;
+            app.Run("tap " + edit);
+            Assert.NotNull(app.ShownWith("[MainView > SceneryWizard]"));
+            app.Run("tap >");
+            var name = app.ShownWith("Third phase scenery");
+            app.Run($"type {Index(name, "ByMeEntry")}");
+            Assert.NotNull(app.ShownWith("Button Text: \">\" (disabled)"));
+
+            app.Run($"type {Index(name, "ByMeEntry")} Good evening");
+            app.Run("tap >");
+            app.Run("tap >");
+            app.Run("tap >");
+            Assert.True(Within(() => (string)connected.Server.Functions("Scene").FirstOrDefault(f => (int)f["idsf"] == 201)?["name"] == "Good evening"));
+        }
+
+        [Fact]
+        public void AZonesPageSendsNoSetPointForAnotherStateItIsTold()
+        {
+            app.Run("tap Esplora");
+            app.Run("tap Bedroom");
+            app.Run("tap Bedroom zone");
+            Assert.NotNull(app.ShownWith("[MainView > ClimaZonePage]"));
+            lock (log) log.Clear();
+
+            connected.Server.Set(351, "SFE_State_AmbientTemperature", "20.0");
+            Thread.Sleep(2000);
+            lock (log) Assert.DoesNotContain(log, l => l.Contains("SFE_State_AmbientSetpoint"));
+        }
+
+        [Fact]
+        public void ASlatShuttersPageShowsItsStatesWithoutSendingThem()
+        {
+            app.Run("tap Esplora");
+            app.Run("tap Bedroom");
+            app.Run("tap Bedroom blinds");
+            Assert.NotNull(app.ShownWith("[MainView > SlatPositionDetails]"));
+
+            connected.Server.Set(311, "SFE_State_Slat", "40");
+            Thread.Sleep(1000);
+            lock (log) Assert.DoesNotContain(log, l => l.StartsWith("sf 311:"));
         }
     }
 }

@@ -218,9 +218,10 @@ namespace Widgets.CommonLandscapeView.Audio
 
         protected override bool OnBackButtonPressed()
         {
-            // Close removes this page before the base handling runs.
+            // Close removes this page, which is the back's whole work (the base handling would then
+            // take the back on to the activity and close the app).
             Close();
-            return base.OnBackButtonPressed();
+            return true;
         }
 
         protected override void OnSizeAllocated(double width, double height)

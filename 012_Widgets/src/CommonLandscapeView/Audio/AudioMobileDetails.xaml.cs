@@ -188,9 +188,10 @@ namespace Widgets.CommonLandscapeView.Audio
 
         protected override bool OnBackButtonPressed()
         {
-            // Disposes the view model and removes the page before the base handler runs.
+            // Disposes the view model and removes the page, which is the back's whole work: the base
+            // handler, with the page gone, would take the back on to the activity and close the app.
             Close();
-            return base.OnBackButtonPressed();
+            return true;
         }
 
         /// <summary>
