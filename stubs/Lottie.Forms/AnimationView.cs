@@ -60,12 +60,17 @@ namespace Lottie.Forms
             OnFinish?.Invoke(this, EventArgs.Empty);
         }
 
-        protected override void OnParentSet()
+        // An auto-played animation starts when it is first laid out on the page shown, as it does when drawn.
+        protected override void OnSizeAllocated(double width, double height)
         {
-            base.OnParentSet();
-            // An auto-played animation starts once the page holding it is made, as it does when shown.
-            if (Parent != null && AutoPlay && !IsPlaying)
-                Device.BeginInvokeOnMainThread(() => { if (!IsPlaying) Play(); });
+            base.OnSizeAllocated(width, height);
+            if (AutoPlay && !_autoPlayed)
+            {
+                _autoPlayed = true;
+                Device.BeginInvokeOnMainThread(Play);
+            }
         }
+
+        private bool _autoPlayed;
     }
 }

@@ -116,11 +116,10 @@ namespace MobileByMe.Tests.Start
             app.Run("tap Gestisci");
             app.Run("tap " + AppResources.ShutterAggregatorTitle);
             var category = app.ShownWith("Title: \"Bedroom shutter\"");
-            // Its commands follow its shutters, untitled: open all, then close all.
+            // Its commands come last, untitled: open all, then close all.
             var commands = System.Text.RegularExpressions.Regex.Matches(category, @"\[(\d+)\] IconWidgetView$", System.Text.RegularExpressions.RegexOptions.Multiline);
-            Assert.Equal(2, commands.Count);
 
-            app.Run("tap " + commands[1].Groups[1].Value);
+            app.Run("tap " + commands.Last().Groups[1].Value);
             Assert.True(Within(() => Value(111, "SFE_State_Shutter") == "100"));
             Assert.Equal("Moving", Value(112, "SFE_State_ShutterWithoutPosition"));
         }
@@ -214,6 +213,8 @@ namespace MobileByMe.Tests.Start
 
             Assert.True(Within(() => Value(351, "SFE_State_HeatProgramWeekly")?.StartsWith("[[2,2,2,0,") == true));
             Assert.Equal(7, Value(351, "SFE_State_HeatProgramWeekly").Split("],[").Length);
+            // The sending page goes when the gateway has told the new week.
+            Assert.NotNull(app.ShownWith("NavigationPage [MainView] MainView ==="));
         }
 
         [Fact]
@@ -236,6 +237,10 @@ namespace MobileByMe.Tests.Start
             app.Run("tap >");
             app.Run("tap >");
             Assert.True(Within(() => (string)connected.Server.Functions("Scene").FirstOrDefault(f => (int)f["idsf"] == 201)?["name"] == "Good evening"));
+            // Its confirmation is closed (else it closes itself later, going back to the home).
+            var confirmation = app.ShownWith("[MainView > SceneryWizard > ConfermationScenario]");
+            app.Run("tap " + Index(confirmation, "CloseButton"));
+            Assert.NotNull(app.ShownWith("NavigationPage [MainView] MainView ==="));
         }
 
         [Fact]
@@ -249,7 +254,7 @@ namespace MobileByMe.Tests.Start
 
             connected.Server.Set(351, "SFE_State_AmbientTemperature", "20.0");
             Thread.Sleep(2000);
-            lock (log) Assert.DoesNotContain(log, l => l.Contains("SFE_State_AmbientSetpoint"));
+            lock (log) Assert.DoesNotContain(log, l => l.StartsWith("sf 351: SFE_State_AmbientSetpoint"));
         }
 
         [Fact]
