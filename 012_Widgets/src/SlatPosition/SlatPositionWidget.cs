@@ -687,6 +687,7 @@ namespace Widgets.SlatPosition
             switch (UIMeasure.DeviceType)
             {
                 case DeviceType.Phone:
+                case DeviceType.mobile:
                     _backgroundCanvasWidth = UIMeasure.DynamicCellWidth * 2;
                     _backgroundCanvasHeight = _dynamicCellHeight + (_dynamicCellHeight * 2 / 3 * 2);
                     _widthCenter = _backgroundCanvasWidth * 0.0636;
@@ -700,6 +701,8 @@ namespace Widgets.SlatPosition
                     _knobStrokeWidth = _backgroundCanvasWidth * 0.015;
                     break;
                 case DeviceType.Tablet:
+                case DeviceType.tablet4_3:
+                case DeviceType.tablet16_9:
                     _backgroundCanvasWidth = UIMeasure.DynamicCellWidth * 2;
                     _backgroundCanvasHeight = _dynamicCellHeight + (_dynamicCellHeight * 2 / 3 * 2);
                     _widthCenter = _backgroundCanvasWidth * 0.0636;

@@ -99,7 +99,9 @@ namespace Widgets.ViewModels {
                     firstColumnWidthPercentage = 14.6;
                     secondColumnWidthPercentage = firstColumnWidthPercentage * 1.5;
                     break;
-                case DeviceType.iPad:
+                case DeviceType.tablet4_3:
+                case DeviceType.tablet16_9:
+                    // A tablet (the start sets tablet4_3 or tablet16_9).
                     // 1024.0 device height
                     spacerRowHeightPercentageHeight = 11.5;
                     spacerRowHeightPercentageWidth = 10.4;

@@ -269,5 +269,21 @@ namespace MobileByMe.Tests.Start
             Thread.Sleep(1000);
             lock (log) Assert.DoesNotContain(log, l => l.StartsWith("sf 311:"));
         }
+
+        [Fact]
+        public void AnAudioZoneShowsItsStatesWithoutSendingItsVolumeBack()
+        {
+            app.Run("tap Gestisci");
+            app.Run("tap " + AppResources.AggregatorTitleMultimedia);
+            Assert.NotNull(app.ShownWith("Title: \"Living audio\""));
+            app.Run("tap Living audio");
+            Assert.NotNull(app.ShownWith("[MainView > AudioMobileDetails]"));
+            lock (log) log.Clear();
+
+            connected.Server.Set(360, "SFE_State_Volume", "55");
+            connected.Server.Set(360, "SFE_State_SleepSetting", "5");
+            Thread.Sleep(1000);
+            lock (log) Assert.DoesNotContain(log, l => l.StartsWith("sf 360:"));
+        }
     }
 }

@@ -122,9 +122,13 @@ namespace Widgets.CommonLandscapeView.Audio.Model
             CommonCommandAudio.ExecuteCommandActionButton(AudioSf, "SFE_Cmd_OnOff", state == "On" ? "Off" : "On");
         }
 
-        public void Slider_ValueChanged(object sender, SliderEventArgs e) =>
-            CommonCommandAudio.ExecuteCommandActionButton(AudioSf, "SFE_Cmd_Volume",
-                Math.Round(e.Value).ToString(CultureInfo.InvariantCulture));
+        public void Slider_ValueChanged(object sender, SliderEventArgs e)
+        {
+            // The volume the zone reports, shown on the slider, is not sent back to it.
+            var volume = Math.Round(e.Value).ToString(CultureInfo.InvariantCulture);
+            if (AudioSf?.States?.FirstOrDefault(s => s.Sfetype == "SFE_State_Volume")?.Value != volume)
+                CommonCommandAudio.ExecuteCommandActionButton(AudioSf, "SFE_Cmd_Volume", volume);
+        }
 
         /// <summary>
         /// Finds the source whose SFE_State_SourceId is sourceId and shows its panel; unknown
