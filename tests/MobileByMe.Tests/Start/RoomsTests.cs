@@ -258,6 +258,24 @@ namespace MobileByMe.Tests.Start
         }
 
         [Fact]
+        public void AZonesEditKeySendsTheTimedManualMinutesPicked()
+        {
+            app.Run("tap Esplora");
+            app.Run("tap Bedroom");
+            app.Run("tap Bedroom zone");
+            // Its round buttons in order: working mode, change-over, out status, edit.
+            var zone = app.ShownWith("[MainView > ClimaZonePage]");
+            app.Run("tap " + System.Text.RegularExpressions.Regex.Matches(zone, @"\[(\d+)\] CircularButton$", System.Text.RegularExpressions.RegexOptions.Multiline)[3].Groups[1].Value);
+            var duration = app.ShownWith("[MainView > ClimaZonePage > TimedManualDuration]");
+            Assert.Contains("Text: \"60\"", duration);
+            // The picker's less and more buttons: one minute more, then accept.
+            app.Run("tap " + System.Text.RegularExpressions.Regex.Matches(duration, @"\[(\d+)\] CircularButton$", System.Text.RegularExpressions.RegexOptions.Multiline)[1].Groups[1].Value);
+            app.Run("tap " + Index(duration, "AcceptButton"));
+            Assert.True(Within(() => Value(351, "SFE_State_TimedManual") == "61"));
+            Assert.NotNull(app.ShownWith("[MainView > ClimaZonePage]"));
+        }
+
+        [Fact]
         public void ASlatShuttersPageShowsItsStatesWithoutSendingThem()
         {
             app.Run("tap Esplora");

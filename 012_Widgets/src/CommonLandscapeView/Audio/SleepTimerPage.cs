@@ -52,8 +52,8 @@ namespace Widgets.CommonLandscapeView.Audio
     }
 
     /// <summary>
-    /// The audio setting pages' frame: title, subtitle, the page's view, and close/accept buttons
-    /// (accept runs the page's action, both close the page).
+    /// The audio setting pages' (and the clima's timed manual duration's) frame: title, subtitle, the
+    /// page's view, and close/accept buttons (accept runs the page's action, both close the page).
     /// </summary>
     internal static class AudioPageLayout
     {
