@@ -58,6 +58,7 @@ namespace Widgets.Common.CommonBehaviour
             { ItemsCategory.AmbientOptions, () => new CommonLandscapeView.Ambient.AmbientList() },
             { ItemsCategory.ClimaOptions, () => new CommonLandscapeView.Clima.Personalizza.ClimaOptionsList() },
             { ItemsCategory.AggregatoreSensori, () => new CommonLandscapeView.Sensors.SensorsList() },
+            { ItemsCategory.SensoriOptions, () => new CommonLandscapeView.Sensors.SensorsList() },
             { ItemsCategory.EnergyOptions, () => new CommonLandscapeView.Energy.PersonalizzaEnergy.EnergyOptionsList() },
             { ItemsCategory.NotificationOptions, () => new CommonLandscapeView.OpzioniNotifiche.NotificationsList() },
             { ItemsCategory.ManageApps, () => new CommonLandscapeView.ManageApps.ManageAppsList() },
