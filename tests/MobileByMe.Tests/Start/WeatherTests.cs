@@ -76,11 +76,11 @@ namespace MobileByMe.Tests.Start
         [Fact]
         public void TheWidgetOpensTheStationWhoseExtremesResetAndAnotherStationIsChosen()
         {
-            var call = app.Run("call 60010");
-            var widget = Regex.Match(call, @"\[(\d+)\] WeatherStationWidget");
-            Assert.True(widget.Success, call);
-            Assert.Contains("Label Text: \"Weather station\"", call);
-            app.Run("tap " + widget.Groups[1].Value);
+            app.Run("call 60010");
+            var call = app.ShownWith("Label Text: \"Weather station\"");
+            Assert.NotNull(call);
+            Assert.Contains("activity shown: IngoingVideoCallActivity", call);
+            app.Run("tap " + Regex.Match(call, @"\[(\d+)\] WeatherStationWidget").Groups[1].Value);
             app.Run("hangup");
             var details = app.ShownWith("WeatherStationDetailsPortrait] WeatherStationDetailsPortrait");
             Assert.NotNull(details);
