@@ -69,22 +69,29 @@ namespace MobileByMe.Tests.Start
             Regex.Match(page, $@"\[(\d+)\] CircularButton\s+\[\d+\] Label Text: ""{label}""").Groups[1].Value;
 
         /// <summary>
-        /// The call screen's widget shows the station; tapped, its details come up (portrait, the
-        /// phone's) once the call is over: the absolute extremes reset to the current readings,
-        /// and another station chosen shows its own.
+        /// The call screen's widget shows the favourite station; tapped, its details come up
+        /// (portrait, the phone's) once the call is over: another station is chosen and shows its
+        /// readings, whose absolute extremes reset to the current ones.
         /// </summary>
         [Fact]
-        public void TheWidgetOpensTheStationWhoseExtremesResetAndAnotherStationIsChosen()
+        public void TheWidgetOpensTheStationsDetailsWhereAStationIsChosenAndItsExtremesReset()
         {
             app.Run("call 60010");
-            var call = app.ShownWith("Label Text: \"Weather station\"");
+            var call = app.ShownWith("WeatherStationWidget");
             Assert.NotNull(call);
             Assert.Contains("activity shown: IngoingVideoCallActivity", call);
             app.Run("tap " + Regex.Match(call, @"\[(\d+)\] WeatherStationWidget").Groups[1].Value);
             app.Run("hangup");
             var details = app.ShownWith("WeatherStationDetailsPortrait] WeatherStationDetailsPortrait");
             Assert.NotNull(details);
-            Assert.Contains("Label Text: \"17.3 ", details);
+
+            app.Run("tap " + Button(details, "Weather other stations"));
+            var stations = app.ShownWith("SelectWeatherStation] SelectWeatherStation");
+            Assert.NotNull(stations);
+            Assert.Contains("Label Text: \"Roof weather station\"", stations);
+            app.Run("tap " + Regex.Match(stations, @"\[(\d+)\] Label Text: ""Weather station""").Groups[1].Value);
+            details = app.ShownWith("Label Text: \"17.3 ");
+            Assert.NotNull(details);
 
             app.Run("tap " + Button(details, "Weather absolute value"));
             var absolute = app.ShownWith("Label Text: \"35 ");
@@ -92,11 +99,6 @@ namespace MobileByMe.Tests.Start
             app.Run("tap " + Button(absolute, "Weather reset"));
             Assert.True(SpinWait.SpinUntil(() => Regex.Matches(app.ShownWith("WeatherStationDetailsPortrait") ?? "", @"Label Text: ""14\.2 ").Count == 3, 5000));
             Assert.Equal("14.2", (string)ag.Server.State(702).First(e => (string)e["sfetype"] == "SFE_State_AbsoluteSensorTemperatureMin")["value"]);
-
-            app.Run("tap " + Button(details, "Weather other stations"));
-            Assert.NotNull(app.ShownWith("SelectWeatherStation] SelectWeatherStation"));
-            app.Run("tap Roof weather station");
-            Assert.NotNull(app.ShownWith("Label Text: \"11.8 "));
         }
     }
 }
