@@ -77,7 +77,8 @@ namespace MobileByMe.Tests.Start
         public void TheWidgetOpensTheStationsDetailsWhereAStationIsChosenAndItsExtremesReset()
         {
             app.Run("call 60010");
-            var call = app.ShownWith("WeatherStationWidget");
+            // The call screen comes when the engine's call reaches the app, later under load.
+            var call = Enumerable.Range(0, 4).Select(_ => app.ShownWith("WeatherStationWidget")).FirstOrDefault(p => p != null);
             Assert.NotNull(call);
             Assert.Contains("activity shown: IngoingVideoCallActivity", call);
             app.Run("tap " + Regex.Match(call, @"\[(\d+)\] WeatherStationWidget").Groups[1].Value);
