@@ -50,6 +50,16 @@ namespace MobileByMe.Tests.Start
             return condition();
         }
 
+        /// <summary>The newest page holding the text, waited for up to 20 s (the store fills in after the connection, later under load).</summary>
+        string Shown(string text) => Enumerable.Range(0, 4).Select(_ => app.ShownWith(text)).FirstOrDefault(p => p != null);
+
+        /// <summary>Taps the element of that text once the page shows it.</summary>
+        void Tap(string text)
+        {
+            Assert.NotNull(Shown($"\"{text}\""));
+            app.Run("tap " + text);
+        }
+
         string Value(int idsf, string sfetype) => (string)connected.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
 
         /// <summary>The index of the first element printed after the text that matches.</summary>
@@ -68,27 +78,27 @@ namespace MobileByMe.Tests.Start
         [Fact]
         public void AWeekDaysProgrammeIsSentAndReadBack()
         {
-            app.Run("tap Personalizza");
-            app.Run("tap Irrigation title");
-            app.Run("tap Vegetable garden");
-            Assert.NotNull(app.ShownWith("ProgrammingGauge Title: \"Sat\""));
-            app.Run("tap Sat");
-            var day = app.ShownWith("Label Text: \"00:50\"");
+            Tap("Personalizza");
+            Tap("Irrigation title");
+            Tap("Vegetable garden");
+            Assert.NotNull(Shown("ProgrammingGauge Title: \"Sat\""));
+            Tap("Sat");
+            var day = Shown("Label Text: \"00:50\"");
             Assert.NotNull(day);
 
             app.Run("tap " + After(day, "Label Text: \"00:50\"", "CircularButton"));
-            app.Run("tap Irrigation output 2");
-            var duration = app.ShownWith("Label Text: \"10 ");
+            Tap("Irrigation output 2");
+            var duration = Shown("Label Text: \"10 ");
             Assert.NotNull(duration);
             app.Run("tap " + After(duration, "Label Text: \"10 ", "CircularButton"));
             app.Run("tap " + After(duration, "CloseButton", "AcceptButton"));
-            var outputs = app.ShownWith("IrrigationOutputsConfig] IrrigationOutputsConfig");
+            var outputs = Shown("IrrigationOutputsConfig] IrrigationOutputsConfig");
             app.Run("tap " + Confirm(outputs));
-            day = app.ShownWith("Label Text: \"00:55\"");
+            day = Shown("Label Text: \"00:55\"");
             Assert.NotNull(day);
             app.Run("tap " + After(day, "Label Text: \"07:00\"", "CircularButton"));
             app.Run("tap " + After(day, "CloseButton", "AcceptButton"));
-            var week = app.ShownWith("IrrigationProgramming] IrrigationProgramming");
+            var week = Shown("IrrigationProgramming] IrrigationProgramming");
             app.Run("tap " + Confirm(week));
 
             Assert.True(Within(() => Value(Garden, "SFE_State_ProgramSettings")?.Contains("07:05") == true));
@@ -97,10 +107,10 @@ namespace MobileByMe.Tests.Start
             Assert.Equal("07:05", (string)sent["ChronoProgram"].First(d => (string)d["day"] == "sat")["Start1"]["Time"]);
             Assert.Equal("07:00", (string)sent["ChronoProgram"].First(d => (string)d["day"] == "fri")["Start1"]["Time"]);
 
-            app.Run("tap Vegetable garden");
-            Assert.NotNull(app.ShownWith("IrrigationProgramming] IrrigationProgramming"));
-            app.Run("tap Sat");
-            day = app.ShownWith("Label Text: \"07:05\"");
+            Tap("Vegetable garden");
+            Assert.NotNull(Shown("IrrigationProgramming] IrrigationProgramming"));
+            Tap("Sat");
+            day = Shown("Label Text: \"07:05\"");
             Assert.NotNull(day);
             Assert.Contains("Label Text: \"00:55\"", day);
         }
@@ -112,21 +122,21 @@ namespace MobileByMe.Tests.Start
         [Fact]
         public void TheDetailsStartSkipAndPauseTheWatering()
         {
-            app.Run("tap Gestisci");
-            app.Run("tap Irrigation title");
-            app.Run("tap Vegetable garden");
-            Assert.NotNull(app.ShownWith("Title: \"Skip zone title\" (disabled)"));
+            Tap("Gestisci");
+            Tap("Irrigation title");
+            Tap("Vegetable garden");
+            Assert.NotNull(Shown("Title: \"Skip zone title\" (disabled)"));
 
-            app.Run("tap Immediate start title");
-            Assert.NotNull(app.ShownWith("Label Text: \"1 Of 4\""));
-            app.Run("tap Skip zone title");
-            Assert.NotNull(app.ShownWith("Label Text: \"2 Of 4\""));
+            Tap("Immediate start title");
+            Assert.NotNull(Shown("Label Text: \"1 Of 4\""));
+            Tap("Skip zone title");
+            Assert.NotNull(Shown("Label Text: \"2 Of 4\""));
             Assert.Equal("2", Value(Garden, "SFE_State_ActiveZone"));
 
-            app.Run("tap Audio pause title");
+            Tap("Audio pause title");
             Assert.True(Within(() => Value(Program, "SFE_State_Program") == "Stopped"));
-            Assert.NotNull(app.ShownWith("Title: \"Immediate stop title\" (disabled)"));
-            app.Run("tap Skip zone title");
+            Assert.NotNull(Shown("Title: \"Immediate stop title\" (disabled)"));
+            Tap("Skip zone title");
             Assert.Equal("2", Value(Garden, "SFE_State_ActiveZone"));
         }
 
@@ -138,20 +148,20 @@ namespace MobileByMe.Tests.Start
         [Fact]
         public void AWeeklyAndACyclicalProgramAreEditedAndSent()
         {
-            app.Run("tap Gestisci");
-            app.Run("tap Logic program title");
-            app.Run("tap Greenhouse program");
-            Assert.NotNull(app.ShownWith("LogicProgramDetails] LogicProgramDetails"));
-            app.Run("tap Greenhouse weekly");
-            Assert.NotNull(app.ShownWith("ProgrammingGauge Title: \"Wed\""));
-            app.Run("tap Wed");
-            var day = app.ShownWith("EditDailyLpProgramming] EditDailyLpProgramming");
+            Tap("Gestisci");
+            Tap("Logic program title");
+            Tap("Greenhouse program");
+            Assert.NotNull(Shown("LogicProgramDetails] LogicProgramDetails"));
+            Tap("Greenhouse weekly");
+            Assert.NotNull(Shown("ProgrammingGauge Title: \"Wed\""));
+            Tap("Wed");
+            var day = Shown("EditDailyLpProgramming] EditDailyLpProgramming");
             Assert.NotNull(day);
             app.Run("touch " + After(day, "EditDailyLpProgramming", "ProgrammingGauge") + " 0.97,0.5");
-            Assert.NotNull(app.ShownWith("Label Text: \"06:00\""));
+            Assert.NotNull(Shown("Label Text: \"06:00\""));
             app.Run("tap " + Regex.Match(day, @"\[(\d+)\] CircularButton\s+\[\d+\] Label Text: ""Set on""").Groups[1].Value);
             app.Run("tap " + Confirm(day));
-            var week = app.ShownWith("LogicProgramProgramming] LogicProgramProgramming");
+            var week = Shown("LogicProgramProgramming] LogicProgramProgramming");
             app.Run("tap " + Confirm(week));
 
             Assert.True(Within(() => Value(Weekly, "SFE_State_WeekProgram")?.Contains("06:00") == true));
@@ -159,9 +169,9 @@ namespace MobileByMe.Tests.Start
             Assert.Equal("06:00", (string)days.First(d => (string)d["day"] == "wednesday")["intervals"][0]["start"]);
             Assert.Equal("07:00", (string)days.First(d => (string)d["day"] == "thursday")["intervals"][0]["start"]);
 
-            app.Run("tap Greenhouse program");
-            app.Run("tap Greenhouse cycle");
-            var cycle = app.ShownWith("CyclicTempPicker] CyclicTempPicker");
+            Tap("Greenhouse program");
+            Tap("Greenhouse cycle");
+            var cycle = Shown("CyclicTempPicker] CyclicTempPicker");
             Assert.NotNull(cycle);
             app.Run("tap " + After(cycle, "Label Text: \"10\"", "CircularButton"));
             app.Run("tap " + After(cycle, "CloseButton", "AcceptButton"));
@@ -172,14 +182,14 @@ namespace MobileByMe.Tests.Start
         [Fact]
         public void AnUnchangedWeekIsNotSent()
         {
-            app.Run("tap Gestisci");
-            app.Run("tap Logic program title");
-            app.Run("tap Greenhouse program");
-            app.Run("tap Greenhouse weekly");
-            var week = app.ShownWith("LogicProgramProgramming] LogicProgramProgramming");
+            Tap("Gestisci");
+            Tap("Logic program title");
+            Tap("Greenhouse program");
+            Tap("Greenhouse weekly");
+            var week = Shown("LogicProgramProgramming] LogicProgramProgramming");
             Assert.NotNull(week);
             app.Run("tap " + Confirm(week));
-            Assert.NotNull(app.ShownWith("[MainView] MainView"));
+            Assert.NotNull(Shown("[MainView] MainView"));
             app.Settle();
             Thread.Sleep(500);
             Assert.DoesNotContain(requests, r => r.StartsWith($"sf {Weekly}:"));

@@ -65,6 +65,16 @@ namespace MobileByMe.Tests.Start
             Environment.SetEnvironmentVariable("DRATAZA_REGISTRAR", null);
         }
 
+        /// <summary>The newest page holding the text, waited for up to 20 s (the store fills in after the connection, later under load).</summary>
+        string Shown(string text) => Enumerable.Range(0, 4).Select(_ => app.ShownWith(text)).FirstOrDefault(p => p != null);
+
+        /// <summary>Taps the element of that text once the page shows it.</summary>
+        void Tap(string text)
+        {
+            Assert.NotNull(Shown($"\"{text}\""));
+            app.Run("tap " + text);
+        }
+
         static string Button(string page, string label) =>
             Regex.Match(page, $@"\[(\d+)\] CircularButton\s+\[\d+\] Label Text: ""{label}""").Groups[1].Value;
 
@@ -77,28 +87,27 @@ namespace MobileByMe.Tests.Start
         public void TheWidgetOpensTheStationsDetailsWhereAStationIsChosenAndItsExtremesReset()
         {
             app.Run("call 60010");
-            // The call screen comes when the engine's call reaches the app, later under load.
-            var call = Enumerable.Range(0, 4).Select(_ => app.ShownWith("WeatherStationWidget")).FirstOrDefault(p => p != null);
+            var call = Shown("WeatherStationWidget");
             Assert.NotNull(call);
             Assert.Contains("activity shown: IngoingVideoCallActivity", call);
             app.Run("tap " + Regex.Match(call, @"\[(\d+)\] WeatherStationWidget").Groups[1].Value);
             app.Run("hangup");
-            var details = app.ShownWith("WeatherStationDetailsPortrait] WeatherStationDetailsPortrait");
+            var details = Shown("WeatherStationDetailsPortrait] WeatherStationDetailsPortrait");
             Assert.NotNull(details);
 
             app.Run("tap " + Button(details, "Weather other stations"));
-            var stations = app.ShownWith("SelectWeatherStation] SelectWeatherStation");
+            var stations = Shown("SelectWeatherStation] SelectWeatherStation");
             Assert.NotNull(stations);
             Assert.Contains("Label Text: \"Roof weather station\"", stations);
             app.Run("tap " + Regex.Match(stations, @"\[(\d+)\] Label Text: ""Weather station""").Groups[1].Value);
-            details = app.ShownWith("Label Text: \"17.3 ");
+            details = Shown("Label Text: \"17.3 ");
             Assert.NotNull(details);
 
             app.Run("tap " + Button(details, "Weather absolute value"));
-            var absolute = app.ShownWith("Label Text: \"35 ");
+            var absolute = Shown("Label Text: \"35 ");
             Assert.NotNull(absolute);
             app.Run("tap " + Button(absolute, "Weather reset"));
-            Assert.True(SpinWait.SpinUntil(() => Regex.Matches(app.ShownWith("WeatherStationDetailsPortrait") ?? "", @"Label Text: ""14\.2 ").Count == 3, 5000));
+            Assert.True(SpinWait.SpinUntil(() => Regex.Matches(Shown("WeatherStationDetailsPortrait") ?? "", @"Label Text: ""14\.2 ").Count == 3, 5000));
             Assert.Equal("14.2", (string)ag.Server.State(702).First(e => (string)e["sfetype"] == "SFE_State_AbsoluteSensorTemperatureMin")["value"]);
         }
     }
