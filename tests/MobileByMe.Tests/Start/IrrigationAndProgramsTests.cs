@@ -30,6 +30,12 @@ namespace MobileByMe.Tests.Start
             connected = new ConnectedGateway(Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "plant.json"), "ag-lago-01", requests.Enqueue);
             connected.Connect("AG+");
             Assert.True(Within(() => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == "ag-lago-01"), 20000));
+            // The categories' functions come after the connection: the irrigation and the programs are stored.
+            Assert.True(Within(() =>
+            {
+                using var realm = global::ByMeLib.Database.ByMeRealmProvider.GetRealm();
+                return global::ByMeLib.Database.Queries.GetIrrigations(realm).Any(sf => sf.Idsf == Garden) && global::ByMeLib.Database.Queries.GetMainLps(realm).Any();
+            }, 20000));
         }
 
         public void Dispose()

@@ -41,6 +41,10 @@ namespace MobileByMe.Tests.Start
             ag = new ConnectedGateway(Path.Combine(folder, "plant.json"), "ag-lago-01");
             video = new ConnectedGateway(Path.Combine(folder, "videogateway", "plant.json"), "vgip-lago-01");
             DratazaEngine.Instance.AddDratazaListener(listener);
+            // The call service, as the start runs it (a sign-out in an earlier test stops it).
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() =>
+                global::AndroidLibrary.Services.VideoCallService.TryStart(global::MobileByMe.Droid.MainActivity.Instance, false));
+            app.Settle();
             ag.Connect("AG+");
             video.Connect("VGIP");
             Assert.True(listener.Registered.Task.Wait(TimeSpan.FromSeconds(20)), "the attach's SIP account registers");
