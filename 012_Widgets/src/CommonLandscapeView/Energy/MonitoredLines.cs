@@ -483,7 +483,8 @@ public sealed class MonitoredLines : ByMeContentPage
 
                 break;
 
-            case DeviceType.Tablet:
+            case DeviceType.tablet4_3:
+            case DeviceType.tablet16_9:
                 if (this._bottomLeftIcon != null)
                 {
                     this._bottomLeftIcon.SetLayoutBoundsInAbsoluteLayoutAsPercentage(
