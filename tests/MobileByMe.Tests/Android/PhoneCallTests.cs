@@ -33,7 +33,7 @@ namespace MobileByMe.Tests.Android
         public void OffHookPhoneCallTerminatesTheIntercomCalls()
         {
             var engine = DratazaEngine.Instance;
-            engine.Init(null, false);
+            if (!engine.IsInitialized) engine.Init(null, false);
             var phoneState = $"broadcast android.intent.action.PHONE_STATE {TelephonyManager.ExtraState}=";
             app.Run(phoneState + TelephonyManager.ExtraStateIdle);
             Assert.NotNull(engine.CallSip("sip:door@localhost"));
@@ -56,7 +56,7 @@ namespace MobileByMe.Tests.Android
         public async Task EngineReportsAnEndedCallToItsListeners()
         {
             var engine = DratazaEngine.Instance;
-            engine.Init(null, false);
+            if (!engine.IsInitialized) engine.Init(null, false);
             var listener = new Listener();
             engine.AddDratazaListener(listener);
 
@@ -67,6 +67,7 @@ namespace MobileByMe.Tests.Android
             Assert.Equal(callId, ended.LCall.CallId);
             Assert.Equal("door", ended.LCall.FromSipId);
             Assert.False(ended.LCall.IsDirectionIncoming);
+            engine.RemoveDratazaListener(listener);
         }
     }
 }
