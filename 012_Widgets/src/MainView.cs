@@ -39,7 +39,7 @@ namespace Widgets
                 new SceneryItemBehavior(), new IrrigationBehaviour(), new OutputControlBehavior(), new MessagesAndMissedCallsBehaviour(),
                 new SystemNotificationBehaviour(), new SFVideoentryphoneBehaviour(), new AlarmAggregatorBehaviour(), new AlarmAllAreasBehaviour(),
                 new AlarmAnomaliesBehaviour(), new AlarmAreasBehaviour(), new AlarmNotificationBehaviour(), new AlarmOptionsBehaviour(),
-                new EnergyBehaviour(), new LogicProgramBehaviour(), new ShuttersOpenAllBehavior(), new ShuttersCloseAllBehavior(), new ClimaAllOnBehavior(), new ClimaAllOffBeahvior(),
+                new EnergyBehaviour(), new CameraBehaviour(), new LogicProgramBehaviour(), new ShuttersOpenAllBehavior(), new ShuttersCloseAllBehavior(), new ClimaAllOnBehavior(), new ClimaAllOffBeahvior(),
                 new CategoryBehavior()
             };
             foreach (ByMeLib.Constants.ItemsCategory category in Enum.GetValues(typeof(ByMeLib.Constants.ItemsCategory)))

@@ -154,6 +154,27 @@ namespace MobileByMe.Tests.Energy
             Assert.NotNull(app.ShownWith("PersonalizzaByAlarm"));
         }
 
+        /// <summary>A plate of the cameras' list opens the cameras' view, whose stop key closes it.</summary>
+        [Fact]
+        public void ACameraOfTheCamerasListOpensTheCamerasView()
+        {
+            Connect(Path.Combine(Folder, "videogateway", "plant.json"), "vgip-lago-01", "VGIP");
+            app.Run("tap Gestisci");
+            foreach (var tile in UntitledTiles(app.ShownWith("ScrollingGrid")))
+            {
+                if (app.Run("tap " + tile).Contains("Title: \"Entrance plate\""))
+                    break;
+                app.Run("back");
+            }
+            app.Run("tap Entrance plate");
+            var view = app.ShownWith("[MainView > OutgoingCall]");
+            Assert.NotNull(view);
+            Assert.Contains("CameraBottomPortraitPanel", view);
+
+            app.Run("tap Stop label");
+            Assert.NotNull(app.ShownWith("NavigationPage [MainView] MainView ==="));
+        }
+
         /// <summary>
         /// The energy options list the pulse counters' page: an emptied count can't be confirmed, an
         /// edited one is sent to the AG, which takes it.
