@@ -12,8 +12,9 @@ namespace Widgets.TimePicker
 {
     /// <summary>
     /// Picker of a time or duration: a value between a "less" and a "more" button, its unit beside
-    /// it and a description under it. Each press moves Value by IncreaseValue (or to the next of
-    /// AvailableValues) within LowerBound..UpperBound, then raises OnDownPressedEvent or
+    /// it and a description under it. Each press moves Value by IncreaseValue (added as decimals, so
+    /// Value stays on the step's digits: 22.2 + 0.1 is 22.3), or to the next of AvailableValues,
+    /// within LowerBound..UpperBound, then raises OnDownPressedEvent or
     /// OnUpPressedEvent; a step down that lands on LowerBound also raises OnLowerBoundReachedEvent.
     /// Setting Value from code raises none of them. Format says how Value is shown (minutes as
     /// "hh:mm", "1h 5 min", hours...).
@@ -124,7 +125,7 @@ namespace Widgets.TimePicker
         {
             var next = AvailableValues != null
                 ? AvailableValues.Where(v => v > Value && v <= UpperBound).DefaultIfEmpty(Value).Min()
-                : Math.Min(Value + IncreaseValue, UpperBound);
+                : Math.Min((double)((decimal)Value + (decimal)IncreaseValue), UpperBound);
             if (next > Value)
                 Value = next;
             OnUpPressedEvent?.Invoke(this, EventArgs.Empty);
@@ -134,7 +135,7 @@ namespace Widgets.TimePicker
         {
             var next = AvailableValues != null
                 ? AvailableValues.Where(v => v < Value && v >= StepFloor).DefaultIfEmpty(Value).Max()
-                : Math.Max(Value - IncreaseValue, StepFloor);
+                : Math.Max((double)((decimal)Value - (decimal)IncreaseValue), StepFloor);
             if (next < Value)
                 Value = next;
             OnDownPressedEvent?.Invoke(this, EventArgs.Empty);

@@ -177,7 +177,7 @@ namespace MobileByMe.Tests.Energy
 
         /// <summary>
         /// The energy options list the pulse counters' page: an emptied count can't be confirmed, an
-        /// edited one is sent to the AG, which takes it.
+        /// edited one and the edited counting frequency are each sent to the AG, which takes them.
         /// </summary>
         [Fact]
         public void TheEnergyOptionsSendAnEditedPulseCount()
@@ -196,8 +196,9 @@ namespace MobileByMe.Tests.Energy
             app.Run($"type {entry} ");
             Assert.NotNull(app.ShownWith("SvgButton Image: \"SS_home_confirm\" (hidden)"));
             app.Run($"type {entry} 120");
+            app.Run($"type {Index(page, "Entry Text: \"10\"")} 15");
             app.Run("tap " + Index(app.ShownWith("SvgButton Image: \"SS_home_confirm\"\n"), "SvgButton Image: \"SS_home_confirm\""));
-            Assert.True(Within(() => Value(ag, 504, "SFE_State_PartialCounter") == "120"));
+            Assert.True(Within(() => Value(ag, 504, "SFE_State_PartialCounter") == "120" && Value(ag, 504, "SFE_State_CountingFrequency") == "15"));
         }
 
         /// <summary>

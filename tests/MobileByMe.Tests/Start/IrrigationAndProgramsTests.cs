@@ -12,7 +12,7 @@ namespace MobileByMe.Tests.Start
     /// <summary>
     /// The irrigation and logic-program pages in the started app, connected to the gateway stand-in
     /// (in this process) with the shipped plant (plant.irrigation.json's Vegetable garden and its
-    /// program, plant.energy.json's greenhouse programs).
+    /// program, plant.energy.json's greenhouse programs and thermometer's set point).
     /// </summary>
     [Collection("Start")]
     public class IrrigationAndProgramsTests : IDisposable
@@ -149,7 +149,7 @@ namespace MobileByMe.Tests.Start
         /// <summary>
         /// A main logic program's details list its programs: the weekly one opens its week, a day
         /// its editor, where an interval touched on the gauge and set on is sent with the week;
-        /// the cyclical one opens its picker, whose on time moved on is sent.
+        /// the cyclical one opens its picker, whose on time moved on is sent and shown when it opens again.
         /// </summary>
         [Fact]
         public void AWeeklyAndACyclicalProgramAreEditedAndSent()
@@ -182,6 +182,27 @@ namespace MobileByMe.Tests.Start
             app.Run("tap " + After(cycle, "Label Text: \"10\"", "CircularButton"));
             app.Run("tap " + After(cycle, "CloseButton", "AcceptButton"));
             Assert.True(Within(() => Value(Cycle, "SFE_State_CyclicalProgram") == "{\"start\":\"00:11\",\"end\":\"00:20\"}"));
+            Assert.True(Within(() =>
+            {
+                using var realm = global::ByMeLib.Database.ByMeRealmProvider.GetRealm();
+                return global::ByMeLib.Database.Queries.GetLogicPrograms(realm).ToList().Any(lp => lp.Idsf == Cycle && lp.States.Any(s => s.Value.Contains("00:11")));
+            }));
+            Tap("Greenhouse cycle");
+            Assert.Contains("Label Text: \"11\"", Shown("CyclicTempPicker] CyclicTempPicker"));
+        }
+
+        /// <summary>A sensor's set point stepped down from 25 to 22.3 (Personalizza > Sensori options) is sent as 22.3.</summary>
+        [Fact]
+        public void ASensorsSetPointIsSentAsThePickerShowsIt()
+        {
+            Tap("Personalizza");
+            Tap("Sensori options title");
+            app.Run("tap " + After(Shown("Living room thermometer"), "Living room thermometer", "CircularButton\n"));
+            var page = Shown("SetPointPage] SetPointPage");
+            for (var i = 0; i < 27; i++)
+                app.Run("tap " + After(page, "ValueSelector", "CircularButton"));
+            app.Run("tap " + After(page, "CloseButton", "AcceptButton"));
+            Assert.True(Within(() => Value(701, "SFE_State_TemperatureSetpoint") == "22.3"));
         }
 
         /// <summary>A week confirmed as it was sends nothing to the gateway.</summary>

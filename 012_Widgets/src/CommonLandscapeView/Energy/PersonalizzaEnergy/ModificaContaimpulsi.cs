@@ -14,9 +14,9 @@ using static ByMeLib.Constants;
 namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
 {
     /// <summary>
-    /// Energy setting page that lists the pulse counters (one row per partial counter of each
-    /// measure-counter function) with an editable value; accepting sends the edited values as
-    /// partial counter resets and closes the page.
+    /// Energy setting page that lists the pulse counters (one row per partial counter and counting
+    /// frequency of each measure-counter function) with an editable value; accepting sends each
+    /// edited value with its own command (partial counter reset, counting frequency) and closes the page.
     /// </summary>
     public sealed class ModificaContaimpulsi : ByMeContentPage, IEnergySettingsPage
     {

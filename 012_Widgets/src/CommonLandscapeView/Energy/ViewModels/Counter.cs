@@ -29,6 +29,8 @@ namespace Widgets.CommonLandscapeView.Energy.ViewModels
 
         public int Idsf { get; set; }
 
+        public string Sfetype { get; set; }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         protected void SetProperty<T>(

@@ -73,9 +73,8 @@ public sealed class ModificaContaimpulsiViewModel : BaseViewModel, IDisposable
         // of Counters.
         var counter = (Counter)sender!;
 
-        // Matching is by Idsf rather than by reference, so a counter is queued at most once per
-        // function.
-        var modifiedCounter = _modifiedCounters.Any(c => c.Idsf == counter.Idsf);
+        // Each field of a function (its partial count, its counting frequency) is queued once.
+        var modifiedCounter = _modifiedCounters.Contains(counter);
 
         if (e.PropertyName == nameof(Counter.Value) && !modifiedCounter)
         {
@@ -133,6 +132,7 @@ public sealed class ModificaContaimpulsiViewModel : BaseViewModel, IDisposable
                         measure.Name = energy.TryGetLocalizedName()!;
                         measure.Value = state.Value;
                         measure.Idsf = energy.Idsf;
+                        measure.Sfetype = state.Sfetype;
                         break;
                 }
 
@@ -158,10 +158,11 @@ public sealed class ModificaContaimpulsiViewModel : BaseViewModel, IDisposable
 
         _modifiedCounters.ForEach(counter =>
         {
-            // A counter whose function has no reset command yields no action and is dropped
-            // silently.
+            // The counting frequency goes out as its own command, a partial count as the reset; a
+            // counter whose function has no such command yields no action and is dropped silently.
+            var sfetype = counter.Sfetype == "SFE_State_CountingFrequency" ? "SFE_Cmd_CountingFrequency" : "SFE_Cmd_PartialCounterReset";
             var command = _energies?.FirstOrDefault(e => e.Idsf == counter.Idsf)
-                ?.Commands?.FirstOrDefault(c => c.Sfetype == "SFE_Cmd_PartialCounterReset")?.Command();
+                ?.Commands?.FirstOrDefault(c => c.Sfetype == sfetype)?.Command();
             var action = command?.Invoke(counter.Value);
             if (action is not null)
             {

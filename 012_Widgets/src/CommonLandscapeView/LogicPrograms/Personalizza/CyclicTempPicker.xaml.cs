@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Input;
 using ByMeLib.Connections;
+using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using Comm.Log;
@@ -32,7 +33,9 @@ namespace Widgets.CommonLandscapeView.LogicPrograms.Personalizza
         {
             InitializeComponent();
             NavigationPage.SetHasNavigationBar(this, false);
-            _program = program?.Model;
+            // The tile's model is a copy taken when its page opened: the program is read as stored now.
+            using (var realm = ByMeRealmProvider.GetRealm())
+                _program = realm.GetSystemFunctionDataByUid(program?.Model?.Uid)?.ToUnmanaged() as ISystemFunction;
 
             _closeCommand = new Command(() =>
             {
