@@ -8,7 +8,7 @@ using Xamarin.Forms;
 namespace Widgets.ColorSliderPicker
 {
     /// <summary>
-    /// Vertical picker of a light's level, 0 at the bottom to MaxColors at the top. As an
+    /// Vertical picker of a light's level, MinColors (0) at the bottom to MaxColors at the top. As an
     /// intensity picker the bar fills from the bottom in the light's colour (R, G, B, see
     /// UpdateColor); as a colour picker (IsColorPicker) the bar shows the hues and the value picks
     /// one; as a white temperature picker (IsWhiteTemperaturePicker) it runs from warm to cold
@@ -21,6 +21,7 @@ namespace Widgets.ColorSliderPicker
         public static readonly BindableProperty STrapStrokeColorProperty = Create(nameof(STrapStrokeColor), typeof(Color), Color.Default);
         public static readonly BindableProperty SliderStrokeColorProperty = Create(nameof(SliderStrokeColor), typeof(Color), Color.White);
         public static readonly BindableProperty MaxColorsProperty = Create(nameof(MaxColors), typeof(int), 100);
+        public static readonly BindableProperty MinColorsProperty = Create(nameof(MinColors), typeof(int), 0);
         public static readonly BindableProperty IsColorPickerProperty = Create(nameof(IsColorPicker), typeof(bool), false);
         public static readonly BindableProperty IsIntensityPickerProperty = Create(nameof(IsIntensityPicker), typeof(bool), false);
         public static readonly BindableProperty IsWhiteTemperaturePickerProperty = Create(nameof(IsWhiteTemperaturePicker), typeof(bool), false);
@@ -55,6 +56,8 @@ namespace Widgets.ColorSliderPicker
         public Color SliderStrokeColor { get => (Color)GetValue(SliderStrokeColorProperty); set => SetValue(SliderStrokeColorProperty, value); }
         /// <summary>Top value (number of steps).</summary>
         public int MaxColors { get => (int)GetValue(MaxColorsProperty); set => SetValue(MaxColorsProperty, value); }
+        /// <summary>Bottom value.</summary>
+        public int MinColors { get => (int)GetValue(MinColorsProperty); set => SetValue(MinColorsProperty, value); }
         public bool IsColorPicker { get => (bool)GetValue(IsColorPickerProperty); set => SetValue(IsColorPickerProperty, value); }
         public bool IsIntensityPicker { get => (bool)GetValue(IsIntensityPickerProperty); set => SetValue(IsIntensityPickerProperty, value); }
         public bool IsWhiteTemperaturePicker { get => (bool)GetValue(IsWhiteTemperaturePickerProperty); set => SetValue(IsWhiteTemperaturePickerProperty, value); }
@@ -65,12 +68,12 @@ namespace Widgets.ColorSliderPicker
 
         public double Value => _value;
 
-        /// <summary>Moves the knob to value (kept within 0..MaxColors); raises no event.</summary>
+        /// <summary>Moves the knob to value (kept within MinColors..MaxColors); raises no event.</summary>
         public void SetValue(double value)
         {
             if (double.IsNaN(value))
                 return;
-            _value = Math.Max(0, Math.Min(MaxColors, value));
+            _value = Math.Max(MinColors, Math.Min(MaxColors, value));
             InvalidateSurface();
         }
 
@@ -99,7 +102,7 @@ namespace Widgets.ColorSliderPicker
                 (byte)(from.Green + (to.Green - from.Green) * fraction),
                 (byte)(from.Blue + (to.Blue - from.Blue) * fraction));
 
-        public double Fraction => MaxColors > 0 ? _value / MaxColors : 0;
+        public double Fraction => MaxColors > MinColors ? (_value - MinColors) / (MaxColors - MinColors) : 0;
 
         /// <summary>Value at a height (in the view's units) from the bar's top.</summary>
         public double ValueAt(double y)
@@ -108,7 +111,7 @@ namespace Widgets.ColorSliderPicker
             if (length <= 0)
                 return _value;
             var fraction = 1 - Math.Max(0, Math.Min(1, (y - Width / 2) / length));
-            return Math.Round(fraction * MaxColors);
+            return Math.Round(MinColors + fraction * (MaxColors - MinColors));
         }
 
         void OnTouch(object sender, SKTouchEventArgs e)

@@ -20,9 +20,10 @@ namespace Widgets.ColorSliderPicker
 
     /// <summary>
     /// The two pickers of a dynamic dimmer side by side, each with its title under it: the white
-    /// temperature (warm to cold) and the intensity, whose bar takes the white chosen. A change of
-    /// either raises ValueChanging with both. The Grid...Column properties place them in the
-    /// three columns (an empty one, white temperature, intensity).
+    /// temperature (warm to cold, 260 to 360: the page sends it less 260 as a percentage) and the
+    /// intensity (0 to 100), whose bar takes the white chosen. A change of either raises
+    /// ValueChanging with both. The Grid...Column properties place them in the three columns (an
+    /// empty one, white temperature, intensity); PickerWidth is each picker's width.
     /// </summary>
     public class PickersDynamicDimmerHue : ByMeContentView
     {
@@ -30,6 +31,7 @@ namespace Widgets.ColorSliderPicker
         public static readonly BindableProperty FontSizeTextProperty = Create(nameof(FontSizeText), typeof(double), 14d);
         public static readonly BindableProperty ColorSliderTextProperty = Create(nameof(ColorSliderText), typeof(Color), Color.White);
         public static readonly BindableProperty StrokeWidthProperty = Create(nameof(StrokeWidth), typeof(double), 3d);
+        public static readonly BindableProperty PickerWidthProperty = Create(nameof(PickerWidth), typeof(int), -1);
         public static readonly BindableProperty GridEmptyColumnProperty = Create(nameof(GridEmptyColumn), typeof(int), 0);
         public static readonly BindableProperty GridWhiteTemperaturePickerColumnProperty = Create(nameof(GridWhiteTemperaturePickerColumn), typeof(int), 1);
         public static readonly BindableProperty GridIntensityPickerColumnProperty = Create(nameof(GridIntensityPickerColumn), typeof(int), 2);
@@ -48,7 +50,7 @@ namespace Widgets.ColorSliderPicker
 
         public PickersDynamicDimmerHue()
         {
-            WhiteTemperature = new ColorSliderPicker { IsWhiteTemperaturePicker = true, AutomationId = "WhiteTemperaturePicker", VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.Center };
+            WhiteTemperature = new ColorSliderPicker { IsWhiteTemperaturePicker = true, MinColors = 260, MaxColors = 360, AutomationId = "WhiteTemperaturePicker", VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.Center };
             Intensity = new ColorSliderPicker { IsIntensityPicker = true, AutomationId = "IntensityPicker", VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.Center };
             WhiteTemperature.ValueChanging += OnPickerChanging;
             WhiteTemperature.ValueChanged += OnPickerChanging;
@@ -83,6 +85,7 @@ namespace Widgets.ColorSliderPicker
         public double FontSizeText { get => (double)GetValue(FontSizeTextProperty); set => SetValue(FontSizeTextProperty, value); }
         public Color ColorSliderText { get => (Color)GetValue(ColorSliderTextProperty); set => SetValue(ColorSliderTextProperty, value); }
         public double StrokeWidth { get => (double)GetValue(StrokeWidthProperty); set => SetValue(StrokeWidthProperty, value); }
+        public int PickerWidth { get => (int)GetValue(PickerWidthProperty); set => SetValue(PickerWidthProperty, value); }
         public int GridEmptyColumn { get => (int)GetValue(GridEmptyColumnProperty); set => SetValue(GridEmptyColumnProperty, value); }
         public int GridWhiteTemperaturePickerColumn { get => (int)GetValue(GridWhiteTemperaturePickerColumnProperty); set => SetValue(GridWhiteTemperaturePickerColumnProperty, value); }
         public int GridIntensityPickerColumn { get => (int)GetValue(GridIntensityPickerColumnProperty); set => SetValue(GridIntensityPickerColumnProperty, value); }
@@ -109,7 +112,10 @@ namespace Widgets.ColorSliderPicker
             Grid.SetColumn(_whiteTemperatureColumn, GridWhiteTemperaturePickerColumn);
             Grid.SetColumn(_intensityColumn, GridIntensityPickerColumn);
             foreach (var picker in new[] { WhiteTemperature, Intensity })
+            {
                 picker.StrokeWidth = StrokeWidth;
+                picker.WidthRequest = PickerWidth;
+            }
             foreach (var title in new[] { _whiteTemperatureTitle, _intensityTitle })
             {
                 title.FontSize = FontSizeText;

@@ -82,9 +82,12 @@ namespace MobileByMe.Tests.Start
             Assert.True(Within(() => Value(ag, 371, "SFE_Synoptic_Setpoint").Contains("\"value\":\"22\"")));
         }
 
-        /// <summary>A dynamic dimmer's slider sends its values through the hub, which takes them.</summary>
+        /// <summary>
+        /// A dynamic dimmer's pickers send, through the hub, the brightness and the white where the
+        /// finger ends (as percentages: low down, then high up).
+        /// </summary>
         [Fact]
-        public void ADynamicDimmersSliderIsSentThroughTheHub()
+        public void ADynamicDimmersPickersSendWhereTheFingerEndsThroughTheHub()
         {
             app.Run("tap Esplora");
             app.Run("tap Living room");
@@ -92,8 +95,13 @@ namespace MobileByMe.Tests.Start
             app.Run("tap Hue lamp");
             var page = app.ShownWith("[MainView > DynamicDimmerPortrait]");
             Assert.NotNull(page);
-            app.Run("tap " + Regex.Matches(page, @"ColorSliderPicker\s+\[(\d+)\] ByMeSkCanvasView")[1].Groups[1].Value);
-            Assert.True(Within(() => Value(hub, 701, "SFE_State_Brightness") != "70"));
+            var pickers = Regex.Matches(page, @"\[(\d+)\] ColorSliderPicker").Select(m => m.Groups[1].Value).Reverse().ToList();
+            bool Sent(string sfetype, int low, int high) => int.TryParse(Value(hub, 701, sfetype)?.TrimEnd('%'), out var v) && v >= low && v <= high;
+            foreach (var (end, low, high) in new[] { ("0.7", 1, 49), ("0.3", 51, 99) })
+            {
+                pickers.ForEach(p => app.Run($"touch {p} 0.5,0.5 0.5,{end}"));
+                Assert.True(Within(() => Sent("SFE_State_Brightness", low, high) && Sent("SFE_State_MixingWhiteValue", low, high)));
+            }
         }
     }
 }
