@@ -151,24 +151,25 @@ namespace MobileByMe.Tests.Start
             {
                 app.Run("tap Personalizza");
                 app.Run("tap " + AppResources.AmbientOptionsTitle);
-                Assert.NotNull(app.ShownWith("Text: \"Living room\""));
-                app.Run("tap Living room");
+                Assert.NotNull(app.ShownWith("Text: \"Kitchen\""));
+                app.Run("tap Kitchen");
                 Assert.NotNull(app.ShownWith("[MainView > AmbientDetails]"));
                 app.Run("tap " + AppResources.CreateAmbientViewIconTitle);
                 app.Run("pick " + picture);
                 Assert.NotNull(app.ShownWith("AmbientViewWidget"));
                 app.Run("tap SS_home_forward");
                 var elements = app.ShownWith("ChooseElementsPage");
-                app.Run("tap " + Index(elements, "Switch"));
+                foreach (var name in new[] { "audio", "slats", "split" })
+                    app.Run("tap " + System.Text.RegularExpressions.Regex.Match(elements, $@"Kitchen {name}""\s+\[(\d+)\] Switch").Groups[1].Value);
                 app.Run("tap " + Index(elements, "AcceptButton"));
 
                 app.Run("back");
                 app.Run("back");
                 app.Run("tap Esplora");
-                app.Run("tap Living room");
+                app.Run("tap Kitchen");
                 Assert.NotNull(app.ShownWith("[MainView > AmbientViewWidget]"));
-                app.Run("tap Ceiling light");
-                Assert.NotNull(app.ShownWith("[MainView > AmbientViewWidget > LightOnOff]"));
+                app.Run("tap Kitchen split");
+                Assert.NotNull(app.ShownWith("[MainView > AmbientViewWidget > ClimaZonePage]"));
             }
             finally
             {

@@ -95,8 +95,9 @@ namespace MobileByMe.Droid
             UIMeasure.DynamicWidgetCellHeightPortrait = UIMeasure.DynamicCellHeight;
             UIMeasure.Partial1 = UIMeasure.Partial2 = UIMeasure.Partial4 = UIMeasure.Partial5 = new Rectangle(0, 0, 1, 1);
             UIMeasure.SendProgrammingSpinner.Width = UIMeasure.SendProgrammingSpinner.Height = width / 3;
-            UIMeasure.AmbientViewMeasures.NumberOfSquareWidth = 4;
-            UIMeasure.AmbientViewMeasures.NumberOfSquareHeight = 6;
+            // A room picture's squares: its tiles span 3 of them (5 wide on a tablet), 4 tiles in a row.
+            UIMeasure.AmbientViewMeasures.NumberOfSquareWidth = UIMeasure.DeviceType.IsLandscapeDevice() ? 20 : 12;
+            UIMeasure.AmbientViewMeasures.NumberOfSquareHeight = UIMeasure.DeviceType.IsLandscapeDevice() ? 12 : 18;
             UIMeasure.AmbientViewMeasures.HorizontalMarginGrid = UIMeasure.AmbientViewMeasures.TopMarginGrid = UIMeasure.AmbientViewMeasures.BottomMarginGrid = 8 * scale;
             UIMeasure.VideoCallMeasures.LeftPanelDimension = UIMeasure.VideoCallMeasures.SecondLeftPanelDimension = UIMeasure.VideoCallMeasures.RightPanelDimension = new Rectangle(0, 0, 1, 1);
             UIMeasure.ByMeList.FirstRowHeight = UIMeasure.ListRowsHeight;
