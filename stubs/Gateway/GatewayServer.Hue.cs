@@ -45,7 +45,7 @@ namespace GatewayStandIn
                 id = apps.Select(a => int.Parse((string)a["applicationId"])).DefaultIfEmpty(0).Max() + 1;
                 apps.Add(new JObject
                 {
-                    ["applicationId"] = id.ToString(), ["applicationName"] = Arg(args, "name"), ["applicationNameId"] = "",
+                    ["applicationId"] = id.ToString(), ["applicationName"] = Arg(args, "name"), ["applicationNameId"] = $"HUE_APP_{id}",
                     ["applicationType"] = Arg(args, "apptype"), ["environmentId"] = (string)Arg(args, "idambient"),
                 });
             }).Concat(HueList(lights, "SFE_State_CurrentLights", "lights", l => HueLight(l, (JObject)Arg(args, "devicedata"))["applicationId"] = id.ToString())))
