@@ -183,10 +183,11 @@ namespace Drataza
         }
 
         /// <summary>A MESSAGE from the network: kept in its chat room and handed to the listener.</summary>
-        internal void ReceiveMessage(Address from, string text)
+        internal void ReceiveMessage(Address from, string text, string panda = null)
         {
             var room = GetChatRoom(from, DefaultProxyConfig.IdentityAddress);
             var message = new ChatMessage { FromAddress = from, ToAddress = room.LocalAddress, Text = text, State = ChatMessageState.Delivered };
+            if (panda != null) message.AddCustomHeader("Panda", panda);
             room.History.Add(message);
             Post(() => _listener?.OnMessageReceived?.Invoke(this, room, message));
         }

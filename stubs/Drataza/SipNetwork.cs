@@ -1,12 +1,15 @@
-// Stand-in for the SIP network around the Drataza engine: the registrar that checks an account, and
-// the far side of calls and messages, which the host drives from its input (`call`, `message`,
-// `answer`, `hangup`). What it does goes through the engine's own queue, so the core listener hears
-// it from Core.Iterate as it would from the network.
+// Stand-in for the SIP network around the Drataza engine: the registrar that checks an account, the
+// far side of calls and messages, which the host drives from its input (`call`, `message`,
+// `answer`, `hangup`), and the far side of the video gateway's SIP id (it keeps what the app's
+// requests set and answers those that ask). What it does goes through the engine's own queue, so
+// the core listener hears it from Core.Iterate as it would from the network.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Drataza
 {
@@ -43,7 +46,72 @@ namespace Drataza
             lock (Cores) Cores.Add(core);
         }
 
-        internal static void Send(ChatMessage message) => MessageSent?.Invoke(message);
+        internal static void Send(ChatMessage message)
+        {
+            MessageSent?.Invoke(message);
+            var reply = GatewayReply(message.ToAddress?.Username, message.FromAddress?.Username, message.Text);
+            var core = Registered();
+            if (reply != null && core != null)
+                core.Post(() => core.ReceiveMessage(message.ToAddress, reply, "blue"));
+        }
+
+        private static readonly Dictionary<string, JObject> Gateways = new Dictionary<string, JObject>();
+
+        /// <summary>
+        /// The video gateway's SIP id keeps for the host's run, per SIP id, what SET_APT_PARAMS;{"PARAM":
+        /// "vm_timeout","VALUE":n} (the answering machine's delay) and NICK_CHANGE;name (the sender's
+        /// nickname) set, from the plant file DRATAZA_REGISTRAR names at first (its SF_AwmSettings, its
+        /// sipdata's devicename), and answers GET_INIT_STATUS and GET_NICKS with it as the app reads
+        /// them: GET_INIT_STATUS_REPLY;[{"dndOnOff":..,"mailboxOnOff":..,"mailboxTimeout":..,
+        /// "mailboxTimeoutValues":[..]}] and GET_NICKS_REPLY;[{"EXT":..,"ROLE":..,"NAME":..}]. Null: no reply.
+        /// </summary>
+        private static string GatewayReply(string gateway, string from, string text)
+        {
+            var request = (text ?? "").Split(new[] { ';' }, 2);
+            lock (Gateways)
+            {
+                if (!Gateways.TryGetValue(gateway ?? "", out var kept))
+                {
+                    if (!new[] { "SET_APT_PARAMS", "NICK_CHANGE", "GET_INIT_STATUS", "GET_NICKS" }.Contains(request[0])) return null;
+                    Gateways[gateway ?? ""] = kept = FromPlant();
+                }
+                var status = (JObject)kept["status"];
+                var nicks = (JObject)kept["nicks"];
+                switch (request[0])
+                {
+                    case "SET_APT_PARAMS" when request.Length > 1:
+                        var param = JObject.Parse(request[1]);
+                        if ((string)param["PARAM"] == "vm_timeout") status["mailboxTimeout"] = param["VALUE"];
+                        return null;
+                    case "NICK_CHANGE" when request.Length > 1:
+                        nicks[from] = request[1];
+                        return null;
+                    case "GET_INIT_STATUS":
+                        return "GET_INIT_STATUS_REPLY;" + new JArray(status).ToString(Formatting.None);
+                    case "GET_NICKS":
+                        return "GET_NICKS_REPLY;" + new JArray(nicks.Properties().Select(n => new JObject { ["EXT"] = n.Name, ["ROLE"] = "", ["NAME"] = n.Value })).ToString(Formatting.None);
+                }
+                return null;
+            }
+        }
+
+        private static JObject FromPlant()
+        {
+            var path = Environment.GetEnvironmentVariable("DRATAZA_REGISTRAR");
+            var plant = !string.IsNullOrEmpty(path) && File.Exists(path) ? JToken.Parse(File.ReadAllText(path)) : new JObject();
+            string Awm(string sfetype) => (string)plant.SelectTokens("$..[?(@.sftype == 'SF_AwmSettings')].elements[?(@.sfetype == '" + sfetype + "')].value").FirstOrDefault();
+            return new JObject
+            {
+                ["status"] = new JObject
+                {
+                    ["dndOnOff"] = false,
+                    ["mailboxOnOff"] = Awm("SFE_AwmEnable") == "1",
+                    ["mailboxTimeout"] = int.TryParse(Awm("SFE_AnswerAfterSeconds"), out var timeout) ? timeout : 0,
+                    ["mailboxTimeoutValues"] = new JArray((Awm("SFE_Braverex_AnswerAfterSeconds") ?? "").Split(',').Where(v => int.TryParse(v, out _)).Select(int.Parse)),
+                },
+                ["nicks"] = new JObject(plant.SelectTokens("$..[?(@.sipid && @.devicename)]").Select(o => new JProperty((string)o["sipid"], o["devicename"]))),
+            };
+        }
 
         private static Core Registered()
         {
