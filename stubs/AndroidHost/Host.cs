@@ -24,6 +24,7 @@ namespace AndroidHost {
         readonly Action<string> print;
         readonly ManualResetEventSlim stopped = new ManualResetEventSlim ();
         readonly List<Activity> activities = new List<Activity> ();
+        readonly Dictionary<Activity, object> tasks = new Dictionary<Activity, object> ();
         Application app;
         Type[] appTypes;
         Xamarin.Forms.Application watched;
@@ -139,28 +140,34 @@ namespace AndroidHost {
                 f.Actions.Contains (intent.Action) && (f.DataSchemes == null || f.DataSchemes.Contains (intent.Data?.Scheme))));
         }
 
+        // The activities of an activity's task, bottom to top.
+        List<Activity> TaskOf (Activity activity) => activities.Where (a => tasks[a].Equals (tasks[activity])).ToList ();
+
         // Starts an activity as Android's task does: an instance already there is brought to the
-        // front (given the intent) when the intent's flags or the activity's launch mode ask for
-        // it; else a new one is created and run up to resumed, over the one in front.
+        // front with its task (given the intent) when the intent's flags or the activity's launch
+        // mode ask for it; else a new one is created and run up to resumed, over the one in front,
+        // in the front's task, or else (a new task asked for) in its affinity's task: the app's,
+        // another of that name, or a task of its own for an empty affinity or a single instance.
         void Show (Type type, Intent intent)
         {
             var front = Front;
             var existing = activities.LastOrDefault (a => a.GetType () == type && !a.IsFinishing);
-            var mode = type.GetCustomAttribute<ActivityAttribute> ()?.LaunchMode ?? LaunchMode.Multiple;
+            var attribute = type.GetCustomAttribute<ActivityAttribute> ();
+            var mode = attribute?.LaunchMode ?? LaunchMode.Multiple;
             var clear = (intent.Flags & ActivityFlags.ClearTop) != 0 || mode == LaunchMode.SingleTask || mode == LaunchMode.SingleInstance;
             if (existing != null && (clear || (intent.Flags & ActivityFlags.ReorderToFront) != 0
                 || (existing == front && ((intent.Flags & ActivityFlags.SingleTop) != 0 || mode == LaunchMode.SingleTop)))) {
                 if (existing != front) {
-                    var above = activities.Skip (activities.IndexOf (existing) + 1).ToList ();
+                    var task = TaskOf (existing);
+                    var above = clear ? task.Skip (task.IndexOf (existing) + 1).ToList () : new List<Activity> ();
                     front.PerformPause ();
-                    activities.Remove (existing);
-                    activities.Add (existing);
+                    activities.RemoveAll (task.Contains);
+                    activities.AddRange (task.Where (a => a != existing).Append (existing));
                     existing.PerformNewIntent (intent);
                     existing.PerformStart ();
                     existing.PerformResume ();
-                    if (clear)
-                        above.ForEach (a => a.Finish ());
-                    else
+                    above.ForEach (a => a.Finish ());
+                    if (!above.Contains (front))
                         front.PerformStop ();
                 } else
                     existing.PerformNewIntent (intent);
@@ -170,6 +177,9 @@ namespace AndroidHost {
                 var activity = (Activity) Activator.CreateInstance (type);
                 activity.Attach (app);
                 activity.Intent = intent;
+                var newTask = (intent.Flags & ActivityFlags.NewTask) != 0 || mode == LaunchMode.SingleTask || mode == LaunchMode.SingleInstance;
+                tasks[activity] = !newTask && front != null ? tasks[front] : attribute?.TaskAffinity == null ? head
+                    : attribute.TaskAffinity.Length == 0 || mode == LaunchMode.SingleInstance ? new object () : attribute.TaskAffinity;
                 activities.Add (activity);
                 activity.PerformCreate (null);
                 activity.PerformStart ();
@@ -191,6 +201,7 @@ namespace AndroidHost {
             if (wasFront)
                 activity.PerformPause ();
             activities.Remove (activity);
+            tasks.Remove (activity);
             if (wasFront && Front != null) {
                 Front.PerformStart ();
                 Front.PerformResume ();
@@ -204,14 +215,17 @@ namespace AndroidHost {
             PrintSoon ();
         }
 
-        // An activity whose task goes to the back is stopped behind the others; the one it covered comes back.
+        // An activity's task goes to the back, stopped behind the others; the one it covered comes back.
         void ToBack (Activity activity)
         {
-            if (activity != Front || activities.Count < 2)
+            if (activity != Front)
+                return;
+            var task = TaskOf (activity);
+            if (task.Count == activities.Count)
                 return;
             activity.PerformPause ();
-            activities.Remove (activity);
-            activities.Insert (0, activity);
+            activities.RemoveAll (task.Contains);
+            activities.InsertRange (0, task);
             Front.PerformStart ();
             Front.PerformResume ();
             activity.PerformStop ();

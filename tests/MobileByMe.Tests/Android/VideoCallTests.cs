@@ -127,6 +127,30 @@ namespace MobileByMe.Tests.Android
         }
 
         /// <summary>
+        /// The call screen has a task of its own: three calls in a row (answered and hung up,
+        /// declined, missed) each end with the home back in front.
+        /// </summary>
+        [Fact]
+        public async Task EachCallInARowEndsWithTheHomeInFront()
+        {
+            foreach (var ending in new[] { AppResources.AcceptCallCommandTitle, AppResources.CloseCallCommandTitle, "missed" })
+            {
+                var shown = app.Run("call 60010");
+                Assert.Contains("=== activity shown: IngoingVideoCall", shown);
+                if (ending == "missed")
+                    app.Run("hangup");
+                else
+                    Tap(shown, ending);
+                if (ending == AppResources.AcceptCallCommandTitle)
+                {
+                    Assert.True(await Within(() => DratazaEngine.Instance.IsInCall()));
+                    Tap(shown, AppResources.CloseCallCommandTitle);
+                }
+                Assert.NotNull(app.ShownWith("=== page shown: NavigationPage [MainView] MainView ==="));
+            }
+        }
+
+        /// <summary>
         /// During a call from the plate, the door opener sends the plate's door lock its message
         /// body at the lock's SIP address.
         /// </summary>
