@@ -8,6 +8,7 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Provider;
+using Android.Telephony;
 
 namespace AndroidHost {
     public sealed partial class Host {
@@ -55,6 +56,9 @@ namespace AndroidHost {
                 CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo (locale);
                 CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo (locale);
             }
+            // The phone's call state changed (state=RINGING, OFFHOOK or IDLE): the telephony service reports it from now on.
+            if (intent.Action == "android.intent.action.PHONE_STATE" && Enum.TryParse<CallState> (intent.GetStringExtra (TelephonyManager.ExtraState), true, out var callState))
+                ((TelephonyManager) host.app.GetSystemService (Context.TelephonyService)).CallState = callState;
             host.app.SendBroadcast (intent);
         }
 

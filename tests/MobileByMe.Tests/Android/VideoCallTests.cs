@@ -135,8 +135,9 @@ namespace MobileByMe.Tests.Android
         {
             foreach (var ending in new[] { AppResources.AcceptCallCommandTitle, AppResources.CloseCallCommandTitle, "missed" })
             {
-                var shown = app.Run("call 60010");
-                Assert.Contains("=== activity shown: IngoingVideoCall", shown);
+                app.Run("call 60010");
+                var shown = app.ShownWith("=== activity shown: IngoingVideoCall");
+                Assert.NotNull(shown);
                 if (ending == "missed")
                     app.Run("hangup");
                 else
@@ -147,6 +148,34 @@ namespace MobileByMe.Tests.Android
                     Tap(shown, AppResources.CloseCallCommandTitle);
                 }
                 Assert.NotNull(app.ShownWith("=== page shown: NavigationPage [MainView] MainView ==="));
+            }
+        }
+
+        /// <summary>
+        /// While the phone is in a call (PHONE_STATE OFFHOOK), answering the plate shows the phone
+        /// call popup and leaves the call ringing; once the phone is idle, answering connects it.
+        /// </summary>
+        [Fact]
+        public async Task AnsweringDuringAPhoneCallShowsThePopupUntilThePhoneIsIdle()
+        {
+            var phoneState = "broadcast android.intent.action.PHONE_STATE state=";
+            app.Run(phoneState + "OFFHOOK");
+            try
+            {
+                app.Run("call 60010");
+                var shown = app.ShownWith("=== activity shown: IngoingVideoCall");
+                var callId = DratazaEngine.Instance.GetLastCallArgs().LCall.CallId;
+                Tap(shown, AppResources.AcceptCallCommandTitle);
+                Assert.NotNull(app.ShownWith(AppResources.PhoneCallPopupTitle));
+                Assert.False(DratazaEngine.Instance.IsCallRunning(callId));
+
+                app.Run(phoneState + "IDLE");
+                Tap(shown, AppResources.AcceptCallCommandTitle);
+                Assert.True(await Within(() => DratazaEngine.Instance.IsCallRunning(callId)));
+            }
+            finally
+            {
+                app.Run(phoneState + "IDLE");
             }
         }
 
