@@ -25,6 +25,7 @@ namespace AndroidHost {
         readonly ManualResetEventSlim stopped = new ManualResetEventSlim ();
         readonly List<Activity> activities = new List<Activity> ();
         readonly Dictionary<Activity, object> tasks = new Dictionary<Activity, object> ();
+        readonly HashSet<Activity> outdated = new HashSet<Activity> ();
         Application app;
         Type[] appTypes;
         Xamarin.Forms.Application watched;
@@ -163,9 +164,7 @@ namespace AndroidHost {
                     front.PerformPause ();
                     activities.RemoveAll (task.Contains);
                     activities.AddRange (task.Where (a => a != existing).Append (existing));
-                    existing.PerformNewIntent (intent);
-                    existing.PerformStart ();
-                    existing.PerformResume ();
+                    Resume (existing, intent);
                     above.ForEach (a => a.Finish ());
                     if (!above.Contains (front))
                         front.PerformStop ();
@@ -202,10 +201,8 @@ namespace AndroidHost {
                 activity.PerformPause ();
             activities.Remove (activity);
             tasks.Remove (activity);
-            if (wasFront && Front != null) {
-                Front.PerformStart ();
-                Front.PerformResume ();
-            }
+            if (wasFront && Front != null)
+                Resume (Front);
             activity.PerformStop ();
             activity.PerformDestroy ();
             print ($"[android] {activity.GetType ().Name} finished");
@@ -213,6 +210,45 @@ namespace AndroidHost {
                 print ("[android] the app's last activity finished: the app is in the background");
             WatchForms ();
             PrintSoon ();
+        }
+
+        /// <summary>
+        /// The configuration changed (the system's language): an activity that does not handle the change
+        /// itself (none of the app's declares that it does) is relaunched, as Android does: the one in
+        /// front now, the others as they come back to the front.
+        /// </summary>
+        internal void ConfigurationChanged ()
+        {
+            outdated.UnionWith (activities);
+            if (Front == null)
+                return;
+            Front.PerformPause ();
+            Front.PerformStop ();
+            Resume (Front);
+            WatchForms ();
+            PrintSoon ();
+        }
+
+        // The activity come to the front starts and resumes (given the intent that brought it). One whose
+        // configuration changed meanwhile is first destroyed and made anew from its intent, in its place.
+        void Resume (Activity activity, Intent intent = null)
+        {
+            if (outdated.Remove (activity)) {
+                activity.PerformDestroy ();
+                var fresh = (Activity) Activator.CreateInstance (activity.GetType ());
+                fresh.Attach (app);
+                fresh.Intent = activity.Intent;
+                activities[activities.IndexOf (activity)] = fresh;
+                tasks[fresh] = tasks[activity];
+                tasks.Remove (activity);
+                fresh.PerformCreate (null);
+                print ($"[android] {activity.GetType ().Name} recreated");
+                activity = fresh;
+            }
+            if (intent != null)
+                activity.PerformNewIntent (intent);
+            activity.PerformStart ();
+            activity.PerformResume ();
         }
 
         // An activity's task goes to the back, stopped behind the others; the one it covered comes back.
@@ -226,8 +262,7 @@ namespace AndroidHost {
             activity.PerformPause ();
             activities.RemoveAll (task.Contains);
             activities.InsertRange (0, task);
-            Front.PerformStart ();
-            Front.PerformResume ();
+            Resume (Front);
             activity.PerformStop ();
             print ($"[android] {activity.GetType ().Name} moved to the back");
             WatchForms ();

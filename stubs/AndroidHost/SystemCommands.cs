@@ -51,10 +51,12 @@ namespace AndroidHost {
             if (parts[0].Length == 0)
                 throw new CommandException ("broadcast <action> [key=value ...]");
             var intent = Extras (new Intent (parts[0]), parts.Length > 1 ? parts[1] : "");
-            // The user changed the system's language (locale=<language tag>): it is the host's culture from now on.
+            // The user changed the system's language (locale=<language tag>): it is the host's culture from now on,
+            // and the activities take the new configuration before the broadcast goes.
             if (intent.Action == Intent.ActionLocaleChanged && intent.GetStringExtra ("locale") is string locale) {
                 CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo (locale);
                 CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo (locale);
+                host.ConfigurationChanged ();
             }
             // The phone's call state changed (state=RINGING, OFFHOOK or IDLE): the telephony service reports it from now on.
             if (intent.Action == "android.intent.action.PHONE_STATE" && Enum.TryParse<CallState> (intent.GetStringExtra (TelephonyManager.ExtraState), true, out var callState))

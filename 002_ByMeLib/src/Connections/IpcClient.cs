@@ -1127,15 +1127,15 @@ namespace ByMeLib.Connections
 
             string minorSwVersion = SetMinVersionForEpic173(CloudGateway?.Model ?? Gateway?.Model);
 
-            // This uses the same threshold test as the dictionary request, but the result is
-            // reversed. The current language is returned when the test holds, and "en" otherwise.
+            // The same threshold test as the dictionary request: "en" when it holds, and the
+            // current language otherwise.
             if (minorSwVersion.IsVersionHigherOrEqualThan(CloudGateway?.SoftwareVersion ?? Gateway?.SWVersion)
                 || Resx.Languages.IsOldLanguage(langDict))
             {
-                return langDict;
+                return "en";
             }
 
-            return "en";
+            return langDict;
         }
 
         /// <summary>

@@ -106,6 +106,33 @@ namespace MobileByMe.Tests.Start
             Assert.Contains("Title: \"" + AppResources.LampadeHue + "\"", hue);
         }
 
+        /// <summary>
+        /// The system's language becomes Italian: MainActivity is made anew in it before the broadcast,
+        /// whose reconnection asks the gateway for the Italian dictionary, and Esplora lists the rooms
+        /// by the plant's Italian names.
+        /// </summary>
+        [Fact]
+        public void ALanguageChangeNamesTheRoomsInTheNewLanguage()
+        {
+            var system = System.Globalization.CultureInfo.CurrentUICulture.Name;
+            bool ChangeTo(string locale)
+            {
+                lock (log) log.Clear();
+                app.Run("broadcast android.intent.action.LOCALE_CHANGED locale=" + locale);
+                return Within(() => { lock (log) return log.Any(l => l.StartsWith("retrievelangdictionary")); });
+            }
+            try
+            {
+                Assert.True(ChangeTo("it"));
+                app.Run("tap Esplora");
+                Assert.NotNull(app.ShownWith("Title: \"Soggiorno\""));
+            }
+            finally
+            {
+                ChangeTo(system);
+            }
+        }
+
         /// <summary>The index the page prints before the first element matching the pattern.</summary>
         static string Index(string page, string pattern) =>
             System.Text.RegularExpressions.Regex.Match(page ?? "", @"\[(\d+)\] " + pattern, System.Text.RegularExpressions.RegexOptions.Multiline).Groups[1].Value;
