@@ -55,6 +55,11 @@ namespace GatewayStandIn
             return Changed(function, "SFE_State_Insert", mode);
         }
 
+        /// <summary>An alarm zone is excluded ("Excl") or included again ("Incl").</summary>
+        [Command("SFE_Cmd_Inclusion")]
+        private IEnumerable<JObject> InclusionRule(JObject function, JObject command, string value) =>
+            Changed(function, "SFE_State_Excluded", (value == "Excl").ToString());
+
         /// <summary>
         /// The log entries of the levels and categories asked, newest first, within from..to when
         /// given, skipping and counting as asked; an access code, when sent, must be the plant's.

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using ByMeLib.Connections;
+using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using MobileByMe.Tests.Start;
 using Widgets.ByMeGridWidget;
@@ -140,18 +141,39 @@ namespace MobileByMe.Tests.Energy
             Assert.Contains("Tamper keyboard 1", anomalies);
         }
 
-        /// <summary>The alarm options refuse a wrong PIN and show the alarm's settings for the right one.</summary>
+        /// <summary>
+        /// The alarm options refuse a wrong PIN and show the alarm's settings for the right one: the
+        /// zones list, where a zone is excluded at the alarm gateway and its camera (the video
+        /// gateway's plate) associated, then taken away ("no camera").
+        /// </summary>
         [Fact]
-        public void TheAlarmOptionsAskTheAlarmPin()
+        public void TheAlarmOptionsAskTheAlarmPinAndAssociateAZonesCamera()
         {
-            Alarm();
+            var alarm = Alarm();
+            Connect(Path.Combine(Folder, "videogateway", "plant.json"), "vgip-lago-01", "VGIP");
             app.Run("tap Personalizza");
             app.Run("tap By alarm options title");
             EnterPin("9999");
             Assert.NotNull(app.ShownWith("Text: \"By alarm pin error\""));
 
             EnterPin("1234");
-            Assert.NotNull(app.ShownWith("PersonalizzaByAlarm"));
+            var options = app.ShownWith("PersonalizzaByAlarm");
+            Assert.NotNull(options);
+            app.Run("tap " + Index(options.Substring(options.IndexOf("PersonalizzaByAlarm", StringComparison.Ordinal)), "CircularButton\n"));
+            var zones = app.ShownWith("Text: \"Front door contact\"");
+            var keys = Regex.Matches(zones.Substring(zones.IndexOf("Front door contact", StringComparison.Ordinal)), @"\[(\d+)\] CircularButton\n").Select(m => m.Groups[1].Value).ToList();
+            app.Run("tap " + keys[1]);
+            Assert.True(Within(() => Value(alarm, 611, "SFE_State_Excluded") == "True"));
+
+            int Camera() { using var realm = ByMeRealmProvider.GetRealm(); return Queries.GetAllZoneCameraAssociation(realm).FirstOrDefault(a => a.ZoneIdsf == 611)?.CameraIdsf ?? -1; }
+            foreach (var camera in new[] { "Entrance plate", "No camera icon title" })
+            {
+                app.Run("tap " + keys[0]);
+                app.Run("tap " + camera);
+                app.Run("tap " + Index(app.ShownWith("[MainView > ListOfZones > VideoCameraAssociation]"), "AcceptButton"));
+                Assert.NotNull(app.ShownWith("[MainView > ListOfZones] ListOfZones ==="));
+                Assert.Equal(camera == "Entrance plate" ? 502 : -1, Camera());
+            }
         }
 
         /// <summary>A plate of the cameras' list opens the cameras' view, whose stop key closes it.</summary>
