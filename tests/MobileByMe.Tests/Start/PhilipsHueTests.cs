@@ -57,9 +57,11 @@ namespace MobileByMe.Tests.Start
         /// The bridge is associated from its setting, which enables the lights' setting; a free
         /// light's force key, with no application of its type, opens PlacePhilipsHue, whose
         /// confirm with a room chosen makes the gateway an application of the light in that room.
+        /// Another free light's force key then opens SelectLightApplications with the applications
+        /// of its type only, titled; the one chosen takes the light.
         /// </summary>
         [Fact]
-        public void ABridgeIsAssociatedAndAFreeLightGetsANewApplicationInARoom()
+        public void ABridgeIsAssociatedAndFreeLightsJoinANewApplicationOrOneOfTheirType()
         {
             app.Run("tap Personalizza");
             app.Run("tap Integrazioni");
@@ -76,6 +78,18 @@ namespace MobileByMe.Tests.Start
             app.Run("tap " + Regex.Match(app.ShownWith("PlacePhilipsHue"), @"\[(\d+)\] SvgButton\n").Groups[1].Value);
             Assert.True(Within(() => Value(1202, "SFE_State_PhilipsHueApplication").Contains("\"applicationName\":\"Hue ambiance\"")));
             Assert.Contains("\"environmentId\":\"2\"", Value(1202, "SFE_State_PhilipsHueApplication"));
+
+            app.Run("tap " + Regex.Match(app.ShownWith("PlacePhilipsHue"), @"\[(\d+)\] SvgButton Image: ""SS_home_close""").Groups[1].Value);
+            foreach (var title in new[] { "Personalizza", "Integrazioni", "Philips hue", "Lampade hue" })
+                app.Run("tap " + title);
+            Assert.True(Within(() => Regex.Matches(app.ShownWith("LampadeHueList") ?? "", "Text: \"Hue ambiance\"").Count == 2));
+            app.Run("tap " + KeyAfter(app.ShownWith("LampadeHueList"), "Hue bloom"));
+            var applications = app.ShownWith("[MainView > SelectLightApplications]");
+            Assert.Contains("IconWidgetView Title: \"Living lamps\"", applications);
+            Assert.DoesNotContain("Hue ambiance", applications);
+            app.Run("tap Living lamps");
+            app.Run("tap " + Regex.Match(app.ShownWith("SelectLightApplications"), @"\[(\d+)\] SvgButton\n").Groups[1].Value);
+            Assert.True(Within(() => Value(1202, "SFE_State_CurrentLights").Contains("\"philipsName\":\"Hue bloom\",\"philipsRoom\":\"Living\",\"applicationId\":\"1\"")));
         }
     }
 }

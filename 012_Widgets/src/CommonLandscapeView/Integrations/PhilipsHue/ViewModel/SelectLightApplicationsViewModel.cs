@@ -10,7 +10,8 @@ using Widgets.ViewModels;
 namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
 {
     /// <summary>
-    /// The gateway's lighting applications, one icon each, and the one chosen for the light.
+    /// The gateway's lighting applications of a type the light being added is compatible with, one
+    /// icon each titled with its name, and the one chosen for the light.
     /// </summary>
     public class SelectLightApplicationsViewModel : BaseViewModel, IDisposable
     {
@@ -20,8 +21,10 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.ViewModel
         public SelectLightApplicationsViewModel()
         {
             var realm = ByMeRealmProvider.GetRealm();
+            var light = PhilipsHueDataStore.Instance.AssociationsLightHue;
             Applications = (realm.GetPhilipsHueApplicationList()?.Applications ?? new List<ApplicationHue>())
-                .Select(app => IconWidgetConverter.FromISystemFunction(app))
+                .Where(app => light.CompatibleAppTypes.Contains(app.ApplicationType))
+                .Select(app => new IconWidgetViewModel(app) { Title = app.GetLocalizedName() })
                 .ToList();
             realm.TryDispose();
         }
