@@ -1,5 +1,5 @@
 // Stands in for Realm's Realm, RealmConfiguration, Migration and Transaction: opening, querying and
-// writing the in-memory store.
+// writing the store (kept in its configuration's file, see Store).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,7 +74,7 @@ namespace Realms
     {
         internal readonly Store Store;
 
-        private Realm(RealmConfiguration config, Store store)
+        internal Realm(RealmConfiguration config, Store store)
         {
             Config = config;
             Store = store;

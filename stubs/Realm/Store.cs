@@ -1,18 +1,23 @@
-// Part of the stand-in for the Realm database: the in-memory store behind one database path.
+// Part of the stand-in for the Realm database: the store behind one database path, kept in memory and
+// written to that path (plain JSON) at each commit.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Realms
 {
     /// <summary>
     /// The objects stored under one configuration path, one list per class in insertion order,
     /// with the write lock, the undo journal of the open transaction and the notification
-    /// subscriptions of every realm opened on it.
+    /// subscriptions of every realm opened on it. Each commit writes them to the path's file,
+    /// from which the first open of the path reads them back.
     /// </summary>
     internal sealed class Store
     {
@@ -24,7 +29,15 @@ namespace Realms
             {
                 created = !Stores.TryGetValue(config.DatabasePath, out var store);
                 if (created)
-                    Stores[config.DatabasePath] = store = new Store { SchemaVersion = config.SchemaVersion };
+                {
+                    Stores[config.DatabasePath] = store = new Store { _path = config.DatabasePath, SchemaVersion = config.SchemaVersion };
+                    // A file written before holds the objects and the version they were stored with.
+                    if (File.Exists(store._path))
+                    {
+                        store.Load(new Realm(config, store));
+                        created = false;
+                    }
+                }
                 return store;
             }
         }
@@ -32,9 +45,13 @@ namespace Realms
         public static bool Delete(RealmConfiguration config)
         {
             lock (Stores)
+            {
+                File.Delete(config.DatabasePath);
                 return Stores.Remove(config.DatabasePath);
+            }
         }
 
+        private string _path;
         public ulong SchemaVersion;
         public readonly object WriteLock = new object();
         private readonly Dictionary<Type, List<RealmObjectBase>> _tables = new Dictionary<Type, List<RealmObjectBase>>();
@@ -123,9 +140,94 @@ namespace Realms
             if (!commit)
                 for (var i = journal.Count - 1; i >= 0; i--)
                     journal[i]();
-            Monitor.Exit(WriteLock);
+            try
+            {
+                if (commit)
+                    Save();
+            }
+            finally
+            {
+                Monitor.Exit(WriteLock);
+            }
             if (commit)
                 Notify();
+        }
+
+        /// <summary>
+        /// Writes every object with its stored properties: a linked object as {"$ref": its place among
+        /// the file's objects}, a list as an array. An object put into a stored one's list or link
+        /// without Add is written too (as Realm stores it), a removed one is a null link.
+        /// </summary>
+        private void Save()
+        {
+            List<RealmObjectBase> all;
+            lock (_tables)
+                all = _tables.Values.SelectMany(t => t).ToList();
+            var ids = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
+            for (var i = 0; i < all.Count; i++)
+                ids[all[i]._row] = i;
+            JToken ToJson(object value)
+            {
+                if (value is RealmObjectBase o)
+                {
+                    if (o._row == null && !ids.ContainsKey(o))
+                    {
+                        ids[o] = all.Count;
+                        all.Add(o);
+                    }
+                    return ids.TryGetValue((object)o._row ?? o, out var id) ? new JObject { ["$ref"] = id } : JValue.CreateNull();
+                }
+                if (value is IList list && !(value is byte[]))
+                    return new JArray(list.Cast<object>().Select(ToJson));
+                return value == null ? JValue.CreateNull() : JToken.FromObject(value);
+            }
+            var objects = new JArray();
+            for (var i = 0; i < all.Count; i++)
+            {
+                var json = new JObject { ["$type"] = all[i].GetType().FullName + ", " + all[i].GetType().Assembly.GetName().Name };
+                foreach (var p in ClassInfo.Get(all[i].GetType()).Stored)
+                    json[p.Name] = ToJson(p.GetValue(all[i]));
+                objects.Add(json);
+            }
+            File.WriteAllText(_path + ".tmp", new JObject { ["SchemaVersion"] = SchemaVersion, ["Objects"] = objects }.ToString(Formatting.None));
+            File.Move(_path + ".tmp", _path, true);
+        }
+
+        /// <summary>Reads the file's objects back, each managed by the given realm, with their links and lists.</summary>
+        private void Load(Realm realm)
+        {
+            JObject file;
+            using (var reader = new JsonTextReader(File.OpenText(_path)) { DateParseHandling = DateParseHandling.None })
+                file = JObject.Load(reader);
+            SchemaVersion = (ulong)file["SchemaVersion"];
+            var saved = file["Objects"].Cast<JObject>().ToList();
+            var objects = saved.Select(json =>
+            {
+                var obj = (RealmObjectBase)Activator.CreateInstance(Type.GetType((string)json["$type"], true), true);
+                obj._row = new Row(this);
+                obj.Realm = realm;
+                if (!_tables.TryGetValue(obj.GetType(), out var table))
+                    _tables[obj.GetType()] = table = new List<RealmObjectBase>();
+                table.Add(obj);
+                return obj;
+            }).ToList();
+            object Value(JToken token, Type type) => token is JObject link ? objects[(int)link["$ref"]] : token.ToObject(type);
+            for (var i = 0; i < objects.Count; i++)
+                foreach (var p in ClassInfo.Get(objects[i].GetType()).Stored)
+                {
+                    var token = saved[i][p.Name];
+                    if (token is JArray items && p.PropertyType.IsGenericType)
+                    {
+                        var element = p.PropertyType.GetGenericArguments()[0];
+                        var list = p.CanWrite ? (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element)) : (IList)p.GetValue(objects[i]);
+                        foreach (var item in items)
+                            list.Add(Value(item, element));
+                        if (p.CanWrite)
+                            p.SetValue(objects[i], list);
+                    }
+                    else if (token != null && p.CanWrite)
+                        p.SetValue(objects[i], Value(token, p.PropertyType));
+                }
         }
 
         public bool InTransaction => _journal != null && Monitor.IsEntered(WriteLock);

@@ -206,8 +206,11 @@ namespace MobileByMe.Tests.Start
             }
         }
 
+        /// <summary>The favourite is kept in the store's file: the app started again on the same data (another host, as
+        /// after a restart, on a copy of ANDROID_DATA's preferences and store, so the two do not write each other's files)
+        /// shows it on its home.</summary>
         [Fact]
-        public void ATileDraggedOntoTheDropZoneIsAFavouriteOfTheHomeUntilDraggedThereAgain()
+        public void ATileDraggedOntoTheDropZoneIsAFavouriteOfTheHomeAlsoAfterARestartUntilDraggedThereAgain()
         {
             app.Run("tap Esplora");
             app.Run("tap Living room");
@@ -217,6 +220,27 @@ namespace MobileByMe.Tests.Start
             app.Run("tap " + AppResources.HomeText);
             var home = app.ShownWith("Title: \"Ceiling light\"");
             Assert.Contains("Title: \"Gestisci\"", home);
+
+            var data = Path.Combine(Path.GetTempPath(), $"mobilebyme-restart-{Guid.NewGuid():N}");
+            foreach (var file in new[] { "shared_prefs/xamarin.essentials.json", "Documents/byme-mobile.db" })
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, file)));
+                File.Copy(Path.Combine(Environment.GetEnvironmentVariable("ANDROID_DATA"), file), Path.Combine(data, file));
+            }
+            var start = new System.Diagnostics.ProcessStartInfo(Environment.ProcessPath) { RedirectStandardOutput = true, RedirectStandardInput = true };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "AndroidHost.dll"));
+            start.ArgumentList.Add("30");
+            start.Environment.Remove("ZEROCONF_RESPONDER");
+            start.Environment["ANDROID_DATA"] = data;
+            using (var restarted = System.Diagnostics.Process.Start(start))
+            {
+                string line;
+                while ((line = restarted.StandardOutput.ReadLine()) != null && !line.Contains("Title: \"Ceiling light\"")) { }
+                restarted.Kill();
+                restarted.WaitForExit();
+                Directory.Delete(data, true);
+                Assert.NotNull(line);
+            }
 
             app.Run($"drag \"Ceiling light\" {Index(home, "CurtainDropZone")}");
             Assert.True(Within(() => !(app.ShownWith("Gestisci") ?? "").Contains("Ceiling light")));
