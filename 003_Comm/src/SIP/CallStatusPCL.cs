@@ -2,7 +2,7 @@ namespace Comm.SIP
 {
     /// <summary>
     /// How a call ended, as stored in the call log: the engine's numbers (missed is 2, as the
-    /// missed-call query reads it).
+    /// missed-call query reads it); an answered call is the engine's Success, read as Accepted.
     /// </summary>
     public enum CallStatusPCL
     {
@@ -13,6 +13,6 @@ namespace Comm.SIP
         Declined,
         EarlyAborted,
         AcceptedElsewhere,
-        Accepted
+        Accepted = Success
     }
 }

@@ -124,6 +124,7 @@ namespace MobileByMe.Tests.Android
             var kept = History(callId);
             Assert.True(kept.Incoming);
             Assert.Equal((int)CallStatusPCL.Success, kept.CallStatus);
+            Assert.True(kept.Answered);
         }
 
         /// <summary>
