@@ -132,6 +132,31 @@ namespace MobileByMe.Tests.Start
             }
         }
 
+        /// <summary>
+        /// The start takes the device type DeviceInfo gives: a tablet held upright (the isTablet
+        /// resource, from 600 dp; narrower than 4:3) is a tablet4_3. The started activity measures
+        /// that screen, then the phone's again.
+        /// </summary>
+        [Fact]
+        public void TheStartTakesTheDeviceTypeOfDeviceInfo()
+        {
+            void Measure(string screen)
+            {
+                System.Environment.SetEnvironmentVariable("ANDROID_SCREEN", screen);
+                typeof(MainActivity).GetMethod("SetUIMeasure", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(MainActivity.Instance, null);
+            }
+            app.Settle();
+            try
+            {
+                Measure("800x1280@160");
+                Assert.Equal(global::ByMeLib.DeviceType.tablet4_3, global::ByMeLib.Constants.UIMeasure.DeviceType);
+            }
+            finally
+            {
+                Measure(null);
+            }
+        }
+
         /// <summary>The index of the tile (IconWidgetView) whose title is the text, on the page printed.</summary>
         static string Tile(string page, string title)
         {

@@ -67,15 +67,14 @@ namespace MobileByMe.Droid
         }
 
         /// <summary>
-        /// The layout measures the pages read, from this display (a phone, or a tablet from 600 dp on its
-        /// shorter side: sizes in dp, grown with the shorter side from 360 dp). List rows: left button, texts over both rows, three right buttons.
+        /// The layout measures the pages read, from this display (the device type as DeviceInfo gives it:
+        /// sizes in dp, grown with the shorter side from 360 dp). List rows: left button, texts over both rows, three right buttons.
         /// </summary>
         private void SetUIMeasure()
         {
             var metrics = Resources.DisplayMetrics;
             double width = metrics.WidthPixels / metrics.Density, height = metrics.HeightPixels / metrics.Density, scale = System.Math.Min(width, height) / 360;
-            UIMeasure.DeviceType = System.Math.Min(width, height) < 600 ? DeviceType.mobile
-                : System.Math.Max(width, height) / System.Math.Min(width, height) > 1.5 ? DeviceType.tablet16_9 : DeviceType.tablet4_3;
+            UIMeasure.DeviceType = new DeviceInfo().GetDeviceType();
             UIMeasure.DeviceWidth = width;
             UIMeasure.DeviceHeight = height;
             UIMeasure.ScaleValue = scale;
