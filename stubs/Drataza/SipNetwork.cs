@@ -1,15 +1,18 @@
-// Stand-in for the SIP network around the Drataza engine: the registrar that checks an account, the
-// far side of calls and messages, which the host drives from its input (`call`, `message`,
-// `answer`, `hangup`), and the far side of the video gateway's SIP id (it keeps what the app's
-// requests set and answers those that ask). What it does goes through the engine's own queue, so
+// Stand-in for the SIP network around the Drataza engine: the registrar that checks an account, and
+// the far side of calls and messages, which the host drives from its input (`call`, `message`,
+// `answer`, `hangup`); a message to the video gateway's SIP id is handed to the gateway stand-in,
+// which answers as that far side. What it does goes through the engine's own queue, so
 // the core listener hears it from Core.Iterate as it would from the network.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Drataza
 {
@@ -49,68 +52,31 @@ namespace Drataza
         internal static void Send(ChatMessage message)
         {
             MessageSent?.Invoke(message);
-            var reply = GatewayReply(message.ToAddress?.Username, message.FromAddress?.Username, message.Text);
             var core = Registered();
-            if (reply != null && core != null)
-                core.Post(() => core.ReceiveMessage(message.ToAddress, reply, "blue"));
+            if (core != null)
+                Task.Run(() => HandToGateways(message, core));
         }
-
-        private static readonly Dictionary<string, JObject> Gateways = new Dictionary<string, JObject>();
 
         /// <summary>
-        /// The video gateway's SIP id keeps for the host's run, per SIP id, what SET_APT_PARAMS;{"PARAM":
-        /// "vm_timeout","VALUE":n} (the answering machine's delay) and NICK_CHANGE;name (the sender's
-        /// nickname) set, from the plant file DRATAZA_REGISTRAR names at first (its SF_AwmSettings, its
-        /// sipdata's devicename), and answers GET_INIT_STATUS and GET_NICKS with it as the app reads
-        /// them: GET_INIT_STATUS_REPLY;[{"dndOnOff":..,"mailboxOnOff":..,"mailboxTimeout":..,
-        /// "mailboxTimeoutValues":[..]}] and GET_NICKS_REPLY;[{"EXT":..,"ROLE":..,"NAME":..}]. Null: no reply.
+        /// A message goes as a SIP MESSAGE datagram ("MESSAGE to SIP/2.0", "From: from", a blank line,
+        /// the text) to each gateway stand-in ZEROCONF_RESPONDER names (host:port, comma-separated):
+        /// the video gateway whose SIP id it is addressed to takes it, and its reply, if one comes,
+        /// reaches the engine, while still registered, as a message from that id (with the reply's Panda header).
         /// </summary>
-        private static string GatewayReply(string gateway, string from, string text)
+        private static async Task HandToGateways(ChatMessage message, Core core)
         {
-            var request = (text ?? "").Split(new[] { ';' }, 2);
-            lock (Gateways)
+            using var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            using var wait = new CancellationTokenSource(2000);
+            var datagram = Encoding.UTF8.GetBytes($"MESSAGE {message.ToAddress} SIP/2.0\r\nFrom: {message.FromAddress}\r\n\r\n{message.Text}");
+            foreach (var gateway in (Environment.GetEnvironmentVariable("ZEROCONF_RESPONDER") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+                await udp.SendAsync(datagram, datagram.Length, IPEndPoint.Parse(gateway));
+            try
             {
-                if (!Gateways.TryGetValue(gateway ?? "", out var kept))
-                {
-                    if (!new[] { "SET_APT_PARAMS", "NICK_CHANGE", "GET_INIT_STATUS", "GET_NICKS" }.Contains(request[0])) return null;
-                    Gateways[gateway ?? ""] = kept = FromPlant();
-                }
-                var status = (JObject)kept["status"];
-                var nicks = (JObject)kept["nicks"];
-                switch (request[0])
-                {
-                    case "SET_APT_PARAMS" when request.Length > 1:
-                        var param = JObject.Parse(request[1]);
-                        if ((string)param["PARAM"] == "vm_timeout") status["mailboxTimeout"] = param["VALUE"];
-                        return null;
-                    case "NICK_CHANGE" when request.Length > 1:
-                        nicks[from] = request[1];
-                        return null;
-                    case "GET_INIT_STATUS":
-                        return "GET_INIT_STATUS_REPLY;" + new JArray(status).ToString(Formatting.None);
-                    case "GET_NICKS":
-                        return "GET_NICKS_REPLY;" + new JArray(nicks.Properties().Select(n => new JObject { ["EXT"] = n.Name, ["ROLE"] = "", ["NAME"] = n.Value })).ToString(Formatting.None);
-                }
-                return null;
+                var reply = Encoding.UTF8.GetString((await udp.ReceiveAsync(wait.Token)).Buffer).Split("\r\n\r\n", 2);
+                var panda = Regex.Match(reply[0], @"^Panda: (\S+)", RegexOptions.Multiline);
+                core.Post(() => { if (core.DefaultProxyConfig?.State == RegistrationState.Ok) core.ReceiveMessage(message.ToAddress, reply[1], panda.Success ? panda.Groups[1].Value : null); });
             }
-        }
-
-        private static JObject FromPlant()
-        {
-            var path = Environment.GetEnvironmentVariable("DRATAZA_REGISTRAR");
-            var plant = !string.IsNullOrEmpty(path) && File.Exists(path) ? JToken.Parse(File.ReadAllText(path)) : new JObject();
-            string Awm(string sfetype) => (string)plant.SelectTokens("$..[?(@.sftype == 'SF_AwmSettings')].elements[?(@.sfetype == '" + sfetype + "')].value").FirstOrDefault();
-            return new JObject
-            {
-                ["status"] = new JObject
-                {
-                    ["dndOnOff"] = false,
-                    ["mailboxOnOff"] = Awm("SFE_AwmEnable") == "1",
-                    ["mailboxTimeout"] = int.TryParse(Awm("SFE_AnswerAfterSeconds"), out var timeout) ? timeout : 0,
-                    ["mailboxTimeoutValues"] = new JArray((Awm("SFE_Braverex_AnswerAfterSeconds") ?? "").Split(',').Where(v => int.TryParse(v, out _)).Select(int.Parse)),
-                },
-                ["nicks"] = new JObject(plant.SelectTokens("$..[?(@.sipid && @.devicename)]").Select(o => new JProperty((string)o["sipid"], o["devicename"]))),
-            };
+            catch (OperationCanceledException) { }
         }
 
         private static Core Registered()

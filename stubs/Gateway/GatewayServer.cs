@@ -4,7 +4,7 @@
 // Every reply is computed from the request and the plant's current state; a changed state is
 // pushed to the attached clients as changestatus. Its DNS-SD record (the service the app browses,
 // with the TXT keys it reads) is answered by unicast on UDP 127.0.0.1 at the same port number,
-// since multicast does not reach 127.0.0.1.
+// since multicast does not reach 127.0.0.1; a video gateway takes its SIP messages there too (GatewayServer.Sip.cs).
 // A request is answered by the method marked [Request("function")], a command by the rule marked
 // [Command("SFE_Cmd_...")] (else it sets its SFE_State_...); other files of this partial class add theirs.
 using System;
@@ -454,6 +454,8 @@ namespace GatewayStandIn
                 try { received = await _dnsSd.ReceiveAsync(); }
                 catch (ObjectDisposedException) { return; }
                 catch (SocketException) { continue; }
+                try { if (await TakeSipMessage(received)) continue; }
+                catch (Exception) { continue; }
                 var query = new Message();
                 try { query.Read(received.Buffer, 0, received.Buffer.Length); }
                 catch (Exception) { continue; }

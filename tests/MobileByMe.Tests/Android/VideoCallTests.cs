@@ -247,6 +247,37 @@ namespace MobileByMe.Tests.Android
         }
 
         /// <summary>
+        /// The answering machine's delay confirmed on its page goes to the gateway's SIP id; the video
+        /// gateway keeps it and tells the app, so the page reopened shows it.
+        /// </summary>
+        [Fact]
+        public void TheAnsweringMachinesDelayIsKeptByTheVideoGateway()
+        {
+            Assert.True(Within(() => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid)).Result);
+            try
+            {
+                app.Run("tap Personalizza");
+                var list = app.Run("tap " + AppResources.VideoEntryPhoneAgregatorTitle);
+                var row = Regex.Match(list, @"Text: ""Activation delay title""[\s\S]*?\[(\d+)\] CircularButton$", RegexOptions.Multiline).Groups[1].Value;
+                var page = app.Run("tap " + row);
+                page = app.Run("tap " + Regex.Match(page, @"Text: ""20""[\s\S]*?\[(\d+)\] CircularButton").Groups[1].Value);
+                app.Run("tap " + Regex.Match(page, @"\[(\d+)\] SvgButton$", RegexOptions.Multiline).Groups[1].Value);
+                Assert.True(Within(() => { using var realm = ByMeRealmProvider.GetRealm(); return realm.GetAwmSettings().First().States.Any(s => s.Sfetype == "SFE_AnswerAfterSeconds" && s.Value == "30"); }).Result);
+                Assert.Contains("Label Text: \"30\"", app.Run("tap " + row));
+            }
+            finally
+            {
+                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                    global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                    global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
+                });
+                app.Settle();
+            }
+        }
+
+        /// <summary>
         /// From the home, Gestisci's entry-phone tile (by its title) lists the intercom, whose tile
         /// opens its call page (OutgoingCall, with its LibVLC); the call key calls the intercom, the
         /// far side answers, and the page's close key hangs up.
