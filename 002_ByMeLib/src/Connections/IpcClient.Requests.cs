@@ -45,13 +45,14 @@ namespace ByMeLib.Connections
 
         /// <summary>
         /// Ends the connection attempt: a connected gateway moves from the connecting to the
-        /// connected list and gets its keep-alive, change-status and expire receivers; a failed one
-        /// only leaves the connecting list, so the watchdog tries it again.
+        /// connected list and gets its keep-alive, change-status and expire receivers; a failed one,
+        /// or one whose connection went while the attempt ran, only leaves the connecting list, so
+        /// the watchdog tries it again.
         /// </summary>
         private void CompleteTask(bool success)
         {
             LogBroker.Instance.TraceDebug($"IpcClient {Duid}: connection ended, success = {success}");
-            if (success && ConnectionSetupService.Instance.AddToConnectedGateway(this))
+            if (success && Connection != null && ConnectionSetupService.Instance.AddToConnectedGateway(this))
             {
                 var storage = ConnectionSetupService.Instance.ExpireReasonStorage;
                 storage.Where(expire => expire.deviceUUid == Duid).ToList().ForEach(expire => storage.Remove(expire));
