@@ -235,14 +235,7 @@ namespace MobileByMe.Tests.Android
             }
             finally
             {
-                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
-                {
-                    await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
-                    global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
-                    // Personalizza's list is kept with the settings of this plant (the video gateway only).
-                    global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
-                });
-                app.Settle();
+                BackToTheHome();
             }
         }
 
@@ -267,14 +260,20 @@ namespace MobileByMe.Tests.Android
             }
             finally
             {
-                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
-                {
-                    await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
-                    global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
-                    global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
-                });
-                app.Settle();
+                BackToTheHome();
             }
+        }
+
+        /// <summary>Back to the home, with Personalizza's list made anew (it is kept with the settings of this plant, the video gateway only).</summary>
+        private void BackToTheHome()
+        {
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
+            {
+                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
+            });
+            app.Settle();
         }
 
         /// <summary>
