@@ -39,6 +39,8 @@ namespace MobileByMe.Tests.Start
             {
                 await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
                 global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                // Gestisci would show again the pages its cached navigation stream last gave.
+                global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
             });
             app.Settle();
             hub.Dispose();

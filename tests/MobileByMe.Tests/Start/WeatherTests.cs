@@ -57,6 +57,8 @@ namespace MobileByMe.Tests.Start
                 global::AndroidLibrary.Activities.IngoingVideoCallActivity.InstanceToKill?.Finish();
                 await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
                 global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                // Gestisci would show again the pages its cached navigation stream last gave.
+                global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
             });
             app.Settle();
             DratazaEngine.Instance.Unregister();
