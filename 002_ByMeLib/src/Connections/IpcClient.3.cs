@@ -208,7 +208,8 @@ namespace ByMeLib.Connections
             UnregisterChangeStatusReceiver();
             LogBroker.Instance.TraceDebug($"Register ChangeStatus for {Duid}");
             // The subscription is replaced on each call, so there is at most one. On a stream
-            // error it subscribes again.
+            // error it subscribes again while there is a connection to listen to (without one,
+            // subscribing fails at once and would recurse until the stack overflows).
             ChangeStatusSub = ChangeStatusReceiver().Subscribe(changeStatusRequest =>
             {
                 if (changeStatusRequest != null)
@@ -241,7 +242,8 @@ namespace ByMeLib.Connections
             }, ex =>
             {
                 ex.TraceException();
-                RegisterChangeStatusReceiver();
+                if (Connection != null)
+                    RegisterChangeStatusReceiver();
             });
         }
 

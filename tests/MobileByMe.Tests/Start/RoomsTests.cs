@@ -53,9 +53,9 @@ namespace MobileByMe.Tests.Start
 
         string Value(int idsf, string sfetype) => (string)connected.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
 
-        bool Within(Func<bool> condition)
+        bool Within(Func<bool> condition, int millis = 5000)
         {
-            for (var waited = 0; waited < 5000 && !condition(); waited += 50)
+            for (var waited = 0; waited < millis && !condition(); waited += 50)
                 Thread.Sleep(50);
             return condition();
         }
@@ -121,7 +121,8 @@ namespace MobileByMe.Tests.Start
             {
                 lock (log) log.Clear();
                 app.Run("broadcast android.intent.action.LOCALE_CHANGED locale=" + locale);
-                return Within(() => { lock (log) return log.Any(l => l.StartsWith("retrievelangdictionary")); });
+                // The reconnection it makes asks for the dictionary, then the rooms and functions, and registers last.
+                return Within(() => { lock (log) return log.Any(l => l.StartsWith("retrievelangdictionary")) && log.Any(l => l.StartsWith("register ")); }, 20000);
             }
             try
             {
