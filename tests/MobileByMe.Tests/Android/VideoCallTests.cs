@@ -235,7 +235,7 @@ namespace MobileByMe.Tests.Android
             }
             finally
             {
-                BackToTheHome();
+                app.BackToTheHome();
             }
         }
 
@@ -260,20 +260,8 @@ namespace MobileByMe.Tests.Android
             }
             finally
             {
-                BackToTheHome();
+                app.BackToTheHome();
             }
-        }
-
-        /// <summary>Back to the home, with Personalizza's list made anew (it is kept with the settings of this plant, the video gateway only).</summary>
-        private void BackToTheHome()
-        {
-            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
-            {
-                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
-                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
-                global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
-            });
-            app.Settle();
         }
 
         /// <summary>

@@ -9,7 +9,6 @@ using ByMeLib.Connections;
 using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using MobileByMe.Tests.Start;
-using Widgets.ByMeGridWidget;
 using Xunit;
 
 namespace MobileByMe.Tests.Energy
@@ -38,14 +37,7 @@ namespace MobileByMe.Tests.Energy
 
         public void Dispose()
         {
-            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
-            {
-                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
-                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
-                // The lists built with these gateways (Personalizza's settings, the alarm's) go with them.
-                NavigationStreamFactory.InvalidateAllNavigationStreams();
-            });
-            app.Settle();
+            app.BackToTheHome();
             ByMeLibUtils.ShouldLogoutFromSeldatix = false;
             global::ByMeLib.DataModel.DataManager.Instance.AccessCodeByAlarm = string.Empty;
             for (var i = gateways.Count - 1; i >= 0; i--)

@@ -39,15 +39,7 @@ namespace MobileByMe.Tests.Start
 
         public void Dispose()
         {
-            // Back to the home, as the next tests expect the app's first page.
-            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
-            {
-                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
-                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
-                // Gestisci would show again the pages its cached navigation stream last gave.
-                global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
-            });
-            app.Settle();
+            app.BackToTheHome();
             connected.Dispose();
         }
 

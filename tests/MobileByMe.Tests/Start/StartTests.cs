@@ -53,6 +53,22 @@ namespace MobileByMe.Tests.Start
             return null;
         }
 
+        /// <summary>
+        /// Back to the home, as the next tests expect the app's first page: the pages popped, the
+        /// navigation tokens reset and the cached navigation streams dropped (else Gestisci, Personalizza...
+        /// would show again the pages they last gave, built with the gateways of the test before).
+        /// </summary>
+        public void BackToTheHome()
+        {
+            new Handler(Looper.MainLooper).Post(async () =>
+            {
+                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
+            });
+            Settle();
+        }
+
         /// <summary>Waits until the main thread has run what was posted to it.</summary>
         public void Settle()
         {

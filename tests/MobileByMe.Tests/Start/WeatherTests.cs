@@ -52,15 +52,8 @@ namespace MobileByMe.Tests.Start
         {
             DratazaEngine.Instance.RemoveDratazaListener(listener);
             DratazaEngine.Instance.TerminateAllCalls();
-            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
-            {
-                global::AndroidLibrary.Activities.IngoingVideoCallActivity.InstanceToKill?.Finish();
-                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
-                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
-                // Gestisci would show again the pages its cached navigation stream last gave.
-                global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
-            });
-            app.Settle();
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() => global::AndroidLibrary.Activities.IngoingVideoCallActivity.InstanceToKill?.Finish());
+            app.BackToTheHome();
             DratazaEngine.Instance.Unregister();
             video.Dispose();
             ag.Dispose();
