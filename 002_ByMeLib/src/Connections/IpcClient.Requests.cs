@@ -52,7 +52,11 @@ namespace ByMeLib.Connections
         private void CompleteTask(bool success)
         {
             LogBroker.Instance.TraceDebug($"IpcClient {Duid}: connection ended, success = {success}");
-            if (success && Connection != null && ConnectionSetupService.Instance.AddToConnectedGateway(this))
+            // The connecting list is left as soon as the connected one is joined, so a gateway is seen
+            // in both only for that moment.
+            var connected = success && Connection != null && ConnectionSetupService.Instance.AddToConnectedGateway(this);
+            ConnectionSetupService.Instance.RemoveFromConnectingGateway(Duid);
+            if (connected)
             {
                 var storage = ConnectionSetupService.Instance.ExpireReasonStorage;
                 storage.Where(expire => expire.deviceUUid == Duid).ToList().ForEach(expire => storage.Remove(expire));
@@ -60,7 +64,6 @@ namespace ByMeLib.Connections
                 RegisterChangeStatusReceiver();
                 RegisterExpireStatusReceiver();
             }
-            ConnectionSetupService.Instance.RemoveFromConnectingGateway(Duid);
         }
 
         /// <summary>Keep-alive tick: a keep-alive that cannot be sent is reported as a websocket error.</summary>
