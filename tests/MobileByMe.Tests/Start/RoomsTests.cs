@@ -33,7 +33,8 @@ namespace MobileByMe.Tests.Start
             WatchDogGateway.Instance.StopWatchDog();
             connected = new ConnectedGateway(Path.Combine(ConnectedGateway.Repository(), "stubs", "Gateway", "plant.json"), Duid, line => { lock (log) log.Add(line); });
             connected.Connect("AG+");
-            for (var waited = 0; waited < 20000 && !ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid); waited += 50)
+            // Connected and no longer connecting: pages such as the scenes' disable their rows until then.
+            for (var waited = 0; waited < 20000 && !(ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid) && !ConnectionSetupService.Instance.ConnectingGateway.Any()); waited += 50)
                 Thread.Sleep(50);
         }
 
