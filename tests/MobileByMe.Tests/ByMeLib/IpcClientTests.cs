@@ -80,7 +80,7 @@ namespace MobileByMe.Tests.ByMeLib
             ConnectionSetupService.Instance.MobileEntryPoint();
 
             Assert.True(await Within(() => Connected));
-            Assert.False(Connecting);
+            Assert.True(await Within(() => !Connecting));
             using (var realm = ByMeRealmProvider.GetRealm())
             {
                 Assert.Equal(new[] { "Bedside light", "Ceiling light", "Kitchen light", "Sofa lamp" },

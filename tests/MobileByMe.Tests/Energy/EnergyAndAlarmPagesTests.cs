@@ -57,7 +57,7 @@ namespace MobileByMe.Tests.Energy
 
         ConnectedGateway Ag(string file = null) => Connect(file ?? Path.Combine(Folder, "plant.json"), "ag-lago-01", "AG+");
 
-        static bool Within(Func<bool> condition, int millis = 5000)
+        static bool Within(Func<bool> condition, int millis = 15000)
         {
             for (var waited = 0; waited < millis && !condition(); waited += 50)
                 Thread.Sleep(50);

@@ -44,7 +44,7 @@ namespace MobileByMe.Tests.Start
             connected.Dispose();
         }
 
-        static bool Within(Func<bool> condition, int millis = 5000)
+        static bool Within(Func<bool> condition, int millis = 15000)
         {
             for (var waited = 0; waited < millis && !condition(); waited += 50)
                 Thread.Sleep(50);

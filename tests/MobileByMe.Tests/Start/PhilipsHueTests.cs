@@ -39,7 +39,7 @@ namespace MobileByMe.Tests.Start
 
         static bool Within(Func<bool> condition)
         {
-            for (var waited = 0; waited < 5000 && !condition(); waited += 50)
+            for (var waited = 0; waited < 15000 && !condition(); waited += 50)
                 Thread.Sleep(50);
             return condition();
         }

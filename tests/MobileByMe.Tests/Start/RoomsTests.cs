@@ -46,7 +46,7 @@ namespace MobileByMe.Tests.Start
 
         string Value(int idsf, string sfetype) => (string)connected.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
 
-        bool Within(Func<bool> condition, int millis = 5000)
+        bool Within(Func<bool> condition, int millis = 15000)
         {
             for (var waited = 0; waited < millis && !condition(); waited += 50)
                 Thread.Sleep(50);

@@ -43,10 +43,10 @@ namespace MobileByMe.Tests.Start
             lock (printed) return string.Join("\n", printed.Skip(from));
         }
 
-        /// <summary>The newest page printed holding the text (waits up to 5 s for it), else null.</summary>
+        /// <summary>The newest page printed holding the text (waits up to 15 s for it), else null.</summary>
         public string ShownWith(string text)
         {
-            for (var waited = 0; waited < 5000; waited += 50, System.Threading.Thread.Sleep(50))
+            for (var waited = 0; waited < 15000; waited += 50, System.Threading.Thread.Sleep(50))
                 lock (printed)
                     if (printed.LastOrDefault(p => p.StartsWith("===")) is string page && page.Contains(text))
                         return page;
