@@ -10,6 +10,7 @@ using ByMeLib.Database;
 using ByMeLib.ExtensionsAndUtils;
 using MobileByMe.Tests.Start;
 using Xunit;
+using static MobileByMe.Tests.Start.StartedApp;
 
 namespace MobileByMe.Tests.Energy
 {
@@ -56,13 +57,6 @@ namespace MobileByMe.Tests.Energy
         ConnectedGateway Alarm() => Connect(Path.Combine(Folder, "alarmgateway", "plant.json"), "seldatix-lago-01", "SELDATIX2");
 
         ConnectedGateway Ag(string file = null) => Connect(file ?? Path.Combine(Folder, "plant.json"), "ag-lago-01", "AG+");
-
-        static bool Within(Func<bool> condition, int millis = 15000)
-        {
-            for (var waited = 0; waited < millis && !condition(); waited += 50)
-                Thread.Sleep(50);
-            return condition();
-        }
 
         static string Value(ConnectedGateway gateway, int idsf, string sfetype) =>
             (string)gateway.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using ByMeLib.Connections;
 using Xunit;
+using static MobileByMe.Tests.Start.StartedApp;
 
 namespace MobileByMe.Tests.Start
 {
@@ -39,13 +40,6 @@ namespace MobileByMe.Tests.Start
             hub.Dispose();
             knx.Dispose();
             ag.Dispose();
-        }
-
-        static bool Within(Func<bool> condition, int millis = 15000)
-        {
-            for (var waited = 0; waited < millis && !condition(); waited += 50)
-                Thread.Sleep(50);
-            return condition();
         }
 
         static string Value(ConnectedGateway gateway, int idsf, string sfetype) =>

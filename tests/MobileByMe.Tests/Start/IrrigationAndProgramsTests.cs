@@ -6,6 +6,7 @@ using System.Threading;
 using ByMeLib.Connections;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static MobileByMe.Tests.Start.StartedApp;
 
 namespace MobileByMe.Tests.Start
 {
@@ -42,13 +43,6 @@ namespace MobileByMe.Tests.Start
         {
             app.BackToTheHome();
             connected.Dispose();
-        }
-
-        static bool Within(Func<bool> condition, int millis = 15000)
-        {
-            for (var waited = 0; waited < millis && !condition(); waited += 50)
-                Thread.Sleep(50);
-            return condition();
         }
 
         /// <summary>The newest page holding the text, waited for up to 20 s (the store fills in after the connection, later under load).</summary>

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using ByMeLib.Connections;
 using Xunit;
+using static MobileByMe.Tests.Start.StartedApp;
 
 namespace MobileByMe.Tests.Start
 {
@@ -36,13 +37,6 @@ namespace MobileByMe.Tests.Start
         }
 
         string Value(int idsf, string sfetype) => (string)ag.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
-
-        static bool Within(Func<bool> condition)
-        {
-            for (var waited = 0; waited < 15000 && !condition(); waited += 50)
-                Thread.Sleep(50);
-            return condition();
-        }
 
         /// <summary>The first key shown after a row's title in the page printed.</summary>
         static string KeyAfter(string page, string title) =>

@@ -11,6 +11,7 @@ using GatewayStandIn;
 using MobileByMe.Tests.Comm;
 using Xamarin.Essentials;
 using Xunit;
+using static MobileByMe.Tests.Start.StartedApp;
 
 namespace MobileByMe.Tests.Start
 {
@@ -45,13 +46,6 @@ namespace MobileByMe.Tests.Start
         }
 
         string Value(int idsf, string sfetype) => (string)connected.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
-
-        bool Within(Func<bool> condition, int millis = 15000)
-        {
-            for (var waited = 0; waited < millis && !condition(); waited += 50)
-                Thread.Sleep(50);
-            return condition();
-        }
 
         [Fact]
         public void ARoomShowsItsFunctionsAndASplitUnitOpensItsPage()

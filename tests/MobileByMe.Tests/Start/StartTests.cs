@@ -53,6 +53,14 @@ namespace MobileByMe.Tests.Start
             return null;
         }
 
+        /// <summary>Whether the condition holds within the time (15 s unless told), looked at every 50 ms.</summary>
+        public static bool Within(Func<bool> condition, int millis = 15000)
+        {
+            for (var waited = 0; waited < millis && !condition(); waited += 50)
+                System.Threading.Thread.Sleep(50);
+            return condition();
+        }
+
         /// <summary>
         /// Back to the home, as the next tests expect the app's first page: the pages popped, the
         /// navigation tokens reset and the cached navigation streams dropped (else Gestisci, Personalizza...
