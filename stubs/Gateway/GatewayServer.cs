@@ -9,6 +9,7 @@
 // [Command("SFE_Cmd_...")] (else it sets its SFE_State_...); other files of this partial class add theirs.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -16,6 +17,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Makaretu.Dns;
 using Newtonsoft.Json;
@@ -306,7 +308,8 @@ namespace GatewayStandIn
 
         /// <summary>
         /// A command sets the state it commands (SFE_Cmd_X sets SFE_State_X, or the element itself
-        /// when there is no such state), and the change is pushed to the attached clients.
+        /// when there is no such state) in the form the state has (a plain number stays one: "16%"
+        /// sets "16"), and the change is pushed to the attached clients.
         /// </summary>
         [Request("doaction")]
         private JArray DoAction(Client client, JObject request)
@@ -320,7 +323,7 @@ namespace GatewayStandIn
                     throw new Refused(ErrPermissionDenied);
                 var changed = _rules.TryGetValue(sfetype, out var rule)
                     ? rule(Function(idsf), command, (string)action["value"])
-                    : new[] { SetElement(Element(idsf, sfetype.Replace("SFE_Cmd_", "SFE_State_")) ?? command, (string)action["value"]) };
+                    : new[] { SetState(Element(idsf, sfetype.Replace("SFE_Cmd_", "SFE_State_")) ?? command, (string)action["value"]) };
                 foreach (var state in changed)
                 {
                     Log($"sf {idsf}: {state["sfetype"]} = {state["value"]}");
@@ -401,6 +404,13 @@ namespace GatewayStandIn
         {
             element["value"] = value;
             return element;
+        }
+
+        /// <summary>The state takes the value sent in its own form: a percentage ("16%") is the plain number of a state that holds one.</summary>
+        private static JObject SetState(JObject state, string value)
+        {
+            var percentage = Regex.Match(value ?? "", @"^(-?\d+(\.\d+)?)%$");
+            return SetElement(state, percentage.Success && double.TryParse((string)state["value"], NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? percentage.Groups[1].Value : value);
         }
 
         private JObject Function(int idsf) => _plant["functions"].Cast<JObject>().FirstOrDefault(f => (int)f["idsf"] == idsf);
