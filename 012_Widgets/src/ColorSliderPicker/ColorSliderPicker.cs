@@ -68,8 +68,14 @@ namespace Widgets.ColorSliderPicker
 
         public double Value => _value;
 
-        /// <summary>Moves the knob to value (kept within MinColors..MaxColors); raises no event.</summary>
-        public void SetValue(double value)
+        /// <summary>
+        /// Moves the knob to value, the light's level as the pages give it, counted from MinColors
+        /// (a white of 30 on 260..360 is 290: Value then reads it on MinColors..MaxColors, as the
+        /// pages send it); kept within MinColors..MaxColors, raises no event.
+        /// </summary>
+        public void SetValue(double value) => MoveTo(MinColors + value);
+
+        void MoveTo(double value)
         {
             if (double.IsNaN(value))
                 return;
@@ -123,14 +129,14 @@ namespace Widgets.ColorSliderPicker
                 case SKTouchAction.Pressed:
                 case SKTouchAction.Moved:
                     _isMoving = true;
-                    SetValue(ValueAt(y));
+                    MoveTo(ValueAt(y));
                     ValueChanging?.Invoke(this, Args());
                     break;
                 case SKTouchAction.Released:
                     if (_isMoving)
                     {
                         _isMoving = false;
-                        SetValue(ValueAt(y));
+                        MoveTo(ValueAt(y));
                         ValueChanged?.Invoke(this, Args());
                     }
                     break;

@@ -20,10 +20,11 @@ namespace Widgets.ColorSliderPicker
 
     /// <summary>
     /// The two pickers of a dynamic dimmer side by side, each with its title under it: the white
-    /// temperature (warm to cold, 260 to 360: the page sends it less 260 as a percentage) and the
-    /// intensity (0 to 100), whose bar takes the white chosen. A change of either raises
-    /// ValueChanging with both. The Grid...Column properties place them in the three columns (an
-    /// empty one, white temperature, intensity); PickerWidth is each picker's width.
+    /// temperature (warm to cold, 260 to 360: the page sets it with the light's white, 0 to 100,
+    /// and sends its Value less 260 as a percentage) and the intensity (0 to 100), whose bar takes
+    /// the white chosen. A change of either raises ValueChanging with both. The Grid...Column
+    /// properties place them in the three columns (an empty one, white temperature, intensity);
+    /// PickerWidth is each picker's width.
     /// </summary>
     public class PickersDynamicDimmerHue : ByMeContentView
     {

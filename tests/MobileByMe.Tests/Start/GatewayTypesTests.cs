@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -91,6 +92,35 @@ namespace MobileByMe.Tests.Start
                 pickers.ForEach(p => app.Run($"touch {p} 0.5,0.5 0.5,{end}"));
                 Assert.True(Within(() => Sent("SFE_State_Brightness", low, high) && Sent("SFE_State_MixingWhiteValue", low, high)));
             }
+        }
+
+        /// <summary>
+        /// A stroke on a dynamic dimmer's brightness alone keeps the light's white (its knob shows it),
+        /// and the page opened again shows the brightness sent: a stroke on its white alone sends it on.
+        /// </summary>
+        [Fact]
+        public void ADynamicDimmersBrightnessAloneKeepsItsWhiteAndTheReopenedPageShowsIt()
+        {
+            app.Run("tap Esplora");
+            app.Run("tap Living room");
+            Assert.NotNull(app.ShownWith("Title: \"Hue lamp\""));
+            List<string> Pickers()
+            {
+                app.Run("tap Hue lamp");
+                var page = app.ShownWith("[MainView > DynamicDimmerPortrait]");
+                Assert.NotNull(page);
+                return Regex.Matches(page, @"\[(\d+)\] ColorSliderPicker").Select(m => m.Groups[1].Value).ToList();
+            }
+            app.Run($"touch {Pickers()[1]} 0.5,0.5 0.5,0.8");
+            Assert.True(Within(() => Value(hub, 701, "SFE_State_Brightness") != "70"));
+            Assert.Equal("30", Value(hub, 701, "SFE_State_MixingWhiteValue"));
+            var sent = Value(hub, 701, "SFE_State_Brightness");
+
+            app.Run("tap SS_home_close");
+            Assert.NotNull(app.ShownWith("[MainView] MainView"));
+            app.Run($"touch {Pickers()[0]} 0.5,0.5 0.5,0.2");
+            Assert.True(Within(() => Value(hub, 701, "SFE_State_MixingWhiteValue") != "30"));
+            Assert.Equal(sent, Value(hub, 701, "SFE_State_Brightness"));
         }
     }
 }
