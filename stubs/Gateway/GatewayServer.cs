@@ -151,6 +151,10 @@ namespace GatewayStandIn
             {
                 try
                 {
+                    // A socket is listed from its first request, not in its OnOpen: websocket-sharp drops a socket
+                    // whose first message comes while its OnOpen runs, as one waiting here for the lock did.
+                    if (!_clients.Contains(client))
+                        _clients.Add(client);
                     if (!_handlers.TryGetValue(function ?? string.Empty, out var handler))
                         throw new Refused(ErrUnknownFunction);
                     if (!WithoutToken.Contains(function) && (client.Token == null || (string)request["token"] != client.Token))
@@ -530,12 +534,6 @@ namespace GatewayStandIn
             {
                 if (State == WebSocketState.Open)
                     Send(message);
-            }
-
-            protected override void OnOpen()
-            {
-                lock (_server._gate)
-                    _server._clients.Add(this);
             }
 
             protected override void OnClose(CloseEventArgs e)
