@@ -47,11 +47,14 @@ namespace ByMeLib.Connections
         /// Ends the connection attempt: a connected gateway moves from the connecting to the
         /// connected list and gets its keep-alive, change-status and expire receivers; a failed one,
         /// or one whose connection went while the attempt ran, only leaves the connecting list, so
-        /// the watchdog tries it again.
+        /// the watchdog tries it again. An attempt closed meanwhile (no longer in the connecting
+        /// list: the connections were closed, another attempt may have begun) touches neither list.
         /// </summary>
         private void CompleteTask(bool success)
         {
             LogBroker.Instance.TraceDebug($"IpcClient {Duid}: connection ended, success = {success}");
+            if (!ConnectionSetupService.Instance.ConnectingGateway.Contains(this))
+                return;
             // The connecting list is left as soon as the connected one is joined, so a gateway is seen
             // in both only for that moment.
             var connected = success && Connection != null && ConnectionSetupService.Instance.AddToConnectedGateway(this);

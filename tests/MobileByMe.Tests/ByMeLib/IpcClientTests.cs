@@ -149,6 +149,40 @@ namespace MobileByMe.Tests.ByMeLib
             }
         }
 
+        /// <summary>
+        /// An attempt closed while it waits for its attach (the connections closed for a new discovery) ends
+        /// when its wait does, leaving the attempt made after it in the connecting list.
+        /// </summary>
+        [Fact]
+        public async Task AnAttemptClosedWhileConnectingLeavesTheNextOneConnecting()
+        {
+            var port = TestGateway.FreePort();
+            var server = TestGateway.Start(port, null,
+                request => (string)request["function"] == RequestTypes.RQ_SESSION ? TestGateway.SessionReply(request, "c2Vzc2lvbg==") : null);
+            var closed = new IpcClient(new Gateway { DeviceUUID = Duid, Model = "AG+", Address = "127.0.0.1", Port = port });
+            var next = new IpcClient(new Gateway { DeviceUUID = Duid, Model = "AG+", Address = "127.0.0.1", Port = port });
+            SignedInGateway("lago-pw");
+            try
+            {
+                ConnectionSetupService.Instance.AddToConnectingGateway(closed);
+                closed.IpcConnect();
+                Assert.True(await Within(() => closed.Token != null));
+                ConnectionSetupService.Instance.CloseConnections(true);
+                await Task.Delay(3000);
+                ConnectionSetupService.Instance.AddToConnectingGateway(next);
+                next.IpcConnect();
+
+                // The closed attempt's attach goes unanswered for 10 s, the next one's for 3 s more.
+                await Task.Delay(9000);
+                Assert.Contains(next, ConnectionSetupService.Instance.ConnectingGateway);
+            }
+            finally
+            {
+                next.Dispose();
+                server.Stop();
+            }
+        }
+
         [Fact]
         public async Task AnExpiredAttachIsMadeAgainAfterTheTimeTheGatewayGives()
         {
