@@ -106,10 +106,12 @@ namespace MobileByMe.Tests.Start
             var system = System.Globalization.CultureInfo.CurrentUICulture.Name;
             bool ChangeTo(string locale)
             {
-                lock (log) log.Clear();
+                var before = ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => g.Duid == Duid);
                 app.Run("broadcast android.intent.action.LOCALE_CHANGED locale=" + locale);
-                // The reconnection it makes asks for the dictionary, then the rooms and functions, and registers last.
-                return Within(() => { lock (log) return log.Any(l => l.StartsWith("retrievelangdictionary")) && log.Any(l => l.StartsWith("register ")); }, 20000);
+                // The reconnection it makes ends with the gateway connected anew (the language's dictionary
+                // loaded, asked for only when the one stored is not current; the functions registered) and
+                // none connecting.
+                return Within(() => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid && g != before) && !ConnectionSetupService.Instance.ConnectingGateway.Any(), 20000);
             }
             try
             {
