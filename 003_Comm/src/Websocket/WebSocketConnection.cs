@@ -140,6 +140,9 @@ namespace Comm.Websocket
 
         private IDisposable _isAliveTimerDisposable;
 
+        /// <summary>The last message's send: each send, and the release's close, go after it.</summary>
+        private Task _sending = Task.CompletedTask;
+
         public bool Send(string message, bool logOnMqtt = true)
         {
             if (IsOpen)
@@ -152,7 +155,10 @@ namespace Comm.Websocket
                     try
                     {
                         var ws = WsConnection;
-                        Task.Run(() => ws?.Send(message)).ContinueWith(t => { LogBroker.Instance.TraceDebug($"SEND Completed = {!t.IsFaulted}", logOnMqtt); });
+                        Task sending;
+                        lock (this)
+                            _sending = sending = _sending.ContinueWith(_ => ws?.Send(message), TaskScheduler.Default);
+                        sending.ContinueWith(t => { LogBroker.Instance.TraceDebug($"SEND Completed = {!t.IsFaulted}", logOnMqtt); });
                         return true;
                     }
                     catch (Exception e)
@@ -206,9 +212,10 @@ namespace Comm.Websocket
                                               $"IsVolatile: {IsVolatile}, " +
                                               $"Model: {GatewayType}.");
 
-                // Connection close: the result is managed by event handler (Connection_OnClosed).
+                // Connection close: the result is managed by event handler (Connection_OnClosed). It goes
+                // after the messages sent before (the expire answer was lost when the close ran first).
                 var ws = WsConnection;
-                Task.Run(() => ws?.Close(CloseStatusCode.Normal)); // Sets a normal close reason.
+                _sending.ContinueWith(_ => ws?.Close(CloseStatusCode.Normal), TaskScheduler.Default); // Sets a normal close reason.
             }
             else
             {
