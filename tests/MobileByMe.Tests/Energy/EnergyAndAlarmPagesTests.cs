@@ -162,6 +162,56 @@ namespace MobileByMe.Tests.Energy
             }
         }
 
+        /// <summary>
+        /// Back on a page that removes itself goes back to the page it was opened from, the app still
+        /// running (each handed the back on after removing itself: it popped the page below too, or
+        /// reached the activity, which finished). The alarm page, OnAlarmDetail, is a DisableAreasDetail
+        /// and takes its back.
+        /// </summary>
+        [Fact]
+        public void BackOnAPageThatRemovesItselfGoesBackToThePageBelow()
+        {
+            Ag();
+            Alarm();
+            void Back(string opened, string below, string shown)
+            {
+                Assert.NotNull(app.ShownWith(opened));
+                app.Run("back");
+                var page = app.ShownWith(below);
+                Assert.NotNull(page);
+                Assert.Contains(shown, page);
+            }
+            app.Run("tap Personalizza");
+            app.Run("tap By alarm options title");
+            EnterPin("1234");
+            var options = app.ShownWith("PersonalizzaByAlarm");
+            app.Run("tap " + Index(options.Substring(options.IndexOf("PersonalizzaByAlarm", StringComparison.Ordinal)), "CircularButton\n"));
+            var zones = app.ShownWith("Text: \"Front door contact\"");
+            app.Run("tap " + Index(zones.Substring(zones.IndexOf("Front door contact", StringComparison.Ordinal)), "CircularButton\n"));
+            Back("[MainView > ListOfZones > VideoCameraAssociation]", "[MainView > ListOfZones] ListOfZones ===", "Front door contact");
+            // Out of the alarm options, which ask their PIN again, and to the home.
+            app.Run("back");
+            app.Run("back");
+            app.Run("back");
+
+            app.Run("tap Esplora");
+            app.Run("tap Living room");
+            app.Run($"drag \"Ceiling light\" {Index(app.ShownWith("Title: \"Ceiling light\""), "CurtainDropZone")}");
+            Back("[MainView > SelectFavouriteDestination]", "[MainView] MainView ===", "TopBar Title: \"Living room\"");
+            app.Run("tap Sofa lamp");
+            Back("[MainView > LightDimmerDetailsPortrait]", "[MainView] MainView ===", "TopBar Title: \"Living room\"");
+            app.Run("back");
+            app.Run("tap Entrance");
+            app.Run("tap Boiler relay");
+            Back("[MainView > OutputControlDetails]", "[MainView] MainView ===", "TopBar Title: \"Entrance\"");
+
+            app.Run("back");
+            app.Run("back");
+            OpenAlarm();
+            app.Run("tap First floor");
+            Back("[MainView > DisableAreasDetail]", "[MainView] MainView ===", "Title: \"First floor\"");
+        }
+
         /// <summary>A plate of the cameras' list opens the cameras' view, whose stop key closes it.</summary>
         [Fact]
         public void ACameraOfTheCamerasListOpensTheCamerasView()

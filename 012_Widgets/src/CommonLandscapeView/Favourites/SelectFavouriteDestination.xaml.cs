@@ -126,10 +126,11 @@ namespace Widgets.CommonLandscapeView.Favourites
 
         protected override bool OnBackButtonPressed()
         {
-            // The page is already removed by the close command before the base handling runs.
+            // The close command removes the page, which is the back's whole work (the base handling
+            // would then take the back on to the activity and close the app).
             _closeCommand.Execute(null);
 
-            return base.OnBackButtonPressed();
+            return true;
         }
 
         private void ScrollingGrid_ItemTapped(object sender, EventArgsGridItemClicked e)

@@ -292,7 +292,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails
             });
 
             Dispose();
-            return base.OnBackButtonPressed();
+            // The removal is the back's whole work: the base handling would take the back on to the
+            // page below, or the activity, and close the app.
+            return true;
         }
         protected override void OnAppearing()
         {

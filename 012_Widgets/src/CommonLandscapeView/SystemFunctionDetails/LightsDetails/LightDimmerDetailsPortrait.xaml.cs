@@ -120,9 +120,10 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
         protected override bool OnBackButtonPressed()
         {
             // Runs the close path so subscriptions and the realm are released on hardware back as
-            // well.
+            // well; it removes the page, which is the back's whole work (the base handling would
+            // take the back on to the activity and close the app).
             _viewModel.LeftButtonTopBarTapped?.Execute(null);
-            return base.OnBackButtonPressed();
+            return true;
         }
 
         void RgBCallback(Exception error, double value = -1)

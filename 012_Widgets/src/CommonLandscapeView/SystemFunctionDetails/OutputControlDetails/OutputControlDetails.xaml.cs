@@ -159,7 +159,8 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.OutputControlDetails
                 MainThread.BeginInvokeOnMainThread(() => { Navigation.RemovePage(this); });
                 _model?.Dispose();
             }
-            return base.OnBackButtonPressed();
+            // The removal is the back's whole work: the base handling would pop the page below too.
+            return true;
         }
 
         protected override void OnSizeAllocated(double width,double height) {

@@ -182,8 +182,10 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm.PersonalizzaByAlarm
 
         protected override bool OnBackButtonPressed()
         {
+            // The close command removes the page, which is the back's whole work (the base handling
+            // would then pop the zones list too).
             _closeCommand.Execute(null);
-            return base.OnBackButtonPressed();
+            return true;
         }
 
         private void ScrollingGrid_ItemTapped(object sender, EventArgsGridItemClicked e)
