@@ -168,12 +168,13 @@ namespace MobileByMe.Tests.ByMeLib
                 closed.IpcConnect();
                 Assert.True(await Within(() => closed.Token != null));
                 ConnectionSetupService.Instance.CloseConnections(true);
-                await Task.Delay(3000);
+                await Task.Delay(5000);
                 ConnectionSetupService.Instance.AddToConnectingGateway(next);
                 next.IpcConnect();
 
-                // The closed attempt's attach goes unanswered for 10 s, the next one's for 3 s more.
-                await Task.Delay(9000);
+                // The closed attempt's attach goes unanswered for 10 s, the next one's for 5 s more: checked
+                // halfway between the two.
+                await Task.Delay(7500);
                 Assert.Contains(next, ConnectionSetupService.Instance.ConnectingGateway);
             }
             finally
