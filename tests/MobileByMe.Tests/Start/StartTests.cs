@@ -68,12 +68,22 @@ namespace MobileByMe.Tests.Start
         /// </summary>
         public void BackToTheHome()
         {
+            var home = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             new Handler(Looper.MainLooper).Post(async () =>
             {
-                await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
-                global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
-                global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
+                try
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.Navigation.PopToRootAsync(false);
+                    global::ByMeLib.NavigationManager.NavigationManager.Instance.Reset();
+                    global::Widgets.ByMeGridWidget.NavigationStreamFactory.InvalidateAllNavigationStreams();
+                }
+                finally
+                {
+                    home.SetResult(true);
+                }
             });
+            // The pop may end after what is posted next: the tokens are reset once it has.
+            Assert.True(home.Task.Wait(TimeSpan.FromSeconds(15)));
             Settle();
         }
 
