@@ -79,17 +79,6 @@ namespace MobileByMe.Tests.Android
         void Tap(string shown, string title) =>
             app.Run("tap " + System.Text.RegularExpressions.Regex.Match(shown, $@"\[(\d+)\] Label Text: ""{title}""").Groups[1].Value);
 
-        /// <summary>
-        /// Personalizza's entry-phone options as the page ends, under the options' own menu (a page printed
-        /// before it, the home's menu still there, has the rows at other indices).
-        /// </summary>
-        string EntryPhoneOptions()
-        {
-            app.Run("tap Personalizza");
-            app.Run("tap " + AppResources.VideoEntryPhoneAgregatorTitle);
-            return app.ShownWith("IconWidgetView Title: \"" + AppResources.CameraOptionsTitle + "\"");
-        }
-
         static CallHistoryItemModel History(string callId)
         {
             using var realm = ByMeRealmProvider.GetRealm();
@@ -229,7 +218,9 @@ namespace MobileByMe.Tests.Android
             Assert.True(Within(() => { using var realm = ByMeRealmProvider.GetRealm(); return Queries.GetSipConfig(realm).Any() && ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid); }).Result);
             try
             {
-                var list = EntryPhoneOptions();
+                app.Run("tap Personalizza");
+                app.Run("tap " + AppResources.VideoEntryPhoneAgregatorTitle);
+                var list = app.SettingShown(AppResources.VideoEntryPhoneAgregatorTitle, AppResources.SipRegister);
                 var button = Regex.Match(list, $@"Text: ""{AppResources.SipRegister}""[\s\S]*?\[(\d+)\] CircularButton$", RegexOptions.Multiline).Groups[1].Value;
                 app.Run("tap " + button);
                 var page = app.ShownWith("[MainView > LoginSip]");
@@ -259,7 +250,9 @@ namespace MobileByMe.Tests.Android
             Assert.True(Within(() => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == Duid)).Result);
             try
             {
-                var list = EntryPhoneOptions();
+                app.Run("tap Personalizza");
+                app.Run("tap " + AppResources.VideoEntryPhoneAgregatorTitle);
+                var list = app.SettingShown(AppResources.VideoEntryPhoneAgregatorTitle, "Activation delay title");
                 var row = Regex.Match(list, @"Text: ""Activation delay title""[\s\S]*?\[(\d+)\] CircularButton$", RegexOptions.Multiline).Groups[1].Value;
                 var page = app.Run("tap " + row);
                 page = app.Run("tap " + Regex.Match(page, @"Text: ""20""[\s\S]*?\[(\d+)\] CircularButton").Groups[1].Value);

@@ -84,6 +84,15 @@ namespace MobileByMe.Tests.Energy
             return areas;
         }
 
+        /// <summary>Past the alarm options' PIN: their edit key opens the zones list.</summary>
+        string Zones()
+        {
+            var options = app.SettingShown("By alarm options title", "PersonalizzaByAlarm");
+            Assert.NotNull(options);
+            app.Run("tap " + Index(options.Substring(options.IndexOf("PersonalizzaByAlarm", StringComparison.Ordinal)), "CircularButton\n"));
+            return app.ShownWith("Text: \"Front door contact\"");
+        }
+
         void EnterPin(string pin)
         {
             var keypad = app.ShownWith("[MainView > ByAlarmPinKeyboard]");
@@ -143,10 +152,7 @@ namespace MobileByMe.Tests.Energy
             Assert.NotNull(app.ShownWith("Text: \"By alarm pin error\""));
 
             EnterPin("1234");
-            var options = app.ShownWith("PersonalizzaByAlarm");
-            Assert.NotNull(options);
-            app.Run("tap " + Index(options.Substring(options.IndexOf("PersonalizzaByAlarm", StringComparison.Ordinal)), "CircularButton\n"));
-            var zones = app.ShownWith("Text: \"Front door contact\"");
+            var zones = Zones();
             var keys = Regex.Matches(zones.Substring(zones.IndexOf("Front door contact", StringComparison.Ordinal)), @"\[(\d+)\] CircularButton\n").Select(m => m.Groups[1].Value).ToList();
             app.Run("tap " + keys[1]);
             Assert.True(Within(() => Value(alarm, 611, "SFE_State_Excluded") == "True"));
@@ -184,9 +190,7 @@ namespace MobileByMe.Tests.Energy
             app.Run("tap Personalizza");
             app.Run("tap By alarm options title");
             EnterPin("1234");
-            var options = app.ShownWith("PersonalizzaByAlarm");
-            app.Run("tap " + Index(options.Substring(options.IndexOf("PersonalizzaByAlarm", StringComparison.Ordinal)), "CircularButton\n"));
-            var zones = app.ShownWith("Text: \"Front door contact\"");
+            var zones = Zones();
             app.Run("tap " + Index(zones.Substring(zones.IndexOf("Front door contact", StringComparison.Ordinal)), "CircularButton\n"));
             Back("[MainView > ListOfZones > VideoCameraAssociation]", "[MainView > ListOfZones] ListOfZones ===", "Front door contact");
             // Out of the alarm options, which ask their PIN again, and to the home.
@@ -243,7 +247,7 @@ namespace MobileByMe.Tests.Energy
             var ag = Ag();
             app.Run("tap Personalizza");
             app.Run("tap Energy options title");
-            var options = app.ShownWith("Energy fifth setting title");
+            var options = app.SettingShown("Energy options title", "Energy fifth setting title");
             Assert.NotNull(options);
             var counters = options.Substring(options.IndexOf("Energy fifth setting title", StringComparison.Ordinal));
             app.Run("tap " + Index(counters, "CircularButton\n"));

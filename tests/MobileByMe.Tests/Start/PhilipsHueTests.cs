@@ -56,12 +56,12 @@ namespace MobileByMe.Tests.Start
             app.Run("tap Integrazioni");
             app.Run("tap Philips hue");
             app.Run("tap Bridge hue");
-            app.Run("tap " + KeyAfter(app.ShownWith("BridgeHueList"), "ecb5fafffe0a1b2c"));
+            app.Run("tap " + KeyAfter(app.SettingShown("Bridge hue", "BridgeHueList"), "ecb5fafffe0a1b2c"));
             Assert.True(Within(() => Value(1201, "SFE_State_CurrentBridges").Contains("\"associated\":true")));
 
             app.Run("back");
             app.Run("tap Lampade hue");
-            app.Run("tap " + KeyAfter(app.ShownWith("LampadeHueList"), "Hue ambiance"));
+            app.Run("tap " + KeyAfter(app.SettingShown("Lampade hue", "LampadeHueList"), "Hue ambiance"));
             Assert.NotNull(app.ShownWith("[MainView > PlacePhilipsHue]"));
             app.Run("tap Kitchen");
             app.Run("tap " + Regex.Match(app.ShownWith("PlacePhilipsHue"), @"\[(\d+)\] SvgButton\n").Groups[1].Value);
@@ -72,7 +72,7 @@ namespace MobileByMe.Tests.Start
             foreach (var title in new[] { "Personalizza", "Integrazioni", "Philips hue", "Lampade hue" })
                 app.Run("tap " + title);
             Assert.True(Within(() => Regex.Matches(app.ShownWith("LampadeHueList") ?? "", "Text: \"Hue ambiance\"").Count == 2));
-            app.Run("tap " + KeyAfter(app.ShownWith("LampadeHueList"), "Hue bloom"));
+            app.Run("tap " + KeyAfter(app.SettingShown("Lampade hue", "LampadeHueList"), "Hue bloom"));
             var applications = app.ShownWith("[MainView > SelectLightApplications]");
             Assert.Contains("IconWidgetView Title: \"Living lamps\"", applications);
             Assert.DoesNotContain("Hue ambiance", applications);

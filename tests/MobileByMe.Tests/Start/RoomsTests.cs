@@ -266,7 +266,7 @@ namespace MobileByMe.Tests.Start
         {
             app.Run("tap Personalizza");
             app.Run("tap " + AppResources.SceneryTitle);
-            var scenes = app.ShownWith("Text: \"Good night\"");
+            var scenes = app.SettingShown(AppResources.SceneryTitle, "Text: \"Good night\"");
             // The first of the row's shown buttons after its name: edit.
             var edit = System.Text.RegularExpressions.Regex.Match(scenes, @"Good night""[\s\S]*?\[(\d+)\] CircularButton$", System.Text.RegularExpressions.RegexOptions.Multiline).Groups[1].Value;
             app.Run("tap " + edit);

@@ -43,15 +43,21 @@ namespace MobileByMe.Tests.Start
             lock (printed) return string.Join("\n", printed.Skip(from));
         }
 
-        /// <summary>The newest page printed holding the text (waits up to 15 s for it), else null.</summary>
-        public string ShownWith(string text)
+        /// <summary>The newest page printed holding the texts (waits up to 15 s for it), else null.</summary>
+        public string ShownWith(params string[] texts)
         {
             for (var waited = 0; waited < 15000; waited += 50, System.Threading.Thread.Sleep(50))
                 lock (printed)
-                    if (printed.LastOrDefault(p => p.StartsWith("===")) is string page && page.Contains(text))
+                    if (printed.LastOrDefault(p => p.StartsWith("===")) is string page && texts.All(page.Contains))
                         return page;
             return null;
         }
+
+        /// <summary>
+        /// A Personalizza setting's page holding the text as it ends, its left menu the settings' own, with the
+        /// setting's tile (the page is printed first with the menu it was opened from, its rows at other indices).
+        /// </summary>
+        public string SettingShown(string setting, string text) => ShownWith(text, "IconWidgetView Title: \"" + setting + "\"");
 
         /// <summary>Whether the condition holds within the time (15 s unless told), looked at every 50 ms.</summary>
         public static bool Within(Func<bool> condition, int millis = 15000)
