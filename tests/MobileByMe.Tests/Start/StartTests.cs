@@ -33,10 +33,15 @@ namespace MobileByMe.Tests.Start
         /// <summary>The first page the host printed, or null when none was shown within 10 s.</summary>
         public string FirstPage => firstPage.Task.Wait(TimeSpan.FromSeconds(10)) ? firstPage.Task.Result : null;
 
-        /// <summary>Gives the host one line of the user's input; returns what it printed meanwhile.</summary>
+        /// <summary>
+        /// Gives the host one line of the user's input; returns what it printed meanwhile. A tap on a text waits
+        /// first, as the user does, until the text is shown (a page is printed before its content is laid in it).
+        /// </summary>
         public string Run(string line)
         {
             Assert.NotNull(FirstPage);
+            if (line.StartsWith("tap ") && !int.TryParse(line.Substring(4), out _))
+                ShownWith(line.Substring(4));
             int from;
             lock (printed) from = printed.Count;
             host.Run(line);
