@@ -310,6 +310,7 @@ namespace AndroidLibrary.Activities
         {
             // Collected from every favourites query before any widget is built, so the grid is
             // sized once for the full count.
+            ClearFavourites();
             var favouriteCommands = new List<RealmObject>();
             foreach (var expression in Queries.GetFavouritesItemsQueries(_idsf.ToString()))
             {
@@ -338,7 +339,6 @@ namespace AndroidLibrary.Activities
                 // panel ends hidden, with the button grey and unrotated, and the user opens it
                 // with the button.
                 FavoritesButtonOnClick(_favouritesButton, EventArgs.Empty);
-                ClearFavourites();
 
                 SetRowColumnCount(deviceType, favcommandCount);
 
@@ -451,6 +451,12 @@ namespace AndroidLibrary.Activities
 
             _favourites.Clear();
             _favouritesGrid?.RemoveAllViews();
+
+            if (_openButton != null && _botopenButton.IndexOfChild(_openButton) < 0)
+            {
+                _botopenButton.RemoveAllViews();
+                _botopenButton.AddView(_openButton);
+            }
         }
 
         private void addemptyviews(int favcommandCount)
@@ -937,6 +943,8 @@ namespace AndroidLibrary.Activities
             }
 
             RingtonePlayer.Instance.TryStop();
+            _closeWithoutBye_NoAnswer.TryDispose();
+            _closeWithoutBye_NoAnswer = null;
             // Answering switches to the speaker and then to the in-call layout.
             DratazaEngine.Instance.AcceptCall(_callId);
             DratazaEngine.Instance.EnableSpeakerPhone();
@@ -1033,7 +1041,7 @@ namespace AndroidLibrary.Activities
                 _setDoorOpenerNotActiveActionDisposable =
                     interval.Subscribe((x) =>
                         {
-                            Task.Run(
+                            RunOnUiThread(
                                 setDoorOpenerNotActiveAction);
                         }
                     );

@@ -34,6 +34,10 @@ namespace Android.App
         public bool TurnScreenOn { get; private set; }
 
         public virtual void OnBackPressed() => Finish();
+        public void RunOnUiThread(Action action)
+        {
+            if (Android.OS.Looper.MainLooper.IsCurrentThread) action(); else Android.OS.Looper.MainLooper.Post(action, 0);
+        }
         public virtual void Finish()
         {
             if (IsFinishing) return;
