@@ -73,7 +73,7 @@ namespace AndroidLibrary.CustomRenderer
                 Control.SetFilters(new IInputFilter[] { new NoEmojiInputFilter() });
                 // This applies to every entry. A Numeric keyboard overrides it below with
                 // ClassNumber.
-                Control.InputType = InputTypes.TextFlagNoSuggestions;
+                Control.InputType = Control.InputType | InputTypes.TextFlagNoSuggestions;
             }
 
             if (e.NewElement != null)
