@@ -300,8 +300,8 @@ namespace AndroidLibrary.CustomRenderer
             protected override ICharSequence CreateEllipsizedText(ICharSequence fullText)
             {
                 Layout layout = CreateWorkingLayout(fullText);
-                // Index of the last line allowed by MaxLines.
-                int cutOffLine = _view._maxLines - 1;
+                // Index of the last line allowed by GetLinesCount.
+                int cutOffLine = GetLinesCount() - 1;
                 int cutOffIndex = layout.GetLineEnd(cutOffLine);
                 int fullLength = fullText.Length();
                 int charactersCutOff = fullLength - cutOffIndex;
@@ -359,7 +359,7 @@ namespace AndroidLibrary.CustomRenderer
             protected override ICharSequence CreateEllipsizedText(ICharSequence fullText)
             {
                 Layout layout = CreateWorkingLayout(fullText);
-                int cutOffLine = _view._maxLines - 1;
+                int cutOffLine = GetLinesCount() - 1;
 
                 int cutOffIndex = layout.GetLineEnd(cutOffLine);
                 int fullLength = fullText.Length();
@@ -403,7 +403,7 @@ namespace AndroidLibrary.CustomRenderer
             protected override ICharSequence CreateEllipsizedText(ICharSequence fullText)
             {
                 Layout layout = CreateWorkingLayout(fullText);
-                int cutOffLine = _view._maxLines - 1;
+                int cutOffLine = GetLinesCount() - 1;
 
                 int cutOffIndex = layout.GetLineEnd(cutOffLine);
                 int fullLength = fullText.Length();
@@ -441,7 +441,7 @@ namespace AndroidLibrary.CustomRenderer
                     TextUtils.CopySpansFrom(src, fullLength - workingTextLast.Length(), fullLength, null, builderAfter, 0);
                 }
 
-                return new String(TextUtils.Concat(builder.ToString(), ELLIPSIS.ToString(), builderAfter.ToString()));
+                return TextUtils.ConcatFormatted(builder, ELLIPSIS, builderAfter);
             }
         }
 

@@ -66,6 +66,7 @@ namespace Android.Text
 
         public static string Substring(ICharSequence source, int start, int end) => source.ToString().Substring(start, end - start);
         public static string Concat(params string[] text) => string.Concat(text);
+        public static ICharSequence ConcatFormatted(params ICharSequence[] text) => new SpannableStringBuilder(string.Concat(System.Linq.Enumerable.Select(text, t => t?.ToString())));
         public static void CopySpansFrom(ISpanned source, int start, int end, Java.Lang.Class kind, ISpannable dest, int destoff) { }
     }
 
