@@ -168,7 +168,7 @@ namespace AndroidLibrary.DependencyServices
                 grid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(15, GridUnitType.Absolute) });
 
                 // Only one column is defined and the sliders go in column 0.
-                grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(10, GridUnitType.Absolute) });
+                grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Star });
                 grid.Children.Add(_lightSlider as HorizontalSliderWidget, 0, 1);
                 grid.Children.Add(_contrastSlider as HorizontalSliderWidget, 0, 3);
                 grid.HeightRequest = Constants.UIMeasure.DeviceHeight * 0.3;
@@ -383,13 +383,13 @@ namespace AndroidLibrary.DependencyServices
         /// </summary>
         public new void Dispose()
         {
-            base.Dispose();
-
             Platform.SetRenderer(View, null);
 
             _viewRenderer?.View.TryDispose();
 
             RemoveView(_viewRenderer?.View);
+
+            base.Dispose();
         }
     }
 }
