@@ -126,12 +126,16 @@ namespace AndroidLibrary.Services
                     Utils.TraceException(exception);
                 }
             }
-            else if (intent.Action.Equals(ActionStopService) && IsStarted)
+            else if (intent.Action.Equals(ActionStopService))
             {
                 LogBroker.Instance.TraceInfo("The service is stopping.");
+                RegisterForegroundService();
                 StopForeground(true);
-                DratazaEngine.Instance.RemoveDratazaListener(this);
-                DratazaEngine.Instance.RemoveSipMessageHandler(SipMessagesManager.Instance);
+                if (IsStarted)
+                {
+                    DratazaEngine.Instance.RemoveDratazaListener(this);
+                    DratazaEngine.Instance.RemoveSipMessageHandler(SipMessagesManager.Instance);
+                }
 
                 StopSelf();
                 IsStarted = false;
@@ -249,6 +253,7 @@ namespace AndroidLibrary.Services
                         // After a transfer, the new call id becomes the target, and open call
                         // screens get the new caller data via the UpdateCallLabel broadcast.
                         this._targetCallId = callId;
+                        this._callTransferedByRemote = false;
                         var bcastIntent = new Intent(VideoCallConstants.UpdateLabelAction);
 
                         SetCallerIntentData(args, bcastIntent);
@@ -413,7 +418,7 @@ namespace AndroidLibrary.Services
         /// </summary>
         private void CreateCallNotification(Intent dialogIntent)
         {
-            var fullScreenIntent = PendingIntent.GetActivity(this, 0, dialogIntent, PendingIntentFlags.UpdateCurrent);
+            var fullScreenIntent = PendingIntent.GetActivity(this, 0, dialogIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
             var builder = new NotificationCompat.Builder(this, CallsChannelId)
                 .SetContentTitle(AppResources.CallArrivingTitle + " " + dialogIntent.GetStringExtra(VideoCallConstants.CallerNameKey))
                 .SetSmallIcon(Resource.Drawable.by_cloud_push)
