@@ -189,7 +189,13 @@ namespace ByMeLib.ApplicationManagement.Fdroid
         {
             try
             {
-                return Convert.ToInt64(package.GetElementsByTagName("versioncode")[0].InnerText);
+                XmlNode versionCodeNode = package.GetElementsByTagName("versioncode")[0];
+                if (versionCodeNode == null)
+                {
+                    LogBroker.Instance.TraceError("invalid versionCode inside package in index.xml, versioncode is missing");
+                    return -1;
+                }
+                return Convert.ToInt64(versionCodeNode.InnerText);
             }
             catch (IndexOutOfRangeException ex)
             {
@@ -207,7 +213,7 @@ namespace ByMeLib.ApplicationManagement.Fdroid
             string attribute = null;
             try
             {
-                attribute = package.GetElementsByTagName(attributeKey)[0].InnerText;
+                attribute = package.GetElementsByTagName(attributeKey)[0]?.InnerText;
             }
             catch (IndexOutOfRangeException ex)
             {
