@@ -72,7 +72,7 @@ namespace ByMeLib.Connections
                         .Where(res => res.Response.Msgid.Equals(msgId))
                         .Timeout(_defaultTimeout)
                         .Catch<OnResponseArgs, TimeoutException>(a => Observable.Throw<OnResponseArgs>(new ByMeIpcTimeoutException($"ConfDiscovery timeout, MsgId: {msgId}")))
-                        .Do(res => { if (res.Response.IsError()) observer.OnError(new ByMeIpcErrorException($"ConfDiscovery error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error)); })
+                        .Do(res => { if (res.Response.IsError()) throw new ByMeIpcErrorException($"ConfDiscovery error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error); })
                         .Select(res => res.Response as SFDiscoveryResponse)
                         .Do(res => { this.TrySyncWithNtpServer(res); SaveSystemFunctions(res, gatewayType, IPConnectorProtocol.SystemFunctionCategory[IPConnectorProtocol.SystemFunctionCategoryKeys.Confdiscovery], internalDsf); })
                         .Take(1)
