@@ -33,7 +33,7 @@ namespace ByMeLib.Connections
                                  // ByMeIpcErrorException, which carries the gateway's error value.
                                  if (res.Response.IsError())
                                  {
-                                     observer.OnError(new ByMeIpcErrorException($"AmbientDiscovery error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error));
+                                     throw new ByMeIpcErrorException($"AmbientDiscovery error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error);
                                  }
                              })
                              .Select(res => res.Response as AmbientDiscoveryResponse)
@@ -67,7 +67,7 @@ namespace ByMeLib.Connections
                              {
                                  if (res.Response.IsError())
                                  {
-                                     observer.OnError(new ByMeIpcErrorException($"SfDiscovery error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error));
+                                     throw new ByMeIpcErrorException($"SfDiscovery error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error);
                                  }
                              })
                              .Select(res => res.Response as SFDiscoveryResponse)
@@ -107,7 +107,7 @@ namespace ByMeLib.Connections
                              {
                                  if (res.Response.IsError())
                                  {
-                                     observer.OnError(new ByMeIpcErrorException($"ByAlarmSfDiscovery error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error));
+                                     throw new ByMeIpcErrorException($"ByAlarmSfDiscovery error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error);
                                  }
                              })
                              .Select(res => res.Response as SFDiscoveryResponse)
