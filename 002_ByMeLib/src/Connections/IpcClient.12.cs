@@ -31,14 +31,19 @@ namespace ByMeLib.Connections
                 .Take(1)
                 .Subscribe(res =>
                 {
-                    // Only errors reach the observer; a successful detach reply is consumed by
-                    // Take(1) without calling OnNext or OnCompleted.
+                    // Errors reach the observer through OnError; a successful detach reply is passed
+                    // to OnNext followed by OnCompleted.
                     if (res.Response.IsError())
                     {
                         observer.OnError(
                             new ByMeIpcErrorException(
                                 $"Detach error, MsgId: {res.Response.Msgid}, " + $"Error: {res.Response.Error}",
                                 res.Response.Error));
+                    }
+                    else
+                    {
+                        observer.OnNext(res.Response as DetachResponse);
+                        observer.OnCompleted();
                     }
                 });
 
@@ -75,14 +80,14 @@ namespace ByMeLib.Connections
                     ", Elapsed: " + te.Data?["Elapsed"]))
                 .Do(res =>
                 {
-                    // The error is pushed directly to the observer, and the reply still continues
-                    // to the Select, SaveAttachStatus and OnNext below.
+                    // An error reply is raised as an exception, which ends the sequence with OnError
+                    // before the Select, SaveAttachStatus and OnNext below.
                     if (res.Response.IsError())
                     {
-                        observer.OnError(
+                        throw
                             new ByMeIpcErrorException(
                                 $"Attach error, MsgId: {res.Response.Msgid}, " + $"Error: {res.Response.Error}. ",
-                                res.Response.Error));
+                                res.Response.Error);
                     }
                 })
                 .Select(res => res.Response as AttachResponse)
@@ -129,10 +134,10 @@ namespace ByMeLib.Connections
                 {
                     if (res.Response.IsError())
                     {
-                        observer.OnError(
+                        throw
                             new ByMeIpcErrorException(
                                 $"KeepAlive error, MsgId: {res.Response.Msgid}, " + $"Error: {res.Response.Error}",
-                                res.Response.Error));
+                                res.Response.Error);
                     }
                 })
                 .Select(res => res.Response as KeepaliveResponse)
@@ -170,11 +175,11 @@ namespace ByMeLib.Connections
                 {
                     if (res.Response.IsError())
                     {
-                        observer.OnError(
+                        throw
                             new ByMeIpcErrorException(
                                 $"SF Discovery Conf Gateway error, MsgId: {res.Response.Msgid}, " +
                                 $"Error: {res.Response.Error}. ",
-                                res.Response.Error));
+                                res.Response.Error);
                     }
                 })
                 .Select(res => res.Response as SFDiscoveryResponse)
