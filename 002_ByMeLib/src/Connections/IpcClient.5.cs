@@ -12,25 +12,29 @@ namespace ByMeLib.Connections
         {
             // Wait for a response
             var msgId = string.Empty;
-            // Subscribe before sending so a fast reply is not missed. The filter reads msgId when
-            // each event arrives, so it matches only after the send has assigned the real id.
-            var response = Observable.FromEventPattern(
+            // Record replies before sending so a fast reply is not missed. The filter is applied
+            // to the recorded replies after the send has assigned the real id.
+            var replies = Observable.FromEventPattern(
                         e => IPConnectorBroker.Instance.OnKeepAlive += e,
                         e => IPConnectorBroker.Instance.OnKeepAlive -= e
                     )
                     .Select(ev => ev.EventArgs as OnResponseArgs)
+                    .Replay();
+            var replyConnection = replies.Connect();
+
+            // The id returned by the send is what the reply filter compares against.
+            var (completed, msgid) = await IPConnectorBroker.DoKeepAlive(Connection, Duid, Token).ConfigureAwait(false);
+            msgId = msgid;
+
+            var response = replies
                     .Where(i => i.Response.Msg == msgId)
                     .Timeout(_keepAliveTimeout)
-                    .Catch<OnResponseArgs, TimeoutException>((ex) => { observer.OnError(new ByMeIpcErrorException(ex.Message, (int)ByMeExceptionConstants.ReasonCodes.TIMEOUT)); return null; })
+                    .Catch<OnResponseArgs, TimeoutException>((ex) => Observable.Throw<OnResponseArgs>(new ByMeIpcErrorException(ex.Message, (int)ByMeExceptionConstants.ReasonCodes.TIMEOUT)))
                     .Do((r) => { if (r == null) return; if (r.Response.Result == 0) { if (r.Response.IPPort == 0) observer.OnError(new ByMeIpcErrorException("Received keep alive response but not have a valid ipport", 0)); } else observer.OnError(new ByMeIpcErrorException(r.Response.Description, r.Response.Result)); })
                     .Select(r => r.Response as KeepaliveResponse)
                     .Take(1)
+                    .Finally(() => replyConnection.Dispose())
                     .Subscribe(observer);
-
-            // The id returned by the send is what the reply filter compares against; until it is
-            // set, replies are compared with an empty id.
-            var (completed, msgid) = await IPConnectorBroker.DoKeepAlive(Connection, Duid, Token).ConfigureAwait(false);
-            msgId = msgid;
             // Send the Keep-Alive telegram
             if (completed == false)
             {
