@@ -671,6 +671,8 @@ namespace ByMeLib.Connections
                            {
                                (string duid, string ipcToken) = arg;
 
+                               IObservable<(string, string)> finalSub = Observable.Return<(string, string)>((duid, ipcToken));
+
                                switch (this.EndPointType)
                                {
                                    case GatewayTypes.VSC6740:
@@ -857,6 +859,8 @@ namespace ByMeLib.Connections
                                        }
                                        break;
                                }
+
+                               await finalSub;
 
                                return arg;
                            });
