@@ -78,17 +78,26 @@ namespace ByMeLib.Connections
             .Take(1)
             .Subscribe(observer);
 
-          // Async void because it is an event handler; an exception thrown here is not routed to
-          // the observer.
+          // Async void because it is an event handler; an exception thrown here is caught and
+          // routed to the observer.
           async void OnMessageReceived(object sender, EventArgs args)
           {
-            LogBroker.Instance.TraceDebug("OPENED volatile websocket for " +
-                                          Duid +
-                                          ". Url: " + url);
-            msgId = await IPConnectorBroker.DoSession(
-                sender as WebSocketConnection, Duid,
-                SecureCommunicationManager.GetIfSecure())
-              .ConfigureAwait(false);
+            try
+            {
+              LogBroker.Instance.TraceDebug("OPENED volatile websocket for " +
+                                            Duid +
+                                            ". Url: " + url);
+              msgId = await IPConnectorBroker.DoSession(
+                  sender as WebSocketConnection, Duid,
+                  SecureCommunicationManager.GetIfSecure())
+                .ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+              Unsubscribe();
+              ws.Release(true);
+              observer.OnError(ex);
+            }
           }
             
           void OnConnectionError(object sender, EventArgs args)
