@@ -317,9 +317,8 @@ namespace ByMeLib.DataModel
                             List<FavouriteModel>? favourites = realm.GetFavouritesFor().ToList();
                             // Next order is one past the highest existing OrderView, so the new
                             // favourite lands last; e.g. orders 0, 3, 5 give 6. An empty list
-                            // makes Max throw, so the first favourite goes through the catch and
-                            // the whole write, scenery included, is abandoned.
-                            int orderView = (favourites?.Select(x => x.OrderView).Max()).GetValueOrDefault() + 1;
+                            // gives 1.
+                            int orderView = (favourites?.Select(x => (int?)x.OrderView).Max()).GetValueOrDefault() + 1;
                             var favouriteModel = new FavouriteModel
                             {
                                 UniqueId = createSceneResult.Idsf.ToString(),
@@ -412,9 +411,8 @@ namespace ByMeLib.DataModel
                         {
                             List<FavouriteModel>? favourites = realm.GetFavouritesFor().ToList();
                             // Same ordering rule as in CreateScenery: highest OrderView plus one.
-                            // Max throws on an empty favourites list, which aborts this
-                            // transaction and loses the name and Sflist changes too.
-                            int orderView = (favourites?.Select(x => x.OrderView).Max()).GetValueOrDefault() + 1;
+                            // An empty favourites list gives 1.
+                            int orderView = (favourites?.Select(x => (int?)x.OrderView).Max()).GetValueOrDefault() + 1;
                             var favouriteModel = new FavouriteModel
                             {
                                 ParentUniqueId = null,
