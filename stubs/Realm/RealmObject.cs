@@ -107,6 +107,31 @@ namespace Realms
             }
         }
 
+        /// <summary>
+        /// A copy of the object as it is now: its values, and lists of its own, in a row of its
+        /// own; none of the object's subscribers.
+        /// </summary>
+        internal RealmObjectBase FrozenCopy()
+        {
+            var frozen = (RealmObjectBase)MemberwiseClone();
+            frozen.PropertyChanged = null;
+            foreach (var field in ListFields.GetOrAdd(GetType(), FindListFields))
+                field.SetValue(frozen, CopyOfList(field.GetValue(this)));
+            if (_row != null)
+            {
+                frozen._row = new Row(_row.Store) { Valid = _row.Valid };
+                lock (_row)
+                    foreach (var value in _row.Values)
+                        frozen._row.Values[value.Key] = CopyOfList(value.Value);
+            }
+            return frozen;
+        }
+
+        private static object CopyOfList(object value) =>
+            value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
+                ? Activator.CreateInstance(value.GetType(), value)
+                : value;
+
         private Row LiveRow()
         {
             if (_row == null)
@@ -119,6 +144,15 @@ namespace Realms
 
     public abstract class RealmObject : RealmObjectBase
     {
+    }
+
+    public static class FrozenObjectsExtensions
+    {
+        /// <summary>
+        /// Realm's Freeze: a copy of the object as it is now, which its realm's later writes do not
+        /// change and which can still be read once that realm is closed.
+        /// </summary>
+        public static T Freeze<T>(this T realmObj) where T : RealmObjectBase => (T)realmObj.FrozenCopy();
     }
 
     /// <summary>The stored state of one object: its validity and, for woven classes, its values.</summary>

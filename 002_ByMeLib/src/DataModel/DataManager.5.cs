@@ -469,6 +469,7 @@ namespace ByMeLib.DataModel
 														.FirstOrDefault(c => (((c.Sftype == "SF_Digital_Camera")
 														|| (c.Sftype == "SF_Tvcc"))
 														&& (c.Idsf == idSF)));
+			cameraToShot = cameraToShot?.Freeze();
 			realm.TryDispose();
 			return cameraToShot;
 		}
