@@ -108,7 +108,7 @@ namespace ByMeLib.DataModel
         /// </summary>
         public void DeleteCascadeInWriteTransaction(Realm realm)
         {
-            if (Serverinfo.IsManaged) realm.Remove(Serverinfo);
+            if (Serverinfo != null && Serverinfo.IsManaged) realm.Remove(Serverinfo);
             if (IsManaged) realm.Remove(this);
         }
 
