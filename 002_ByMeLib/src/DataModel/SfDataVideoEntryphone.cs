@@ -91,6 +91,10 @@ namespace ByMeLib.DataModel
             this.Name     = sfd.Name;     
             this.IdAmbient= sfd.IdAmbient;          
             this.UuidGateway = sfd.UuidGateway;
+            this.IdAmbientUser = sfd.IdAmbientUser;
+            this.DictKey  = sfd.DictKey;
+            this.PlantUid = sfd.PlantUid;
+            this.IsLocal  = sfd.IsLocal;
             this.Address  = sfd.Address;          
 
             States = sfd.States.Map<IList<StateSFData>,
