@@ -63,6 +63,7 @@ namespace ByMeLib.DataModel
             this.Sftype = sceneryData.Sftype;
             this.Sstype = sceneryData.Sstype;
             this.Name = sceneryData.Name;
+            this.DictKey = sceneryData.DictKey;
             this.IdAmbient = sceneryData.IdAmbient;
             this.UuidGateway = sceneryData.UuidGateway;
             this.Sflist = sceneryData.Sflist;
