@@ -23,6 +23,8 @@ namespace ByMeLib.Database
 
 		private static RealmConfiguration _realmConfiguration = null;
 
+		private static volatile bool _realmOpened = false;
+
 		private const double ConvertToMb = 1024.0 * 1024.0;
 		
 		public static readonly List<(Realm, string)> RealmInstancesList = new List<(Realm, string)>();
@@ -53,7 +55,7 @@ namespace ByMeLib.Database
 					}
 				}
 			}
-			else if (_realmConfiguration.MigrationCallback != null)
+			else if (_realmOpened && _realmConfiguration.MigrationCallback != null)
 			{
 				_realmConfiguration.MigrationCallback = null;
 			}
@@ -96,6 +98,8 @@ namespace ByMeLib.Database
 				// This second open is not guarded, so a repeated failure propagates to the caller.
 				realm = Realm.GetInstance(_realmConfiguration);
 			}
+
+			_realmOpened = true;
 
 			AddInstance(callingMethod, callingFilePath, realm);
 
