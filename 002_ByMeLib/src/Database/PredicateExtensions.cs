@@ -14,7 +14,7 @@ namespace ByMeLib.Database
         /// </summary>
         public static Expression<Func<T, bool>> Or<T>(this Expression<Func<T, bool>> expression1,
             Expression<Func<T, bool>> expression2) => Expression.Lambda<Func<T, bool>>
-            (Expression.OrElse(expression1.Body, expression2.Body), expression1.Parameters);
+            (Expression.OrElse(expression1.Body, Rebind(expression2, expression1.Parameters[0])), expression1.Parameters);
 
         /// <summary>
         /// The combined lambda reuses the parameters of expression1. Both bodies are joined with
@@ -22,7 +22,24 @@ namespace ByMeLib.Database
         /// </summary>
         public static Expression<Func<T, bool>> And<T>(this Expression<Func<T, bool>> expression1,
             Expression<Func<T, bool>> expression2) => Expression.Lambda<Func<T, bool>>
-            (Expression.AndAlso(expression1.Body, expression2.Body), expression1.Parameters);
+            (Expression.AndAlso(expression1.Body, Rebind(expression2, expression1.Parameters[0])), expression1.Parameters);
+
+        private static Expression Rebind<T>(Expression<Func<T, bool>> expression, ParameterExpression parameter) =>
+            new ParameterReplacer(expression.Parameters[0], parameter).Visit(expression.Body);
+
+        private sealed class ParameterReplacer : ExpressionVisitor
+        {
+            private readonly ParameterExpression from;
+            private readonly ParameterExpression to;
+
+            public ParameterReplacer(ParameterExpression from, ParameterExpression to) {
+                this.from = from;
+                this.to = to;
+            }
+
+            protected override Expression VisitParameter(ParameterExpression node) =>
+                node == from ? to : base.VisitParameter(node);
+        }
 
         /// <summary>
         /// The negated lambda keeps the original single parameter, so it can be used wherever the
