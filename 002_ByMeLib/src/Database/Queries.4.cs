@@ -106,7 +106,7 @@ namespace ByMeLib.Database
 			.Concat(GetLpAutomations(r).AsEnumerable().Select(x => x.States.FirstOrDefault(sfe => "SFE_State_ProgramId".Equals(sfe.Sfetype))?.Value));
 
 			var list = new List<SystemFunctionData>();
-			GetMainLps(r).ForEach(list.Add);
+			GetMainLps(r).AsEnumerable().Where(mp => ids.Contains(mp.Idsf.ToString())).ForEach(list.Add);
 			// Seeding with false means an empty list gives a filter that matches nothing, and each
 			// element adds one Or on its Idsf.
 			Expression<Func<SystemFunctionData, bool>> searchF = _ => false;
