@@ -324,7 +324,7 @@ namespace ByMeLib.Database
       var listGateways = GetGateways(r)?.ToList();
       // The comparison with true treats a missing server info or tag as no match instead of
       // throwing.
-      var firstAg = listGateways?.FirstOrDefault(g => g?.Serverinfo?.Servertag.StartsWith("AG") == true);
+      var firstAg = listGateways?.FirstOrDefault(g => g?.Serverinfo?.Servertag?.StartsWith("AG") == true);
       var supportedVersion = ByMeLibUtils.IsVersionHigherOrEqualThan("1.4", firstAg?.Serverinfo?.Softwareversion);
       return ByMeLibUtils.GetAGProtocolVersion() < 2.1 || !supportedVersion;
     }
