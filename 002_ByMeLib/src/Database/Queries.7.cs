@@ -41,27 +41,33 @@ namespace ByMeLib.Database
         private static bool IsAgConfigured()
         {
             var realm = ByMeRealmProvider.GetRealm();
-            var servers = GetGateways(realm).ToList();
-            var connectedGateways = GetMainPlantGwxConnectionModels(realm).ToList();
-
-            // Both queries are already materialized by ToList() here, so the loops below only read
-            // the lists.
-            realm.TryDispose();
-
-            foreach (var server in servers)
+            try
             {
-                if (Comm.Model.Gateway.ParseGatewayType(server.Serverinfo.Servertag) == Comm.Model.Gateway.GatewayTypes.Ag)
-                    return true;
-            }
+                var servers = GetGateways(realm).ToList();
+                var connectedGateways = GetMainPlantGwxConnectionModels(realm).ToList();
 
-            // Connected gateways are checked only when no stored server matched.
-            foreach (var gateway in connectedGateways)
+                // The lists hold live realm objects, so the loops below run before the finally
+                // block disposes the realm.
+
+                foreach (var server in servers)
+                {
+                    if (Comm.Model.Gateway.ParseGatewayType(server.Serverinfo.Servertag) == Comm.Model.Gateway.GatewayTypes.Ag)
+                        return true;
+                }
+
+                // Connected gateways are checked only when no stored server matched.
+                foreach (var gateway in connectedGateways)
+                {
+                    if (Comm.Model.Gateway.ParseGatewayType(gateway.Model) == Comm.Model.Gateway.GatewayTypes.Ag)
+                        return true;
+                }
+
+                return false;
+            }
+            finally
             {
-                if (Comm.Model.Gateway.ParseGatewayType(gateway.Model) == Comm.Model.Gateway.GatewayTypes.Ag)
-                    return true;
+                realm.TryDispose();
             }
-
-            return false;
         }
 
         /// <summary>
