@@ -71,7 +71,7 @@ namespace ByMeLib.Database
 
                     // Stops at the first plate that matches, so with duplicate addresses or names
                     // the earlier plate in the query order is used.
-                    if (plateIdsf != null)
+                    if (sipAddr == caller || sfePlate.TryGetLocalizedName() == caller)
                     {
                         break;
                     }
