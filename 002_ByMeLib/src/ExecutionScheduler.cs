@@ -29,8 +29,14 @@ namespace ByMeLib
 
             if (exec != null)
             {
-                result = await exec.ConfigureAwait(false);
-                ExecQueue.Remove(exec);
+                try
+                {
+                    result = await exec.ConfigureAwait(false);
+                }
+                finally
+                {
+                    ExecQueue.Remove(exec);
+                }
             }
 
             return result;
