@@ -174,6 +174,12 @@ namespace ByMeLib.ExtensionsAndUtils
                             {
                                 foreach (var item in castedList)
                                 {
+                                    if (item is string || (item?.GetType().IsValueType ?? false))
+                                    {
+                                        clonedList.Add(item);
+                                        continue;
+                                    }
+
                                     var clonedItem = typeof(RealmExtension)
                                         .GetMethod(nameof(Clone), BindingFlags.Public | BindingFlags.Static)?.MakeGenericMethod(item.GetType()).Invoke(item, new[] { item });
 
