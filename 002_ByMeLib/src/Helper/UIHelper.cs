@@ -148,6 +148,7 @@ namespace ByMeLib.Helper
                 // merged before UIHelper is first touched. Touching it earlier, for example from
                 // another static initializer, throws, and the class stays broken for the rest of
                 // the process.
+                White60 = (Color) Application.Current.Resources["White60"];
                 Yellow = (Color) Application.Current.Resources["Marigold"];
                 DarkYellow = (Color) Application.Current.Resources["Marigold2"];
                 LightGray = (Color) Application.Current.Resources["LightGray"];
