@@ -309,6 +309,7 @@ namespace ByMeLib.LedNotification
 				realm.TryDispose();
 			}
 			DependencyService.Get<ILedNotification>().ClearLed();
+			LastPrioritySet = 100;
 		}
 
 		public void ResetLedNotificationPreferences()
