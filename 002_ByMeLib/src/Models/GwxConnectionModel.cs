@@ -228,19 +228,19 @@ namespace ByMeLib.Models
 
             if(xType == Gateway.GatewayTypes.GWY )
             {
-                return -1;
+                return yType == Gateway.GatewayTypes.GWY ? 0 : -1;
             } else if(yType == Gateway.GatewayTypes.GWY)
             {
                 return 1;
             } else if( xType == Gateway.GatewayTypes.VMG || xType == Gateway.GatewayTypes.ByMeBox)
             {
-                return -1;
+                return (yType == Gateway.GatewayTypes.VMG || yType == Gateway.GatewayTypes.ByMeBox) ? 0 : -1;
             } else if(yType == Gateway.GatewayTypes.VMG || yType == Gateway.GatewayTypes.ByMeBox)
             {
                 return 1;
             } else if(xType == Gateway.GatewayTypes.GWF )
             {
-                return -1;
+                return yType == Gateway.GatewayTypes.GWF ? 0 : -1;
             }else if( yType == Gateway.GatewayTypes.GWF)
             {
                 return 1;
