@@ -508,7 +508,7 @@ namespace MobileByMe.Droid
                 {
                     var orientationSpecificNavBarHeight = resources.GetDimensionPixelSize(resourceId);
 
-                    return orientationSpecificNavBarHeight * (int)displayDensity;
+                    return orientationSpecificNavBarHeight;
                 }
             }
 
