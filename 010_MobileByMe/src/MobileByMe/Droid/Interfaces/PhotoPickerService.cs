@@ -165,6 +165,8 @@ namespace MobileByMe.Droid.Interfaces
 
             // A file that cannot be decoded gives a null bitmap here.
             Bitmap thumbnail = ThumbnailUtils.ExtractThumbnail(BitmapFactory.DecodeFile(fullPath), (int)width, (int)height);
+            if (thumbnail == null)
+                return null;
 
             var ms = new MemoryStream();
             thumbnail.Compress(Bitmap.CompressFormat.Jpeg, 90, ms);
