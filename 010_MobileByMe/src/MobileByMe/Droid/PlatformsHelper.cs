@@ -46,7 +46,7 @@ namespace MobileByMe.Droid
 
         public void FinishMainActivity()
         {
-            _mainActivity.Finish();
+            _mainActivity?.Finish();
         }
     }
 }
