@@ -191,9 +191,9 @@ namespace Widgets.ByMeGridWidget.Caching
                 }
             case ConstantExpression constExp:
                 {
-                    // A null constant falls back to the node's own hash, so two separate null
-                    // constants can hash differently even though Equals treats them as equal.
-                    return constExp.Value == null ? constExp.GetHashCode() : constExp.Value.GetHashCode();
+                    // A null constant hashes to 0, so two separate null constants hash alike,
+                    // matching Equals which treats them as equal.
+                    return constExp.Value == null ? 0 : constExp.Value.GetHashCode();
                 }
             case NewExpression newExp:
                 {
