@@ -402,8 +402,8 @@ namespace Widgets.ByMeListWidget.ByMeRowWidget.LampadeHueRow
             RightButton.IconBackgroundColor = Color.FromHex("#FFC006");
             RightButton.IconColor = Color.Black;
             // The Interval callback runs off the UI thread, so the colour reset is marshalled to
-            // the main thread. It keeps firing every 5 s until the next tap disposes it.
-            var timer = Observable.Interval(TimeSpan.FromMilliseconds(5000));
+            // the main thread. It fires once, 5 s after the tap, unless the next tap disposes it first.
+            var timer = Observable.Interval(TimeSpan.FromMilliseconds(5000)).Take(1);
             _timerDisposable = timer.Subscribe(x =>
             {
                 MainThread.BeginInvokeOnMainThread(() =>
