@@ -82,8 +82,8 @@ namespace Widgets.Common.CommonBehaviour
         #region Private Methods
         private async Task ResetButton(CommandItemViewModel c)
         {
-            // ConfigureAwait(false) means the status reset may run off the UI thread.
-            await Task.Delay(1000).ConfigureAwait(false);
+            // ConfigureAwait(true) keeps the status reset on the calling UI context.
+            await Task.Delay(1000).ConfigureAwait(true);
             c.ActiveStatus = ItemsState.NotActive;
         }
 
