@@ -78,7 +78,7 @@ namespace Widgets.Common.CommonBehaviour
         #region Private Methods
         private async Task ResetButton(CommandItemViewModel c)
         {
-            await Task.Delay(1000).ConfigureAwait(false);
+            await Task.Delay(1000).ConfigureAwait(true);
             c.ActiveStatus = ItemsState.NotActive;
         }
 
