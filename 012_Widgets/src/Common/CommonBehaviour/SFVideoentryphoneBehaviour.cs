@@ -210,7 +210,7 @@ namespace Widgets.Common.CommonBehaviour
             if (_sipIdToHandle != null && sipId != _sipIdToHandle && state != CallStatePCL.End && state != CallStatePCL.Error)
                 return; //we need to do nothing for other calls and process only the one we are interest in
 
-            LogBroker.Instance.TraceDebug($"Call to {_sfVideoEntryphone.SipData.Value} - state: {state}");
+            LogBroker.Instance.TraceDebug($"Call to {_sfVideoEntryphone?.SipData?.Value} - state: {state}");
 
             switch (state)
             {
@@ -293,8 +293,9 @@ namespace Widgets.Common.CommonBehaviour
                         break;
                 }
 
-                // Click is subscribed each time a ringing event is handled here. It is removed
-                // only when the page is disposed.
+                // Click is subscribed once, however many ringing events are handled here. It is
+                // removed when the page is disposed.
+                _sfVideoentryphonePage.Clicked -= Click;
                 _sfVideoentryphonePage.Clicked += Click;
 
                 break;
