@@ -209,10 +209,10 @@ namespace Widgets.Common
                 new SKCanvas(bitmap).DrawPicture(svg.Picture, ref matrix, paint);
 
                 SKData data = SKImage.FromBitmap(bitmap).Encode();
-                Stream stream = data.AsStream();
-                // The stream lambda returns the same stream each time, so a second read starts at
-                // its end.
-                return ImageSource.FromStream(() => stream);
+                byte[] bytes = data.ToArray();
+                // The stream lambda returns a new stream over the encoded bytes each time, so every
+                // read starts at the beginning.
+                return ImageSource.FromStream(() => new MemoryStream(bytes));
             }
 
             return null;
