@@ -175,8 +175,11 @@ namespace Widgets.CommonLandscapeView.Ambient
         {
             _mainLayout = new AbsoluteLayout();
 
-            // The image is added to the layout before the top bar, so the bar is drawn on top of
-            // it.
+            // On MTS devices the grid holding the title goes in first, so the image added after it
+            // stays on top and receives the zoom and crop gestures. The image is added to the
+            // layout before the top bar, so the bar is drawn on top of it.
+            if (UIMeasure.DeviceType.IsMts())
+                InitMainGrid();
             InitBackgroundImage();
             InitTopBar();
 
