@@ -136,7 +136,7 @@ namespace Widgets.CommonLandscapeView.Audio.Controls
             PrevButton.Clicked = (sender, e) => CommonCommandAudio.ExecuteCommandActionButton(_audioSf, "SFE_Cmd_SkipBackward", "SkipBackward");
             NextButton.Clicked = (sender, e) => CommonCommandAudio.ExecuteCommandActionButton(_audioSf, "SFE_Cmd_SkipForward", "SkipForward");
             PlayButton.Clicked = (sender, e) => CommonCommandAudio.ExecuteCommandActionButton(_audioSf, "SFE_Cmd_Play", "Play");
-            RepeatButton.Clicked = (sender, e) => CommonCommandAudio.ExecuteCommandActionButton(_audioSf, "SFE_Cmd_Repeat", "SkipAuxForward");
+            RepeatButton.Clicked = (sender, e) => CommonCommandAudio.ExecuteCommandActionButton(_audioSf, "SFE_Cmd_Repeat", "All");
         }
 
         private void UpdateTitle()
