@@ -69,14 +69,13 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
 
             _closeCommand = new Command(OnCloseButtonTap);
 
-            // The zone and area are read and the realm is disposed before they are used below. The
-            // rest of the constructor relies on reading them after disposal.
+            // The zone and area are read here, and the realm is disposed once the title and icon
+            // below have been built from them.
             Realm realm = ByMeRealmProvider.GetRealm();
             var sfZone = Queries.GetZones(realm).FirstOrDefault(sf => sf.Idsf == _zoneIdsf);
             var sfArea = Queries.GetAreas(realm).FirstOrDefault(sf => sf.Idsf == areaIdsf);
-            realm.TryDispose();
-            // The title is built only when the zone exists. sfArea is not checked here, and
-            // SetMainTitleAndDescription reads areasf.States and areasf.Name.
+            // The title is built only when the zone exists; a missing area shows in the
+            // description as area 0 with no name.
             if (sfZone != null)
                 SetMainTitleAndDescription(sfZone, sfArea, status, memory);
 
@@ -84,6 +83,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
             // sfZone can be null at this point, because this line runs whatever the result of the
             // lookup above.
             CellContainer.LeftIconFullSize.Image = AlarmUtils.GetIconFromManageZoneStatus(AlarmUtils.GetManageZoneIconState(sfZone), AlarmUtils.IsTechnicalZone(sfZone));
+            realm.TryDispose();
             CellContainer.LeftIconFullSize.WidthRequest = 0.4 * UIMeasure.ListRowsHeight;
             CellContainer.LeftIconFullSize.HeightRequest = 0.45 * UIMeasure.ListRowsHeight;
 
@@ -102,7 +102,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
         private void SetMainTitleAndDescription(SystemFunctionData zonesf, SystemFunctionData areasf, AlarmStatus status, bool memory)
         {
             var zoneIdForUser = zonesf.States.FirstOrDefault(z => z.Sfetype == "SFE_State_ZoneId")?.Value;
-            var areaIdForUser = areasf.States.FirstOrDefault(a => a.Sfetype == "SFE_State_AreaId")?.Value;
+            var areaIdForUser = areasf?.States.FirstOrDefault(a => a.Sfetype == "SFE_State_AreaId")?.Value;
 
             string title = memory ? _model.LocalizedStrings["ZoneMemoryAlarmTitle"] : _model.LocalizedStrings["ZoneAlarmTitle"];
             // Capitalises only the first character and leaves the rest of the localized string as
@@ -143,7 +143,7 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
             CellContainer.DescriptionText.IsVisible = false;
             CellContainer.DescriptionTextHtml.IsVisible = true;
             CellContainer.DescriptionTextHtml.Text = Colors.HtmlLightGrayFont($"{_model.LocalizedStrings["Zone"].ToUpper()} {intZoneId} - " +
-                                                                          $"{_model.LocalizedStrings["Area"]} {intAreaId} - {areasf.Name}");
+                                                                          $"{_model.LocalizedStrings["Area"]} {intAreaId} - {areasf?.Name}");
 
             switch (status)
             {
@@ -228,8 +228,15 @@ namespace Widgets.CommonLandscapeView.Cameras.ByAlarm
                         DratazaCameraView.IsVisible = false;
                         ErrorLayout.IsVisible = false;
                         // A new MediaPlayer is created each time the page appears. The one it
-                        // replaces is neither stopped nor unsubscribed from here.
+                        // replaces is stopped, unsubscribed and disposed here.
+                        var previousPlayer = DigitalCameraView.MediaPlayer;
+                        if (previousPlayer != null)
+                        {
+                            previousPlayer.EncounteredError -= MediaPlayerOnEncounteredError;
+                            previousPlayer.Stop();
+                        }
                         DigitalCameraView.MediaPlayer = new MediaPlayer(libVlc);
+                        previousPlayer?.Dispose();
                         DigitalCameraView.MediaPlayer.EncounteredError += MediaPlayerOnEncounteredError;
                         var media = new LibVLCSharp.Shared.Media(libVlc, camera.Address, FromType.FromLocation);
                         // Buffers 2000 ms of network data. The two clock options turn off jitter
