@@ -127,9 +127,9 @@ namespace Widgets.CommonLandscapeView.Cameras
         protected override bool OnBackButtonPressed()
         {
             // Closing runs the close command, which removes the page and raises OnPageClosed,
-            // before the default back handling.
+            // so the default back handling is skipped.
             _closeCommand.Execute(null);
-            return base.OnBackButtonPressed();
+            return true;
         }
 
         private void AcceptButton_Clicked(object sender, EventArgsButtonClicked e)
