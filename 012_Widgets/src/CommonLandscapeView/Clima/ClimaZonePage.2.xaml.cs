@@ -32,7 +32,7 @@ namespace Widgets.CommonLandscapeView.Clima
             // during the 250 ms delay cannot remove the page twice or dispose it again.
             _closeCommand = new Command(async _ =>
             {
-                if (!_isCloseButtonAlreadyClicked)
+                if (!_isCloseButtonAlreadyClicked && !_isAcceptButtonAlreadyClicked)
                 {
                     _isCloseButtonAlreadyClicked = true;
                     // Only in scenario mode does closing notify listeners; otherwise the page is
@@ -54,7 +54,7 @@ namespace Widgets.CommonLandscapeView.Clima
             // the page state while it is still alive; the flag keeps this to a single run.
             _acceptCommand = new Command(async () =>
             {
-                if (!_isAcceptButtonAlreadyClicked)
+                if (!_isAcceptButtonAlreadyClicked && !_isCloseButtonAlreadyClicked)
                 {
                     _isAcceptButtonAlreadyClicked = true;
                     AcceptButtonEvent?.Invoke(this, null);
