@@ -562,12 +562,12 @@ namespace Widgets.CommonLandscapeView.Clima
             _viewModel = new BaseViewModel();
 
             // The visibility mask and image keys are read by TopBar. The left and right top-bar
-            // buttons reuse the close and accept commands.
+            // buttons go through the close and accept handlers, so they share their one-tap flags.
             _viewModel.TopBarVisibilityMask = "10011";
             _viewModel.TopBarSVGLeftImage = "SS_home_close";
-            _viewModel.LeftButtonTopBarTapped = _closeCommand;
+            _viewModel.LeftButtonTopBarTapped = new Command(() => CloseButton_Clicked(null, null));
             _viewModel.TopBarSVGRightImage = "SS_home_confirm";
-            _viewModel.RightButtonTopBarTapped = _acceptCommand;
+            _viewModel.RightButtonTopBarTapped = new Command(() => AcceptButton_Clicked(null, null));
             BindingContext = _viewModel;
         }
         #endregion
