@@ -260,11 +260,12 @@ namespace Widgets.CommonLandscapeView.Energy
 
             if (bounds is not null && bounds.Any())
             {
-                // Only a non-empty list is checked, so a list with a single value makes bounds[1]
-                // throw. Both thresholds are shifted up by the produced share so they line up
-                // against the drawn segment stacked above it.
+                // A list with a single value uses it for both thresholds. Both thresholds are
+                // shifted up by the produced share so they line up against the drawn segment
+                // stacked above it.
+                var upperBound = bounds.Length > 1 ? bounds[1] : bounds[0];
                 var boundValue1 = (bounds[0] / 1000) + (decimal)redVal;
-                var boundValue2 = (bounds[1] / 1000) + (decimal)redVal;
+                var boundValue2 = (upperBound / 1000) + (decimal)redVal;
 
                 var bound1 = new Bound()
                 {
@@ -285,7 +286,7 @@ namespace Widgets.CommonLandscapeView.Energy
                 // single-threshold title set just above.
                 Chart.Bounds = bound2.Value != bound1.Value ? new List<Bound>() { bound1, bound2 } : new List<Bound>() { bound2 };
 
-                var endValue1 = bounds[1] / 1000 + (decimal)redVal;
+                var endValue1 = upperBound / 1000 + (decimal)redVal;
                 var endValue2 = (decimal)redVal + (decimal)greenVal;
 
                 //add 10% top padding
