@@ -66,7 +66,7 @@ namespace Widgets.CommonLandscapeView.Energy
         private static void SendHistoricalData()
         {
             // The request runs off the UI thread. Any HTTP status other than 200 shows the failure
-            // popup, but an exception thrown here is never observed.
+            // popup, and so does an exception thrown by the request.
             Task.Run(async () =>
             {
                 var httpServices = new ByMeLib.Services.HttpServices();
@@ -82,7 +82,11 @@ namespace Widgets.CommonLandscapeView.Energy
                     OpenResultPopup(AppResources.FailedExportHistoricalDataTitle, AppResources.FailedExportHistoricalDataText);
 
                 }
-            });
+            }).ContinueWith(t =>
+            {
+                _ = t.Exception;
+                OpenResultPopup(AppResources.FailedExportHistoricalDataTitle, AppResources.FailedExportHistoricalDataText);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         static void OpenResultPopup(string title, string subtitle)
         {
