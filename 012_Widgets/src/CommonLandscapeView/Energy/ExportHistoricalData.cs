@@ -344,7 +344,7 @@ namespace Widgets.CommonLandscapeView.Energy
         {
             base.OnSizeAllocated(width, height);
             // safe condition for setting popup size
-            if (Width > 0 && Height > 0 && !ViewModel.IsSizeSetted)
+            if (Width > 0 && Height > 0 && ViewModel != null && !ViewModel.IsSizeSetted)
             {
                 if (UIMeasure.DeviceType == DeviceType.Tablet)
                 {
