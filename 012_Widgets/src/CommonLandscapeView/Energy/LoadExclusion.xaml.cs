@@ -115,9 +115,9 @@ namespace Widgets.CommonLandscapeView.Energy
         {
             _closeCommand = new Command(async () =>
             {
-                // This flag keeps the top bar, the bottom button and the back key from closing the
-                // page more than once.
-                if (!_isCloseButtonAlreadyClicked)
+                // These flags keep the top bar, the bottom button, the back key and the accept
+                // command from closing the page more than once.
+                if (!_isCloseButtonAlreadyClicked && !_isAcceptButtonAlreadyClicked)
                 {
                     _isCloseButtonAlreadyClicked = true;
                     // Listeners are told before the page is removed, and removal waits 250 ms. The
