@@ -142,13 +142,12 @@ namespace Widgets.CommonLandscapeView.Energy.PersonalizzaEnergy
             // an empty list.
             double minDrawValue = 4.5;
             double maxDrawValue = 6;
-            // Only a non-empty array is checked, but the second element is read as well, so a
-            // single-value list throws. Values are divided by 1000 for display in kW, e.g.
-            // [6000,4500] gives max 4.5 kW and min 6 kW as shown.
+            // Values are stored as min then max and divided by 1000 for display in kW, e.g.
+            // [3000,4500] gives min 3 kW and max 4.5 kW; a single value is used for both.
             if (drawValueArray != null && drawValueArray.Length > 0)
             {
                 minDrawValue = drawValueArray[0] / 1000;
-                maxDrawValue = drawValueArray[1] / 1000;
+                maxDrawValue = drawValueArray[Math.Min(1, drawValueArray.Length - 1)] / 1000;
             }
             
             var drawMaxValue = new List<(string,Color)>
