@@ -166,12 +166,11 @@ namespace Widgets.CommonLandscapeView.Energy
                 thresholdString = thresholdString.TrimEnd(']');
                 if(thresholdString != "")
                 { 
-                // Expects "[first,second]" in invariant culture. The second value is read even
-                // when only one number is present; the Length test checks the trimmed text, not
-                // how many numbers it holds.
+                // Expects "[first,second]" in invariant culture. The second value is read only
+                // when present; a single number is used for both bounds.
                 var thresholds = new List<decimal>(thresholdString.Split(',').Select(s => decimal.Parse(s, CultureInfo.InvariantCulture)));
-                rsssopraB = thresholdString.Length > 1 ? thresholds[1] : rsssopraB;
-                rsssottoB = thresholdString.Length > 1 ? -(thresholds[1]) : rsssottoB;
+                rsssopraB = thresholds.Count > 1 ? thresholds[1] : rsssopraB;
+                rsssottoB = thresholds.Count > 1 ? -(thresholds[1]) : rsssottoB;
 
                 // Converts to the chart unit (divide by 1000) and adds 10% headroom, e.g. 6000 ->
                 // 6 + 0.6 = 6.6.
@@ -188,8 +187,8 @@ namespace Widgets.CommonLandscapeView.Energy
 
                 var bound2 = new Bound()
                 {
-                    Value = thresholds[1] / 1000,
-                    ValueText = thresholds[1] / 1000,
+                    Value = thresholds[thresholds.Count - 1] / 1000,
+                    ValueText = thresholds[thresholds.Count - 1] / 1000,
                     BoundColor = SKColors.Red
                 };
 
