@@ -11,6 +11,8 @@ namespace Widgets.CommonLandscapeView.Energy.View
         public const int NumberOfRows = 3;
         public const int NumberOfColumns = 4;
 
+        readonly List<IconWidgetColored> addedIcons = new List<IconWidgetColored>();
+
         public BottomPanelGrid()
         {
             InitializeComponent();
@@ -27,6 +29,13 @@ namespace Widgets.CommonLandscapeView.Energy.View
 
         void PopulateGrid(List<IconWidgetColored> listOfIcons)
         {
+            foreach (var oldIcon in addedIcons)
+                Children.Remove(oldIcon);
+            addedIcons.Clear();
+
+            if (listOfIcons == null)
+                return;
+
             var iconsEnumerator = listOfIcons.GetEnumerator();
 
             // Icons fill rows 1–3 and columns 1–3 left to right, leaving the outer margin rows and
@@ -39,6 +48,7 @@ namespace Widgets.CommonLandscapeView.Energy.View
                     {
                         var iconWidget = iconsEnumerator.Current;
                         Children.Add(iconWidget, columnIndex, rowIndex);
+                        addedIcons.Add(iconWidget);
                     }
                 }
             }
