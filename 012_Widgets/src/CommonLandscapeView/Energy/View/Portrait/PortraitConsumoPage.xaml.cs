@@ -290,7 +290,7 @@ namespace Widgets.CommonLandscapeView.Energy.View.Portrait
                 // above it on the stacked axis. For example, 3000 W with 1.2 kW consumed gives
                 // 4.2.
                 decimal threshold1 = thresholds[0] / 1000 + (decimal)consumedInKW;
-                decimal threshold2 = thresholds[1] / 1000 + (decimal)consumedInKW;
+                decimal threshold2 = thresholds[Math.Min(1, thresholds.Length - 1)] / 1000 + (decimal)consumedInKW;
 
                 Bound bound1 = new Bound()
                 {
@@ -322,7 +322,7 @@ namespace Widgets.CommonLandscapeView.Energy.View.Portrait
                 // The chart end is the larger of the second threshold and the stacked total, each
                 // with 10% headroom and rounded up. For example, a threshold of 4.2 becomes 4.62
                 // and a total of 2.0 becomes 2.2, so the end value is 5.
-                decimal thresholdsMax = thresholds[1] / 1000 + (decimal)consumedInKW;
+                decimal thresholdsMax = threshold2;
                 decimal sendColumn = (decimal)consumedInKW + (decimal)producedInKW;
                 thresholdsMax = thresholdsMax + thresholdsMax * 0.1M;
                 sendColumn = sendColumn + sendColumn * 0.1M;
