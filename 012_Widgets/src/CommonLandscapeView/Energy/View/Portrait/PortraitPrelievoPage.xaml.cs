@@ -135,8 +135,8 @@ namespace Widgets.CommonLandscapeView.Energy.View.Portrait
                     };
                     var b2 = new Bound
                     {
-                        Value = boundValuesC[1] / 1000,
-                        ValueText = boundValuesC[1] / 1000,
+                        Value = boundValuesC[Math.Min(1, boundValuesC.Count - 1)] / 1000,
+                        ValueText = boundValuesC[Math.Min(1, boundValuesC.Count - 1)] / 1000,
                         BoundColor = SKColors.Red,
 
                     };
