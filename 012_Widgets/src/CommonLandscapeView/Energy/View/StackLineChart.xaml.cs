@@ -390,16 +390,14 @@ namespace Widgets.CommonLandscapeView.Energy.View
                     var addon = count % 2 == 0 ? -(_strokeWidth * 2) : _strokeWidth * 2;
                     var boundX = ((bound.Value - StartValue) / (EndValue - StartValue)) * (_unitSize * IntervalValue) + _margin + _canvasPadding;
                     var boundTitle = bound.BoundTitle.ToUpper();
-                    var boundTitleWidth = paint.MeasureTextShaped(boundTitle);
-                    var titleX = (float)(addon + boundX) - (paint.TextAlign == SKTextAlign.Right ? boundTitleWidth : 0);
+                    var titleX = (float)(addon + boundX);
                     canvas.DrawShapedText(boundTitle, new SKPoint(titleX, (float)_titleFontSize), paint);
 
                     paint.Color = SKColors.White;
                     // Rounded to 2 decimals and printed with G29, so trailing zeros drop: 12.50
                     // shows as "12.5" and 3.00 as "3".
                     var boundText = decimal.Round(bound.ValueText, 2).ToString("G29");
-                    var boundTextWidth = paint.MeasureTextShaped(boundText);
-                    var valueX = (float)(addon + boundX) - (paint.TextAlign == SKTextAlign.Right ? boundTextWidth : 0);
+                    var valueX = (float)(addon + boundX);
                     canvas.DrawShapedText(boundText,
                         new SKPoint(valueX, (float)(_titleFontSize + _titleFontSize + (decimal)0.1 * _titleFontSize)), paint);
                     paint.Color = SKColor.Parse(GrayColor);
@@ -551,7 +549,7 @@ namespace Widgets.CommonLandscapeView.Energy.View
 
         private void DrawBounds(SKCanvas canvas, SKImageInfo info, SKPaint paint, bool drawOriginSeparator)
         {
-            if (Bounds != null)
+            if (Bounds != null && Bounds.Any())
             {
                 var count = 0;
                 var maxBound = Bounds.Max(b => b.Value);
@@ -592,7 +590,7 @@ namespace Widgets.CommonLandscapeView.Energy.View
                 addon = _strokeWidth * 4;
 
             }
-            var titleX = (float)(addon + boundX) - (paint.TextAlign == SKTextAlign.Right ? tamanho : 0);
+            var titleX = (float)(addon + boundX);
             var text = decimal.Round(bound.ValueText, 2).ToString("G29");
 
             paint.Color = SKColors.Gray;
@@ -600,13 +598,12 @@ namespace Widgets.CommonLandscapeView.Energy.View
             // some bound is near the origin.
             if (Constants.UIMeasure.DeviceType == DeviceType.TB_67 & isAnyBoundNearOrigin && drawOriginSeparator)
             {
-                DrawTextBackgroundRect(canvas, titleX, tamanho);
+                DrawTextBackgroundRect(canvas, titleX - (paint.TextAlign == SKTextAlign.Right ? tamanho : 0), tamanho);
             }
             canvas.DrawShapedText(boundTitle, new SKPoint(titleX, (float)_titleFontSize + _marginBounds), paint);
 
             paint.Color = SKColors.White;
-            var textValueMeasure = paint.MeasureTextShaped(text);
-            var textValueX = (float)(addon + boundX) - (paint.TextAlign == SKTextAlign.Right ? textValueMeasure : 0);
+            var textValueX = (float)(addon + boundX);
 
             canvas.DrawShapedText(text,
                 new SKPoint(textValueX, _marginBounds + (float)(_titleFontSize + _titleFontSize + (decimal)0.1 * _titleFontSize)), paint);
