@@ -153,9 +153,9 @@ namespace Widgets.CommonLandscapeView.Favourites
 
             if (e.ViewModel.Model is SfDataVideoEntryphone model && uid != null)
             {
-                // A plate camera can only be added when its type is "SF_Plate" and the model still
-                // allows it. Any other entry-phone model gets the limit error.
-                if ("SF_Plate".Equals(model.Sftype) && _model.CanAddFavourites(uid))
+                // A plate camera (type "SF_Plate") can only be added while the model still allows
+                // it. Any other entry-phone model is added directly.
+                if (!"SF_Plate".Equals(model.Sftype) || _model.CanAddFavourites(uid))
                 {
                     AddFavourite(uid, _uid);
                 }
