@@ -229,7 +229,15 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.Lights.CreateApp
 
             var connectedDomoticGw = gatewayUidThirdPartyLightData.GetConnectedDomoticGw();
 
-            // If no connected gateway is found nothing is sent, and the busy indicator stays on.
+            // If no connected gateway is found nothing is sent, and the error pop-up is shown.
+            if (connectedDomoticGw == null)
+            {
+                _model.IsBusy = false;
+                IPConnectorBroker.Instance.OnModifyAppContent -= OnModifyAppContent;
+                ShowErrorPopUp();
+                return;
+            }
+
             connectedDomoticGw?.ModifyAppContent(_applicationId, modifyType, lightType, deviceData, true);
         }
 
