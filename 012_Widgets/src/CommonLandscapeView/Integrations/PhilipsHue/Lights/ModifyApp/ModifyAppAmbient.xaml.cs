@@ -232,9 +232,15 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.Lights.ModifyApp
             var language = Languages.CurrentLanguage.TwoLetterISOLanguageName;
 
             var connector = gateywayUid.GetConnectedDomoticGw();
-            // If no connected gateway is found, nothing is sent. IsBusy then stays true and the
-            // accept guard stays set.
-            connector?.ModifyAppInfo(newAppId, newAmbId, nameKey, language, true);
+            // If no connected gateway is found, nothing is sent and the error popup is shown.
+            if (connector == null)
+            {
+                IPConnectorBroker.Instance.OnModifyAppInfo -= OnModifyAppAmbient;
+                _viewModel.IsBusy = false;
+                ShowErrorPopUp();
+                return;
+            }
+            connector.ModifyAppInfo(newAppId, newAmbId, nameKey, language, true);
         }
         #endregion
 
