@@ -49,8 +49,8 @@ namespace Widgets.CommonLandscapeView.KNX {
 			if (!IsTrigger)
 				return;
 
-			// This runs on the timer thread, not the UI thread.
-			_buttons[0].IsActive = false;
+			// This runs on the timer thread, so the change is posted to the UI thread.
+			Device.BeginInvokeOnMainThread(() => _buttons[0].IsActive = false);
 		}
 
 		protected override void Populate() {
@@ -71,7 +71,7 @@ namespace Widgets.CommonLandscapeView.KNX {
 
 					if (!Children.Contains(b)) {
 						if (ExtendedLayout)
-							Children.Add(b, col, row);
+							Children.Add(b, col, (i - 1) / ColumnDefinitions.Count);
 						else {
 							// With a single button row, the row index is pulled back by one so a
 							// button at i=2 lands in row 0 instead of the label row.
