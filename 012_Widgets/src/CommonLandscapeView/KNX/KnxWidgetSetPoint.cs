@@ -19,7 +19,7 @@ namespace Widgets.CommonLandscapeView.KNX {
 			double num;
 			// The conversion runs before the boundaries and layout are built, so the label shows
 			// the converted value from the start.
-			if (IsClimaDevice && !ByMeLibUtils.IsCelsiusDegreesSelected() && double.TryParse(data.Value, out num)) {
+			if (IsClimaDevice && !ByMeLibUtils.IsCelsiusDegreesSelected() && double.TryParse(data.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out num)) {
 				var fahrValue = Utils.ToFahrenheit(num);
 				Data.Value = fahrValue.ToString(CultureInfo.InvariantCulture);
 			}
