@@ -133,7 +133,7 @@ namespace Widgets.CommonLandscapeView.LogicPrograms
             var lp = Queries.GetMainLps(realm).FirstOrDefault(l => l.Uid == _uid);
             // Only the command whose Sfetype is "SFE_Cmd_Program" starts or stops the program. If
             // there is none, nothing is sent.
-            var command = lp.Commands?.FirstOrDefault(c => "SFE_Cmd_Program".Equals(c.Sfetype));
+            var command = lp?.Commands?.FirstOrDefault(c => "SFE_Cmd_Program".Equals(c.Sfetype));
             if (command is not null)
             {
                 // The value sent is the opposite of the current state: a program that is ON gets
