@@ -134,14 +134,14 @@ namespace Widgets.CommonLandscapeView.Notifications
                 // as a side effect.
                 Download(Filter.FilterSystemVideo, _categories, null, false).Subscribe(logResponse =>
                 {
-                    // Result is read without checking IsError, so an error response raising here
-                    // is routed to the error handler below.
-                    BottomNavigationBar.IsSystemPendingNotification = logResponse.Result.Any(log => IsNewNotification(log, true));
+                    // Result is read only when the response is not an error, so an error response
+                    // counts as no new video entry.
+                    BottomNavigationBar.IsSystemPendingNotification = !logResponse.IsError() && logResponse.Result.Any(log => IsNewNotification(log, true));
                     if (!BottomNavigationBar.IsSystemPendingNotification)
                     {
                         Download(Filter.FilterSystemAutomation, _categories, null, false).Subscribe(a =>
                         {
-                            BottomNavigationBar.IsSystemPendingNotification = a.Result.Any(log => IsNewNotification(log, false));
+                            BottomNavigationBar.IsSystemPendingNotification = !a.IsError() && a.Result.Any(log => IsNewNotification(log, false));
                         }, ex =>
                         {
                             Comm.Common.Utils.TraceException(ex);
@@ -578,7 +578,7 @@ namespace Widgets.CommonLandscapeView.Notifications
             try
             {
                 // Descending order makes FirstOrDefault return the newest entry; a category with
-                // no entries stores a null Time.
+                // no entries keeps its stored record.
                 var orderNotification = notifications.OrderByDescending(x => x.Timestamp);
                 if (categories != null && !_isAlarmNotification)
                 {
@@ -589,6 +589,10 @@ namespace Widgets.CommonLandscapeView.Notifications
                         if (id == 9)
                         {
                             LogBroker.Instance.TraceDebug("Category " + category + " doesn't managed");
+                            continue;
+                        }
+                        if (!orderNotification.Any(c => c.Category == category))
+                        {
                             continue;
                         }
                         var notificationModel = new NotificationModel
@@ -885,6 +889,7 @@ namespace Widgets.CommonLandscapeView.Notifications
         public void DownloadNotification(Filter mainCategory, List<string> categories, string passCode = null)
         {
             _subscription.TryDispose();
+            var isSystemVideoNotification = mainCategory == Filter.FilterSystemVideo;
             // Any previous download is disposed first, so a late response from an earlier filter
             // cannot overwrite the list for the newer one.
             _subscription = Download(mainCategory, categories, passCode).Subscribe(logResponse =>
@@ -895,6 +900,7 @@ namespace Widgets.CommonLandscapeView.Notifications
                 {
                     // An error response is shown as an empty result, which yields the "no
                     // notifications" placeholder row instead of stale entries.
+                    _isSystemVideoNotification = isSystemVideoNotification;
                     AddNotifications(logResponse.IsError() ? new List<GetLogResult>() : logResponse.Result, logResponse.Source, categories);
                 });
             }, _ =>
