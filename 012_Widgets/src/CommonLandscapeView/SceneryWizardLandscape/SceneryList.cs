@@ -426,7 +426,7 @@ namespace Widgets.CommonLandscapeView.SceneryWizardLandscape
                     var ambientName = ambient?.TryGetLocalizedName() ?? string.Empty;
                     var numberOfSelectedDevices = scenery.Sflist?.Count;
 
-                    _sceneryListSource.Add(new SceneryRowModel
+                    _sceneryListSource.Insert(index + 1, new SceneryRowModel
                     {
                         MainTextFormattedString = new List<(string, Color)>
                         {
