@@ -125,8 +125,8 @@ namespace Widgets.CommonLandscapeView.Sensors
                 // then, bound to the collection that later callbacks edit in place.
                 if (changes == null)
                 {
-                    // First load
-                    sender.ToList().OrderByMelveto().ForEach(AddRow);
+                    // First load, with detached objects as for the rows added later
+                    sender.Select(sf => sf.ToUnmanaged() as SystemFunctionData).ToList().OrderByMelveto().ForEach(AddRow);
                     Content = new ByMeList
                     {
                         ItemsSource = _sensorsListFrontSource,
@@ -152,7 +152,7 @@ namespace Widgets.CommonLandscapeView.Sensors
                 // Snapshot taken after the change set is applied, so the next callback's deleted
                 // indices, which refer to the collection before that change, resolve against this
                 // copy.
-                _sensorsList = sender.ToList(); // aggiorno copia locale
+                _sensorsList = sender.Select(sf => sf.ToUnmanaged() as SystemFunctionData).ToList(); // aggiorno copia locale
             }
         }
 
