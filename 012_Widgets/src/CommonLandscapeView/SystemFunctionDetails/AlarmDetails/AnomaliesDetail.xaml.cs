@@ -269,7 +269,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails
                                                                   ((AlarmRow.AlarmRowModel)rowModel).SsTypeAnomaly == anomaly?.Sstype);
             if (rowModel != null)
             {
-                rowModel.MainText = new List<(string, Color)> { (Common.AlarmUtils.GetTextAnomalyStatus("SFE_State_DeviceTamper", anomaly?.Sstype, deviceId), Color.White) };
+                rowModel.MainText = new List<(string, Color)> { (Common.AlarmUtils.GetTextAnomalyStatus(state?.Sfetype, anomaly?.Sstype, deviceId), Color.White) };
                 // The description shows memory if any valid state of the plant is in memory, not
                 // only the state passed in. It falls back to the alarm text when States is null.
                 rowModel.Description = anomaly?.States?.Any(a => a.Sfetype.IsValidSaiPlantAnomalyState() && Common.AlarmUtils.IsAnomalyMemory(a)) != true ? 
