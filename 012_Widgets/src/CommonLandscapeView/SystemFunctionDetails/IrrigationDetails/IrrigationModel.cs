@@ -427,9 +427,10 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
                 }
             }
 
-            // If the lookup found nothing or the object is still invalid, no command is sent. When
-            // the lookup returns null this check does not apply, and the next lines read
-            // GatewayUid from a null reference.
+            // If the lookup found nothing or the object is still invalid, no command is sent.
+            if (_irrigatorItem == null)
+                return;
+
             if (_irrigatorItem is RealmObject obj)
             {
                 if (!obj.IsValid)
@@ -460,6 +461,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
                 }
             }
 
+            if (_irrigatorItem == null)
+                return;
+
             if (_irrigatorItem is RealmObject obj)
             {
                 if (!obj.IsValid)
@@ -489,6 +493,9 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails
 
                 }
             }
+
+            if (_irrigatorLogicProgramItem == null)
+                return;
 
             if (_irrigatorLogicProgramItem is RealmObject obj)
             {
