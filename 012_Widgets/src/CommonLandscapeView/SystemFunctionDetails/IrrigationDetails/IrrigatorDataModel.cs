@@ -37,7 +37,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.IrrigationDetails {
         /// class's own Commands property returns the commands copied from the source data.
         /// </summary>
         IList<ActionCommand> ISystemFunction.Commands => new List<ActionCommand>();
-        public int CompareTo(ISystemFunction that) => Uid != that.Uid ? -1 : Uid != that.Uid ? 1 : 0;
+        public int CompareTo(ISystemFunction that) => string.CompareOrdinal(Uid, that.Uid);
 
         public string GatewayUid => UuidGateway;
 
