@@ -82,7 +82,7 @@ namespace Widgets.CommonLandscapeView.SystemFunctionDetails.LightsDetails
         }
         private void OnCloseButton(object s, EventArgsButtonClicked e)
         {
-            this.Navigation.RemovePage(this);
+            _closeCommand?.Execute(null);
 
             if (CloseButton != null)
             {
