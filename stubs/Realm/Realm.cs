@@ -86,6 +86,9 @@ namespace Realms
 
         public bool IsInTransaction => Store.InTransaction;
 
+        /// <summary>Whether the other realm is this very instance, closed with it.</summary>
+        public bool IsSameInstance(Realm other) => ReferenceEquals(this, other);
+
         public DynamicApi DynamicApi => new DynamicApi(this);
 
         /// <summary>

@@ -86,20 +86,19 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
         private void OnEndDrag(object sender, EventArgs e)
         {
             IconWidgetView item = (IconWidgetView)sender;
-            foreach (IconWidgetView icon in _gridItems)
+            // The redraw is posted to the main thread because the end of the drag may not
+            // arrive on it.
+            MainThread.BeginInvokeOnMainThread(() =>
             {
-                // The redraw is posted to the main thread because the end of the drag may not
-                // arrive on it.
-                MainThread.BeginInvokeOnMainThread(() =>
+                foreach (IconWidgetView icon in _gridItems)
                 {
                     icon.InvalidateSurface();
-                });
-                if (item != icon)
-                {
-                    icon.Opacity = 1;
+                    if (item != icon)
+                    {
+                        icon.Opacity = 1;
+                    }
                 }
-
-            }
+            });
             this.EndDrag?.Invoke(sender, EventArgs.Empty);
         }
 
@@ -122,14 +121,15 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 
         /// <summary>
         /// On the first notification for a query, changes is null, so only then is the Realm of the
-        /// first item stored for disposal on the next clear. Empty results store nothing.
+        /// first item, unless it is the panel's own, stored for disposal on the next clear. Empty
+        /// results store nothing.
         /// </summary>
         private void Callback(IRealmCollection<RealmObject> sender, ChangeSet changes, Exception error)
         {
             if (changes == null)
             {
                 RealmObject item = sender.FirstOrDefault();
-                if (item != null)
+                if (item != null && !item.Realm.IsSameInstance(_realm))
                 {
                     _favouritesRealms.Add(item.Realm);
                 }
