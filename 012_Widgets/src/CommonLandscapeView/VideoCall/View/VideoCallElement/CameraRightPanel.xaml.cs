@@ -362,7 +362,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
             // Web lays the grid out sideways, so the slot picks the column and the group picks the
             // row. Other devices swap the two, so each group of three fills one column downwards.
             if (Constants.UIMeasure.DeviceType == DeviceType.mobile)
-                Grid.Children.Add(widgetView, colPosition + 1, rowPosition);
+                Grid.Children.Add(widgetView, colPosition + 1, rowPosition + 1);
             else
                 Grid.Children.Add(widgetView, rowPosition, colPosition + 1);
         }
