@@ -17,6 +17,8 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
     {
         private readonly string _callItem;
 
+        private static SettingsActions _subscribed;
+
         #region Public Event Handlers
 
         public EventHandler<string> SetStatusContrast { get; set; }
@@ -35,8 +37,11 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
                 ByMeLib.DataModel.SystemFunctionData callItemData = Queries.GetSystemFunctionDataByUid(realm, _callItem);
                 ConnectionSetupService.Instance.GetStatus(callItemData);
 
-                // This handler is never removed here, so this instance stays referenced by the
-                // broker and keeps receiving every status response.
+                // Only the most recently created instance stays subscribed; the handler of the
+                // previous instance is removed here so it is no longer referenced by the broker.
+                if (_subscribed != null)
+                    IPConnectorBroker.Instance.OnGetStatus -= _subscribed.OnGetStatus;
+                _subscribed = this;
                 IPConnectorBroker.Instance.OnGetStatus += OnGetStatus;
             }
         }
