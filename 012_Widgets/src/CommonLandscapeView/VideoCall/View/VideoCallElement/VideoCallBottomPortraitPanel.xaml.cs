@@ -609,7 +609,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
             {
                 foreach (var t in Grid.Children)
                 {
-                    if (!(t is IconWidgetView))
+                    if (!(t is IconWidgetView) || Grid.GetRow(t) > 1)
                         t.IsVisible = true;
                 }
 
@@ -679,10 +679,13 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 
         private async Task CloseCallAction() 
         {
-            // Closing the call clears the grid, sliders included, and rebuilds the icons for the
-            // current category. The sliders are not re-added here, while the slider handlers still
-            // point at the removed instances.
+            // Closing the call clears the grid, sliders included, re-adds the same slider
+            // instances and rebuilds the icons for the current category.
             Grid.Children.Clear();
+            Grid.Children.Add(LightSlider, 1, 2);
+            Grid.SetColumnSpan(LightSlider, 3);
+            Grid.Children.Add(ContrastSlider, 1, 3);
+            Grid.SetColumnSpan(ContrastSlider, 3);
             await InitCommands();
             CloseCall?.Invoke(this, EventArgs.Empty);
         }
@@ -919,10 +922,10 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
         protected override void AddItemFavouriteGrid(IconWidgetView widgetView, int i)
         {
             base.AddItemFavouriteGrid(widgetView, i);
-            // Favourites start after the fixed icons: 3 slots for IncomingCall and 2 for the
-            // others. For example, i = 0 in IncomingCall gives slot 3, which maps to column 1, row
+            // Favourites start after the fixed icons: 3 slots for IncomingCallPlate and 2 for the
+            // others. For example, i = 0 in IncomingCallPlate gives slot 3, which maps to column 1, row
             // 2, while i = 1 elsewhere also gives slot 3.
-            var nTotalItem = i + (RightPanelCategory == OutgoingCategory.IncomingCall ? 3 : 2);
+            var nTotalItem = i + (RightPanelCategory == OutgoingCategory.IncomingCallPlate ? 3 : 2);
             var positionX = nTotalItem % 3;
             var positionY = nTotalItem / 3;
             // Only on Mts devices are favourites added to the grid. The add is posted to the main
