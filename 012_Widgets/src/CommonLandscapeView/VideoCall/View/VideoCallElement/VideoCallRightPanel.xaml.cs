@@ -582,10 +582,10 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				TapCmd = new Command(CloseMicAction)
 			};
-			// The grid position is fixed at column 0, row 2, the tablet layout, whatever the
-			// device type.
+			// The microphone button takes the slot of the removed accept button, in the layout of
+			// the current device type.
 			Grid.Children.Remove(_acceptCallIcon);
-			Grid.Children.Add(_closeMicIcon, 0, 2);
+			AddItemGrid(_closeMicIcon, 2);
 		}
 
 		private void ReplaceWatchButton()
@@ -684,7 +684,7 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 
 					var observer = Observable.Interval(TimeSpan.FromMilliseconds(3000));
 					_setDoorOpenerNotActiveActionDisposable =
-						observer.Subscribe(_ => { Task.Run(setDoorOpenerNotActiveAction); });
+						observer.Subscribe(_ => { MainThread.BeginInvokeOnMainThread(setDoorOpenerNotActiveAction); });
 				}
 
 				// The gateway route is used for VGIP, or on iOS when a SIP address map is stored.
