@@ -39,8 +39,8 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
             BindingContext = _model;
             deviceNameEntry.TextChanged += EntryDeviceName_TextChanged;
             deviceNameEntry.OnNextItemAction += EntryDeviceName_Completed;
-            // The subscription to the broker's response event is never removed on this page, so
-            // the handler filters by message id.
+            // The subscription to the broker's response event is removed when the page disappears
+            // and restored when it appears; the handler filters by message id.
             IPConnectorBroker.Instance.OnDoAction += App_OnDoActionResponse;
 
             _idsf = idsf;
@@ -211,9 +211,17 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            IPConnectorBroker.Instance.OnDoAction -= App_OnDoActionResponse;
+            IPConnectorBroker.Instance.OnDoAction += App_OnDoActionResponse;
             deviceNameEntry.Unfocus();
             if (UIMeasure.DeviceType.IsMts())
                 DependencyService.Get<Widgets.Common.IKeyboardHelper>().HideKeyboard();
+        }
+
+        protected override void OnDisappearing()
+        {
+            IPConnectorBroker.Instance.OnDoAction -= App_OnDoActionResponse;
+            base.OnDisappearing();
         }
     }
 }
