@@ -125,14 +125,13 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
         {
             _selectedRingtones = Template.ItemSelected as RingtonesControl;
             // When nothing is selected, null differs from the stored path, so confirming still
-            // goes on to save. This line dereferences _currentRingtoneSettings, so a page opened
-            // for an association with no stored settings fails here.
-            if (_selectedRingtones?.Path != _currentRingtoneSettings.CallRingtonesPath)
+            // goes on to save. An association with no stored settings compares against null.
+            if (_selectedRingtones?.Path != _currentRingtoneSettings?.CallRingtonesPath)
             {
                 ConfermationCliked?.Invoke(this, EventArgs.Empty);
                 // The old card copy is deleted only when no other association still points at the
                 // same path. A shared file must survive until its last user moves away.
-                if (_audioPlayer.HasExternalSource(_currentRingtoneSettings) && GetRefCount() == 0)
+                if (_currentRingtoneSettings != null && _audioPlayer.HasExternalSource(_currentRingtoneSettings) && GetRefCount() == 0)
                 {
                     _audioPlayer.DeleteFile(_currentRingtoneSettings.CallRingtonesPath);
                 }
@@ -144,7 +143,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
                     {
                         SettingKey = (int)Association,
                         CallRingtonesPath = _selectedRingtones?.IsFromSdCard ?? false ? _audioPlayer.SaveRingtonesFromSdCard(_selectedRingtones.Path) : _selectedRingtones?.Path,
-                        TimeoutSec = _currentRingtoneSettings.TimeoutSec,
+                        TimeoutSec = _currentRingtoneSettings?.TimeoutSec ?? new RingtonesSettings().TimeoutSec,
                     };
                     DataManager.Instance.UpdateRingtonesSettings(k);
                     DependencyService.Get<IUserDefaultsDependencyService>()?.SetCustomRingtone(k);
@@ -159,7 +158,7 @@ namespace Widgets.CommonLandscapeView.VideoentryphoneOptions.Views
                         {
                             SettingKey = (int)item,
                             CallRingtonesPath = _selectedRingtones?.IsFromSdCard ?? false ? _audioPlayer.SaveRingtonesFromSdCard(_selectedRingtones.Path) : _selectedRingtones?.Path,
-                            TimeoutSec = _currentRingtoneSettings.TimeoutSec,
+                            TimeoutSec = _currentRingtoneSettings?.TimeoutSec ?? new RingtonesSettings().TimeoutSec,
                         };
                         DataManager.Instance.UpdateRingtonesSettings(k);
                         DependencyService.Get<IUserDefaultsDependencyService>()?.SetCustomRingtone(k);
