@@ -39,9 +39,9 @@ namespace Widgets.CustomButton
 
                 var matrix = SKMatrix.CreateScale(xRatio, yRatio);
 
-                // The paint is not passed here, so the colour filter set above has no effect on
+                // The paint is passed here, so the colour filter set above applies to
                 // this draw.
-                ca.DrawPicture(svg.Picture, ref matrix, null);
+                ca.DrawPicture(svg.Picture, ref matrix, p);
             }
         }
     }
