@@ -51,9 +51,9 @@ namespace Widgets.ByMeListWidget.ByMeRowWidget.FDroidRow
         public void SetInstalledAppInfo(InstalledAppInfo installedAppInfo)
         {
             this.InstalledAppInfo = installedAppInfo;
-            // InstalledAppInfo is read here before the null check below, so passing null throws
-            // instead of clearing the row.
-            MainTextHtml = Colors.HtmlWhiteFont(InstalledAppInfo.AppName + ":") + " " + Colors.HtmlYellowFont(InstalledAppInfo.VersionName);
+            // The text is rebuilt only when installed info is given; null just clears the installed state.
+            if (InstalledAppInfo != null)
+                MainTextHtml = Colors.HtmlWhiteFont(InstalledAppInfo.AppName + ":") + " " + Colors.HtmlYellowFont(InstalledAppInfo.VersionName);
             IsToUninstall = installedAppInfo != null && !installedAppInfo.IsSystemApp;
         }
 
