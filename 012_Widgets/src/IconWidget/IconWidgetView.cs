@@ -599,7 +599,7 @@ namespace Widgets.IconWidget
         #region IDisposable
 
         /// <summary>
-        /// Call once. It needs ContentIcon, ViewModel and _topTitle to be non-null, and leaves them
+        /// Call once. It needs ContentIcon and ViewModel to be non-null, and leaves them
         /// null. Setting ViewModel to null re-enters ViewModelPropertyChanged. That posts a redraw,
         /// but _icon and _topTitle are null by the time it runs, so it is a no-op.
         /// </summary>
@@ -625,7 +625,8 @@ namespace Widgets.IconWidget
 
             this.GestureRecognizers.Clear();
 
-            _topTitle.PaintSurface -= TopTitleAndAggregator_PaintSurface;
+            if (_topTitle != null)
+                _topTitle.PaintSurface -= TopTitleAndAggregator_PaintSurface;
             _icon.PaintSurface -= IconPaintSurface;
 
             Children.Clear();
@@ -657,7 +658,7 @@ namespace Widgets.IconWidget
         {
             if (_isEnabled)
             {
-                LogBroker.Instance.TraceInfo("Performance validation - " + _title.Text);
+                LogBroker.Instance.TraceInfo("Performance validation - " + _title?.Text);
                 _isEnabled = false;
                 TapCmd?.Execute(this);
                 _isEnabled = true;
@@ -1103,6 +1104,12 @@ namespace Widgets.IconWidget
                     paint.Color = IsBorderColorSet()
                         ? ViewModel.BorderColor.WithAlpha(Convert.ToByte(_alpha))
                         : SKColors.White.WithAlpha(Convert.ToByte(_alpha));
+                }
+                else if (ViewModel.State == IconWidgetState.RedBorderActiveIcon)
+                {
+                    // Keeps the caller's stroke colour and replaces only its alpha. The black and
+                    // red border passes from IconPaintSurface therefore keep their colours.
+                    paint.Color = paint.Color.WithAlpha(Convert.ToByte(_alpha));
                 }
                 else
                 {
@@ -1782,7 +1789,8 @@ namespace Widgets.IconWidget
             if (e.ShouldHide)
             {
                 ContentIcon.IsVisible = false;
-                _topTitle.IsVisible = false;
+                if (_topTitle != null)
+                    _topTitle.IsVisible = false;
             }
 
             LogBroker.Instance.TraceDebug($"OnStartDrag end");
@@ -1793,7 +1801,8 @@ namespace Widgets.IconWidget
             LogBroker.Instance.TraceDebug($"OnEndDrag start");
             EndDrag?.Invoke(this, EventArgs.Empty);
             ContentIcon.IsVisible = true;
-            _topTitle.IsVisible = true;
+            if (_topTitle != null)
+                _topTitle.IsVisible = true;
             LogBroker.Instance.TraceDebug($"OnEndDrag end");
         }
 
@@ -1802,7 +1811,8 @@ namespace Widgets.IconWidget
             LogBroker.Instance.TraceDebug($"OnDrop start");
             Dropped?.Invoke(this, e);
             ContentIcon.IsVisible = true;
-            _topTitle.IsVisible = true;
+            if (_topTitle != null)
+                _topTitle.IsVisible = true;
             LogBroker.Instance.TraceDebug($"OnDrop end");
         }
 
