@@ -125,7 +125,7 @@ namespace Widgets.LineChartWidget
             var self = (ByMeLineChart)bindable;
             var values =
                 (ObservableCollection<(List<ChartDataModel> Data, SKColor MainColor, SKColor SecondColor)>)
-                newvalue;
+                newvalue ?? new ObservableCollection<(List<ChartDataModel> Data, SKColor MainColor, SKColor SecondColor)>();
 
             // Without this, each new ItemsSource would stack another zero-level line on top of the
             // old ones.
@@ -554,8 +554,8 @@ namespace Widgets.LineChartWidget
         private static AreaSeries AreaSeriesBuilder(IReadOnlyCollection<ChartDataModel> data,
             SKColor mainColor, SKColor secondColor)
         {
-            // ItemsSource must expose Date and Value, the binding paths below. Max throws on an
-            // empty list, so a series needs at least one point.
+            // ItemsSource must expose Date and Value, the binding paths below. An empty list
+            // yields the default date for the marker template.
             var areaSeries = new AreaSeries
             {
                 ItemsSource = data,
@@ -571,7 +571,7 @@ namespace Widgets.LineChartWidget
                         LabelPosition = DataMarkerLabelPosition.Center
                     },
                     LabelTemplate =
-                        ChartDataMarkerLabelTemplateBuilder(data.Max(date => date.Date), mainColor,
+                        ChartDataMarkerLabelTemplateBuilder(data.Select(date => date.Date).DefaultIfEmpty().Max(), mainColor,
                             secondColor)
                 },
                 StrokeColor = mainColor.ToFormsColor(),
