@@ -142,7 +142,7 @@ namespace Widgets.LineChartWidget
                 int size = Math.Min(info.Width, info.Height);
                 // CurrentUsedColors is only set on a touch-down in the plot area, so the colored
                 // marker depends on a tap having happened before it paints.
-                SKColor chartMarkerColor = isTransparent ? ExternalLineAnnotationDefaultColor : CurrentUsedColors.Item1;
+                SKColor chartMarkerColor = isTransparent || CurrentUsedColors == null ? ExternalLineAnnotationDefaultColor : CurrentUsedColors.Item1;
 
                 float circleYOffsetRatio = isTransparent ? 1.15f : 0.8f;
                 float circleYBorderRatio = isTransparent ? 0.8f : 1.0f;
@@ -302,7 +302,7 @@ namespace Widgets.LineChartWidget
             if (DeviceInfoMobile.IsIOS)
             {
                 // Forces the marker to repaint on iOS, which in turn calls MoveAnnotations.
-                _mapMarker.InvalidateSurface();
+                _mapMarker?.InvalidateSurface();
             }
         }
 
