@@ -142,10 +142,9 @@ namespace Widgets.LineChartWidget
                     }
                     else
                     {
-                        // A missing sample is plotted as 0, not as the previous value, and
-                        // IsAnaNValue is false either way.
-                        isAnANValue = false;
-                        lastNotNullValue = 0;
+                        // A missing sample keeps the previous value and is flagged with
+                        // IsAnaNValue.
+                        isAnANValue = true;
                     }
 
                     if (dt.Hour == 0)
@@ -168,7 +167,7 @@ namespace Widgets.LineChartWidget
 
         /// <summary>
         /// Valid only if the series type and telemetry id pair is in the list and the phase in the
-        /// Sstype matches phaseType by enum name.
+        /// Sstype matches phaseType by enum name or, for Global, by its short code.
         /// </summary>
         public static bool IsAValidSeries(TelemetryConstants.Phase phaseType,
             IEnumerable<Tuple<TelemetryConstants.SeriesType, int>> seriesTypeUidList,
@@ -183,7 +182,8 @@ namespace Widgets.LineChartWidget
                 var phase = GetInfoFromSs(ss, SsInfoType.Phase);
                 // When the Sstype has no phase field the phase is empty and never equals an enum
                 // name, so such series are rejected here.
-                return seriesTypeUidList.Contains(tupleSeriesType) && phaseType.ToString() == phase;
+                return seriesTypeUidList.Contains(tupleSeriesType)
+                    && (phaseType.ToString() == phase || (phaseType == TelemetryConstants.Phase.Global && phase == "GL"));
             }
             return false;
         }
