@@ -297,6 +297,9 @@ namespace Widgets.PopUps {
                 // Changing it later does not affect a running timer.
                 popUp.TriggerAutoClosingTimer(popUp.PopToRootOnPopupClosing);
             }
+            else {
+                popUp.DisposeTriggerAutoClosing();
+            }
         }
 
         public bool IsAutoClosingEnabled {
