@@ -302,7 +302,9 @@ namespace Widgets.SlatPosition
 
                 if (_tapInAdmittedArea)
                 {
-                    SetValueInternal(FromRadToPercentage(_angleRad));
+                    SetValueInternal(ChangeOverMode == null
+                        ? FromRadToPercentage(_angleRad)
+                        : (FromRadToPercentage(_angleRad) / 10) + GetValueReferencePoint());
                 }
             }
 
@@ -343,7 +345,7 @@ namespace Widgets.SlatPosition
             // Only one re-enable subscription exists at a time. The previous one is disposed
             // before a new interval starts.
             _timerDisposable.TryDispose();
-            var timer = Observable.Interval(TimeSpan.FromMilliseconds(500));
+            var timer = Observable.Timer(TimeSpan.FromMilliseconds(500));
             _timerDisposable = timer.Subscribe(_ =>
             {
                 Task.Run(() => _touchEnabled = true);
@@ -390,8 +392,8 @@ namespace Widgets.SlatPosition
             }
 
             _isAnimated = true;
-            // Prevents a second 50 ms timer from running in parallel. Only StopAnimation clears
-            // the flag.
+            // Prevents a second 50 ms timer from running in parallel. StopAnimation and the end of
+            // the timer loop clear the flag.
             if (!_isTimerAnimationStarted)
             {
                 _isTimerAnimationStarted = true;
@@ -451,6 +453,11 @@ namespace Widgets.SlatPosition
 
             // Returning false ends the Device.StartTimer loop, so any code that clears _isAnimated
             // stops the animation on the next tick.
+            if (!_isAnimated)
+            {
+                _isTimerAnimationStarted = false;
+            }
+
             return _isAnimated;
         }
 
@@ -1062,6 +1069,7 @@ namespace Widgets.SlatPosition
             _knobCanvas.PaintSurface -= KnobPaintSurface;
             _railCanvas.Touch -= KnobCanvasOnTouch;
             _buttonPulse.OnFinish -= ButtonPulse_OnFinish;
+            _timerDisposable.TryDispose();
         }
     }
 }
