@@ -33,14 +33,15 @@ namespace Widgets.SliderTimePicker
 		}
 		private float _yellowWeight =0f;
 		private float _blackWeight = 1f;
+		private bool _timerRunning;
 
 		public event EventHandler TimePickerExpired;
 		public SliderTimePicker ()
 		{
 			InitializeComponent ();
-			// Autostart is read here, before any XAML or caller value is applied, so it returns
-			// its default of true.
-			if (Autostart) { Animation(); }
+			// Autostart is read after the constructor returns, so XAML or caller values are
+			// applied first.
+			Device.BeginInvokeOnMainThread(() => { if (Autostart) { Animation(); } });
 		}
 		/// <summary>
 		/// Start TimePicker
@@ -116,6 +117,8 @@ namespace Widgets.SliderTimePicker
 		/// <returns></returns>
 		async Task Animation()
 		{
+			if (_timerRunning) { return; }
+			_timerRunning = true;
 			Device.StartTimer(TimeSpan.FromMilliseconds(125), () =>
 			{
 				if(_yellowWeight < 1f)
@@ -128,6 +131,7 @@ namespace Widgets.SliderTimePicker
 					return true;
 				}
 				// Raised once, after the fill reaches 1; returning false stops the timer.
+				_timerRunning = false;
 				TimePickerExpired?.Invoke(this, EventArgs.Empty);
 				return false;
 			});
