@@ -289,6 +289,8 @@ namespace Widgets.ViewModels
         {
             var realm = ByMeRealmProvider.GetRealm();
             var toReturn = new ObservableCollection<(List<ChartDataModel> ChartDataModels, SkiaSharp.SKColor LineSeriesColor, SkiaSharp.SKColor HighlightedPointColor)>();
+            _groupedDataPerPeriodAndPhase = new List<IEnumerable<IGrouping<int, ChartDataModel>>>();
+            _numberOfGroups = 0;
 
             try
             {
@@ -309,9 +311,9 @@ namespace Widgets.ViewModels
                         var lastUpdate = telemetryJson.LastUpdate;
                         var groupedData = period.GetDataToPopulateLineChart(data, lastUpdate).OrderByDescending(g => g.Key).ToList();
 
-                        // The index comes from the filtered sequence, so index 0 is the first
-                        // valid series of this refresh and resets the cache; every later series
-                        // appends. The cache therefore holds one entry per valid series with a
+                        // The cache is emptied at the start of this refresh and the first cached
+                        // series sets the group count; every later series appends. The cache
+                        // therefore holds one entry per valid series with a
                         // state for the period, in query order.
                         CacheData(index, groupedData);
 
@@ -355,7 +357,7 @@ namespace Widgets.ViewModels
         {
             // The number of windows is taken from the first series only; other series are assumed
             // to have at least as many groups when the user pages with ChangeSelectedWindow.
-            if (index == 0)
+            if (_groupedDataPerPeriodAndPhase.Count == 0)
             {
                 _numberOfGroups = groupedData.Count;
                 _groupedDataPerPeriodAndPhase = new List<IEnumerable<IGrouping<int, ChartDataModel>>>();
@@ -380,10 +382,12 @@ namespace Widgets.ViewModels
                     {
                         if (enumerator.MoveNext())
                         {
-                            // ElementAt on the cached grouping; window must stay below the group
-                            // count of this series, which ChangeSelectedWindow checks only against
-                            // the first series.
-                            var chartDataModels = groupedData.ElementAt(window).Reverse().ToList();
+                            // ElementAtOrDefault on the cached grouping; a series with fewer
+                            // groups than window is left out, since ChangeSelectedWindow checks
+                            // only against the first series.
+                            var group = groupedData.ElementAtOrDefault(window);
+                            if (group is null) continue;
+                            var chartDataModels = group.Reverse().ToList();
                             var (_, lineSeriesColor, highlightedPointColor) = enumerator.Current;
                             var tupleSeries = (chartDataModels, lineSeriesColor, highlightedPointColor);
                             toReturn.Add(tupleSeries);
