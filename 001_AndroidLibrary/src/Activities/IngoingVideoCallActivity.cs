@@ -732,9 +732,9 @@ namespace AndroidLibrary.Activities
 
                 await CreateFavouritesIconWidgets();
                 // The null check stops a second countdown while one is running. OnPause clears it,
-                // so the 90 seconds start again on every resume, counted after the favourites
-                // load.
-                if (_closeWithoutBye_NoAnswer == null)
+                // so the 90 seconds start again on every resume of a call not yet answered, counted
+                // after the favourites load.
+                if (_closeWithoutBye_NoAnswer == null && !(DratazaEngine.Instance?.IsCallRunning(_callId) ?? false))
                 {
                     var interval = Observable.Interval(TimeSpan.FromSeconds(90));
                     _closeWithoutBye_NoAnswer = interval.Subscribe(CloseAfterNoAnswer);
