@@ -12,6 +12,7 @@ namespace Java.Lang
     public partial class RuntimeException : Exception { public RuntimeException(string message) : base(message) { } }
     public partial class IllegalStateException : RuntimeException { public IllegalStateException(string message) : base(message) { } }
     public partial class SecurityException : RuntimeException { public SecurityException(string message) : base(message) { } }
+    public partial class ArrayIndexOutOfBoundsException : RuntimeException { public ArrayIndexOutOfBoundsException(string message) : base(message) { } }
 
     public partial interface ICharSequence : Android.Runtime.IJavaObject
     {

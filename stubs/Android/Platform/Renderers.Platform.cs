@@ -120,7 +120,14 @@ namespace Xamarin.Forms.Platform.Android
             if (e.OldElement != null) e.OldElement.FocusChangeRequested -= OnFocusChangeRequested;
             if (e.NewElement != null) e.NewElement.FocusChangeRequested += OnFocusChangeRequested;
             if (e.NewElement != null && Control == null) SetNativeControl(CreateNativeControl());
-            if (e.NewElement != null && Control != null) Control.Text = e.NewElement.Text;
+            if (e.NewElement != null && Control != null)
+            {
+                Control.Text = e.NewElement.Text;
+                // As Forms does: the keyboard gives the input class, and a password's text is hidden.
+                Control.InputType = e.NewElement.Keyboard == Keyboard.Numeric ? global::Android.Text.InputTypes.ClassNumber : global::Android.Text.InputTypes.ClassText;
+                if (e.NewElement.IsPassword && Control.InputType == global::Android.Text.InputTypes.ClassText)
+                    Control.InputType |= global::Android.Text.InputTypes.TextVariationPassword;
+            }
         }
 
         protected virtual void OnFocusChangeRequested(object sender, VisualElement.FocusRequestArgs e) => e.Result = true;

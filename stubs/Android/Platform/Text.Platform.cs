@@ -19,7 +19,7 @@ namespace Android.Text
     }
 
     [Flags]
-    public enum InputTypes { Null = 0, ClassText = 1, ClassNumber = 2, TextFlagNoSuggestions = 0x80000 }
+    public enum InputTypes { Null = 0, ClassText = 1, ClassNumber = 2, TextVariationPassword = 0x80, TextFlagNoSuggestions = 0x80000 }
 
     public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
 
@@ -83,7 +83,9 @@ namespace Android.Text
         protected readonly List<int> LineEnds = new List<int>();
         protected float LineHeight;
         public int LineCount => LineEnds.Count;
-        public int GetLineEnd(int line) => LineEnds[System.Math.Min(System.Math.Max(line, 0), LineEnds.Count - 1)];
+        /// <summary>As on Android, a line past the last one has no end: the lookup throws.</summary>
+        public int GetLineEnd(int line)
+            => line < LineEnds.Count ? LineEnds[System.Math.Max(line, 0)] : throw new Java.Lang.ArrayIndexOutOfBoundsException($"length={LineEnds.Count}; index={line}");
         public int GetLineBottom(int line) => (int)System.Math.Ceiling((line + 1) * LineHeight);
     }
 
