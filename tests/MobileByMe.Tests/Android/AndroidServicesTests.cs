@@ -77,5 +77,25 @@ namespace MobileByMe.Tests.Android
             Assert.True(view.IsEllipsized());
             Assert.Equal("Front door\u2026", view.Text);
         }
+
+        /// <summary>
+        /// Without a line limit the label keeps to the lines that fit its height, and ends the last
+        /// of them with an ellipsis.
+        /// </summary>
+        [Fact]
+        public void EllipsizingTextViewWithoutALineLimitKeepsToTheLinesItsHeightHolds()
+        {
+            var view = new AndroidLibrary.CustomRenderer.EllipsizingTextView(new global::Android.App.Activity());
+            view.Ellipsize = global::Android.Text.TextUtils.TruncateAt.End;
+            view.TextSize = 10;
+            view.Measure(100, 26);
+            view.Layout(0, 0, 100, 26);
+            view.SetText(new Java.Lang.String("Front door, garage door and gate are open"), global::Android.Widget.TextView.BufferType.Spannable);
+
+            view.Draw(new global::Android.Graphics.Canvas());
+
+            Assert.True(view.IsEllipsized());
+            Assert.Equal("Front door, garage door and gate are\u2026", view.Text);
+        }
     }
 }

@@ -119,5 +119,21 @@ namespace MobileByMe.Tests.Android
             renderer.Control.OnEditorAction(global::Android.Views.InputMethods.ImeAction.Done);
             Assert.True(movedOn);
         }
+
+        /// <summary>
+        /// A password app entry keeps its text hidden, with no suggestions offered.
+        /// </summary>
+        [Fact]
+        public void APasswordEntryKeepsItsTextHidden()
+        {
+            var activity = new global::Android.App.Activity();
+            Forms.Init(activity, null);
+            var entry = new global::Widgets.ByMeEntry.ByMeEntry { IsPassword = true };
+            var renderer = Assert.IsType<AndroidLibrary.CustomRenderer.ByMeEntryRenderer>(
+                Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(entry, activity));
+
+            Assert.Equal(global::Android.Text.InputTypes.ClassText | global::Android.Text.InputTypes.TextVariationPassword
+                | global::Android.Text.InputTypes.TextFlagNoSuggestions, renderer.Control.InputType);
+        }
     }
 }

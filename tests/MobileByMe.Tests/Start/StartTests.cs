@@ -195,6 +195,9 @@ namespace MobileByMe.Tests.Start
             {
                 Measure("800x1280@160");
                 Assert.Equal(global::ByMeLib.DeviceType.tablet4_3, global::ByMeLib.Constants.UIMeasure.DeviceType);
+                // A wider tablet, whose navigation bar at 480 dpi counts once in its height.
+                Measure("2520x1800@480");
+                Assert.Equal(global::ByMeLib.DeviceType.tablet16_9, global::ByMeLib.Constants.UIMeasure.DeviceType);
             }
             finally
             {
