@@ -155,7 +155,7 @@ namespace ByMeLib.Connections
                 {
                     if (res.Response.IsError())
                     {
-                        observer.OnError(new ByMeIpcErrorException($"Register error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error));
+                        throw new ByMeIpcErrorException($"Register error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error);
                     }
                 })
                 .Select(res => res.Response as RegisterResponse)
@@ -184,7 +184,7 @@ namespace ByMeLib.Connections
                 {
                     if (res.Response.IsError())
                     {
-                        observer.OnError(new ByMeIpcErrorException($"Detach error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error));
+                        throw new ByMeIpcErrorException($"Detach error, MsgId: {res.Response.Msgid}, Error: {res.Response.Error}", res.Response.Error);
                     }
                 })
                 .Select(res => res.Response as DetachResponse)
