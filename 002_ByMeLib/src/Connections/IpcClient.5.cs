@@ -30,7 +30,7 @@ namespace ByMeLib.Connections
                     .Where(i => i.Response.Msg == msgId)
                     .Timeout(_keepAliveTimeout)
                     .Catch<OnResponseArgs, TimeoutException>((ex) => Observable.Throw<OnResponseArgs>(new ByMeIpcErrorException(ex.Message, (int)ByMeExceptionConstants.ReasonCodes.TIMEOUT)))
-                    .Do((r) => { if (r == null) return; if (r.Response.Result == 0) { if (r.Response.IPPort == 0) observer.OnError(new ByMeIpcErrorException("Received keep alive response but not have a valid ipport", 0)); } else observer.OnError(new ByMeIpcErrorException(r.Response.Description, r.Response.Result)); })
+                    .Do((r) => { if (r == null) return; if (r.Response.Result == 0) { if (r.Response.IPPort == 0) throw new ByMeIpcErrorException("Received keep alive response but not have a valid ipport", 0); } else throw new ByMeIpcErrorException(r.Response.Description, r.Response.Result); })
                     .Select(r => r.Response as KeepaliveResponse)
                     .Take(1)
                     .Finally(() => replyConnection.Dispose())

@@ -64,13 +64,13 @@ namespace ByMeLib.Connections
               Unsubscribe();
               ws.Release(true);
                 
-              // An error response still reaches Take(1) and the observer after OnError is raised
-              // here; the observer contract then ignores the later value.
+              // An error response is raised as an exception, which ends the sequence with OnError
+              // before SetClientParameters and Take(1).
               if (res.Response.IsError())
               {
-                observer.OnError(new ByMeIpcErrorException(
+                throw new ByMeIpcErrorException(
                   $"Session error, MsgId: {res.Response.Msgid}, Error: " +
-                  $"{res.Response.Error}", res.Response.Error));
+                  $"{res.Response.Error}", res.Response.Error);
               }
             })
             .Select(res => res.Response as SessionResponse)
@@ -169,9 +169,9 @@ namespace ByMeLib.Connections
           {
             if (res.Response.IsError())
             {
-              observer.OnError(new ByMeIpcErrorException(
+              throw new ByMeIpcErrorException(
                 $"Attach error, MsgId: {res.Response.Msgid}, Error: " +
-                $"{res.Response.Error}", res.Response.Error));
+                $"{res.Response.Error}", res.Response.Error);
             }
           })
           .Select(res => res.Response as AttachResponse)
