@@ -120,12 +120,17 @@ namespace ByMeLib.Connections
         }
         public async Task<IDisposable> KeepAlive(IObserver<KeepaliveResponse> observer)
         {
-            // Captured by the filter below and set only after DoKeepAlive returns, so a reply that
-            // arrives before then is not matched.
-            var msgId = string.Empty;
-            var disposable = Observable.FromEventPattern<EventArgs>(
+            // Replies are recorded before sending so a fast reply is not missed; the filter is
+            // applied to them once DoKeepAlive has returned the id.
+            var replies = Observable.FromEventPattern<EventArgs>(
                     e => CommunicationManager.OnResponse += e.Invoke, e => CommunicationManager.OnResponse -= e.Invoke)
                 .Select(ev => ev.EventArgs as OnResponseArgs)
+                .Replay();
+            var replyConnection = replies.Connect();
+
+            var (success, msgId) = await IPConnectorBroker.DoKeepAlive(Connection, Duid, Token).ConfigureAwait(false);
+
+            var disposable = replies
                 .Where(res => res.Response.Msgid.Equals(msgId))
                 .Timeout(_keepAliveTimeout)
                 .Catch<OnResponseArgs, TimeoutException>(te => Observable.Throw<OnResponseArgs>(new ByMeIpcTimeoutException(
@@ -142,11 +147,8 @@ namespace ByMeLib.Connections
                 })
                 .Select(res => res.Response as KeepaliveResponse)
                 .Take(1)
+                .Finally(() => replyConnection.Dispose())
                 .Subscribe(observer);
-
-            var (success, id) = await IPConnectorBroker.DoKeepAlive(Connection, Duid, Token).ConfigureAwait(false);
-
-            msgId = id;
 
             // When sending fails the observer gets an error at once, but the subscription stays
             // active until it times out or is disposed.
