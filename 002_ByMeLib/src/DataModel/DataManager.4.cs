@@ -235,14 +235,14 @@ namespace ByMeLib.DataModel
         }
 
         /// <summary>
-        /// The realm is disposed before the model is returned, so the caller receives an object
-        /// from a closed realm; null when the plant has none.
+        /// The model is frozen before the realm is disposed, so the caller can still read it; null
+        /// when the plant has none.
         /// </summary>
         public static SequenceCameraModel GetSequenceCamera()
         {
             Realm? realm = GetRealm();
             var cameraModel = realm.GetAllSequenceCameraModel()
-                .FirstOrDefault(x => x.PlantUid == Instance.MainPlantUid);
+                .FirstOrDefault(x => x.PlantUid == Instance.MainPlantUid)?.Freeze();
             
             realm.TryDispose();
             return cameraModel;
