@@ -1,7 +1,13 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using ByMeLib.Database;
 using ByMeLib.DataModel;
+using Comm.IPConnector.Response;
+using Comm.IPConnector.ResponseResult;
 using Widgets.CommonLandscapeView.SceneryWizardLandscape;
 using Widgets.IconWidget.ViewModels;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace MobileByMe.Tests.Landscape2
@@ -33,6 +39,46 @@ namespace MobileByMe.Tests.Landscape2
             // "No key" (id 0) drops every key chosen before.
             model.SetPhysicActivator(0, string.Empty, true);
             Assert.Empty(model.GetAllActivators());
+        }
+
+        [Fact]
+        public void ASceneryPutOnTheHomeOfAPlantWithoutFavouritesIsSavedAsItsFirst()
+        {
+            var plant = $"plant-{Guid.NewGuid():N}";
+            var previous = Preferences.Get("PersistentPlantUid", string.Empty);
+            Preferences.Set("PersistentPlantUid", plant);
+            const int idsf = 90471;
+            int? Favourite()
+            {
+                using var realm = ByMeRealmProvider.GetRealm();
+                return realm.GetFavouritesFor().ToList().FirstOrDefault(f => f.UniqueId == idsf.ToString())?.OrderView;
+            }
+            try
+            {
+                var created = new CreateSceneResponse { Source = "land2-gw" };
+                created.Result.Add(new CreateSceneResult { Idsf = idsf, Sftype = "SF_Scene", Name = "Evening" });
+                DataManager.CreateScenery(created, idsf, 1, new List<string> { "11" }, null, true);
+                Assert.Equal(1, Favourite());
+
+                DataManager.UpdateScenery(idsf, "Evening", 1, new[] { "11" }, false);
+                Assert.Null(Favourite());
+                DataManager.UpdateScenery(idsf, "Late evening", 2, new[] { "11", "12" }, true);
+                Assert.Equal(1, Favourite());
+                using var realm = ByMeRealmProvider.GetRealm();
+                var scenery = realm.Find<SceneryData>(idsf);
+                Assert.Equal("Late evening", scenery.Name);
+                Assert.Equal(new[] { "11", "12" }, scenery.Sflist);
+            }
+            finally
+            {
+                using (var realm = ByMeRealmProvider.GetRealm())
+                    realm.Write(() =>
+                    {
+                        realm.RemoveRange(realm.All<FavouriteModel>().Where(f => f.PlantUid == plant));
+                        realm.RemoveRange(realm.All<SceneryData>().Where(s => s.Idsf == idsf));
+                    });
+                Preferences.Set("PersistentPlantUid", previous);
+            }
         }
 
         [Fact]
