@@ -303,6 +303,56 @@ namespace MobileByMe.Tests.Energy
         }
 
         /// <summary>
+        /// A load control whose threshold holds one value opens its withdrawal page (with production)
+        /// or its consumption page (without), the value drawn as the one threshold.
+        /// </summary>
+        [Theory]
+        [InlineData("SS_Energy_LoadControl1PProduction", "PortraitPrelievoPage")]
+        [InlineData("SS_Energy_LoadControl1P", "PortraitConsumoPage")]
+        public void ALoadControlWithOneThresholdOpensItsPage(string sstype, string page)
+        {
+            var folder = Directory.CreateTempSubdirectory("energy-plant").FullName;
+            try
+            {
+                foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
+                    File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file)
+                        .Replace("\"SS_Energy_LoadControl1PProduction\", \"name\": \"Load control\"", $"\"{sstype}\", \"name\": \"Load control\"")
+                        .Replace("\"value\": \"[3000,4500]\"", "\"value\": \"[3000]\""));
+                Ag(Path.Combine(folder, "plant.json"));
+                app.Run("tap Gestisci");
+                app.Run("tap Energy aggregator title");
+                app.Run("tap Load control");
+                Assert.NotNull(app.ShownWith($"[MainView > {page}]"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// The energy options show the load control's thresholds, stored first then second, as the
+        /// maximum (the second) and the minimum (the first); a threshold of one value is both.
+        /// </summary>
+        [Fact]
+        public void TheEnergyOptionsShowTheThresholds()
+        {
+            var ag = Ag();
+            string Options()
+            {
+                app.Run("tap Personalizza");
+                app.Run("tap Energy options title");
+                return app.SettingShown("Energy options title", "Energy third setting title");
+            }
+            Assert.Contains("Energy third setting description 14.5 kW, Energy third setting description 23 kW", Options());
+
+            app.BackToTheHome();
+            ag.Server.Set(501, "SFE_State_GlobalThreshold", "[3000]");
+            Assert.True(Within(() => { using var realm = ByMeRealmProvider.GetRealm(); return Queries.GetAllSfData(realm).ToList().Any(sf => sf.Idsf == 501 && sf.States.Any(st => st.Value == "[3000]")); }));
+            Assert.Contains("Energy third setting description 13 kW, Energy third setting description 23 kW", Options());
+        }
+
+        /// <summary>
         /// The consumption page of a load control without production shows each measured line and
         /// follows its reading (its chart lays its legends out and the page goes on answering).
         /// </summary>
