@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -100,7 +101,11 @@ namespace MobileByMe.Tests.Energy
         }
     }
 
-    /// <summary>The historical chart's rule: hourly samples across midnight fall into one group a day, the day's end repeated at midnight.</summary>
+    /// <summary>
+    /// The historical chart's rules: hourly samples across midnight fall into one group a day, the day's end
+    /// repeated at midnight; a missing sample keeps the value beside it; a global meter (phase GL) is a series
+    /// of the global phase.
+    /// </summary>
     public class EnergyHistoryTests
     {
         [Fact]
@@ -113,6 +118,28 @@ namespace MobileByMe.Tests.Energy
 
             Assert.Equal(2, groups.Count);
             Assert.Equal(7, groups.Sum(g => g.Count()));
+        }
+
+        [Fact]
+        public void AMissingSampleKeepsTheValueBesideIt()
+        {
+            var lastUpdate = new DateTimeOffset(DateTime.Today.AddHours(12)).ToUnixTimeSeconds();
+            var samples = new List<float?> { 2, null, 2 };
+
+            var points = TelemetryConstants.Period.Day.GetDataToPopulateLineChart(samples, lastUpdate).SelectMany(g => g).ToList();
+
+            Assert.Equal(3, points.Count);
+            Assert.All(points, p => Assert.Equal(2, p.Value));
+        }
+
+        [Fact]
+        public void AGlobalMeterSeriesIsValidForTheGlobalPhase()
+        {
+            var meter = new SystemFunctionData { Sftype = "SF_TelemetryEnergy", Sstype = "SS_EnergyMeasure_GL" };
+            meter.States.Add(new StateSFData { Sfetype = "SFE_State_TelemetryID", Value = "1" });
+            var selected = new[] { Tuple.Create(TelemetryConstants.SeriesType.EnergyMeasure, 1) };
+
+            Assert.True(TelemetryExtAndUtils.IsAValidSeries(TelemetryConstants.Phase.Global, selected, meter));
         }
     }
 }
