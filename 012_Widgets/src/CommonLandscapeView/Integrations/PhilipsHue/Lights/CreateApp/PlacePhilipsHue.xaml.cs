@@ -126,8 +126,8 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.Lights.CreateApp
                 if (!_isAcceptButtonClicked)
                 {
                     _isAcceptButtonClicked = true;
-                    // The busy indicator stays up until OnCreateApp runs; if no connected gateway
-                    // is found, no response arrives and it is only cleared by closing the page.
+                    // The busy indicator stays up until OnCreateApp runs, or until CreateApp finds
+                    // no connected gateway.
                     _model.IsBusy = true;
 
                     // Subscribing before CreateApp means a response that arrives quickly is not
@@ -305,9 +305,18 @@ namespace Widgets.CommonLandscapeView.Integrations.PhilipsHue.Lights.CreateApp
             // Only the first compatible app type is used; an empty list throws here.
             string DevicePar = lightData.CompatibleAppTypes[0];
 
-            // The call is skipped when no connected gateway matches gwUid, and in that case no
-            // response event follows.
-            ByMeLibUtils.GetConnectedDomoticGw(gwUid)?.CreateApp(_appName, DevicePar , idAmbient, "PhilipsHUE", new DeviceData(lightData.BridgeId, Convert.ToInt32(lightData.LightId)), true);
+            // When no connected gateway matches gwUid nothing is sent, and the error popup is
+            // shown.
+            var connectedDomoticGw = ByMeLibUtils.GetConnectedDomoticGw(gwUid);
+            if (connectedDomoticGw == null)
+            {
+                _model.IsBusy = false;
+                IPConnectorBroker.Instance.OnCreateApp -= OnCreateApp;
+                ShowErrorPopUp();
+                return;
+            }
+
+            connectedDomoticGw.CreateApp(_appName, DevicePar , idAmbient, "PhilipsHUE", new DeviceData(lightData.BridgeId, Convert.ToInt32(lightData.LightId)), true);
         }
 
         public override void Dispose()
