@@ -186,7 +186,7 @@ namespace Widgets.CommonLandscapeView.KNX {
 			double rangeMin;
 			// The payload range is used only when both bounds parse; otherwise the type defaults
 			// from SetValueBoundaries apply.
-			if (double.TryParse(Data.RangeMax, out rangeMax) && double.TryParse(Data.RangeMin, out rangeMin)) {
+			if (double.TryParse(Data.RangeMax, NumberStyles.Float, CultureInfo.InvariantCulture, out rangeMax) && double.TryParse(Data.RangeMin, NumberStyles.Float, CultureInfo.InvariantCulture, out rangeMin)) {
 				keyboard.RangeMax = rangeMax;
 				keyboard.RangeMin = rangeMin;
 			}
