@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.ExtensionsAndUtils;
 using ByMeLib.Resx;
 using ByMeLib.SFUtils;
 using Widgets;
+using Widgets.ByMeListWidget;
 using Widgets.ByMeListWidget.ByMeRowWidget.AlarmRow;
+using Widgets.ByMeListWidget.ByMeRowWidget.SensorRow;
 using Widgets.Common;
 using Widgets.CommonLandscapeView.Sensors;
 using Widgets.CommonLandscapeView.SystemFunctionDetails.AlarmDetails;
@@ -56,6 +59,44 @@ namespace MobileByMe.Tests.Landscape2
             Assert.Equal(3, selector.Value);
             Assert.Equal(120.5, selector.UpperBound);
             Assert.Equal(AppResources.LowerThan, limited.FindByName<Label>("DescriptionLabel").FormattedText.Spans[1].Text);
+        }
+
+        /// <summary>
+        /// A sensor removed from the store leaves the sensors list, which goes on listing the others.
+        /// </summary>
+        [Fact]
+        public void ASensorRemovedFromTheStoreLeavesTheSensorsList()
+        {
+            Forms.Init(new global::Android.App.Activity(), null);
+            // The list's rows hold detached copies, made through the maps the app registers at its start.
+            TypeMappingUtils.InitTypeMappings();
+            var realm = ByMeRealmProvider.GetRealm();
+            SystemFunctionData kept = null, removed = null;
+            realm.Write(() =>
+            {
+                kept = realm.Add(Sf("land2b-sensor-kept", "SF_Sensor", "SS_Sensor_Temperature", ("SFE_State_SensorTemperature", "19.5")));
+                removed = realm.Add(Sf("land2b-sensor-removed", "SF_Sensor", "SS_Sensor_Temperature", ("SFE_State_SensorTemperature", "20")));
+            });
+            int keptId = kept.Idsf, removedId = removed.Idsf;
+            // With no context to post to, the list hears each change within the write that makes it.
+            var context = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            var list = new SensorsList();
+            try
+            {
+                var rows = (IEnumerable<SensorsRowModel>)((ByMeList)list.Content).ItemsSource;
+                Assert.Contains(rows, r => r.SensorData.SfId == removedId);
+
+                realm.Write(() => realm.Remove(removed));
+                Assert.DoesNotContain(rows, r => r.SensorData.SfId == removedId);
+                Assert.Contains(rows, r => r.SensorData.SfId == keptId);
+            }
+            finally
+            {
+                list.Dispose();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                realm.Write(() => { realm.Remove(kept); if (removed.IsValid) realm.Remove(removed); });
+            }
         }
 
         [Fact]
