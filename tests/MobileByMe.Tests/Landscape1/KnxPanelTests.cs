@@ -34,5 +34,29 @@ namespace MobileByMe.Tests.Landscape1
             Assert.True(switchButtons.Single(b => b.Cmd == "On").IsActive);
             Assert.Contains(((Grid)tiles[1]).Children.OfType<Label>(), l => l.Text == "300 lx");
         }
+
+        /// <summary>
+        /// A command tile's buttons fill its rows two by two from the top, in the order of its
+        /// commands, and leave the bottom row to its name.
+        /// </summary>
+        [Fact]
+        public void ACommandTilesButtonsFillItsRowsTwoByTwoAboveItsName()
+        {
+            Forms.Init(new global::Android.App.Activity(), null);
+            var realm = ByMeRealmProvider.GetRealm();
+            realm.Write(() =>
+            {
+                var sf = new SystemFunctionData { Uid = "land1-knx-modes", Idsf = 9802, Sftype = "SF_Automation", Sstype = "SS_Synoptic", UuidGateway = "gw-knx", Name = "Quadro modi" };
+                sf.States.Add(new StateSFData { Uid = "land1-knx-modes-mode", Idsf = 9802, Sfetype = "SFE_Synoptic_Mode", Value = "{\"name\":\"Modo\",\"type\":\"20102\",\"value\":\"Auto\",\"readonly\":\"false\"}" });
+                realm.Add(sf);
+            });
+
+            var panel = new KnxManagementPanel("land1-knx-modes");
+            var tile = (Grid)((FlexLayout)((ScrollView)((StackLayout)((AbsoluteLayout)panel.Content).Children[0]).Children[1]).Content).Children.Single();
+
+            var places = tile.Children.OfType<CmdButton>().OrderBy(Grid.GetRow).ThenBy(Grid.GetColumn).Select(b => (Grid.GetColumn(b), Grid.GetRow(b))).ToList();
+            Assert.Equal(new[] { (0, 0), (1, 0), (0, 1), (1, 1), (0, 2) }, places);
+            Assert.Equal(3, Grid.GetRow(tile.Children.OfType<Label>().Single()));
+        }
     }
 }
