@@ -1,5 +1,6 @@
 using ByMeLib.Database;
 using ByMeLib.DataModel;
+using Widgets.CommonLandscapeView.LogicPrograms;
 using Widgets.CommonLandscapeView.LogicPrograms.Personalizza.AstroTimer;
 using Xunit;
 
@@ -36,6 +37,14 @@ namespace MobileByMe.Tests.Landscape2
                 // The store is shared with the tests after this one (and this program has no subtype).
                 realm.Write(() => { realm.Remove(program); realm.Remove(automation); });
             }
+        }
+
+        /// <summary>The start/stop key of a program no longer stored (removed while its page is open) is ignored.</summary>
+        [Fact]
+        public void TheStartStopKeyOfAProgramNoLongerStoredIsIgnored()
+        {
+            var vm = new StartStopAstroTimerProgramPageViewModel("land2-astro-removed");
+            Assert.Null(Record.Exception(() => vm.SendChangeStatusCommand(global::ByMeLib.Constants.ItemsState.NotActive)));
         }
 
         private static void Check()
