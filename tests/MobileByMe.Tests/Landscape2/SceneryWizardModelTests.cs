@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using ByMeLib.Database;
 using ByMeLib.DataModel;
 using Comm.IPConnector.Response;
 using Comm.IPConnector.ResponseResult;
+using Widgets.ByMeListWidget;
+using Widgets.ByMeListWidget.ByMeRowWidget.SceneryRow;
 using Widgets.CommonLandscapeView.SceneryWizardLandscape;
 using Widgets.IconWidget.ViewModels;
 using Xamarin.Essentials;
@@ -104,6 +107,46 @@ namespace MobileByMe.Tests.Landscape2
             // A single area after "all" drops "all".
             model.SetSaiArea(4, true);
             Assert.Equal(new[] { 4 }, model.SelectedSaiAreas);
+        }
+
+        /// <summary>
+        /// The scenes list keeps its rows in the scenes' order: a scene stored between two others
+        /// is listed between them, and removing the last one takes its own row.
+        /// </summary>
+        [Fact]
+        public void TheScenesListTakesAStoredSceneInItsPlaceAndARemovedOnesOwnRow()
+        {
+            Xamarin.Forms.Forms.Init(new global::Android.App.Activity(), null);
+            var realm = ByMeRealmProvider.GetRealm();
+            realm.Write(() =>
+            {
+                realm.Add(new SceneryData { Idsf = 99801, Name = "Morning" });
+                realm.Add(new SceneryData { Idsf = 99803, Name = "Night" });
+            });
+            // With no context to post to, the list hears each change within the write that makes it.
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            var list = new SceneryList();
+            try
+            {
+                var rows = ((ByMeList)list.Content).ItemsSource.OfType<SceneryRowModel>();
+                realm.Write(() => realm.Add(new SceneryData { Idsf = 99802, Name = "Evening" }));
+                Assert.Equal(new[] { 99801, 99802, 99803 }, rows.Select(r => r.IdSf).Where(id => id > 99800));
+
+                realm.Write(() => realm.Remove(realm.Find<SceneryData>(99803)));
+                Assert.Equal(new[] { 99801, 99802 }, rows.Select(r => r.IdSf).Where(id => id > 99800));
+            }
+            finally
+            {
+                list.Dispose();
+                SynchronizationContext.SetSynchronizationContext(context);
+                realm.Write(() =>
+                {
+                    foreach (var idsf in new[] { 99801, 99802, 99803 })
+                        if (realm.Find<SceneryData>(idsf) is SceneryData scene)
+                            realm.Remove(scene);
+                });
+            }
         }
     }
 }
