@@ -142,12 +142,15 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 
         private void OnEndDrag(object sender, EventArgs e)
         {
-            foreach (var icon in _gridItems)
+            MainThread.BeginInvokeOnMainThread(() =>
             {
-                MainThread.BeginInvokeOnMainThread(icon.InvalidateSurface);
-                if (icon != sender)
-                    icon.Opacity = 1;
-            }
+                foreach (var icon in _gridItems)
+                {
+                    icon.InvalidateSurface();
+                    if (icon != sender)
+                        icon.Opacity = 1;
+                }
+            });
             EndDrag?.Invoke(sender, EventArgs.Empty);
         }
 
