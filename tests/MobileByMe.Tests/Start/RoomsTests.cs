@@ -64,6 +64,36 @@ namespace MobileByMe.Tests.Start
             Assert.Contains("Text: \"Cool\"", split);
         }
 
+        /// <summary>
+        /// Close and then accept tapped on a split unit's page for a scene, before the page has gone:
+        /// only the close is done, and the page is removed once.
+        /// </summary>
+        [Fact]
+        public void CloseThenAcceptOnASplitUnitsScenePageOnlyCloses()
+        {
+            string uid;
+            using (var realm = ByMeRealmProvider.GetRealm())
+                uid = realm.GetClimas().ToList().First(c => c.Name == "Living split").Uid;
+            var closed = 0;
+            var accepted = 0;
+            global::Widgets.CommonLandscapeView.Clima.ClimaZonePage page = null;
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(async () =>
+            {
+                page = new global::Widgets.CommonLandscapeView.Clima.ClimaZonePage(uid, true);
+                page.CloseButtonEvent += (s, e) => closed++;
+                page.AcceptButtonEvent += (s, e) => accepted++;
+                await Xamarin.Forms.Application.Current.MainPage.Navigation.PushAsync(page, false);
+                var bar = ((Xamarin.Forms.AbsoluteLayout)page.Content).Children.OfType<global::Widgets.TopBar.TopBar>().Single();
+                bar.LeftButtonTappedCommand.Execute(null);
+                bar.RightButtonTappedCommand.Execute(null);
+            });
+
+            Assert.True(Within(() => page != null && closed == 1 && !Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.Contains(page)));
+            Thread.Sleep(500);
+            app.Settle();
+            Assert.Equal(0, accepted);
+        }
+
         [Fact]
         public void AScenePutsItsFunctionsBackInTheStatesItKept()
         {
