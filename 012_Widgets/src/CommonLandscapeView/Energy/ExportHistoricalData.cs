@@ -239,6 +239,10 @@ namespace Widgets.CommonLandscapeView.Energy
                 myContentPage.TriggerAutoClosingTimer(
                     popToRoot: myContentPage.PopToRootOnPopupClosing);
             }
+            else
+            {
+                myContentPage.DisposeTriggerAutoClosing();
+            }
         }
 
         public bool IsAutoClosingEnabled
