@@ -58,7 +58,7 @@ namespace ByMeLib.Database
         /// Get philips hue account from database and lights configured.
         /// </summary>
         /// <param name="r">Istanza del database</param>
-        public static IQueryable<SettingItemModel> GetPhilipsHue(Realm r) => GetAllSettingItemModel(r).Where(s => s.SettingCategory == 137 || s.SettingCategory == 138).OrderBy(s => s.OrderParameter);
+        public static IQueryable<SettingItemModel> GetPhilipsHue(Realm r) => GetAllSettingItemModel(r).Where(s => s.SettingCategory == (int)Constants.ItemsCategory.BridgeHue || s.SettingCategory == (int)Constants.ItemsCategory.LampadeHue).OrderBy(s => s.OrderParameter);
 
         /// <summary>
         /// Recupero i dati del SystemFunction SS_HomeKit con sftype = SF_ThirdPartyIntegration (homekit setup code)

@@ -149,50 +149,50 @@ namespace ByMeLib.Database
 
       if (ShowGeneralOptions(isMts))
       {
-        // On IoT plants, category 43 is offered only when a P495 gateway is configured. Category
-        // 44, added below, covers the opposite case, so the two are never offered together.
+        // On IoT plants, GeneralOptions is offered only when a P495 gateway is configured.
+        // InfoDevice, added below, covers the opposite case, so the two are never offered together.
         if (!ByMeLibUtils.IsPlantIoT() || ByMeLibUtils.IsP495GwsConfigured())
         {
-          expression = expression.Or(s => s.SettingCategory == 43);
+          expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.GeneralOptions);
         }
       }
 
       if (ByMeLibUtils.IsPlantIoT() && !ByMeLibUtils.IsP495GwsConfigured())
       {
-        expression = expression.Or(s => s.SettingCategory == 44);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.InfoDevice);
       }
 
       if (isMts)
       {
-        expression = expression.Or(s => s.SettingCategory == 172);
-        expression = expression.Or(s => s.SettingCategory == 177);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.ManageApps);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.NotificationOptions);
       }
       else
       {
         if (DataManager.Instance.IsCurrentUserAdminOfCurrentPlant)
         {
-          expression = expression.Or(s => s.SettingCategory == 37);
+          expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.GestioneUtentiEPermessi);
         }
 
         if (DataManager.Instance.IsCurrentUserAdminOfCurrentPlant && !ByMeLibUtils.IsPlantIoT())
         {
-          expression = expression.Or(s => s.SettingCategory == 115);
+          expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.Abilitazioni);
         }
       }
 
       if (IsVg2FConfigured())
       {
-        expression = expression.Or(s => s.SettingCategory == 84);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.VideoentryphoneOptions);
       }
 
       if (ByMeLibUtils.IsOnlyP378GwsConnected())
       {
-        expression = expression.Or(s => s.SettingCategory == 78);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.CameraOptions);
       }
 
       if (HasElements[Constants.ItemsCategory.AlarmOptions].Invoke(r, true))
       {
-        expression = expression.Or(s => s.SettingCategory == 59);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.AlarmOptions);
       }
 
       // This is an early exit. With no AG configured on a non-IoT plant, only the general
@@ -205,7 +205,7 @@ namespace ByMeLib.Database
 
       if (!ByMeLibUtils.IsPlantIoT())
       {
-        expression = expression.Or(s => s.SettingCategory == 175);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.AmbientOptions);
       }
 
       // These conditions are worked out once and shared by every category in the loop, so the
@@ -380,27 +380,27 @@ namespace ByMeLib.Database
 
     public static IQueryable<SettingItemModel> GetGeneralOptions(Realm r, bool isMts)
     {
-      // General options always include category 44, and the other categories depend on MTS or
+      // General options always include InfoDevice, and the other categories depend on MTS or
       // admin status.
-      Expression<Func<SettingItemModel, bool>> expression = s => s.SettingCategory == 44;
+      Expression<Func<SettingItemModel, bool>> expression = s => s.SettingCategory == (int)Constants.ItemsCategory.InfoDevice;
 
       if (isMts)
       {
-        expression = expression.Or(s => s.SettingCategory == 1);
-        expression = expression.Or(s => s.SettingCategory == 47);
-        // Category 154 is added only when the named external application is installed on the
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.NetOptions);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.LocalSettings);
+        // ManageWebView is added only when the named external application is installed on the
         // device.
         if (DependencyService.Get<IApplicationLauncher>().ApplicationAvailable("com.melveto.bymewebview"))
         {
-          expression = expression.Or(s => s.SettingCategory == 154);
+          expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.ManageWebView);
         }
 
-        expression = expression.Or(s => s.SettingCategory == 2);
-        expression = expression.Or(s => s.SettingCategory == 188);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.ChangeDefaultLauncher);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.Display);
       }
       else if (DataManager.Instance.IsCurrentUserAdminOfCurrentPlant)
       {
-        expression = expression.Or(s => s.SettingCategory == 47);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.LocalSettings);
       }
 
       return GetAllSettingItemModel(r).Where(expression).OrderBy(s => s.OrderParameter);
@@ -414,12 +414,12 @@ namespace ByMeLib.Database
       {
         // This assignment replaces the seed instead of adding to it, which is harmless because the
         // seed matches nothing.
-        expression = s => s.SettingCategory == 136;
+        expression = s => s.SettingCategory == (int)Constants.ItemsCategory.PhilipsHue;
       }
 
       if (_showHomeKit)
       {
-        expression = expression.Or(s => s.SettingCategory == 181);
+        expression = expression.Or(s => s.SettingCategory == (int)Constants.ItemsCategory.HomeKit);
       }
 
       return GetAllSettingItemModel(r).Where(expression).OrderBy(s => s.OrderParameter);
@@ -427,7 +427,7 @@ namespace ByMeLib.Database
 
     public static IQueryable<CommandItemModel> GetAddThirdPartyIntegrationCommand(Realm r)
     {
-      return r.All<CommandItemModel>().Where(s => s.CommandCategory == 185).OrderBy(s => s.OrderParameter);
+      return r.All<CommandItemModel>().Where(s => s.CommandCategory == (int)Constants.ItemsCategory.AddThirdPartyIntegration).OrderBy(s => s.OrderParameter);
     }
 
     public static IQueryable<WebViewModel> GetWebViewModel(Realm realm)
