@@ -74,31 +74,31 @@ namespace Com.Melsarel.Provisioning {
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.melsarel.provisioning']/class[@name='BuildConfig']/field[@name='BUILD_TYPE']"
 
 		[Register ("BUILD_TYPE")]
-		public const string BuildType = (string) "release";
+		public const string BuildType = "release";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.melsarel.provisioning']/class[@name='BuildConfig']/field[@name='APPLICATION_ID']"
 		[Obsolete ("deprecated")]
 		[Register ("APPLICATION_ID")]
-		public const string ApplicationId = (string) "com.melsarel.provisioning";
+		public const string ApplicationId = "com.melsarel.provisioning";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.melsarel.provisioning']/class[@name='BuildConfig']/field[@name='FLAVOR']"
 
 		[Register ("FLAVOR")]
-		public const string Flavor = (string) "";
+		public const string Flavor = "";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.melsarel.provisioning']/class[@name='BuildConfig']/field[@name='LIBRARY_PACKAGE_NAME']"
 
 		[Register ("LIBRARY_PACKAGE_NAME")]
-		public const string LibraryPackageName = (string) "com.melsarel.provisioning";
+		public const string LibraryPackageName = "com.melsarel.provisioning";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.melsarel.provisioning']/class[@name='BuildConfig']/field[@name='VERSION_NAME']"
 
 		[Register ("VERSION_NAME")]
-		public const string VersionName = (string) "1.0";
+		public const string VersionName = "1.0";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.melsarel.provisioning']/class[@name='BuildConfig']/field[@name='VERSION_CODE']"
 
 		[Register ("VERSION_CODE")]
-		public const int VersionCode = (int) 1;
+		public const int VersionCode = 1;
 	}
 }

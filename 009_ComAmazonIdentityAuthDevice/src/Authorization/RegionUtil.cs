@@ -13,16 +13,16 @@ namespace Com.Amazon.Identity.Auth.Device.Authorization
 	public sealed class RegionUtil : global::Java.Lang.Object {
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.amazon.identity.auth.device.authorization']/class[@name='RegionUtil']/field[@name='REGION_STRING_AUTO']"
 		[global::Android.Runtime.Register ("REGION_STRING_AUTO")]
-		public const string RegionStringAuto = (string) "AUTO";
+		public const string RegionStringAuto = "AUTO";
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.amazon.identity.auth.device.authorization']/class[@name='RegionUtil']/field[@name='REGION_STRING_EU']"
 		[global::Android.Runtime.Register ("REGION_STRING_EU")]
-		public const string RegionStringEu = (string) "EU";
+		public const string RegionStringEu = "EU";
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.amazon.identity.auth.device.authorization']/class[@name='RegionUtil']/field[@name='REGION_STRING_FE']"
 		[global::Android.Runtime.Register ("REGION_STRING_FE")]
-		public const string RegionStringFe = (string) "FE";
+		public const string RegionStringFe = "FE";
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.amazon.identity.auth.device.authorization']/class[@name='RegionUtil']/field[@name='REGION_STRING_NA']"
 		[global::Android.Runtime.Register ("REGION_STRING_NA")]
-		public const string RegionStringNa = (string) "NA";
+		public const string RegionStringNa = "NA";
 
 		static readonly global::Java.Interop.JniPeerMembers _members = new XAPeerMembers ("com/amazon/identity/auth/device/authorization/RegionUtil", typeof (RegionUtil));
 		internal static new IntPtr class_ref {
