@@ -4,7 +4,7 @@ using ByMeLib.DataModel;
 using Widgets.CommonLandscapeView.Energy.ViewModels;
 using Xunit;
 
-namespace MobileByMe.Tests.Landscape1
+namespace MobileByMe.Tests.Landscape
 {
     public class PulseCounterEditTests
     {

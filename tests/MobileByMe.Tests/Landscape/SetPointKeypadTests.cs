@@ -3,7 +3,7 @@ using Widgets.CommonLandscapeView.Cameras.ByAlarm.PinKeyboard.View;
 using Xamarin.Forms;
 using Xunit;
 
-namespace MobileByMe.Tests.Landscape1
+namespace MobileByMe.Tests.Landscape
 {
     public class SetPointKeypadTests
     {

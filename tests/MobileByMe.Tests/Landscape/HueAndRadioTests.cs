@@ -2,7 +2,7 @@ using ByMeLib.Models.Audio;
 using Widgets.CommonLandscapeView.Audio;
 using Xunit;
 
-namespace MobileByMe.Tests.Landscape1
+namespace MobileByMe.Tests.Landscape
 {
     public class HueAndRadioTests
     {

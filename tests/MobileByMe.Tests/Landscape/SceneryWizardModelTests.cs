@@ -13,7 +13,7 @@ using Widgets.IconWidget.ViewModels;
 using Xamarin.Essentials;
 using Xunit;
 
-namespace MobileByMe.Tests.Landscape2
+namespace MobileByMe.Tests.Landscape
 {
     public class SceneryWizardModelTests
     {

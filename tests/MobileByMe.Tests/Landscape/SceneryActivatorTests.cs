@@ -6,7 +6,7 @@ using Widgets.CommonLandscapeView.SceneryWizardLandscape;
 using Widgets.CommonLandscapeView.SceneryWizardLandscape.Phases.ViewModel;
 using Xunit;
 
-namespace MobileByMe.Tests.Landscape2
+namespace MobileByMe.Tests.Landscape
 {
     public class SceneryActivatorTests
     {

@@ -2,7 +2,7 @@ using Widgets.CommonLandscapeView.Notifications;
 using Widgets.HeaderFilter;
 using Xunit;
 
-namespace MobileByMe.Tests.Landscape2
+namespace MobileByMe.Tests.Landscape
 {
     public class NotificationFilterTests
     {

@@ -3,7 +3,7 @@ using ByMeLib.Models.ByAlarm;
 using Xunit;
 using static ByMeLib.Constants;
 
-namespace MobileByMe.Tests.Landscape1
+namespace MobileByMe.Tests.Landscape
 {
     public class AlarmZoneRowTests
     {

@@ -6,7 +6,7 @@ using Widgets.CustomButton;
 using Xamarin.Forms;
 using Xunit;
 
-namespace MobileByMe.Tests.Landscape1
+namespace MobileByMe.Tests.Landscape
 {
     public class KnxPanelTests
     {

@@ -4,7 +4,7 @@ using Widgets.CommonLandscapeView.LogicPrograms;
 using Widgets.CommonLandscapeView.LogicPrograms.Personalizza.AstroTimer;
 using Xunit;
 
-namespace MobileByMe.Tests.Landscape2
+namespace MobileByMe.Tests.Landscape
 {
     public class AstroTimerProgramEditTests
     {

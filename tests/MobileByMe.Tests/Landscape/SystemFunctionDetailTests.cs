@@ -19,7 +19,7 @@ using Xamarin.Forms;
 using Xunit;
 using static ByMeLib.Constants;
 
-namespace MobileByMe.Tests.Landscape2
+namespace MobileByMe.Tests.Landscape
 {
     /// <summary>
     /// Rules of the system function detail pages: the sensor set point page and the on/off
