@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): the Android types the Java bindings (005, 006, 009)
+// Stand-in for the Android host (Mono.Android): the Android types the Java bindings (ComMelsarelProvisioning, OrgDratazaCoreTools, ComAmazonIdentityAuthDevice)
 // name, declared partial here with only what the bindings need; their owners' folders hold the rest.
 // No Java VM runs here.
 using System;
