@@ -123,23 +123,21 @@ namespace MobileByMe.Tests.Landscape
                 realm.Add(new SceneryData { Idsf = 99801, Name = "Morning" });
                 realm.Add(new SceneryData { Idsf = 99803, Name = "Night" });
             });
-            // With no context to post to, the list hears each change within the write that makes it.
-            var context = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(null);
-            var list = new SceneryList();
+            // The list lives on the main thread, as in the app, and hears each change there once the write is done.
+            SceneryList list = null;
+            IEnumerable<SceneryRowModel> rows = null;
+            OnMain(() => { list = new SceneryList(); rows = ((ByMeList)list.Content).ItemsSource.OfType<SceneryRowModel>(); });
             try
             {
-                var rows = ((ByMeList)list.Content).ItemsSource.OfType<SceneryRowModel>();
-                realm.Write(() => realm.Add(new SceneryData { Idsf = 99802, Name = "Evening" }));
-                Assert.Equal(new[] { 99801, 99802, 99803 }, rows.Select(r => r.IdSf).Where(id => id > 99800));
+                OnMain(() => realm.Write(() => realm.Add(new SceneryData { Idsf = 99802, Name = "Evening" })));
+                OnMain(() => Assert.Equal(new[] { 99801, 99802, 99803 }, rows.Select(r => r.IdSf).Where(id => id > 99800)));
 
-                realm.Write(() => realm.Remove(realm.Find<SceneryData>(99803)));
-                Assert.Equal(new[] { 99801, 99802 }, rows.Select(r => r.IdSf).Where(id => id > 99800));
+                OnMain(() => realm.Write(() => realm.Remove(realm.Find<SceneryData>(99803))));
+                OnMain(() => Assert.Equal(new[] { 99801, 99802 }, rows.Select(r => r.IdSf).Where(id => id > 99800)));
             }
             finally
             {
-                list.Dispose();
-                SynchronizationContext.SetSynchronizationContext(context);
+                OnMain(() => list.Dispose());
                 realm.Write(() =>
                 {
                     foreach (var idsf in new[] { 99801, 99802, 99803 })
@@ -147,6 +145,22 @@ namespace MobileByMe.Tests.Landscape
                             realm.Remove(scene);
                 });
             }
+        }
+
+        /// <summary>Runs the step on the main thread after what was posted there before it, and waits for it.</summary>
+        internal static void OnMain(Action step)
+        {
+            Exception failure = null;
+            using var done = new ManualResetEventSlim();
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() =>
+            {
+                try { step(); }
+                catch (Exception e) { failure = e; }
+                finally { done.Set(); }
+            });
+            Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+            if (failure != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
         }
     }
 }

@@ -78,23 +78,25 @@ namespace MobileByMe.Tests.Landscape
                 removed = realm.Add(Sf("land2b-sensor-removed", "SF_Sensor", "SS_Sensor_Temperature", ("SFE_State_SensorTemperature", "20")));
             });
             int keptId = kept.Idsf, removedId = removed.Idsf;
-            // With no context to post to, the list hears each change within the write that makes it.
-            var context = System.Threading.SynchronizationContext.Current;
-            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
-            var list = new SensorsList();
+            // The list lives on the main thread, as in the app, and hears each change there once the write is done.
+            SensorsList list = null;
+            IEnumerable<SensorsRowModel> rows = null;
+            SceneryWizardModelTests.OnMain(() => list = new SensorsList());
+            SceneryWizardModelTests.OnMain(() => rows = (IEnumerable<SensorsRowModel>)((ByMeList)list.Content).ItemsSource);
             try
             {
-                var rows = (IEnumerable<SensorsRowModel>)((ByMeList)list.Content).ItemsSource;
-                Assert.Contains(rows, r => r.SensorData.SfId == removedId);
+                SceneryWizardModelTests.OnMain(() => Assert.Contains(rows, r => r.SensorData.SfId == removedId));
 
-                realm.Write(() => realm.Remove(removed));
-                Assert.DoesNotContain(rows, r => r.SensorData.SfId == removedId);
-                Assert.Contains(rows, r => r.SensorData.SfId == keptId);
+                SceneryWizardModelTests.OnMain(() => realm.Write(() => realm.Remove(removed)));
+                SceneryWizardModelTests.OnMain(() =>
+                {
+                    Assert.DoesNotContain(rows, r => r.SensorData.SfId == removedId);
+                    Assert.Contains(rows, r => r.SensorData.SfId == keptId);
+                });
             }
             finally
             {
-                list.Dispose();
-                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                SceneryWizardModelTests.OnMain(() => list.Dispose());
                 realm.Write(() => { realm.Remove(kept); if (removed.IsValid) realm.Remove(removed); });
             }
         }
