@@ -55,11 +55,11 @@ namespace ByMeLib.Connections
                                                              HelpersExtension.CreateDetachArgs(Token, action);
 
                                                          // The client description is set on the request
-                                                         // before sending; the response is only logged, as
-                                                         // with Register.
+                                                         // before sending; the response is logged, as with
+                                                         // Register, and handed on to the subscriber.
                                                          HelpersExtension.TrySetClientDescription(request, Connection);
 
-                                                         return Send(request).Subscribe(IpcClient.LogResponse<DetachResponse>);
+                                                         return Send(request).Do(IpcClient.LogResponse<DetachResponse>).Subscribe(observer);
                                                      });
         }
 

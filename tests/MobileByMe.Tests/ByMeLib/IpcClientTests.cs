@@ -185,6 +185,19 @@ namespace MobileByMe.Tests.ByMeLib
         }
 
         [Fact]
+        public async Task ADetachedGatewayIsDisconnectedOnceTheGatewayAnswers()
+        {
+            SignedInGateway("lago-pw");
+            ConnectionSetupService.Instance.MobileEntryPoint();
+            Assert.True(await Within(() => Connected));
+
+            Assert.True(ConnectionSetupService.Instance.DetachGateway(Duid));
+
+            Assert.True(await Within(() => !Connected));
+            Assert.Equal(1, GatewayLines("detach"));
+        }
+
+        [Fact]
         public async Task AnExpiredAttachIsMadeAgainAfterTheTimeTheGatewayGives()
         {
             SignedInGateway("lago-pw");
