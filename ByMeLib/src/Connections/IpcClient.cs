@@ -836,7 +836,10 @@ namespace ByMeLib.Connections
 
 							msgId = response.Response.Id;
 
-							observer.OnError(new Exception("Attach - " + data.Outcome + " - " + data.OperationReport.Message));
+							if (!data.Outcome.Equals("success"))
+							{
+								observer.OnError(new Exception("Attach - " + data.Outcome + " - " + data.OperationReport.Message));
+							}
 						})
 						.Where(response => !string.IsNullOrEmpty((response.Response as AttachResponse)?.Result.FirstOrDefault()?.Serverinfo?.Model))
 						.Select(response => (response.Response as AttachResponse))
@@ -914,7 +917,10 @@ namespace ByMeLib.Connections
 
 							msgId = Response.Response.Id;
 
-							observer.OnError(new Exception("Attach - " + data.Outcome + " - " + data.OperationReport.Message));
+							if (!data.Outcome.Equals("success"))
+							{
+								observer.OnError(new Exception("Attach - " + data.Outcome + " - " + data.OperationReport.Message));
+							}
 						})
 						.Where(Response => !string.IsNullOrEmpty((Response.Response as AttachResponse)?.Result.FirstOrDefault()?.Serverinfo?.Model))
 						.Select(Response => (Response.Response as AttachResponse))
