@@ -865,6 +865,8 @@ namespace ByMeLib.Connections
 				};
 
 				ws.Open();
+				// The attach request goes out on the client's socket; its reply is matched by this id.
+				msgId = await ExecAttach();
 				return d;
 			});
 		}
@@ -946,6 +948,9 @@ namespace ByMeLib.Connections
 				};
 
 				ws.Open();
+				// The attach request, with the password given, goes out on the client's socket; its
+				// reply is matched by this id.
+				msgId = await ExecOnDemandAttach(password);
 				return d;
 			});
 		}

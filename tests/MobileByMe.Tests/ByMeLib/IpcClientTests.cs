@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using ByMeLib.Connections;
 using ByMeLib.Database;
@@ -195,6 +197,21 @@ namespace MobileByMe.Tests.ByMeLib
 
             Assert.True(await Within(() => !Connected));
             Assert.Equal(1, GatewayLines("detach"));
+        }
+
+        [Fact]
+        public async Task AnOnDemandAttachToAConnectedGatewayGivesItsAttachReply()
+        {
+            SignedInGateway("lago-pw");
+            ConnectionSetupService.Instance.MobileEntryPoint();
+            Assert.True(await Within(() => Connected));
+            var client = ConnectionSetupService.Instance.ConnectedGateways.First(g => g.Duid == Duid);
+
+            var attach = await client.OnDemandAttach(ConnectionSetupService.Instance.ConnectedGateways,
+                ConnectionSetupService.Instance.ConnectingGateway, "lago-pw").FirstAsync().ToTask().WaitAsync(TimeSpan.FromSeconds(15));
+
+            Assert.False(attach.IsError());
+            Assert.Equal("Casa al lago", attach.Result[0].PlantName);
         }
 
         [Fact]
