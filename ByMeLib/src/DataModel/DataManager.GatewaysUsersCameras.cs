@@ -339,9 +339,9 @@ namespace ByMeLib.DataModel
 		}
 
 		/// <summary>
-		/// The new Idsf is the smallest positive number not used by another digital camera. For
-		/// example, ids {1, 2, 4} give 3, and no cameras gives 1. Other video entryphone types are
-		/// not considered, so their ids may coincide.
+		/// The new Idsf is the smallest positive number not used by another video entryphone
+		/// function (digital camera, plate, TVCC...). For example, ids {1, 2, 4} give 3, and none
+		/// gives 1. Idsf is their primary key, so a shared id would overwrite the stored function.
 		/// </summary>
 		public void SaveDigitalCamera(string cameraName, string cameraAddress, int? idAmbient)
 		{
@@ -349,7 +349,6 @@ namespace ByMeLib.DataModel
 			List<int> cameraIds = new List<int>();
 			Realms.Realm realm = ByMeRealmProvider.GetRealm();
 			List<SfDataVideoEntryphone> cameraList = Queries.GetAllVideoentryphone(realm)
-															.Where(c => c.Sftype == "SF_Digital_Camera")
 															.ToList();
 			try
 			{

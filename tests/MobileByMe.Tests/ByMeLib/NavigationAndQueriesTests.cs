@@ -57,5 +57,28 @@ namespace MobileByMe.Tests.ByMeLib
             }
             Realm.DeleteRealm(config);
         }
+
+        [Fact]
+        public void ANewDigitalCameraLeavesTheEntryphoneFunctionsStored()
+        {
+            int plateIdsf;
+            using (var realm = ByMeRealmProvider.GetRealm())
+            {
+                var cameraIds = Queries.GetAllVideoentryphone(realm).Where(c => c.Sftype == "SF_Digital_Camera").Select(c => c.Idsf).ToList();
+                plateIdsf = Enumerable.Range(1, cameraIds.Count + 1).First(id => !cameraIds.Contains(id));
+                realm.Write(() => realm.Add(new SfDataVideoEntryphone { Idsf = plateIdsf, Sftype = "SF_Plate", Name = "Plate", UuidGateway = "vgip-queries" }, true));
+            }
+
+            DataManager.Instance.SaveDigitalCamera("Garden", "rtsp://127.0.0.1/garden", null);
+
+            using (var realm = ByMeRealmProvider.GetRealm())
+            {
+                var plate = Queries.GetAllVideoentryphone(realm).FirstOrDefault(c => c.Idsf == plateIdsf);
+                var camera = Queries.GetAllVideoentryphone(realm).FirstOrDefault(c => c.Sftype == "SF_Digital_Camera" && c.Name == "Garden");
+                Assert.Equal("SF_Plate", plate?.Sftype);
+                Assert.NotNull(camera);
+                realm.Write(() => { realm.Remove(plate); realm.Remove(camera); });
+            }
+        }
     }
 }
