@@ -443,8 +443,8 @@ namespace ByMeLib.DataModel
         public void DeleteScenery(int idsfScenery)
         {
             Realm? realm = GetRealm();
-            // Runs without an explicit write here; RemoveFromDb receives the realm to use.
-            realm.GetSceneries()?.FirstOrDefault(s => s.Idsf == idsfScenery)?.RemoveFromDb(realm);
+            // RemoveFromDb removes through the realm it receives, so it runs in a write here.
+            realm.Write(() => realm.GetSceneries()?.FirstOrDefault(s => s.Idsf == idsfScenery)?.RemoveFromDb(realm));
             realm.TryDispose();
         }
         #endregion // Scenery
