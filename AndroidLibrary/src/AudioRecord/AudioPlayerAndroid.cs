@@ -21,8 +21,8 @@ using Xamarin.Forms;
 namespace AndroidLibrary.AudioRecord
 {
     /// <summary>
-    /// Holds one MediaPlayer that is reused across all calls. Each play method first stops any
-    /// sound that is playing.
+    /// Holds one MediaPlayer that is reused across all plays (a file's length is read with a player
+    /// of its own). Each play method first stops any sound that is playing.
     /// </summary>
     public class AudioPlayerAndroid : IAudioPlayer
     {
@@ -299,19 +299,16 @@ namespace AndroidLibrary.AudioRecord
 
         public int GetLenghtInSeconds(string pathToAudioFile)
         {
-            
-            InitMediaPlayer(OutputType.Music);
-
-            if (pathToAudioFile != null)
+            // A player of its own, so the sound playing goes on; its duration is known once it is
+            // prepared.
+            using (var mediaPlayer = new MediaPlayer())
             {
-                _mediaPlayer.Reset();
+                mediaPlayer.SetDataSource(pathToAudioFile);
+                mediaPlayer.Prepare();
+
+                // Milliseconds are truncated to whole seconds, so 90500 ms gives 90.
+                return mediaPlayer.Duration / 1000;
             }
-
-            _mediaPlayer.SetDataSource(pathToAudioFile);
-
-
-            // Milliseconds are truncated to whole seconds, so 90500 ms gives 90.
-            return _mediaPlayer.Duration / 1000;
         }
     }
 }

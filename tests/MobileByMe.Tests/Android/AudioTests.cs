@@ -38,10 +38,35 @@ namespace MobileByMe.Tests.Android
             Assert.False(player.IsPlaying);
         }
 
+        /// <summary>
+        /// Reading the length of an audio file leaves the ringtone that is playing ringing.
+        /// </summary>
+        [Fact]
+        public void ReadingAFilesLengthKeepsTheRingtonePlaying()
+        {
+            var ringtone = Path.GetTempFileName();
+            var message = Path.GetTempFileName();
+            File.WriteAllBytes(message, new byte[16000]);
+            var audioPlayer = new AudioPlayerAndroid();
+            audioPlayer.PlayRingtones(ringtone, 0, true);
+
+            audioPlayer.GetLenghtInSeconds(message);
+
+            var player = MediaPlayerOf(audioPlayer);
+            Assert.True(player.IsPlaying);
+            Assert.Equal(ringtone, player.DataSource);
+        }
+
         /// <summary>The ringtone player's own media player, the one the ringing goes to.</summary>
         private static MediaPlayer MediaPlayerOf(RingtonePlayer ringtonePlayer)
         {
             var audioPlayer = typeof(RingtonePlayer).GetField("_player", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ringtonePlayer);
+            return MediaPlayerOf((AudioPlayerAndroid)audioPlayer);
+        }
+
+        /// <summary>The audio player's media player, the one its sounds go to.</summary>
+        private static MediaPlayer MediaPlayerOf(AudioPlayerAndroid audioPlayer)
+        {
             return (MediaPlayer)typeof(AudioPlayerAndroid).GetField("_mediaPlayer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(audioPlayer);
         }
     }
