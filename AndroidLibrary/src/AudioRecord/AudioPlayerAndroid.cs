@@ -27,6 +27,7 @@ namespace AndroidLibrary.AudioRecord
     public class AudioPlayerAndroid : IAudioPlayer
     {
         private MediaPlayer _mediaPlayer;
+        private int _playCount;
         private string _externalSdPath;
         private readonly string _localRingtonesDir = "/sdcard/RingtoneFromSD";
         public event EventHandler<MediaArgs> MediaEvent;
@@ -57,6 +58,8 @@ namespace AndroidLibrary.AudioRecord
 
         private void InitMediaPlayer(OutputType outputType)
         {
+            // A new sound: the timed stop of an earlier ringtone no longer applies.
+            _playCount++;
             if (_mediaPlayer != null && _mediaPlayer.IsPlaying)
             {
                 _mediaPlayer.Stop();
@@ -175,9 +178,10 @@ namespace AndroidLibrary.AudioRecord
                 
                 if (timeout != 0)
                 {
-                    // The timeout is in seconds. The delayed stop ends whatever is playing at that
-                    // moment, even a sound started later.
-                    Task.Run(() => StopAfterTimeOutAsync(timeout));
+                    // The timeout is in seconds. The delayed stop ends this ringtone only, not a sound
+                    // started later.
+                    var playCount = _playCount;
+                    Task.Run(() => StopAfterTimeOutAsync(timeout, playCount));
                 }
             }
             catch (System.Exception e)
@@ -186,11 +190,18 @@ namespace AndroidLibrary.AudioRecord
             }
         }
 
-        private async Task StopAfterTimeOutAsync(int timeout)
+        private async Task StopAfterTimeOutAsync(int timeout, int playCount)
         {
             await Task.Delay(TimeSpan.FromSeconds(timeout));
 
-            StopRingtones();
+            // On the main thread, where the player is used.
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                if (playCount == _playCount)
+                {
+                    StopRingtones();
+                }
+            });
         }
 
         public void StopRingtones()

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using MediaPlayer = global::Android.Media.MediaPlayer;
 using AndroidLibrary;
 using AndroidLibrary.AudioRecord;
@@ -55,6 +57,27 @@ namespace MobileByMe.Tests.Android
             var player = MediaPlayerOf(audioPlayer);
             Assert.True(player.IsPlaying);
             Assert.Equal(ringtone, player.DataSource);
+        }
+
+        /// <summary>
+        /// A timed ringtone started while an earlier timed one still rings rings for its own time:
+        /// the earlier one's timeout does not end it.
+        /// </summary>
+        [Fact]
+        public void ASecondTimedRingtoneOutlastsTheFirstOnesTimeout()
+        {
+            global::Xamarin.Forms.Forms.Init(new global::Android.App.Activity(), null);
+            var first = Path.GetTempFileName();
+            var second = Path.GetTempFileName();
+            var audioPlayer = new AudioPlayerAndroid();
+            audioPlayer.PlayRingtones(first, 1, true);
+            audioPlayer.PlayRingtones(second, 30, true);
+
+            Thread.Sleep(TimeSpan.FromSeconds(2));
+
+            var player = MediaPlayerOf(audioPlayer);
+            Assert.True(player.IsPlaying);
+            Assert.Equal(second, player.DataSource);
         }
 
         /// <summary>The ringtone player's own media player, the one the ringing goes to.</summary>
