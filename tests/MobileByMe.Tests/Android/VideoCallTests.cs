@@ -85,6 +85,34 @@ namespace MobileByMe.Tests.Android
             return realm.GetCallHistory().ToList().FirstOrDefault(c => c.Id == callId);
         }
 
+        /// <summary>Runs the action on the main thread, where the app's pages run, and waits for it.</summary>
+        void OnMain(Action action)
+        {
+            Exception thrown = null;
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() => { try { action(); } catch (Exception e) { thrown = e; } });
+            app.Settle();
+            if (thrown != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(thrown).Throw();
+        }
+
+        /// <summary>Gestisci, the cameras' list (the untitled tile listing the plate), the plate: the cameras' view.</summary>
+        global::Widgets.CommonLandscapeView.VideoCall.OutgoingCall.OutgoingCall OpenTheCamerasView()
+        {
+            app.Run("tap Gestisci");
+            var grid = app.ShownWith("ScrollingGrid");
+            foreach (Match tile in Regex.Matches(grid.Substring(grid.IndexOf("ScrollingGrid", StringComparison.Ordinal)), @"\[(\d+)\] IconWidgetView\n"))
+            {
+                if (app.Run("tap " + tile.Groups[1].Value).Contains("Title: \"Entrance plate\""))
+                    break;
+                app.Run("back");
+            }
+            app.Run("tap Entrance plate");
+            Assert.NotNull(app.ShownWith("[MainView > OutgoingCall]", "CameraBottomPortraitPanel"));
+            global::Widgets.CommonLandscapeView.VideoCall.OutgoingCall.OutgoingCall page = null;
+            OnMain(() => page = (global::Widgets.CommonLandscapeView.VideoCall.OutgoingCall.OutgoingCall)Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.Last());
+            return page;
+        }
+
         /// <summary>
         /// A call from the plate that the far side hangs up before it is answered shows the call
         /// screen, and is then kept as a missed call, which the messages list shows as such.
@@ -296,6 +324,26 @@ namespace MobileByMe.Tests.Android
                 app.Settle();
                 app.Run("back");
                 app.Run("back");
+            }
+        }
+
+        /// <summary>
+        /// The cameras' view on the phone (its camera bottom panel, no call panel) opens its bottom
+        /// panel all the way.
+        /// </summary>
+        [Fact]
+        public async Task TheCamerasViewOpensItsBottomPanel()
+        {
+            var page = OpenTheCamerasView();
+            try
+            {
+                OnMain(() => page.OpenAllBottomPanel(250));
+                Assert.True(await Within(() => page.IsBottomOpen));
+            }
+            finally
+            {
+                app.Run("tap Stop label");
+                app.BackToTheHome();
             }
         }
     }

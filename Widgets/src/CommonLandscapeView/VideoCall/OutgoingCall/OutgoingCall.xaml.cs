@@ -1447,16 +1447,16 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
         /// <param name="isSettingPanelClicked"></param>
         public void OpenAllBottomPanel(uint timer, bool isSettingPanelClicked = false)
         {
-            // This reads _videoCallBottomPanel directly. That panel exists only on mobile when the
-            // behaviour is not CameraBehaviour.
+            // The translation is read from _videoCallBottomPanel, which exists only on mobile when
+            // the behaviour is not CameraBehaviour; the camera bottom panel opens to 0 instead.
             double translation = 0.0;
             if (isSettingPanelClicked)
             {
                 // From the settings button the panel rises to one icon height from the top,
                 // showing almost all of it.
-                translation = _videoCallBottomPanel.GetGridIconWidgetHeight();
+                translation = _videoCallBottomPanel?.GetGridIconWidgetHeight() ?? 0.0;
             }
-            else
+            else if (_videoCallBottomPanel != null)
             {
                 // Rows needed for three items per row, rounded up: 5 items gives 1 plus 1, so 2
                 // rows.
