@@ -346,5 +346,34 @@ namespace MobileByMe.Tests.Android
                 app.BackToTheHome();
             }
         }
+
+        /// <summary>
+        /// The cameras' view hidden by another page and shown again, twice, still hears each of its
+        /// camera panel's events once.
+        /// </summary>
+        [Fact]
+        public void TheCamerasViewShownAgainHearsItsPanelOnce()
+        {
+            var page = OpenTheCamerasView();
+            try
+            {
+                for (var i = 0; i < 2; i++)
+                {
+                    OnMain(() => page.Navigation.PushAsync(new Xamarin.Forms.ContentPage(), false));
+                    OnMain(() => page.Navigation.PopAsync(false));
+                }
+                Assert.NotNull(app.ShownWith("[MainView > OutgoingCall]"));
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var panel = typeof(global::Widgets.CommonLandscapeView.VideoCall.OutgoingCall.OutgoingCall).GetField("_cameraBottomPanel", flags).GetValue(page);
+                int Handlers(Type type, string name) => ((Delegate)type.GetField(name, flags).GetValue(panel))?.GetInvocationList().Length ?? 0;
+                Assert.Equal(1, Handlers(typeof(global::Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement.CameraPanel), "ButtonTapped"));
+                Assert.Equal(1, Handlers(typeof(global::Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement.CameraBottomPortraitPanel), "thirdActionIcon"));
+            }
+            finally
+            {
+                app.Run("tap Stop label");
+                app.BackToTheHome();
+            }
+        }
     }
 }

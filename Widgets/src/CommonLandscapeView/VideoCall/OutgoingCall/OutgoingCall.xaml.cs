@@ -526,8 +526,10 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
                 if (_cameraBottomPanel != null)
                 {
                     _cameraBottomPanel.OnDisappearing();
+                    _cameraBottomPanel.ButtonTapped -= VideoCallBottomPanelButtonTapped;
                     _cameraBottomPanel.stopIconAction -= StopIcon_Tapped;
                     _cameraBottomPanel.sequenceIconAction -= SecondActionIcon_Tapped;
+                    _cameraBottomPanel.thirdActionIcon -= ThirdActionIcon_Tapped;
                 }
             }
             else
