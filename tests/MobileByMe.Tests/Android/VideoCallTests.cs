@@ -375,5 +375,51 @@ namespace MobileByMe.Tests.Android
                 app.BackToTheHome();
             }
         }
+
+        /// <summary>
+        /// The cameras' view switched from a digital camera that plays to another, whose play is
+        /// then called, goes on playing the other (the user switching back and forth).
+        /// </summary>
+        [Fact]
+        public async Task AnotherDigitalCameraPlaysOnOnceSwitchedTo()
+        {
+            string Stream(string name)
+            {
+                // Ten seconds of silence, 8 kHz 8-bit mono: a plain WAV file.
+                var file = Path.Combine(Path.GetTempPath(), $"camera-{name}-{Environment.ProcessId}.wav");
+                using var writer = new BinaryWriter(File.Create(file));
+                writer.Write("RIFF"u8.ToArray()); writer.Write(36 + 80000); writer.Write("WAVEfmt "u8.ToArray());
+                writer.Write(16); writer.Write((short)1); writer.Write((short)1); writer.Write(8000); writer.Write(8000); writer.Write((short)1); writer.Write((short)8);
+                writer.Write("data"u8.ToArray()); writer.Write(80000); writer.Write(Enumerable.Repeat((byte)128, 80000).ToArray());
+                return new Uri(file).AbsoluteUri;
+            }
+            var first = Stream("first");
+            var second = Stream("second");
+            var page = OpenTheCamerasView();
+            try
+            {
+                OnMain(() => { page.SetDigitalCamera(first); page.MediaPlayerPlay(); });
+                var view = (LibVLCSharp.Forms.Shared.VideoView)typeof(global::Widgets.CommonLandscapeView.VideoCall.OutgoingCall.OutgoingCall)
+                    .GetField("_videoViewDigital", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+                Assert.True(await Within(() => view.MediaPlayer.IsPlaying));
+
+                // Back and forth between the two, as the user looks at one and then the other.
+                for (var i = 1; i <= 10; i++)
+                {
+                    var other = i % 2 == 1 ? second : first;
+                    OnMain(() => { page.SetDigitalCamera(other); page.MediaPlayerPlay(); });
+                    await Task.Delay(1000);
+                    Assert.Equal(other, view.MediaPlayer.Media?.Mrl);
+                    Assert.True(view.MediaPlayer.IsPlaying, $"switch {i}");
+                }
+            }
+            finally
+            {
+                app.Run("tap Stop label");
+                app.BackToTheHome();
+                File.Delete(new Uri(first).LocalPath);
+                File.Delete(new Uri(second).LocalPath);
+            }
+        }
     }
 }

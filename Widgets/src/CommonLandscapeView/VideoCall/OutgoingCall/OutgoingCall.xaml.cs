@@ -111,6 +111,8 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
 
         private LibVLCSharp.Shared.Media _media;
 
+        private Task _mediaPlayerStop = Task.CompletedTask;
+
         private bool _isDisappeared = false;
 
         private TransparentLayer.TransparentLayer _transparentLayerTop;
@@ -1004,12 +1006,12 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
                 && _videoViewDigital.MediaPlayer.IsPlaying)
             {
                 // Stop runs on a worker thread so libVLC does not block the UI thread while it
-                // stops. It is fire-and-forget, so the new media below can be prepared before the
-                // stop finishes.
-                Task.Run(() =>
+                // stops. The new media below can be prepared before the stop finishes;
+                // MediaPlayerPlay waits for it before it plays.
+                _mediaPlayerStop = Task.WhenAll(_mediaPlayerStop, Task.Run(() =>
                 {
                     _videoViewDigital.MediaPlayer.Stop();
-                });
+                }));
             }
 
             IsDigitalVideoViewVisible(true);
@@ -1043,6 +1045,9 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
         {
             Task.Run(async () =>
             {
+                // The stops still running for the previous media end first, so none of them
+                // stops this one.
+                await _mediaPlayerStop;
                 // Play returning true only means the start was accepted. The 200 ms wait comes
                 // before the spinner and call animation are hidden.
                 bool isSuccessfull = _videoViewDigital.MediaPlayer.Play(_media);
@@ -1071,10 +1076,10 @@ namespace Widgets.CommonLandscapeView.VideoCall.OutgoingCall
             if (_videoViewDigital?.MediaPlayer != null
             && _videoViewDigital.MediaPlayer.IsPlaying)
             {
-                Task.Run(() =>
+                _mediaPlayerStop = Task.WhenAll(_mediaPlayerStop, Task.Run(() =>
                 {
                     _videoViewDigital.MediaPlayer.Stop();
-                });
+                }));
             }
             Model.IsLayoutDigitalCameraVisible = false;
         }
