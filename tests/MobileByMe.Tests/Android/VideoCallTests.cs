@@ -421,5 +421,30 @@ namespace MobileByMe.Tests.Android
                 File.Delete(new Uri(second).LocalPath);
             }
         }
+
+        /// <summary>
+        /// The call panel of a tablet, with its camera buttons: once the caller has coloured the
+        /// first (sequence) button, a tap on the second (fit) one makes it active.
+        /// </summary>
+        [Fact]
+        public void TheFitButtonIsActiveOnceTappedAfterTheSequenceIsColoured()
+        {
+            global::Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement.VideoCallRightPanel panel = null;
+            global::Widgets.IconWidget.IconWidgetView fit = null;
+            OnMain(() =>
+            {
+                panel = new global::Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement.VideoCallRightPanel
+                {
+                    RightPanelCategory = global::Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement.OutgoingCategory.OutgoingCallCamera
+                };
+                panel.Init().Wait();
+                fit = ((Xamarin.Forms.Grid)panel.FindByName("Grid")).Children.OfType<global::Widgets.IconWidget.IconWidgetView>().Single(i => i.ViewModel.Title == AppResources.FitKey);
+                panel.ColorFirstIcon();
+                fit.TapCmd.Execute(null);
+            });
+            Assert.True(panel.IsSecondButtonClicked);
+            Assert.Equal(global::Widgets.IconWidget.IconWidgetState.Active, fit.ViewModel.State);
+            OnMain(panel.Dispose);
+        }
     }
 }

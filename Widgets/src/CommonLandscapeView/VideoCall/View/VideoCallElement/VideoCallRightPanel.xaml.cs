@@ -632,8 +632,6 @@ namespace Widgets.CommonLandscapeView.VideoCall.View.VideoCallElement
 
 		public void ColorFirstIcon()
 		{
-			// This also flips IsSecondButtonClicked, the same flag that SecondIconTapped toggles.
-			IsSecondButtonClicked = !IsSecondButtonClicked;
 			if (_firstIcon?.ViewModel != null)
 			{
 				if (_firstIcon.ViewModel.State == IconWidgetState.NotActive)
