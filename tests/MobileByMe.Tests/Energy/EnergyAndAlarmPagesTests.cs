@@ -169,6 +169,27 @@ namespace MobileByMe.Tests.Energy
         }
 
         /// <summary>
+        /// A PIN given to the alarm options after the alarm gateway has gone (once it had refused a
+        /// wrong one) shows the gateway error, whose confirm closes it.
+        /// </summary>
+        [Fact]
+        public void AnAlarmOptionsPinWithTheAlarmGatewayGoneShowsTheGatewayError()
+        {
+            var alarm = Alarm();
+            app.Run("tap Personalizza");
+            app.Run("tap By alarm options title");
+            EnterPin("9999");
+            Assert.NotNull(app.ShownWith("Text: \"By alarm pin error\""));
+
+            alarm.Server.Dispose();
+            Assert.True(Within(() => !ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == "seldatix-lago-01"), 20000));
+            EnterPin("1234");
+            var error = app.ShownWith(global::ByMeLib.Resx.AppResources.ByAlarmGatewayErrorMessage);
+            Assert.NotNull(error);
+            app.Run("tap " + global::ByMeLib.Resx.AppResources.ConfirmationText);
+        }
+
+        /// <summary>
         /// Back on a page that removes itself goes back to the page it was opened from, the app still
         /// running (each handed the back on after removing itself: it popped the page below too, or
         /// reached the activity, which finished). The alarm page, OnAlarmDetail, is a DisableAreasDetail

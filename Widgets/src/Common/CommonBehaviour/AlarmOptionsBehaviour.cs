@@ -272,6 +272,7 @@ namespace Widgets.Common.CommonBehaviour
 
             IpcClient client = ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g => Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.ByAlarm);
 
+            _msgId = null;
             if (client != null)
             {
                 var _result = await client.ExecByAlarmDiscovery(e.Pin).ConfigureAwait(false);
