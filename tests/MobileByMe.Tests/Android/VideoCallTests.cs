@@ -209,6 +209,37 @@ namespace MobileByMe.Tests.Android
         }
 
         /// <summary>
+        /// The intercom's page shows a call's ringing again once a call the far side released (as
+        /// when it hands a call on) and the call after it have ended.
+        /// </summary>
+        [Fact]
+        public async Task TheIntercomsPageShowsARingingAfterACallTheFarSideReleased()
+        {
+            var behaviour = new global::Widgets.Common.CommonBehaviour.SFVideoentryphoneBehaviour();
+            Landscape.SceneryWizardModelTests.OnMain(() => behaviour.DoAction(new global::Widgets.Common.EventArgsItemClicked(
+                new global::Widgets.IconWidget.ViewModels.IconWidgetViewModel(ByMeRealmProvider.GetRealm().GetVideoentryphoneIntercoms().First()))));
+            try
+            {
+                Assert.NotNull(app.ShownWith("[MainView > OutgoingCall]"));
+                Landscape.SceneryWizardModelTests.OnMain(() => behaviour.OnCall(new CallArgs(new CallPCL { CallId = "released" }, (int)CallStatePCL.ReleasedByRemote, string.Empty, false)));
+                app.Run("call 60010");
+                Assert.True(await Within(() => Reached(CallStatePCL.IncomingEarlyMedia)));
+                app.Run("hangup");
+                Assert.True(await Within(() => Reached(CallStatePCL.End)));
+
+                lock (listener.Calls) listener.Calls.Clear();
+                app.Run("call 60010");
+                Assert.True(await Within(() => Reached(CallStatePCL.IncomingEarlyMedia)));
+                Assert.True(await Within(() => global::Widgets.Common.CommonBehaviour.SFVideoentryphoneBehaviour.IsActive));
+                app.Run("hangup");
+            }
+            finally
+            {
+                app.BackToTheHome();
+            }
+        }
+
+        /// <summary>
         /// During a call from the plate, the door opener sends the plate's door lock its message
         /// body at the lock's SIP address.
         /// </summary>

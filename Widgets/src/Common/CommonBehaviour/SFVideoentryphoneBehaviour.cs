@@ -253,9 +253,10 @@ namespace Widgets.Common.CommonBehaviour
                         }
 
                         // Clearing the handled id lets the next call's events through the filter
-                        // above.
+                        // above, and clearing the transfer mark lets the next call's ringing show.
                         IsActive = false;
                         _sipIdToHandle = null;
+                        _callHasBeenTransferedByRemote = false;
                         break;
                 // IncomingReceived has no body of its own and shares the IncomingEarlyMedia branch
                 // below.
