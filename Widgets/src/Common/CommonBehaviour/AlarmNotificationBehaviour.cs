@@ -194,8 +194,8 @@ namespace Widgets.Common.CommonBehaviour
                         MainThread.BeginInvokeOnMainThread(() =>
                         {
                             _pinWidget.SetErrorMessage(error);
+                            _pinWidget.OkEnabled = true;
                         });
-                        _pinWidget.OkEnabled = true;
                         // A rejected PIN is cleared from the shared store, so the next tap without
                         // an open alarm section asks for the PIN again.
                         DataManager.Instance.AccessCodeByAlarm = string.Empty;
@@ -223,7 +223,7 @@ namespace Widgets.Common.CommonBehaviour
                     DataManager.Instance.AccessCodeByAlarm = string.Empty;
 
                     ShowErrorView();
-                    _pinWidget.OkEnabled = true;
+                    MainThread.BeginInvokeOnMainThread(() => _pinWidget.OkEnabled = true);
                 });
         }
 
