@@ -308,6 +308,7 @@ namespace Widgets.Common.CommonBehaviour
             var ipc = ConnectionSetupService.Instance.ConnectedGateways.FirstOrDefault(g =>
                 Gateway.ParseGatewayType(g.Model) == Gateway.GatewayTypes.ByAlarm
             );
+            _msgId = null;
             if (ipc != null)
             {
                 // Only an alarm gateway can check the PIN; the reply comes later through
