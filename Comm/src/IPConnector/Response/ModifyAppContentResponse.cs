@@ -7,7 +7,7 @@ namespace Comm.IPConnector.Response {
     public class ModifyAppContentResponse : IPConnectorResponse {
         public List<string> Result { get; set; }
         public ModifyAppContentResponse () {
-            Function = RequestTypes.RQ_MODIFYAPPINFO;
+            Function = RequestTypes.RQ_MODIFYAPPCONTENT;
             Result = new List<string> ();
         }
     }
