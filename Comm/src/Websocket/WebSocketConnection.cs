@@ -237,6 +237,9 @@ namespace Comm.Websocket
                     WsConnection.OnMessage -= Connection_OnMessage;
                     WsConnection.OnClose -= Connection_OnClosed;
 
+                    // The socket dropped is closed too, after the messages sent before: else it stays open with its threads.
+                    var ws = WsConnection;
+                    _sending.ContinueWith(_ => ((IDisposable) ws).Dispose(), TaskScheduler.Default);
                     WsConnection = null;
 
                     if (invokeCloseExternally)

@@ -106,5 +106,33 @@ namespace MobileByMe.Tests.Comm
             Assert.False(opened);
             Assert.Null(reply);
         }
+
+        [Fact]
+        public async Task DisposedConnectionClosesItsSocket()
+        {
+            var port = TestGateway.FreePort();
+            var server = TestGateway.Start(port, null, request => TestGateway.SessionReply(request));
+            var connection = new WebSocketConnection($"ws://127.0.0.1:{port}/ws", false, "AG+", "gw1", false);
+            try
+            {
+                var opened = new TaskCompletionSource<bool>();
+                connection.ConnectionEstablished += (s, e) => opened.TrySetResult(true);
+                connection.Open();
+                Assert.Same(opened.Task, await Task.WhenAny(opened.Task, Task.Delay(15000)));
+                var sessions = server.WebSocketServices["/ws"].Sessions;
+                Assert.Equal(1, sessions.Count);
+
+                connection.Dispose();
+
+                // The gateway sees the socket closed.
+                for (var i = 0; i < 100 && sessions.Count > 0; i++)
+                    await Task.Delay(100);
+                Assert.Equal(0, sessions.Count);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
     }
 }
