@@ -82,7 +82,8 @@ namespace Comm.Websocket
 
         private void LogOutput(LogData logData, string logPath)
         {
-            string msg = logData?.Message ?? "";
+            // The handshake's request line carries the URL: its access token is left out, as GetMinimalUrl leaves it out.
+            string msg = System.Text.RegularExpressions.Regex.Replace(logData?.Message ?? "", "access_token=[^&\\s]*", "access_token=");
             if (msg.Contains("The socket has been shut down")) return;
             if (logData?.Level == LogLevel.Error || logData?.Level == LogLevel.Fatal)
                 LogBroker.Instance.TraceError(msg);
@@ -368,7 +369,6 @@ namespace Comm.Websocket
         private string GetMinimalUrl()
         {
             string url = WsConnection?.Url?.ToString();
-            if (Device.RuntimePlatform == Device.Android) return url;
             if (url?.Contains("access_token=") == true)
             {
                 return url.Substring(0, url.IndexOf("access_token=", StringComparison.Ordinal));

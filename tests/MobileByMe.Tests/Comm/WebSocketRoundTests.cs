@@ -108,6 +108,34 @@ namespace MobileByMe.Tests.Comm
         }
 
         [Fact]
+        public async Task AccessTokenOfTheUrlIsNotLoggedOnAndroid()
+        {
+            Forms.Init(new global::Android.App.Activity(), null);
+            var port = TestGateway.FreePort();
+            var server = TestGateway.Start(port, null, request => TestGateway.SessionReply(request));
+            var log = new StringWriter();
+            var standardError = Console.Error;
+            Console.SetError(TextWriter.Synchronized(log));
+            var connection = new WebSocketConnection($"ws://127.0.0.1:{port}/ws?access_token=token-of-mario", false, "AG+", "gw1", false);
+            try
+            {
+                var opened = new TaskCompletionSource<bool>();
+                connection.ConnectionEstablished += (s, e) => opened.TrySetResult(true);
+                connection.Open();
+                Assert.Same(opened.Task, await Task.WhenAny(opened.Task, Task.Delay(15000)));
+            }
+            finally
+            {
+                connection.Release();
+                Console.SetError(standardError);
+                server.Stop();
+            }
+
+            Assert.Contains($"OPENING websocket. Url: ws://127.0.0.1:{port}/ws?", log.ToString());
+            Assert.DoesNotContain("token-of-mario", log.ToString());
+        }
+
+        [Fact]
         public async Task DisposedConnectionClosesItsSocket()
         {
             var port = TestGateway.FreePort();
