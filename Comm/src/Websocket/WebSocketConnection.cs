@@ -151,7 +151,7 @@ namespace Comm.Websocket
                 if (!string.IsNullOrEmpty(message))
                 {
                     LogBroker.Instance.TraceDebug($@"SENDING MESSAGE on websocket. Url: {GetMinimalUrl()}: " +
-                                                  $@"{Newtonsoft.Json.Linq.JToken.Parse(message).ToString(Newtonsoft.Json.Formatting.Indented)}", logOnMqtt);
+                                                  $@"{LoggedMessage(message)}", logOnMqtt);
 
                     try
                     {
@@ -170,8 +170,17 @@ namespace Comm.Websocket
             }
 
             LogBroker.Instance.TraceDebug($@"Websocket is not open. NOT SENDING MESSAGE: Url: {GetMinimalUrl()}: " +
-                                          $@"{(string.IsNullOrEmpty(message) ? message : Newtonsoft.Json.Linq.JToken.Parse(message).ToString(Newtonsoft.Json.Formatting.Indented))}", logOnMqtt);
+                                          $@"{(string.IsNullOrEmpty(message) ? message : LoggedMessage(message))}", logOnMqtt);
             return false;
+        }
+
+        /// <summary>A message as it is logged: indented, the values of its passwords and secrets masked.</summary>
+        private static string LoggedMessage(string message)
+        {
+            var json = Newtonsoft.Json.Linq.JToken.Parse(message);
+            foreach (var secret in json.SelectTokens("$..['password','secret','accesscode']").ToList())
+                secret.Replace("***");
+            return json.ToString(Newtonsoft.Json.Formatting.Indented);
         }
 
         public bool SendMessage<T>(T request) where T : Comm.IPConnector.Request.IPConnectorRequest =>

@@ -136,6 +136,35 @@ namespace MobileByMe.Tests.Comm
         }
 
         [Fact]
+        public async Task AttachPasswordIsNotLogged()
+        {
+            var port = TestGateway.FreePort();
+            var server = TestGateway.Start(port, null, request => TestGateway.SessionReply(request));
+            var log = new StringWriter();
+            var standardError = Console.Error;
+            Console.SetError(TextWriter.Synchronized(log));
+            var connection = new WebSocketConnection($"ws://127.0.0.1:{port}/ws", false, "AG+", "gw1", false);
+            try
+            {
+                var opened = new TaskCompletionSource<bool>();
+                connection.ConnectionEstablished += (s, e) => opened.TrySetResult(true);
+                connection.Open();
+                Assert.Same(opened.Task, await Task.WhenAny(opened.Task, Task.Delay(15000)));
+
+                await IPConnectorBroker.DoAttach(connection, "gw1", "mario", "u-mario", "lago-pw", "AA:BB:CC:DD:EE:FF", "it", true);
+            }
+            finally
+            {
+                connection.Release();
+                Console.SetError(standardError);
+                server.Stop();
+            }
+
+            Assert.Contains("\"username\": \"mario\"", log.ToString());
+            Assert.DoesNotContain("lago-pw", log.ToString());
+        }
+
+        [Fact]
         public async Task DisposedConnectionClosesItsSocket()
         {
             var port = TestGateway.FreePort();
