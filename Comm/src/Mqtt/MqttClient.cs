@@ -140,7 +140,7 @@ namespace Comm.Mqtt
                 var options = new MqttClientOptionsBuilder()
                     .WithWebSocketServer(o => o.WithUri($"wss://{BrokerHostName}/mqtt"))
                     .WithTlsOptions(o => o.WithCertificateValidationHandler(e => e.SslPolicyErrors == SslPolicyErrors.None ||
-                        e.Chain.ChainElements.Any(x => x.Certificate.Issuer == Utils.CaCertificate?.Issuer && x.Certificate.Subject == Utils.CaCertificate?.Subject)))
+                        Websocket.WebSocketConnection.IsIssuedByCa(e.Certificate, e.Chain)))
                     .Build();
                 _mqttClient.ApplicationMessageReceivedAsync += e =>
                 {

@@ -62,15 +62,14 @@ namespace Comm.Websocket
             {
                 WsConnection.SslConfiguration.ClientCertificates = new X509Certificate2Collection(Utils.CaCertificate);
                 WsConnection.SslConfiguration.EnabledSslProtocols = System.Security.Authentication.SslProtocols.Tls12;
-                WsConnection.SslConfiguration.ServerCertificateValidationCallback = (_, __, chain, ___) =>
+                WsConnection.SslConfiguration.ServerCertificateValidationCallback = (_, certificate, chain, ___) =>
                 {
                     if (url.Contains(Endpoint.Server) && ___ == SslPolicyErrors.None)
                         // Validation without deep check: Server virtuale funziona correttamente.
                         return true;
 
                     // Validation with deep check.
-                    return chain.ChainElements.Cast<X509ChainElement>()
-                        .Any(x => x.Certificate.Issuer == Utils.CaCertificate.Issuer && x.Certificate.Subject == Utils.CaCertificate.Subject);
+                    return IsIssuedByCa(certificate, chain);
                 };
             }
 
@@ -78,6 +77,22 @@ namespace Comm.Websocket
             WsConnection.OnError += Connection_OnError;
 
             if (autoConnect) Open();
+        }
+
+        /// <summary>
+        /// Whether the server's certificate is issued by the CA (Utils.CaCertificate): with the certificates
+        /// the server sent, its chain leads to that CA itself, each one signed by the one above and in force.
+        /// </summary>
+        internal static bool IsIssuedByCa(X509Certificate certificate, X509Chain chain)
+        {
+            using (var caChain = new X509Chain())
+            {
+                caChain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+                caChain.ChainPolicy.CustomTrustStore.Add(Utils.CaCertificate);
+                caChain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+                caChain.ChainPolicy.ExtraStore.AddRange(chain.ChainElements.Cast<X509ChainElement>().Select(x => x.Certificate).ToArray());
+                return caChain.Build(new X509Certificate2(certificate));
+            }
         }
 
         private void LogOutput(LogData logData, string logPath)

@@ -39,10 +39,19 @@ namespace MobileByMe.Tests.Comm
             TestGateway.EnsureFormsPlatform();
             Info.DeviceSerial = Mocks.DeviceSerial;
             DependencyService.Register<ICerts, TestCerts>();
+            ForgetCaCertificate();
         }
 
         /// <summary>The app's own certificates are back for the tests after this one.</summary>
-        public void Dispose() => DependencyService.Register<ICerts, AndroidLibrary.DependencyServices.CertsAndroid>();
+        public void Dispose()
+        {
+            DependencyService.Register<ICerts, AndroidLibrary.DependencyServices.CertsAndroid>();
+            ForgetCaCertificate();
+        }
+
+        /// <summary>Utils keeps the CA it loaded first (another class's test may have loaded the app's): it is loaded again.</summary>
+        private static void ForgetCaCertificate() =>
+            typeof(Utils).GetField("_caCertificate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         /// <summary>
         /// Opens a connection to a gateway stand-in (secure when it has a certificate), sends a
@@ -88,8 +97,8 @@ namespace MobileByMe.Tests.Comm
         [Fact]
         public async Task SessionIsAnsweredOverASecureWebsocket()
         {
-            // A gateway certificate standing for the CA the app knows.
-            var (opened, msgId, reply) = await Session(TestGateway.SelfSigned(Utils.CaCertificate.Subject));
+            // A gateway certificate issued by the CA the app knows.
+            var (opened, msgId, reply) = await Session(TestGateway.Issued("CN=Gateway gw1", Ca));
 
             Assert.True(opened);
             Assert.NotNull(reply);
@@ -103,6 +112,15 @@ namespace MobileByMe.Tests.Comm
             var (opened, msgId, reply) = await Session(TestGateway.SelfSigned("CN=Somebody Else"));
 
             // The socket was closed by the certificate check, not left waiting.
+            Assert.False(opened);
+            Assert.Null(reply);
+        }
+
+        [Fact]
+        public async Task GatewayWithACertificateNamedAfterTheCaButNotIssuedByItIsRefused()
+        {
+            var (opened, msgId, reply) = await Session(TestGateway.SelfSigned(Ca.Subject));
+
             Assert.False(opened);
             Assert.Null(reply);
         }
