@@ -374,6 +374,32 @@ namespace MobileByMe.Tests.Energy
         }
 
         /// <summary>
+        /// The consumption page of a load control without production shows a measured line that has
+        /// no name, its reading under an empty title.
+        /// </summary>
+        [Fact]
+        public void TheConsumptionPageShowsALineWithoutAName()
+        {
+            var folder = Directory.CreateTempSubdirectory("energy-plant").FullName;
+            try
+            {
+                foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
+                    File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file)
+                        .Replace("\"SS_Energy_LoadControl1PProduction\", \"name\": \"Load control\"", "\"SS_Energy_LoadControl1P\", \"name\": \"Load control\"")
+                        .Replace("\"SS_Energy_Measure1P\", \"name\": \"Kitchen line\", ", "\"SS_Energy_Measure1P\", "));
+                Ag(Path.Combine(folder, "plant.json"));
+                app.Run("tap Gestisci");
+                app.Run("tap Energy aggregator title");
+                app.Run("tap Load control");
+                Assert.NotNull(app.ShownWith("[MainView > PortraitConsumoPage]", "Text: \"0.85\""));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
         /// The consumption page of a load control without production shows each measured line and
         /// follows its reading (its chart lays its legends out and the page goes on answering).
         /// </summary>

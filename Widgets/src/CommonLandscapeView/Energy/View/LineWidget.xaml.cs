@@ -106,7 +106,7 @@ namespace Widgets.CommonLandscapeView.Energy.View
         {
             var widget = (LineWidget)bindable;
             // The title is always shown in upper case, whatever case the bound text uses.
-            widget._titleLabel.Text = ((string)newValue).ToUpper();
+            widget._titleLabel.Text = ((string)newValue)?.ToUpper();
         }
 
         public static BindableProperty CategoryProperty = BindableProperty.Create(
