@@ -373,6 +373,29 @@ namespace MobileByMe.Tests.Energy
             Assert.Contains("Energy third setting description 13 kW, Energy third setting description 23 kW", Options());
         }
 
+        /// <summary>The export's pop-up made with an accept command runs it from its confirm key.</summary>
+        [Fact]
+        public void TheExportPopUpsConfirmRunsItsAcceptCommand()
+        {
+            var accepted = 0;
+            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() =>
+            {
+                Xamarin.Forms.Page popUp = null;
+                popUp = new global::Widgets.CommonLandscapeView.Energy.ExportHistoricalData(
+                    new Xamarin.Forms.Command(() => Xamarin.Forms.Application.Current.MainPage.Navigation.RemovePage(popUp)),
+                    new Xamarin.Forms.Command(() => accepted++))
+                {
+                    PopUpTitle = "Export",
+                    PopUpText = "Export the data?"
+                };
+                Xamarin.Forms.Application.Current.MainPage.Navigation.PushAsync(popUp);
+            });
+            var page = app.ShownWith("[MainView > ExportHistoricalData]", "SvgButton Image: \"SS_home_confirm\"\n");
+            Assert.NotNull(page);
+            app.Run("tap " + Index(page, "SvgButton Image: \"SS_home_confirm\""));
+            Assert.True(Within(() => accepted == 1));
+        }
+
         /// <summary>
         /// The consumption page of a load control without production shows a measured line that has
         /// no name, its reading under an empty title.

@@ -23,6 +23,7 @@ namespace Widgets.CommonLandscapeView.Energy
 		   private readonly bool _isInImmersiveModeBeforePopUp;
         private bool _closeButtonClicked;
         private ICommand _closeCommand;
+        private ICommand _acceptCommand;
         private IDisposable _triggerAutoClosingDisposable;
         private bool _isInNotificationByAlarm;
         public bool SetImmersiveModeOnDisappear;
@@ -306,9 +307,10 @@ namespace Widgets.CommonLandscapeView.Energy
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            // Paired with the removal in OnDisappearing, so repeated appearances do not attach the
-            // handler more than once.
+            // Paired with the removals in OnDisappearing, so repeated appearances do not attach the
+            // handlers more than once.
             CancelButton.Clicked += OnCloseButtonClicked;
+            AcceptButton.Clicked += OnAcceptButtonClicked;
             ByMeLibUtils.SetImmersiveMode();
         }
 
@@ -318,6 +320,10 @@ namespace Widgets.CommonLandscapeView.Energy
             if (this.CancelButton != null)
             {
                 CancelButton.Clicked -= OnCloseButtonClicked;
+            }
+            if (this.AcceptButton != null)
+            {
+                AcceptButton.Clicked -= OnAcceptButtonClicked;
             }
 
             var isMts = UIMeasure.DeviceType.IsMts();
@@ -375,6 +381,7 @@ namespace Widgets.CommonLandscapeView.Energy
                     closeCommand.Execute(null);
                 }
             });
+            _acceptCommand = acceptCommand;
         }
 
         void InizializeVm()
@@ -385,9 +392,10 @@ namespace Widgets.CommonLandscapeView.Energy
             BindingContext = ViewModel;
             ViewModel.Title = PopUpTitle;
             ViewModel.LeftButtonTopBarTapped = _closeCommand;
-            // Five flags for the top bar. The first is "1" only when a close command exists,
-            // giving "10010"; without one it is "00010".
-            ViewModel.TopBarVisibilityMask = (_closeCommand == null ? "0" : "1") + "0010";
+            ViewModel.RightButtonTopBarTapped = _acceptCommand;
+            // Five flags for the top bar. The first is "1" only when a close command exists and
+            // the last only when an accept command does, giving "10010" for a close command alone.
+            ViewModel.TopBarVisibilityMask = (_closeCommand == null ? "0" : "1") + "001" + (_acceptCommand == null ? "0" : "1");
             ViewModel.TopBarSVGRightImage = "SS_home_confirm";
             ViewModel.TopBarSVGLeftImage = "SS_home_close";
         }
@@ -395,6 +403,11 @@ namespace Widgets.CommonLandscapeView.Energy
         void OnCloseButtonClicked(object sender, EventArgsButtonClicked e)
         {
             Close();
+        }
+
+        void OnAcceptButtonClicked(object sender, EventArgsButtonClicked e)
+        {
+            _acceptCommand?.Execute(null);
         }
 
         /// <summary>
