@@ -397,6 +397,24 @@ namespace MobileByMe.Tests.Energy
         }
 
         /// <summary>
+        /// Back on the export's result pop-up, opened from the monitored lines' share icon, goes back
+        /// to the monitored lines.
+        /// </summary>
+        [Fact]
+        public void BackOnTheExportsPopUpGoesBackToTheMonitoredLines()
+        {
+            Ag();
+            app.Run("tap Gestisci");
+            app.Run("tap Energy aggregator title");
+            app.Run("tap Kitchen line");
+            Assert.NotNull(app.ShownWith("[MainView > MonitoredLines]"));
+            app.Run("tap share");
+            Assert.NotNull(app.ShownWith("[MainView > MonitoredLines > ExportHistoricalData]"));
+            app.Run("back");
+            Assert.NotNull(app.ShownWith("[MainView > MonitoredLines] MonitoredLines ==="));
+        }
+
+        /// <summary>
         /// The consumption page of a load control without production shows a measured line that has
         /// no name, its reading under an empty title.
         /// </summary>

@@ -337,13 +337,14 @@ namespace Widgets.CommonLandscapeView.Energy
 
         protected override bool OnBackButtonPressed()
         {
-            // Returning true consumes the back key, so a pop-up shown for an alarm notification
-            // cannot be dismissed with it.
+            // The back key is consumed either way; a pop-up shown for an alarm notification cannot
+            // be dismissed with it.
             if (!_isInNotificationByAlarm)
             {
                 Close();
-                // False lets the default back navigation run after Close.
-                return false;
+                // Close removes the pop-up, which is the back's whole work (the default back
+                // navigation would then pop the page below too).
+                return true;
             }
 
             return true;
