@@ -441,6 +441,60 @@ namespace MobileByMe.Tests.Energy
         }
 
         /// <summary>
+        /// The withdrawal chart draws a reading inside its plot: 14.2 kW drawn with thresholds of 12
+        /// and 13 kW, on a scale from -16 to 16 kW (6.4 intervals of 5 kW).
+        /// </summary>
+        [Fact]
+        public void TheWithdrawalChartDrawsAReadingInsideItsPlot()
+        {
+            var folder = Directory.CreateTempSubdirectory("energy-plant").FullName;
+            try
+            {
+                foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
+                    File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file)
+                        .Replace("\"SFE_State_GlobalActivePowerExchange\", \"value\": \"1200\"", "\"SFE_State_GlobalActivePowerExchange\", \"value\": \"14200\"")
+                        .Replace("\"value\": \"[3000,4500]\"", "\"value\": \"[12000,13000]\""));
+                Ag(Path.Combine(folder, "plant.json"));
+                app.Run("tap Gestisci");
+                app.Run("tap Energy aggregator title");
+                app.Run("tap Load control");
+                Assert.NotNull(app.ShownWith("[MainView > PortraitPrelievoPage]"));
+
+                // The chart's lower canvas drawn again, its pixels read once the chart has drawn.
+                var drawn = new TaskCompletionSource<SkiaSharp.SKBitmap>(TaskCreationOptions.RunContinuationsAsynchronously);
+                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() =>
+                {
+                    var chart = Find<global::Widgets.CommonLandscapeView.Energy.View.Portrait.PortraitStackLineChart>(
+                        Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.Last());
+                    var canvas = (SkiaSharp.Views.Forms.SKCanvasView)((Xamarin.Forms.Grid)chart.Content).Children[1];
+                    EventHandler<SkiaSharp.Views.Forms.SKPaintSurfaceEventArgs> read = null;
+                    read = (s, e) =>
+                    {
+                        canvas.PaintSurface -= read;
+                        using var image = e.Surface.Snapshot();
+                        drawn.SetResult(SkiaSharp.SKBitmap.FromImage(image));
+                    };
+                    canvas.PaintSurface += read;
+                    canvas.InvalidateSurface();
+                });
+                Assert.True(drawn.Task.Wait(TimeSpan.FromSeconds(10)));
+                using var bitmap = drawn.Task.Result;
+                // The plot ends at the axis' padding and margin (6.5% of the height each) from the
+                // right; the bar, orange to red, stops there.
+                var row = bitmap.Height / 8;
+                var barEnd = Enumerable.Range(0, bitmap.Width).Last(x => { var c = bitmap.GetPixel(x, row); return c.Alpha == 255 && c.Red > c.Green + 40; });
+                Assert.InRange(barEnd, 0, bitmap.Width - 0.13 * bitmap.Height);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        static T Find<T>(Xamarin.Forms.Element element) where T : Xamarin.Forms.Element =>
+            element as T ?? ((Xamarin.Forms.IElementController)element).LogicalChildren.Select(Find<T>).FirstOrDefault(e => e != null);
+
+        /// <summary>
         /// The consumption page of a load control without production shows each measured line and
         /// follows its reading (its chart lays its legends out and the page goes on answering).
         /// </summary>

@@ -314,7 +314,7 @@ namespace Widgets.CommonLandscapeView.Energy.View
             SKCanvas canvas = surface.Canvas;
             canvas.Clear();
             _titleFontSize = ByMeLib.Constants.UIMeasure.DeviceType.IsMts() ? (decimal)(ByMeLib.Constants.UIMeasure.MicroFontSize_Default / ByMeLib.Constants.UIMeasure.ScaleValue) : ((decimal)info.Height) * TitleFontSizePercentage;
-            decimal intervalValue = decimal.Round(IntervalValue);
+            decimal intervalValue = IntervalValue;
             // _canvasPadding and _margin are set by the lower canvas's paint. The upper canvas
             // therefore uses the values from the lower canvas's last paint. Before that paint they
             // are zero and the units span the whole width.
@@ -457,9 +457,9 @@ namespace Widgets.CommonLandscapeView.Energy.View
             _marginMTS4 = Constants.UIMeasure.DeviceType == DeviceType.MTS_1080p ? _margin : 0;
             _marginBounds = (float)(info.Height * 0.05);
             // Plot width in units. For example, width 1000 with padding 6.5 and margin 19.5 over
-            // 10 intervals gives (1000 - 52) / 10 = 94.8. IntervalValue is rounded to even here,
-            // so 12.5 counts as 12.
-            _unitSize = (((decimal)info.Width) - (_canvasPadding + _margin) * 2) / decimal.Round(IntervalValue);
+            // 10 intervals gives (1000 - 52) / 10 = 94.8. A count such as 12.5 is used as it is, as
+            // the values are mapped with it, so the last unit is a half one.
+            _unitSize = (((decimal)info.Width) - (_canvasPadding + _margin) * 2) / IntervalValue;
             _xValuePickerLenght = _axisFontSize / 4;
             // Outside-label layout state is reset on every paint. The negative side starts at
             // column 1, so its first outside label is already shifted one padding to the left.
