@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using Comm.Log;
@@ -36,6 +37,22 @@ namespace Comm.Common
         /// </summary>
         public static X509Certificate2 CaCertificate =>
             _caCertificate ??= DependencyService.Get<ICerts>().GetCertificate(".crt");
+
+        /// <summary>
+        /// Whether the server's certificate is issued by the CA (CaCertificate): with the certificates
+        /// the server sent, its chain leads to that CA itself, each one signed by the one above and in force.
+        /// </summary>
+        internal static bool IsIssuedByCa(X509Certificate certificate, X509Chain chain)
+        {
+            using (var caChain = new X509Chain())
+            {
+                caChain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+                caChain.ChainPolicy.CustomTrustStore.Add(CaCertificate);
+                caChain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+                caChain.ChainPolicy.ExtraStore.AddRange(chain.ChainElements.Cast<X509ChainElement>().Select(x => x.Certificate).ToArray());
+                return caChain.Build(new X509Certificate2(certificate));
+            }
+        }
 
         public static void TraceException(this Exception e, bool logMqtt = true)
         {

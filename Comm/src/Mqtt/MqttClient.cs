@@ -140,7 +140,7 @@ namespace Comm.Mqtt
                 var options = new MqttClientOptionsBuilder()
                     .WithWebSocketServer(o => o.WithUri($"wss://{BrokerHostName}/mqtt"))
                     .WithTlsOptions(o => o.WithCertificateValidationHandler(e => e.SslPolicyErrors == SslPolicyErrors.None ||
-                        Websocket.WebSocketConnection.IsIssuedByCa(e.Certificate, e.Chain)))
+                        Utils.IsIssuedByCa(e.Certificate, e.Chain)))
                     .Build();
                 _mqttClient.ApplicationMessageReceivedAsync += e =>
                 {

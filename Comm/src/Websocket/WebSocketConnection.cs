@@ -69,7 +69,7 @@ namespace Comm.Websocket
                         return true;
 
                     // Validation with deep check.
-                    return IsIssuedByCa(certificate, chain);
+                    return Utils.IsIssuedByCa(certificate, chain);
                 };
             }
 
@@ -77,22 +77,6 @@ namespace Comm.Websocket
             WsConnection.OnError += Connection_OnError;
 
             if (autoConnect) Open();
-        }
-
-        /// <summary>
-        /// Whether the server's certificate is issued by the CA (Utils.CaCertificate): with the certificates
-        /// the server sent, its chain leads to that CA itself, each one signed by the one above and in force.
-        /// </summary>
-        internal static bool IsIssuedByCa(X509Certificate certificate, X509Chain chain)
-        {
-            using (var caChain = new X509Chain())
-            {
-                caChain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
-                caChain.ChainPolicy.CustomTrustStore.Add(Utils.CaCertificate);
-                caChain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
-                caChain.ChainPolicy.ExtraStore.AddRange(chain.ChainElements.Cast<X509ChainElement>().Select(x => x.Certificate).ToArray());
-                return caChain.Build(new X509Certificate2(certificate));
-            }
         }
 
         private void LogOutput(LogData logData, string logPath)
