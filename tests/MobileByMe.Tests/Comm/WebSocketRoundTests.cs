@@ -125,22 +125,25 @@ namespace MobileByMe.Tests.Comm
             Assert.Null(reply);
         }
 
-        [Fact]
-        public async Task AccessTokenOfTheUrlIsNotLoggedOnAndroid()
+        /// <summary>
+        /// Opens a connection to a plain gateway stand-in at the path given, runs the step on it while
+        /// the app's log (standard error) is kept, then releases it; returns the port and the log.
+        /// </summary>
+        private static async Task<(int port, string log)> LoggedWhileOpen(string path, Func<WebSocketConnection, WebSocketServer, Task> step)
         {
-            Forms.Init(new global::Android.App.Activity(), null);
             var port = TestGateway.FreePort();
             var server = TestGateway.Start(port, null, request => TestGateway.SessionReply(request));
             var log = new StringWriter();
             var standardError = Console.Error;
             Console.SetError(TextWriter.Synchronized(log));
-            var connection = new WebSocketConnection($"ws://127.0.0.1:{port}/ws?access_token=token-of-mario", false, "AG+", "gw1", false);
+            var connection = new WebSocketConnection($"ws://127.0.0.1:{port}{path}", false, "AG+", "gw1", false);
             try
             {
                 var opened = new TaskCompletionSource<bool>();
                 connection.ConnectionEstablished += (s, e) => opened.TrySetResult(true);
                 connection.Open();
                 Assert.Same(opened.Task, await Task.WhenAny(opened.Task, Task.Delay(15000)));
+                await step(connection, server);
             }
             finally
             {
@@ -148,52 +151,34 @@ namespace MobileByMe.Tests.Comm
                 Console.SetError(standardError);
                 server.Stop();
             }
+            return (port, log.ToString());
+        }
 
-            Assert.Contains($"OPENING websocket. Url: ws://127.0.0.1:{port}/ws?", log.ToString());
-            Assert.DoesNotContain("token-of-mario", log.ToString());
+        [Fact]
+        public async Task AccessTokenOfTheUrlIsNotLoggedOnAndroid()
+        {
+            Forms.Init(new global::Android.App.Activity(), null);
+            var (port, log) = await LoggedWhileOpen("/ws?access_token=token-of-mario", (connection, server) => Task.CompletedTask);
+
+            Assert.Contains($"OPENING websocket. Url: ws://127.0.0.1:{port}/ws?", log);
+            Assert.DoesNotContain("token-of-mario", log);
         }
 
         [Fact]
         public async Task AttachPasswordIsNotLogged()
         {
-            var port = TestGateway.FreePort();
-            var server = TestGateway.Start(port, null, request => TestGateway.SessionReply(request));
-            var log = new StringWriter();
-            var standardError = Console.Error;
-            Console.SetError(TextWriter.Synchronized(log));
-            var connection = new WebSocketConnection($"ws://127.0.0.1:{port}/ws", false, "AG+", "gw1", false);
-            try
-            {
-                var opened = new TaskCompletionSource<bool>();
-                connection.ConnectionEstablished += (s, e) => opened.TrySetResult(true);
-                connection.Open();
-                Assert.Same(opened.Task, await Task.WhenAny(opened.Task, Task.Delay(15000)));
+            var (_, log) = await LoggedWhileOpen("/ws", (connection, server) =>
+                IPConnectorBroker.DoAttach(connection, "gw1", "mario", "u-mario", "lago-pw", "AA:BB:CC:DD:EE:FF", "it", true));
 
-                await IPConnectorBroker.DoAttach(connection, "gw1", "mario", "u-mario", "lago-pw", "AA:BB:CC:DD:EE:FF", "it", true);
-            }
-            finally
-            {
-                connection.Release();
-                Console.SetError(standardError);
-                server.Stop();
-            }
-
-            Assert.Contains("\"username\": \"mario\"", log.ToString());
-            Assert.DoesNotContain("lago-pw", log.ToString());
+            Assert.Contains("\"username\": \"mario\"", log);
+            Assert.DoesNotContain("lago-pw", log);
         }
 
         [Fact]
         public async Task DisposedConnectionClosesItsSocket()
         {
-            var port = TestGateway.FreePort();
-            var server = TestGateway.Start(port, null, request => TestGateway.SessionReply(request));
-            var connection = new WebSocketConnection($"ws://127.0.0.1:{port}/ws", false, "AG+", "gw1", false);
-            try
+            await LoggedWhileOpen("/ws", async (connection, server) =>
             {
-                var opened = new TaskCompletionSource<bool>();
-                connection.ConnectionEstablished += (s, e) => opened.TrySetResult(true);
-                connection.Open();
-                Assert.Same(opened.Task, await Task.WhenAny(opened.Task, Task.Delay(15000)));
                 var sessions = server.WebSocketServices["/ws"].Sessions;
                 Assert.Equal(1, sessions.Count);
 
@@ -203,11 +188,7 @@ namespace MobileByMe.Tests.Comm
                 for (var i = 0; i < 100 && sessions.Count > 0; i++)
                     await Task.Delay(100);
                 Assert.Equal(0, sessions.Count);
-            }
-            finally
-            {
-                server.Stop();
-            }
+            });
         }
     }
 }
