@@ -58,6 +58,26 @@ namespace MobileByMe.Tests.Energy
 
         ConnectedGateway Ag(string file = null) => Connect(file ?? Path.Combine(Folder, "plant.json"), "ag-lago-01", "AG+");
 
+        /// <summary>
+        /// The AG on a copy of the plant files, written into the folder given (which the caller deletes)
+        /// with each text replaced, and its load control opened from Gestisci.
+        /// </summary>
+        ConnectedGateway LoadControlOf(string folder, params (string text, string by)[] replacements)
+        {
+            foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
+                File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)),
+                    replacements.Aggregate(File.ReadAllText(file), (text, r) => text.Replace(r.text, r.by)));
+            var ag = Ag(Path.Combine(folder, "plant.json"));
+            app.Run("tap Gestisci");
+            app.Run("tap Energy aggregator title");
+            app.Run("tap Load control");
+            return ag;
+        }
+
+        /// <summary>The replacement that makes the load control one without production.</summary>
+        static readonly (string, string) WithoutProduction =
+            ("\"SS_Energy_LoadControl1PProduction\", \"name\": \"Load control\"", "\"SS_Energy_LoadControl1P\", \"name\": \"Load control\"");
+
         static string Value(ConnectedGateway gateway, int idsf, string sfetype) =>
             (string)gateway.Server.State(idsf)?.FirstOrDefault(e => (string)e["sfetype"] == sfetype)?["value"];
 
@@ -335,14 +355,8 @@ namespace MobileByMe.Tests.Energy
             var folder = Directory.CreateTempSubdirectory("energy-plant").FullName;
             try
             {
-                foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
-                    File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file)
-                        .Replace("\"SS_Energy_LoadControl1PProduction\", \"name\": \"Load control\"", $"\"{sstype}\", \"name\": \"Load control\"")
-                        .Replace("\"value\": \"[3000,4500]\"", "\"value\": \"[3000]\""));
-                Ag(Path.Combine(folder, "plant.json"));
-                app.Run("tap Gestisci");
-                app.Run("tap Energy aggregator title");
-                app.Run("tap Load control");
+                LoadControlOf(folder, ("\"SS_Energy_LoadControl1PProduction\", \"name\": \"Load control\"", $"\"{sstype}\", \"name\": \"Load control\""),
+                    ("\"value\": \"[3000,4500]\"", "\"value\": \"[3000]\""));
                 Assert.NotNull(app.ShownWith($"[MainView > {page}]"));
             }
             finally
@@ -424,14 +438,7 @@ namespace MobileByMe.Tests.Energy
             var folder = Directory.CreateTempSubdirectory("energy-plant").FullName;
             try
             {
-                foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
-                    File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file)
-                        .Replace("\"SS_Energy_LoadControl1PProduction\", \"name\": \"Load control\"", "\"SS_Energy_LoadControl1P\", \"name\": \"Load control\"")
-                        .Replace("\"SS_Energy_Measure1P\", \"name\": \"Kitchen line\", ", "\"SS_Energy_Measure1P\", "));
-                Ag(Path.Combine(folder, "plant.json"));
-                app.Run("tap Gestisci");
-                app.Run("tap Energy aggregator title");
-                app.Run("tap Load control");
+                LoadControlOf(folder, WithoutProduction, ("\"SS_Energy_Measure1P\", \"name\": \"Kitchen line\", ", "\"SS_Energy_Measure1P\", "));
                 Assert.NotNull(app.ShownWith("[MainView > PortraitConsumoPage]", "Text: \"0.85\""));
             }
             finally
@@ -450,14 +457,8 @@ namespace MobileByMe.Tests.Energy
             var folder = Directory.CreateTempSubdirectory("energy-plant").FullName;
             try
             {
-                foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
-                    File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file)
-                        .Replace("\"SFE_State_GlobalActivePowerExchange\", \"value\": \"1200\"", "\"SFE_State_GlobalActivePowerExchange\", \"value\": \"14200\"")
-                        .Replace("\"value\": \"[3000,4500]\"", "\"value\": \"[12000,13000]\""));
-                Ag(Path.Combine(folder, "plant.json"));
-                app.Run("tap Gestisci");
-                app.Run("tap Energy aggregator title");
-                app.Run("tap Load control");
+                LoadControlOf(folder, ("\"SFE_State_GlobalActivePowerExchange\", \"value\": \"1200\"", "\"SFE_State_GlobalActivePowerExchange\", \"value\": \"14200\""),
+                    ("\"value\": \"[3000,4500]\"", "\"value\": \"[12000,13000]\""));
                 Assert.NotNull(app.ShownWith("[MainView > PortraitPrelievoPage]"));
 
                 // The chart's lower canvas drawn again, its pixels read once the chart has drawn.
@@ -504,13 +505,7 @@ namespace MobileByMe.Tests.Energy
             var folder = Directory.CreateTempSubdirectory("energy-plant").FullName;
             try
             {
-                foreach (var file in Directory.GetFiles(Folder, "plant*.json"))
-                    File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)),
-                        File.ReadAllText(file).Replace("\"SS_Energy_LoadControl1PProduction\", \"name\": \"Load control\"", "\"SS_Energy_LoadControl1P\", \"name\": \"Load control\""));
-                var ag = Ag(Path.Combine(folder, "plant.json"));
-                app.Run("tap Gestisci");
-                app.Run("tap Energy aggregator title");
-                app.Run("tap Load control");
+                var ag = LoadControlOf(folder, WithoutProduction);
                 var page = app.ShownWith("[MainView > PortraitConsumoPage]");
                 Assert.NotNull(page);
                 Assert.Contains("Text: \"KITCHEN LINE\"", page);
