@@ -85,14 +85,11 @@ namespace MobileByMe.Tests.Android
             return realm.GetCallHistory().ToList().FirstOrDefault(c => c.Id == callId);
         }
 
-        /// <summary>Runs the action on the main thread, where the app's pages run, and waits for it.</summary>
+        /// <summary>Runs the action on the main thread, where the app's pages run, and waits for it and what it posted.</summary>
         void OnMain(Action action)
         {
-            Exception thrown = null;
-            new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(() => { try { action(); } catch (Exception e) { thrown = e; } });
+            Landscape.SceneryWizardModelTests.OnMain(action);
             app.Settle();
-            if (thrown != null)
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(thrown).Throw();
         }
 
         /// <summary>Gestisci, the cameras' list (the untitled tile listing the plate), the plate: the cameras' view.</summary>
