@@ -269,7 +269,7 @@ namespace AndroidHost {
             PrintSoon ();
         }
 
-        // Prints again whenever the Forms app in front changes its page or navigation stack.
+        // Prints again whenever the Forms app in front changes its page, its navigation stack or what an element shows.
         void WatchForms ()
         {
             var forms = Xamarin.Forms.Application.Current;
@@ -282,10 +282,35 @@ namespace AndroidHost {
             forms.DescendantAdded += (s, e) => {
                 if (e.Element is NavigationPage nav)
                     Watch (nav);
+                WatchShown (e.Element);
                 PrintSoon ();
             };
-            forms.DescendantRemoved += (s, e) => PrintSoon ();
+            forms.DescendantRemoved += (s, e) => {
+                e.Element.PropertyChanged -= ShownChanged;
+                PrintSoon ();
+            };
             Watch (forms.MainPage as NavigationPage);
+            void WatchAll (Element element)
+            {
+                WatchShown (element);
+                foreach (var child in ((IElementController) element).LogicalChildren)
+                    WatchAll (child);
+            }
+            if (forms.MainPage != null)
+                WatchAll (forms.MainPage);
+        }
+
+        // What is printed of an element that changes later (a gateway's answer shown) prints again.
+        void WatchShown (Element element)
+        {
+            element.PropertyChanged -= ShownChanged;
+            element.PropertyChanged += ShownChanged;
+        }
+
+        void ShownChanged (object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (ShownProperties.Contains (e.PropertyName))
+                PrintSoon ();
         }
 
         void Watch (NavigationPage nav)
@@ -406,6 +431,7 @@ namespace AndroidHost {
         }
 
         static readonly string[] TextProperties = { "Title", "Text", "Detail", "Placeholder", "Image" };
+        static readonly HashSet<string> ShownProperties = new HashSet<string> (TextProperties) { "FormattedText", "IsVisible", "IsEnabled", "IsToggled", "IsChecked" };
 
         static void Describe (Element element, int depth, StringBuilder text, List<object> targets)
         {
