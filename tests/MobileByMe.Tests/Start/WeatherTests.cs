@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -8,7 +7,6 @@ using System.Threading.Tasks;
 using ByMeLib.Connections;
 using Comm.SIP;
 using Drataza.Android;
-using Xamarin.Forms;
 using Xunit;
 
 namespace MobileByMe.Tests.Start
@@ -97,18 +95,8 @@ namespace MobileByMe.Tests.Start
             var absolute = Shown("Label Text: \"35 ");
             Assert.NotNull(absolute);
             app.Run("tap " + Button(absolute, "Weather reset"));
-            Assert.True(StartedApp.Within(() => (string)ag.Server.State(702).First(e => (string)e["sfetype"] == "SFE_State_AbsoluteSensorTemperatureMin")["value"] == "14.2"));
-            // The gateway's answer may come after the tap's page was printed: the labels shown are read.
-            Assert.True(StartedApp.Within(() => Labels().Count(t => t.StartsWith("14.2 ")) == 3));
-        }
-
-        /// <summary>The texts of the labels on the page in front, read on the main thread.</summary>
-        static string[] Labels()
-        {
-            IEnumerable<Element> All(Element e) => ((IElementController)e).LogicalChildren.SelectMany(All).Prepend(e);
-            string[] texts = null;
-            Landscape.SceneryWizardModelTests.OnMain(() => texts = All(Application.Current.MainPage.Navigation.NavigationStack.Last()).OfType<Label>().Select(l => l.FormattedText?.ToString() ?? l.Text ?? "").ToArray());
-            return texts;
+            Assert.True(SpinWait.SpinUntil(() => Regex.Matches(Shown("WeatherStationDetailsPortrait") ?? "", @"Label Text: ""14\.2 ").Count == 3, 5000));
+            Assert.Equal("14.2", (string)ag.Server.State(702).First(e => (string)e["sfetype"] == "SFE_State_AbsoluteSensorTemperatureMin")["value"]);
         }
     }
 }
