@@ -170,7 +170,7 @@ namespace MobileByMe.Tests.Start
 
             app.Run("tap " + commands.Last().Groups[1].Value);
             Assert.True(Within(() => Value(111, "SFE_State_Shutter") == "100"));
-            Assert.Equal("Moving", Value(112, "SFE_State_ShutterWithoutPosition"));
+            Assert.True(Within(() => Value(112, "SFE_State_ShutterWithoutPosition") == "Moving"));
         }
 
         [Fact]
