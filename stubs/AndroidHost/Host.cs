@@ -305,7 +305,14 @@ namespace AndroidHost {
         {
             element.PropertyChanged -= ShownChanged;
             element.PropertyChanged += ShownChanged;
+            // A list's rows are its items' cells, not its children.
+            if (element is Xamarin.Forms.ListView list) {
+                list.TemplatedItems.CollectionChanged -= RowsChanged;
+                list.TemplatedItems.CollectionChanged += RowsChanged;
+            }
         }
+
+        void RowsChanged (object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => PrintSoon ();
 
         void ShownChanged (object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
