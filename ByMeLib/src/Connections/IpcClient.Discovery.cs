@@ -27,14 +27,16 @@ namespace ByMeLib.Connections
             {
                 var lang = enDefaultLang ? "en" : SetCurrentLang();
 
-                // Starts empty and is assigned only after the request is sent; replies seen before
-                // then are filtered out by the msgId match.
+                // Starts empty and is assigned only after the request is sent; the reply can be handed
+                // on before then, so each reply waits for it (sent) before the msgId match.
                 string msgId = string.Empty;
+                var sent = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
                 // Subscribe to the reply event before sending the request, so a reply that arrives
                 // right after the send is not missed.
                 var sub = Observable
                     .FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnRetrieveLangDictionary += e.Invoke, e => IPConnectorBroker.Instance.OnRetrieveLangDictionary -= e.Invoke)
                         .Select(ev => ev.EventArgs as OnResponseArgs)
+                        .SelectMany(async res => { await sent.Task.ConfigureAwait(false); return res; })
                         .Where(res => res.Response.Msgid.Equals(msgId))
                         .Timeout(_defaultTimeout)
                         .Catch<OnResponseArgs, TimeoutException>(a => Observable.Throw<OnResponseArgs>(new ByMeIpcTimeoutException($"RetrieveLangDictionary timeout, MsgId: {msgId}")))
@@ -47,6 +49,7 @@ namespace ByMeLib.Connections
                 // The observable stays open until the reply with this msgId arrives, the default
                 // timeout expires, or the subscriber disposes it.
                 msgId = await IPConnectorBroker.DoRetrieveLangDictionary(Connection, Duid, Token, lang).ConfigureAwait(false);
+                sent.SetResult(true);
 
                 // Disposing the returned subscription detaches the handler from the broker event.
                 return sub;

@@ -17,13 +17,15 @@ namespace ByMeLib.Connections
         {
 
             var msgId = String.Empty;
+            var sent = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 
             // The subscription is made before the request is sent, so a reply that comes back
             // quickly is not missed. The filter reads msgId through the closure, so it compares
-            // against the id assigned after the await.
+            // against the id assigned after the await; a reply handed on before then waits for it (sent).
             var subscription = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnAmbientDiscovery += e.Invoke,
                                                           e => IPConnectorBroker.Instance.OnAmbientDiscovery -= e.Invoke)
                              .Select(ev => ev.EventArgs as OnResponseArgs)
+                             .SelectMany(async res => { await sent.Task.ConfigureAwait(false); return res; })
                              .Where(res => res.Response.Msgid.Equals(msgId))
                              .Timeout(_defaultTimeout)
                              .Catch<OnResponseArgs, TimeoutException>(_ => Observable.Throw<OnResponseArgs>(new ByMeIpcTimeoutException($"AmbientDiscovery timeout, MsgId: {msgId}")))
@@ -42,9 +44,10 @@ namespace ByMeLib.Connections
                              .Subscribe(observer);
          
 
-            // The returned id replaces the one the filter checks against. Until this line runs,
-            // the Where clause compares replies against the initial value.
+            // The returned id replaces the one the filter checks against; the replies held until
+            // then are compared once it is set.
             msgId = await IPConnectorBroker.DoAmbientdiscovery(this.Connection, this.Duid, this.Token).ConfigureAwait(false);
+            sent.SetResult(true);
 
             return subscription;
         }
@@ -53,6 +56,7 @@ namespace ByMeLib.Connections
         {
 
             var msgId = String.Empty;
+            var sent = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 
             // The flag is copied into a local that the save step captures when the reply arrives.
             var internalDsf = deleteSfs;
@@ -60,6 +64,7 @@ namespace ByMeLib.Connections
             var subscription = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnSfDiscovery += e.Invoke,
                                                           e => IPConnectorBroker.Instance.OnSfDiscovery -= e.Invoke)
                              .Select(ev => ev.EventArgs as OnResponseArgs)
+                             .SelectMany(async res => { await sent.Task.ConfigureAwait(false); return res; })
                              .Where(res => res.Response.Msgid.Equals(msgId))
                              .Timeout(_defaultTimeout)
                              .Catch<OnResponseArgs, TimeoutException>(_ => Observable.Throw<OnResponseArgs>(new ByMeIpcTimeoutException($"SfDiscovery timeout, MsgId: {msgId}")))
@@ -88,6 +93,7 @@ namespace ByMeLib.Connections
 
             // An empty list is passed, so the request is narrowed only by sfCategory.
             msgId = await IPConnectorBroker.DoSfDiscovery(this.Connection, this.Duid, this.Token, new List<int>(), sfCategory).ConfigureAwait(false);
+            sent.SetResult(true);
 
             return subscription;
         }

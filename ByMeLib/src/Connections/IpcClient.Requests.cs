@@ -137,21 +137,27 @@ namespace ByMeLib.Connections
             return Task.FromResult(sent ? msgId : null);
         }
 
-        /// <summary>Sends on subscribe; yields the reply of type T with the sent message id, or times out.</summary>
+        /// <summary>
+        /// Sends on subscribe; yields the reply of type T with the sent message id, or times out. The
+        /// reply can be handed on before send has returned the id, so each reply waits until it is known.
+        /// </summary>
         private IObservable<T> Request<T>(Func<Task<string>> send) where T : IPConnectorResponse =>
             Observable.Create<T>(async observer =>
             {
                 string msgId = null;
+                var sent = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
                 var sub = Observable.FromEventPattern<EventArgs>(
                         h => IPConnectorBroker.Instance.OnResponse += h,
                         h => IPConnectorBroker.Instance.OnResponse -= h)
                     .Select(ToResponseArgs)
+                    .SelectMany(async x => { await sent.Task.ConfigureAwait(false); return x; })
                     .Where(x => x?.Response is T && Predicate(x, msgId))
                     .Select(x => (T)x.Response)
                     .Timeout(_defaultTimeout)
                     .Take(1)
                     .Subscribe(observer);
                 msgId = await send().ConfigureAwait(false);
+                sent.SetResult(true);
                 return sub;
             });
 

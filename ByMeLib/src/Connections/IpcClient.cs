@@ -728,6 +728,8 @@ namespace ByMeLib.Connections
 				var ws = new WebSocketConnection(url, true, Model, Duid, false);
 				// The socket the session opens is the one the client goes on with.
 				Connection = ws;
+				// The reply can be handed on before DoSession has returned its id: each reply waits until it is known.
+				var sent = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 
 				// If no matching response arrives within the 10 second timeout, the Catch turns
 				// the TimeoutException into an empty, completed sequence instead of an error. A
@@ -735,6 +737,7 @@ namespace ByMeLib.Connections
 				// the empty sequence.
 				IDisposable d = Observable.FromEventPattern<EventArgs>(e => IPConnectorBroker.Instance.OnResponse += e, e => IPConnectorBroker.Instance.OnResponse -= e)
 						.Select(x => x.EventArgs as OnResponseArgs)
+						.SelectMany(async e => { await sent.Task.ConfigureAwait(false); return e; })
 						.Where(e => e.Response.Id == msgId && e.Response is SessionResponse)
 						.Timeout(_defaultTimeout)
 						.Catch<OnResponseArgs, TimeoutException>(ex =>
@@ -767,6 +770,7 @@ namespace ByMeLib.Connections
 					msgId = string.Empty;
 					// The session request goes out on the socket just opened; its reply is matched by this id.
 					msgId = IPConnectorBroker.DoSession(ws, Duid, SecureCommunicationManager.GetIfSecure()).Result;
+					sent.TrySetResult(true);
 				};
 				ws.ConnectionError += (sender, arg) =>
 				{
