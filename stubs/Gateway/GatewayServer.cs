@@ -14,16 +14,16 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Net.WebSockets;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using Makaretu.Dns;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using WebSocketSharp;
-using WebSocketSharp.Server;
 
 namespace GatewayStandIn
 {
@@ -41,9 +41,10 @@ namespace GatewayStandIn
         private readonly JObject _plant;
         private readonly object _gate = new object();
         private readonly List<Client> _clients = new List<Client>();
+        private readonly List<Client> _sockets = new List<Client>();
         private readonly Dictionary<string, Func<Client, JObject, JArray>> _handlers = new Dictionary<string, Func<Client, JObject, JArray>>();
         private readonly Dictionary<string, Func<JObject, JObject, string, IEnumerable<JObject>>> _rules = new Dictionary<string, Func<JObject, JObject, string, IEnumerable<JObject>>>();
-        private readonly WebSocketServer _server;
+        private readonly HttpListener _server;
         private readonly UdpClient _dnsSd;
         private long _msgId = 1000;
 
@@ -63,9 +64,10 @@ namespace GatewayStandIn
                 foreach (var command in method.GetCustomAttributes<CommandAttribute>())
                     _rules[command.Sfetype] = method.CreateDelegate<Func<JObject, JObject, string, IEnumerable<JObject>>>(this);
             }
-            _server = new WebSocketServer(IPAddress.Loopback, port, false);
-            _server.Log.Output = (data, file) => Log("websocket: " + data.Message.Split('\n')[0]);
-            _server.AddWebSocketService("/ws", () => new Client(this));
+            // .NET's own listener serves the websocket: websocket-sharp's server dropped a socket whose first
+            // message came while it was still opening it (handed on through delegate BeginInvoke, which .NET lacks).
+            _server = new HttpListener();
+            _server.Prefixes.Add($"http://127.0.0.1:{port}/ws/");
             _dnsSd = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
         }
 
@@ -82,6 +84,7 @@ namespace GatewayStandIn
         public void Start()
         {
             _server.Start();
+            Task.Run(AcceptClients);
             Task.Run(AnswerDnsSd);
             Log($"gateway {DeviceUid} ({_plant["gateway"]["model"]}) of plant {_plant["plantuid"]} on ws://127.0.0.1:{Port}/ws, DNS-SD on udp 127.0.0.1:{Port}");
         }
@@ -89,7 +92,38 @@ namespace GatewayStandIn
         public void Dispose()
         {
             _dnsSd.Dispose();
-            _server.Stop();
+            List<Client> open;
+            lock (_gate)
+                open = _sockets.ToList();
+            foreach (var client in open)
+                client.Close();
+            // The listener's own cleanup writes to the connections it handed on as websockets, some closed already.
+            try { _server.Close(); }
+            catch (Exception e) when (e is ObjectDisposedException || e is IOException) { }
+        }
+
+        /// <summary>Each websocket opened on /ws (sub-protocol ipconnector-protocol, when asked) becomes a client.</summary>
+        private async Task AcceptClients()
+        {
+            try
+            {
+                while (true)
+                {
+                    var context = await _server.GetContextAsync();
+                    _ = Task.Run(async () =>
+                    {
+                        if (!context.Request.IsWebSocketRequest)
+                        {
+                            context.Response.StatusCode = 400;
+                            context.Response.Close();
+                            return;
+                        }
+                        var protocol = (context.Request.Headers["Sec-WebSocket-Protocol"] ?? "").Contains("ipconnector-protocol") ? "ipconnector-protocol" : null;
+                        await new Client(this, (await context.AcceptWebSocketAsync(protocol, TimeSpan.Zero)).WebSocket).Receive();
+                    });
+                }
+            }
+            catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) { }
         }
 
         /// <summary>A change made at the plant itself: the element takes the value and the attached clients are told.</summary>
@@ -151,8 +185,7 @@ namespace GatewayStandIn
             {
                 try
                 {
-                    // A socket is listed from its first request, not in its OnOpen: websocket-sharp drops a socket
-                    // whose first message comes while its OnOpen runs, as one waiting here for the lock did.
+                    // A socket is listed from its first request.
                     if (!_clients.Contains(client))
                         _clients.Add(client);
                     if (!_handlers.TryGetValue(function ?? string.Empty, out var handler))
@@ -516,33 +549,74 @@ namespace GatewayStandIn
         }
 
         /// <summary>One client socket: its session, its attach (token) and the functions it registered.</summary>
-        private sealed class Client : WebSocketBehavior
+        private sealed class Client
         {
             private readonly GatewayServer _server;
+            private readonly WebSocket _socket;
             public string SessionToken { get; set; }
             public string Token { get; set; }
             public string Source { get; set; }
             public HashSet<int> Registered { get; } = new HashSet<int>();
 
-            public Client(GatewayServer server)
+            public Client(GatewayServer server, WebSocket socket)
             {
                 _server = server;
-                Protocol = "ipconnector-protocol";
+                _socket = socket;
             }
 
             public void Push(string message)
             {
-                if (State == WebSocketState.Open)
-                    Send(message);
+                lock (_socket)
+                    if (_socket.State == WebSocketState.Open)
+                        try { _socket.SendAsync(Encoding.UTF8.GetBytes(message), WebSocketMessageType.Text, true, CancellationToken.None).Wait(); }
+                        catch (Exception e) when (e is WebSocketException || e is AggregateException || e is ObjectDisposedException) { }
             }
 
-            protected override void OnClose(CloseEventArgs e)
+            /// <summary>Hands its messages on one after the other until the socket closes; then it is a client no more.</summary>
+            public async Task Receive()
             {
                 lock (_server._gate)
-                    _server._clients.Remove(this);
+                    _server._sockets.Add(this);
+                var buffer = new byte[64 * 1024];
+                var message = new MemoryStream();
+                try
+                {
+                    while (true)
+                    {
+                        var received = await _socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+                        if (received.MessageType == WebSocketMessageType.Close)
+                            break;
+                        message.Write(buffer, 0, received.Count);
+                        if (!received.EndOfMessage)
+                            continue;
+                        var text = Encoding.UTF8.GetString(message.ToArray());
+                        message.SetLength(0);
+                        _server.Handle(this, text);
+                    }
+                    lock (_socket)
+                        if (_socket.State == WebSocketState.CloseReceived)
+                            _socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None).Wait();
+                }
+                catch (Exception e) when (e is WebSocketException || e is AggregateException || e is ObjectDisposedException) { }
+                finally
+                {
+                    lock (_server._gate)
+                    {
+                        _server._clients.Remove(this);
+                        _server._sockets.Remove(this);
+                    }
+                    _socket.Dispose();
+                }
             }
 
-            protected override void OnMessage(WebSocketSharp.MessageEventArgs e) => _server.Handle(this, e.Data);
+            /// <summary>The gateway goes away: the socket is closed as it is when a gateway shuts down.</summary>
+            public void Close()
+            {
+                lock (_socket)
+                    if (_socket.State == WebSocketState.Open)
+                        try { _socket.CloseOutputAsync(WebSocketCloseStatus.EndpointUnavailable, "gateway stopped", CancellationToken.None).Wait(1000); }
+                        catch (Exception e) when (e is WebSocketException || e is AggregateException || e is ObjectDisposedException) { }
+            }
         }
     }
 }
