@@ -24,6 +24,8 @@ namespace MobileByMe.Tests
 
         public GatewayServer Server { get; }
 
+        public string Duid => duid;
+
         public ConnectedGateway(string file, string duid, Action<string> log = null)
         {
             this.duid = duid;

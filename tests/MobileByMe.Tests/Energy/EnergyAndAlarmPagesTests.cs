@@ -50,7 +50,8 @@ namespace MobileByMe.Tests.Energy
             var gateway = new ConnectedGateway(file, duid, line => { lock (agLog) agLog.Add(line); });
             gateways.Add(gateway);
             gateway.Connect(model);
-            Assert.True(Within(() => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == duid), 20000));
+            // The start's entry point closes and connects again the gateways connected before this one too.
+            Assert.True(Within(() => gateways.All(c => ConnectionSetupService.Instance.ConnectedGateways.Any(g => g.Duid == c.Duid)), 20000));
             return gateway;
         }
 
