@@ -41,7 +41,6 @@ namespace GatewayStandIn
         private readonly JObject _plant;
         private readonly object _gate = new object();
         private readonly List<Client> _clients = new List<Client>();
-        private readonly List<Client> _sockets = new List<Client>();
         private readonly Dictionary<string, Func<Client, JObject, JArray>> _handlers = new Dictionary<string, Func<Client, JObject, JArray>>();
         private readonly Dictionary<string, Func<JObject, JObject, string, IEnumerable<JObject>>> _rules = new Dictionary<string, Func<JObject, JObject, string, IEnumerable<JObject>>>();
         private readonly HttpListener _server;
@@ -94,7 +93,7 @@ namespace GatewayStandIn
             _dnsSd.Dispose();
             List<Client> open;
             lock (_gate)
-                open = _sockets.ToList();
+                open = _clients.ToList();
             foreach (var client in open)
                 client.Close();
             // The listener's own cleanup writes to the connections it handed on as websockets, some closed already.
@@ -185,9 +184,6 @@ namespace GatewayStandIn
             {
                 try
                 {
-                    // A socket is listed from its first request.
-                    if (!_clients.Contains(client))
-                        _clients.Add(client);
                     if (!_handlers.TryGetValue(function ?? string.Empty, out var handler))
                         throw new Refused(ErrUnknownFunction);
                     if (!WithoutToken.Contains(function) && (client.Token == null || (string)request["token"] != client.Token))
@@ -576,7 +572,7 @@ namespace GatewayStandIn
             public async Task Receive()
             {
                 lock (_server._gate)
-                    _server._sockets.Add(this);
+                    _server._clients.Add(this);
                 var buffer = new byte[64 * 1024];
                 var message = new MemoryStream();
                 try
@@ -601,10 +597,7 @@ namespace GatewayStandIn
                 finally
                 {
                     lock (_server._gate)
-                    {
                         _server._clients.Remove(this);
-                        _server._sockets.Remove(this);
-                    }
                     _socket.Dispose();
                 }
             }
