@@ -287,6 +287,8 @@ namespace AndroidHost {
             };
             forms.DescendantRemoved += (s, e) => {
                 e.Element.PropertyChanged -= ShownChanged;
+                if (e.Element is Xamarin.Forms.ListView list)
+                    list.TemplatedItems.CollectionChanged -= RowsChanged;
                 PrintSoon ();
             };
             Watch (forms.MainPage as NavigationPage);
