@@ -390,6 +390,8 @@ namespace ByMeLib.Connections
                     .QueueSubscriptionAsync<SystemFunctionData>(Queries.GetCloudSf, OnCloudStateChanged)
                     .ConfigureAwait(true);
 
+            // The subscription of the previous tick is disposed, so only one callback runs.
+            _disposableSubscription?.Dispose();
             _disposableSubscription = subscription;
 
         }
@@ -850,20 +852,22 @@ namespace ByMeLib.Connections
 						.Take(1)
 						.Subscribe(observer);
 
-				Connection.IncomingMessage += OnIncomingMessage;
-				Connection.ConnectionEstablished += (sender, arg) =>
+				var connection = Connection;
+				EventHandler<EventArgs> established, failed, destroyed;
+				connection.IncomingMessage += OnIncomingMessage;
+				connection.ConnectionEstablished += established = (sender, arg) =>
 				{
 					_resyncTimeoutDisposable?.Dispose();
 					Token = null;
 					msgId = string.Empty;
 				};
 
-				Connection.ConnectionError += (sender, arg) =>
+				connection.ConnectionError += failed = (sender, arg) =>
 				{
 					observer.OnError(new Exception("Attach - " + ((dynamic)arg).ErrorType.ToString()));
 				};
 
-				Connection.ConnectionDestroyed += (sender, arg) =>
+				connection.ConnectionDestroyed += destroyed = (sender, arg) =>
 				{
 					observer.OnError(new Exception("Attach - " + ((dynamic)arg).ErrorType.ToString()));
 				};
@@ -871,7 +875,14 @@ namespace ByMeLib.Connections
 				ws.Open();
 				// The attach request goes out on the client's socket; its reply is matched by this id.
 				msgId = await ExecAttach();
-				return d;
+				// Once the request has ended, its handlers leave the shared connection.
+				return new CompositeDisposable(d, Disposable.Create(() =>
+				{
+					connection.IncomingMessage -= OnIncomingMessage;
+					connection.ConnectionEstablished -= established;
+					connection.ConnectionError -= failed;
+					connection.ConnectionDestroyed -= destroyed;
+				}));
 			});
 		}
 
@@ -933,20 +944,22 @@ namespace ByMeLib.Connections
 						.Take(1)
 						.Subscribe(observer);
 
-				Connection.IncomingMessage += OnIncomingMessage;
-				Connection.ConnectionEstablished += (sender, arg) =>
+				var connection = Connection;
+				EventHandler<EventArgs> established, failed, destroyed;
+				connection.IncomingMessage += OnIncomingMessage;
+				connection.ConnectionEstablished += established = (sender, arg) =>
 				{
 					_resyncTimeoutDisposable?.Dispose();
 					Token = null;
 					msgId = string.Empty;
 				};
 
-				Connection.ConnectionError += (sender, arg) =>
+				connection.ConnectionError += failed = (sender, arg) =>
 				{
 					observer.OnError(new Exception("Attach - " + ((dynamic)arg).ErrorType.ToString()));
 				};
 
-				Connection.ConnectionDestroyed += (sender, arg) =>
+				connection.ConnectionDestroyed += destroyed = (sender, arg) =>
 				{
 					observer.OnError(new Exception("Attach - " + ((dynamic)arg).ErrorType.ToString()));
 				};
@@ -955,7 +968,14 @@ namespace ByMeLib.Connections
 				// The attach request, with the password given, goes out on the client's socket; its
 				// reply is matched by this id.
 				msgId = await ExecOnDemandAttach(password);
-				return d;
+				// Once the request has ended, its handlers leave the shared connection.
+				return new CompositeDisposable(d, Disposable.Create(() =>
+				{
+					connection.IncomingMessage -= OnIncomingMessage;
+					connection.ConnectionEstablished -= established;
+					connection.ConnectionError -= failed;
+					connection.ConnectionDestroyed -= destroyed;
+				}));
 			});
 		}
 
@@ -1109,30 +1129,39 @@ namespace ByMeLib.Connections
 							.Select(onResponseArgs => (onResponseArgs.Response as RetrieveLangDictionaryResponse))
 							.Take(1)
 							.Subscribe(observer);
-					Connection.IncomingMessage += OnIncomingMessage;
-					Connection.ConnectionEstablished += (sender, arg) =>
+					var connection = Connection;
+					EventHandler<EventArgs> established, failed, destroyed;
+					connection.IncomingMessage += OnIncomingMessage;
+					connection.ConnectionEstablished += established = (sender, arg) =>
 					{
 						if(Connection != null)
 						{
-							// Every re-establishment adds the IncomingMessage handler again. Each
-							// reconnection adds one more subscription.
+							// Each re-establishment while the request runs adds the IncomingMessage
+							// handler again.
 							Connection.IncomingMessage += OnIncomingMessage;
 						}
 						_resyncTimeoutDisposable?.Dispose();
 						Token = null;
 						msgId = string.Empty;
 					};
-					Connection.ConnectionError += (sender, arg) =>
+					connection.ConnectionError += failed = (sender, arg) =>
 					{
 						observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 					};
-					Connection.ConnectionDestroyed += (sender, arg) =>
+					connection.ConnectionDestroyed += destroyed = (sender, arg) =>
 					{
 						observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 					};
 
 					ws.Open();
-					return d;
+					// Once the request has ended, its handlers leave the shared connection.
+					return new CompositeDisposable(d, Disposable.Create(() =>
+					{
+						connection.IncomingMessage -= OnIncomingMessage;
+						connection.ConnectionEstablished -= established;
+						connection.ConnectionError -= failed;
+						connection.ConnectionDestroyed -= destroyed;
+					}));
 				}
 			);
 		}
@@ -1217,18 +1246,20 @@ namespace ByMeLib.Connections
 								.Take(1)
 								.Subscribe(observer);
 
-						Connection.IncomingMessage += OnIncomingMessage;
-						Connection.ConnectionEstablished += (sender, arg) =>
+						var connection = Connection;
+						EventHandler<EventArgs> established, failed, destroyed;
+						connection.IncomingMessage += OnIncomingMessage;
+						connection.ConnectionEstablished += established = (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
 							Token = null;
 							msgId = string.Empty;
 						};
-						Connection.ConnectionError += (sender, arg) =>
+						connection.ConnectionError += failed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
-						Connection.ConnectionDestroyed += (sender, arg) =>
+						connection.ConnectionDestroyed += destroyed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
@@ -1251,7 +1282,14 @@ namespace ByMeLib.Connections
 						// The response pipeline above is subscribed first, so a fast reply is not
 						// missed.
 						Connection.SendMessage(request);
-						return d;
+						// Once the request has ended, its handlers leave the shared connection.
+						return new CompositeDisposable(d, Disposable.Create(() =>
+						{
+							connection.IncomingMessage -= OnIncomingMessage;
+							connection.ConnectionEstablished -= established;
+							connection.ConnectionError -= failed;
+							connection.ConnectionDestroyed -= destroyed;
+						}));
 					});
 		}
         
@@ -1325,18 +1363,20 @@ namespace ByMeLib.Connections
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        Connection.IncomingMessage += OnIncomingMessage;
-                        Connection.ConnectionEstablished += (sender, arg) =>
+                        var connection = Connection;
+                        EventHandler<EventArgs> established, failed, destroyed;
+                        connection.IncomingMessage += OnIncomingMessage;
+                        connection.ConnectionEstablished += established = (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
                             Token = null;
                             msgId = string.Empty;
                         };
-                        Connection.ConnectionError += (sender, arg) =>
+                        connection.ConnectionError += failed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
-                        Connection.ConnectionDestroyed += (sender, arg) =>
+                        connection.ConnectionDestroyed += destroyed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
@@ -1353,7 +1393,14 @@ namespace ByMeLib.Connections
 
                         ws.Open();
                         Connection.SendMessage(request);
-                        return d;
+                        // Once the request has ended, its handlers leave the shared connection.
+                        return new CompositeDisposable(d, Disposable.Create(() =>
+                        {
+                        	connection.IncomingMessage -= OnIncomingMessage;
+                        	connection.ConnectionEstablished -= established;
+                        	connection.ConnectionError -= failed;
+                        	connection.ConnectionDestroyed -= destroyed;
+                        }));
                     });
         }
         
@@ -1414,18 +1461,20 @@ namespace ByMeLib.Connections
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        Connection.IncomingMessage += OnIncomingMessage;
-                        Connection.ConnectionEstablished += (sender, arg) =>
+                        var connection = Connection;
+                        EventHandler<EventArgs> established, failed, destroyed;
+                        connection.IncomingMessage += OnIncomingMessage;
+                        connection.ConnectionEstablished += established = (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
                             Token = null;
                             msgId = string.Empty;
                         };
-                        Connection.ConnectionError += (sender, arg) =>
+                        connection.ConnectionError += failed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
-                        Connection.ConnectionDestroyed += (sender, arg) =>
+                        connection.ConnectionDestroyed += destroyed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
@@ -1444,7 +1493,14 @@ namespace ByMeLib.Connections
 
                         ws.Open();
                         Connection.SendMessage(request);
-                        return d;
+                        // Once the request has ended, its handlers leave the shared connection.
+                        return new CompositeDisposable(d, Disposable.Create(() =>
+                        {
+                        	connection.IncomingMessage -= OnIncomingMessage;
+                        	connection.ConnectionEstablished -= established;
+                        	connection.ConnectionError -= failed;
+                        	connection.ConnectionDestroyed -= destroyed;
+                        }));
                     });
         }
 
@@ -1493,18 +1549,20 @@ namespace ByMeLib.Connections
 								.Select(response => response.Response as AmbientDiscoveryResponse)
 								.Subscribe(observer);
 
-						Connection.IncomingMessage += OnIncomingMessage;
-						Connection.ConnectionEstablished += (sender, arg) =>
+						var connection = Connection;
+						EventHandler<EventArgs> established, failed, destroyed;
+						connection.IncomingMessage += OnIncomingMessage;
+						connection.ConnectionEstablished += established = (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
 							Token = null;
 							msgId = string.Empty;
 						};
-						Connection.ConnectionError += (sender, arg) =>
+						connection.ConnectionError += failed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
-						Connection.ConnectionDestroyed += (sender, arg) =>
+						connection.ConnectionDestroyed += destroyed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
@@ -1519,7 +1577,14 @@ namespace ByMeLib.Connections
 
 						ws.Open();
 						Connection.SendMessage(request);
-						return d;
+						// Once the request has ended, its handlers leave the shared connection.
+						return new CompositeDisposable(d, Disposable.Create(() =>
+						{
+							connection.IncomingMessage -= OnIncomingMessage;
+							connection.ConnectionEstablished -= established;
+							connection.ConnectionError -= failed;
+							connection.ConnectionDestroyed -= destroyed;
+						}));
 					});
 		}
 
@@ -1596,18 +1661,20 @@ namespace ByMeLib.Connections
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        Connection.IncomingMessage += OnIncomingMessage;
-                        Connection.ConnectionEstablished += (sender, arg) =>
+                        var connection = Connection;
+                        EventHandler<EventArgs> established, failed, destroyed;
+                        connection.IncomingMessage += OnIncomingMessage;
+                        connection.ConnectionEstablished += established = (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
                             Token = null;
                             msgId = string.Empty;
                         };
-                        Connection.ConnectionError += (sender, arg) =>
+                        connection.ConnectionError += failed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
-                        Connection.ConnectionDestroyed += (sender, arg) =>
+                        connection.ConnectionDestroyed += destroyed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
@@ -1623,7 +1690,14 @@ namespace ByMeLib.Connections
 
                         ws.Open();
                         Connection.SendMessage(request);
-                        return d;
+                        // Once the request has ended, its handlers leave the shared connection.
+                        return new CompositeDisposable(d, Disposable.Create(() =>
+                        {
+                        	connection.IncomingMessage -= OnIncomingMessage;
+                        	connection.ConnectionEstablished -= established;
+                        	connection.ConnectionError -= failed;
+                        	connection.ConnectionDestroyed -= destroyed;
+                        }));
                     });
         }
 
@@ -1676,18 +1750,20 @@ namespace ByMeLib.Connections
 								.Select(response => response.Response as SFDiscoveryResponse)
 								.Subscribe(observer);
 
-						Connection.IncomingMessage += OnIncomingMessage;
-						Connection.ConnectionEstablished += (sender, arg) =>
+						var connection = Connection;
+						EventHandler<EventArgs> established, failed, destroyed;
+						connection.IncomingMessage += OnIncomingMessage;
+						connection.ConnectionEstablished += established = (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
 							Token = null;
 							msgId = string.Empty;
 						};
-						Connection.ConnectionError += (sender, arg) =>
+						connection.ConnectionError += failed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
-						Connection.ConnectionDestroyed += (sender, arg) =>
+						connection.ConnectionDestroyed += destroyed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
@@ -1703,7 +1779,14 @@ namespace ByMeLib.Connections
 
 						ws.Open();
 						Connection.SendMessage(request);
-						return d;
+						// Once the request has ended, its handlers leave the shared connection.
+						return new CompositeDisposable(d, Disposable.Create(() =>
+						{
+							connection.IncomingMessage -= OnIncomingMessage;
+							connection.ConnectionEstablished -= established;
+							connection.ConnectionError -= failed;
+							connection.ConnectionDestroyed -= destroyed;
+						}));
 					});
 		}
 	}

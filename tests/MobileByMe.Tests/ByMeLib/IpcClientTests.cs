@@ -10,6 +10,7 @@ using ByMeLib.Database;
 using ByMeLib.DataModel;
 using ByMeLib.Models;
 using Comm.IPConnector;
+using Comm.IPConnector.Response;
 using Comm.Model;
 using GatewayStandIn;
 using MobileByMe.Tests.Comm;
@@ -212,6 +213,22 @@ namespace MobileByMe.Tests.ByMeLib
 
             Assert.False(attach.IsError());
             Assert.Equal("Casa al lago", attach.Result[0].PlantName);
+
+            // Once the attach has ended, a reply on the client's socket is handed on once.
+            var handed = new List<string>();
+            EventHandler<EventArgs> count = (s, e) => { lock (handed) handed.Add(((OnResponseArgs)e).Response.Msgid); };
+            IPConnectorBroker.Instance.OnResponse += count;
+            try
+            {
+                var keepAlive = await Observable.Create<KeepaliveResponse>(observer => client.KeepAlive(observer)).FirstAsync().ToTask().WaitAsync(TimeSpan.FromSeconds(15));
+                await Task.Delay(500);
+                lock (handed)
+                    Assert.Single(handed, keepAlive.Msgid);
+            }
+            finally
+            {
+                IPConnectorBroker.Instance.OnResponse -= count;
+            }
         }
 
         [Fact]
