@@ -75,7 +75,8 @@ namespace MobileByMe.Tests.Start
         public void TheWidgetOpensTheStationsDetailsWhereAStationIsChosenAndItsExtremesReset()
         {
             app.Run("call 60010");
-            var call = Shown("WeatherStationWidget");
+            // The widget is shown once its station has loaded, under load after the call screen.
+            var call = Shown("] WeatherStationWidget\n");
             Assert.NotNull(call);
             Assert.Contains("activity shown: IngoingVideoCallActivity", call);
             app.Run("tap " + Regex.Match(call, @"\[(\d+)\] WeatherStationWidget").Groups[1].Value);
