@@ -852,37 +852,29 @@ namespace ByMeLib.Connections
 						.Take(1)
 						.Subscribe(observer);
 
-				var connection = Connection;
-				EventHandler<EventArgs> established, failed, destroyed;
-				connection.IncomingMessage += OnIncomingMessage;
-				connection.ConnectionEstablished += established = (sender, arg) =>
+				EventHandler<EventArgs> established = (sender, arg) =>
 				{
 					_resyncTimeoutDisposable?.Dispose();
 					Token = null;
 					msgId = string.Empty;
 				};
 
-				connection.ConnectionError += failed = (sender, arg) =>
+				EventHandler<EventArgs> failed = (sender, arg) =>
 				{
 					observer.OnError(new Exception("Attach - " + ((dynamic)arg).ErrorType.ToString()));
 				};
 
-				connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+				EventHandler<EventArgs> destroyed = (sender, arg) =>
 				{
 					observer.OnError(new Exception("Attach - " + ((dynamic)arg).ErrorType.ToString()));
 				};
+				var handlers = AddRequestHandlers(established, failed, destroyed);
 
 				ws.Open();
 				// The attach request goes out on the client's socket; its reply is matched by this id.
 				msgId = await ExecAttach();
 				// Once the request has ended, its handlers leave the shared connection.
-				return new CompositeDisposable(d, Disposable.Create(() =>
-				{
-					connection.IncomingMessage -= OnIncomingMessage;
-					connection.ConnectionEstablished -= established;
-					connection.ConnectionError -= failed;
-					connection.ConnectionDestroyed -= destroyed;
-				}));
+				return new CompositeDisposable(d, handlers);
 			});
 		}
 
@@ -944,38 +936,50 @@ namespace ByMeLib.Connections
 						.Take(1)
 						.Subscribe(observer);
 
-				var connection = Connection;
-				EventHandler<EventArgs> established, failed, destroyed;
-				connection.IncomingMessage += OnIncomingMessage;
-				connection.ConnectionEstablished += established = (sender, arg) =>
+				EventHandler<EventArgs> established = (sender, arg) =>
 				{
 					_resyncTimeoutDisposable?.Dispose();
 					Token = null;
 					msgId = string.Empty;
 				};
 
-				connection.ConnectionError += failed = (sender, arg) =>
+				EventHandler<EventArgs> failed = (sender, arg) =>
 				{
 					observer.OnError(new Exception("Attach - " + ((dynamic)arg).ErrorType.ToString()));
 				};
 
-				connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+				EventHandler<EventArgs> destroyed = (sender, arg) =>
 				{
 					observer.OnError(new Exception("Attach - " + ((dynamic)arg).ErrorType.ToString()));
 				};
+				var handlers = AddRequestHandlers(established, failed, destroyed);
 
 				ws.Open();
 				// The attach request, with the password given, goes out on the client's socket; its
 				// reply is matched by this id.
 				msgId = await ExecOnDemandAttach(password);
 				// Once the request has ended, its handlers leave the shared connection.
-				return new CompositeDisposable(d, Disposable.Create(() =>
-				{
-					connection.IncomingMessage -= OnIncomingMessage;
-					connection.ConnectionEstablished -= established;
-					connection.ConnectionError -= failed;
-					connection.ConnectionDestroyed -= destroyed;
-				}));
+				return new CompositeDisposable(d, handlers);
+			});
+		}
+
+		/// <summary>
+		/// Adds a request's handlers to the shared connection, with OnIncomingMessage; disposing the
+		/// result takes them off that connection again.
+		/// </summary>
+		private IDisposable AddRequestHandlers(EventHandler<EventArgs> established, EventHandler<EventArgs> failed, EventHandler<EventArgs> destroyed)
+		{
+			var connection = Connection;
+			connection.IncomingMessage += OnIncomingMessage;
+			connection.ConnectionEstablished += established;
+			connection.ConnectionError += failed;
+			connection.ConnectionDestroyed += destroyed;
+			return Disposable.Create(() =>
+			{
+				connection.IncomingMessage -= OnIncomingMessage;
+				connection.ConnectionEstablished -= established;
+				connection.ConnectionError -= failed;
+				connection.ConnectionDestroyed -= destroyed;
 			});
 		}
 
@@ -1129,10 +1133,7 @@ namespace ByMeLib.Connections
 							.Select(onResponseArgs => (onResponseArgs.Response as RetrieveLangDictionaryResponse))
 							.Take(1)
 							.Subscribe(observer);
-					var connection = Connection;
-					EventHandler<EventArgs> established, failed, destroyed;
-					connection.IncomingMessage += OnIncomingMessage;
-					connection.ConnectionEstablished += established = (sender, arg) =>
+					EventHandler<EventArgs> established = (sender, arg) =>
 					{
 						if(Connection != null)
 						{
@@ -1144,24 +1145,19 @@ namespace ByMeLib.Connections
 						Token = null;
 						msgId = string.Empty;
 					};
-					connection.ConnectionError += failed = (sender, arg) =>
+					EventHandler<EventArgs> failed = (sender, arg) =>
 					{
 						observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 					};
-					connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+					EventHandler<EventArgs> destroyed = (sender, arg) =>
 					{
 						observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 					};
+					var handlers = AddRequestHandlers(established, failed, destroyed);
 
 					ws.Open();
 					// Once the request has ended, its handlers leave the shared connection.
-					return new CompositeDisposable(d, Disposable.Create(() =>
-					{
-						connection.IncomingMessage -= OnIncomingMessage;
-						connection.ConnectionEstablished -= established;
-						connection.ConnectionError -= failed;
-						connection.ConnectionDestroyed -= destroyed;
-					}));
+					return new CompositeDisposable(d, handlers);
 				}
 			);
 		}
@@ -1246,23 +1242,21 @@ namespace ByMeLib.Connections
 								.Take(1)
 								.Subscribe(observer);
 
-						var connection = Connection;
-						EventHandler<EventArgs> established, failed, destroyed;
-						connection.IncomingMessage += OnIncomingMessage;
-						connection.ConnectionEstablished += established = (sender, arg) =>
+						EventHandler<EventArgs> established = (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
 							Token = null;
 							msgId = string.Empty;
 						};
-						connection.ConnectionError += failed = (sender, arg) =>
+						EventHandler<EventArgs> failed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
-						connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+						EventHandler<EventArgs> destroyed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
+						var handlers = AddRequestHandlers(established, failed, destroyed);
 
 						// Requests the tree information for the personal object. The first
 						// matching response is emitted as is.
@@ -1283,13 +1277,7 @@ namespace ByMeLib.Connections
 						// missed.
 						Connection.SendMessage(request);
 						// Once the request has ended, its handlers leave the shared connection.
-						return new CompositeDisposable(d, Disposable.Create(() =>
-						{
-							connection.IncomingMessage -= OnIncomingMessage;
-							connection.ConnectionEstablished -= established;
-							connection.ConnectionError -= failed;
-							connection.ConnectionDestroyed -= destroyed;
-						}));
+						return new CompositeDisposable(d, handlers);
 					});
 		}
         
@@ -1363,23 +1351,21 @@ namespace ByMeLib.Connections
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        var connection = Connection;
-                        EventHandler<EventArgs> established, failed, destroyed;
-                        connection.IncomingMessage += OnIncomingMessage;
-                        connection.ConnectionEstablished += established = (sender, arg) =>
+                        EventHandler<EventArgs> established = (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
                             Token = null;
                             msgId = string.Empty;
                         };
-                        connection.ConnectionError += failed = (sender, arg) =>
+                        EventHandler<EventArgs> failed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
-                        connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+                        EventHandler<EventArgs> destroyed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
+                        var handlers = AddRequestHandlers(established, failed, destroyed);
 
                         SFDiscoveryRequest request = new SFDiscoveryRequest()
                         {
@@ -1394,13 +1380,7 @@ namespace ByMeLib.Connections
                         ws.Open();
                         Connection.SendMessage(request);
                         // Once the request has ended, its handlers leave the shared connection.
-                        return new CompositeDisposable(d, Disposable.Create(() =>
-                        {
-                        	connection.IncomingMessage -= OnIncomingMessage;
-                        	connection.ConnectionEstablished -= established;
-                        	connection.ConnectionError -= failed;
-                        	connection.ConnectionDestroyed -= destroyed;
-                        }));
+                        return new CompositeDisposable(d, handlers);
                     });
         }
         
@@ -1461,23 +1441,21 @@ namespace ByMeLib.Connections
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        var connection = Connection;
-                        EventHandler<EventArgs> established, failed, destroyed;
-                        connection.IncomingMessage += OnIncomingMessage;
-                        connection.ConnectionEstablished += established = (sender, arg) =>
+                        EventHandler<EventArgs> established = (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
                             Token = null;
                             msgId = string.Empty;
                         };
-                        connection.ConnectionError += failed = (sender, arg) =>
+                        EventHandler<EventArgs> failed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
-                        connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+                        EventHandler<EventArgs> destroyed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
+                        var handlers = AddRequestHandlers(established, failed, destroyed);
 
                         // On-demand discovery always asks for the ProtocolCommon category,
                         // whatever the gateway type.
@@ -1494,13 +1472,7 @@ namespace ByMeLib.Connections
                         ws.Open();
                         Connection.SendMessage(request);
                         // Once the request has ended, its handlers leave the shared connection.
-                        return new CompositeDisposable(d, Disposable.Create(() =>
-                        {
-                        	connection.IncomingMessage -= OnIncomingMessage;
-                        	connection.ConnectionEstablished -= established;
-                        	connection.ConnectionError -= failed;
-                        	connection.ConnectionDestroyed -= destroyed;
-                        }));
+                        return new CompositeDisposable(d, handlers);
                     });
         }
 
@@ -1549,23 +1521,21 @@ namespace ByMeLib.Connections
 								.Select(response => response.Response as AmbientDiscoveryResponse)
 								.Subscribe(observer);
 
-						var connection = Connection;
-						EventHandler<EventArgs> established, failed, destroyed;
-						connection.IncomingMessage += OnIncomingMessage;
-						connection.ConnectionEstablished += established = (sender, arg) =>
+						EventHandler<EventArgs> established = (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
 							Token = null;
 							msgId = string.Empty;
 						};
-						connection.ConnectionError += failed = (sender, arg) =>
+						EventHandler<EventArgs> failed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
-						connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+						EventHandler<EventArgs> destroyed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
+						var handlers = AddRequestHandlers(established, failed, destroyed);
 
 						AmbientDiscoveryRequest request = new AmbientDiscoveryRequest()
 						{
@@ -1578,13 +1548,7 @@ namespace ByMeLib.Connections
 						ws.Open();
 						Connection.SendMessage(request);
 						// Once the request has ended, its handlers leave the shared connection.
-						return new CompositeDisposable(d, Disposable.Create(() =>
-						{
-							connection.IncomingMessage -= OnIncomingMessage;
-							connection.ConnectionEstablished -= established;
-							connection.ConnectionError -= failed;
-							connection.ConnectionDestroyed -= destroyed;
-						}));
+						return new CompositeDisposable(d, handlers);
 					});
 		}
 
@@ -1661,23 +1625,21 @@ namespace ByMeLib.Connections
                                 .Select(response => response.Response as SFDiscoveryResponse)
                                 .Subscribe(observer);
 
-                        var connection = Connection;
-                        EventHandler<EventArgs> established, failed, destroyed;
-                        connection.IncomingMessage += OnIncomingMessage;
-                        connection.ConnectionEstablished += established = (sender, arg) =>
+                        EventHandler<EventArgs> established = (sender, arg) =>
                         {
                             _resyncTimeoutDisposable?.Dispose();
                             Token = null;
                             msgId = string.Empty;
                         };
-                        connection.ConnectionError += failed = (sender, arg) =>
+                        EventHandler<EventArgs> failed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
-                        connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+                        EventHandler<EventArgs> destroyed = (sender, arg) =>
                         {
                             observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
                         };
+                        var handlers = AddRequestHandlers(established, failed, destroyed);
 
                         SFDiscoveryRequest request = new SFDiscoveryRequest()
                         {
@@ -1691,13 +1653,7 @@ namespace ByMeLib.Connections
                         ws.Open();
                         Connection.SendMessage(request);
                         // Once the request has ended, its handlers leave the shared connection.
-                        return new CompositeDisposable(d, Disposable.Create(() =>
-                        {
-                        	connection.IncomingMessage -= OnIncomingMessage;
-                        	connection.ConnectionEstablished -= established;
-                        	connection.ConnectionError -= failed;
-                        	connection.ConnectionDestroyed -= destroyed;
-                        }));
+                        return new CompositeDisposable(d, handlers);
                     });
         }
 
@@ -1750,23 +1706,21 @@ namespace ByMeLib.Connections
 								.Select(response => response.Response as SFDiscoveryResponse)
 								.Subscribe(observer);
 
-						var connection = Connection;
-						EventHandler<EventArgs> established, failed, destroyed;
-						connection.IncomingMessage += OnIncomingMessage;
-						connection.ConnectionEstablished += established = (sender, arg) =>
+						EventHandler<EventArgs> established = (sender, arg) =>
 						{
 							_resyncTimeoutDisposable?.Dispose();
 							Token = null;
 							msgId = string.Empty;
 						};
-						connection.ConnectionError += failed = (sender, arg) =>
+						EventHandler<EventArgs> failed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
-						connection.ConnectionDestroyed += destroyed = (sender, arg) =>
+						EventHandler<EventArgs> destroyed = (sender, arg) =>
 						{
 							observer.OnError(new Exception(((dynamic)arg).ErrorType.ToString()));
 						};
+						var handlers = AddRequestHandlers(established, failed, destroyed);
 
 						SFDiscoveryRequest request = new SFDiscoveryRequest()
 						{
@@ -1780,13 +1734,7 @@ namespace ByMeLib.Connections
 						ws.Open();
 						Connection.SendMessage(request);
 						// Once the request has ended, its handlers leave the shared connection.
-						return new CompositeDisposable(d, Disposable.Create(() =>
-						{
-							connection.IncomingMessage -= OnIncomingMessage;
-							connection.ConnectionEstablished -= established;
-							connection.ConnectionError -= failed;
-							connection.ConnectionDestroyed -= destroyed;
-						}));
+						return new CompositeDisposable(d, handlers);
 					});
 		}
 	}
